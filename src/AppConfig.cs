@@ -1,0 +1,250 @@
+using System;
+using System.Collections.Generic;
+using System.Management;
+using System.Text;
+using System.Windows.Forms;
+
+/// <summary>
+/// This file defines a global utility class containing data members to store values.
+/// </summary>
+internal static partial class AppConfig
+{
+	/// <summary>
+	/// Record type for the Entries list below; this file declares it but never fills one in.
+	/// </summary>
+	public struct ConfigEntry
+	{
+		public string Key;
+
+		public int Index;
+
+		public string Value;
+
+		public string Comment;
+	}
+
+	public static RequestServer Host;
+
+	/// <summary>
+	/// The only readonly field; every other field is public, mutable and shared program-wide.
+	/// </summary>
+	public static readonly double ScaleFactor = 0.67;
+
+	public static string Caption = string.Empty;
+
+	public static bool ShowToolbar = true;
+
+	public static bool ShowHints = false;
+
+	public static string Prefix = string.Empty;
+
+	public static ViewMode CurrentView = ViewMode.Original;
+
+	public static bool ShowGrid = true;
+
+	public static bool ShowRuler = true;
+
+	public static bool EnableSounds = true;
+
+	public static bool UseAnimations = true;
+
+	public static bool EnableShortcuts = true;
+
+	public static bool ConfirmExit = false;
+
+	public static bool Verbose = false;
+
+	public static bool DebugMode = false;
+
+	public static bool ShowHidden = false;
+
+	public static bool ReadOnly = false;
+
+	public static int ZoomLevel = 1;
+
+	public static int MaxItems = 100;
+
+	public static decimal Threshold = new decimal(300);
+
+	public static int RetryCount = 4;
+
+	public static bool CompactView = false;
+
+	public static bool WrapText = false;
+
+	public static bool AutoConnect = true;
+
+	public static bool IsLocked = false;
+
+	public static bool StartMinimized = false;
+
+	public static float Opacity = 1.0f;
+
+	public static bool HighlightSelection = true;
+
+	public static int TimeoutSeconds = 60;
+
+	public static bool SortItems = true;
+
+	public static string Separator = string.Empty;
+
+	public static string Footer = string.Empty;
+
+	public static string Header = string.Empty;
+
+	public static bool ShowBorder = false;
+
+	public static string Filter = string.Empty;
+
+	public static bool UseCache = false;
+
+	public static bool ConfirmDelete = true;
+
+	public static string Template = string.Empty;
+
+	public static bool IsBusy = false;
+
+	public static bool IsDirty = false;
+
+	public static bool IsExpanded = false;
+
+	public static bool IsPinned = false;
+
+	public static bool IsHidden = false;
+
+	public static bool IsSelected = false;
+
+	public static bool IsVisible = false;
+
+	public static bool IsModified = false;
+
+	public static bool IsLoaded = false;
+
+	public static bool IsRunning = false;
+
+	public static bool IsConnected = false;
+
+	public static bool IsClosing = false;
+
+	public static bool IsReloading = false;
+
+	public static bool IsSaving = false;
+
+	public static bool IsPaused = false;
+
+	/// <summary>
+	/// Read from the string resources during type initialization; an exception there surfaces as
+	/// TypeInitializationException on first access to any AppConfig member.
+	/// </summary>
+	public static string ServerName = ResourceStrings.GetString(-838978957);
+
+	public static string Culture = string.Empty;
+
+	public static bool EnableLogging = true;
+
+	public static bool ShowStatusBar = false;
+
+	public static bool ShowLineNumbers = false;
+
+	public static string Language = string.Empty;
+
+	public static bool AllowResize = true;
+
+	public static bool UseDarkTheme = true;
+
+	public static bool CheckUpdates = true;
+
+	public static bool ShowTooltips = true;
+
+	public static bool AutoRefresh = true;
+
+	public static bool ForceUpdate = false;
+
+	public static string LastError = string.Empty;
+
+	public static bool RememberLogin = false;
+
+	public static bool ExitOnClose = false;
+
+	public static string Note = string.Empty;
+
+	/// <summary>
+	/// Created at type initialization, so it starts empty rather than null.
+	/// </summary>
+	public static Dictionary<string, bool> Flags = new Dictionary<string, bool>();
+
+	public static string BasePath = string.Empty;
+
+	/// <summary>
+	/// Unsigned, so subtracting past zero wraps to a huge value in unchecked code instead of going
+	/// negative.
+	/// </summary>
+	public static ulong ByteCount = 0uL;
+
+	public static string OutputDirectory = string.Empty;
+
+	public static string InputDirectory = string.Empty;
+
+	public static string TempDirectory = string.Empty;
+
+	public static string LogFile = string.Empty;
+
+	/// <summary>
+	/// Starts at -1, below any valid zero-based index.
+	/// </summary>
+	public static int SelectedIndex = -1;
+
+	public static Priority TaskPriority = Priority.FFT;
+
+	public static bool ShowSplash = true;
+
+	public static bool IsOffline = false;
+
+	public static bool UseProxy = false;
+
+	public static int ThreadCount = 1;
+
+	public static int ErrorCount = 0;
+
+	public static int RetryAttempts = 0;
+
+	public static bool IsCompressed = false;
+
+	public static long StartTicks = 0L;
+
+	public static long ElapsedTicks = 0L;
+
+	public static bool ValidateInput = true;
+
+	public static int SelectionCount = 0;
+
+	/// <summary>
+	/// Starts empty, not null. The indexer returns a copy of the struct, so an edited entry must be
+	/// written back.
+	/// </summary>
+	public static List<ConfigEntry> Entries = new List<ConfigEntry>();
+
+	public static PortConnection Preferences = new PortConnection();
+
+	public static string BuildLabel = string.Empty;
+
+	public static string ProductName = string.Empty;
+
+	public static string CompanyName = string.Empty;
+
+	public static string AppDataPath = string.Empty;
+
+	public static int LastIndex = -1;
+
+	public static int CurrentIndex = -1;
+
+	public static string Tag = string.Empty;
+
+	/// <summary>
+	/// Both forms check this after InitializeComponent and skip their runtime styling when it is
+	/// true.
+	/// </summary>
+	public static bool IsDesignMode = false;
+
+	public static bool IsDemo = false;
+}

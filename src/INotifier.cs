@@ -1,0 +1,4 @@
+internal interface INotifier
+{
+    void Notify();
+}

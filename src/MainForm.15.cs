@@ -1,0 +1,256 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
+using System.Drawing.Imaging;
+using System.Linq;
+using System.Management;
+using System.Windows.Forms;
+using FTD2XX_NET;
+
+//Main Project form 
+public sealed partial class MainForm : Form
+{
+	/// <summary>
+	/// Value type, so copying a series copies every field; edits to a copy must be stored back into
+	/// its container to take effect. Samples is an array reference, so copies still share one
+	/// sample buffer.
+	/// </summary>
+	private struct DataSeries
+	{
+		public bool IsActive;
+
+		public string Title;
+
+		public double[] Samples;
+
+		public int SampleCount;
+
+		public double Total;
+
+		public float MinX;
+
+		public float MaxX;
+
+		public float MinY;
+
+		public float MaxY;
+
+		public float OffsetX;
+
+		public float OffsetY;
+
+		public float Scale;
+
+		public Color LineColor;
+
+		public int Rank;
+
+		public bool IsVisible;
+
+		public double Minimum;
+
+		public double Maximum;
+
+		public double Average;
+
+		public string Name;
+
+		public string Description;
+
+		public string Category;
+
+		public int Width;
+
+		public int Height;
+
+		public string Code;
+
+		public string FilePath;
+
+		public string Version;
+
+		public string Author;
+
+		public string Notes;
+
+		public string SourceName;
+
+		public string TargetName;
+
+		public string Comment;
+
+		public string Tag;
+
+		public string Status;
+
+		public string DisplayLabel;
+
+		public DateTime Created;
+	}
+
+	/// <summary>
+	/// Holds a caption together with the owning form so both can be passed on as one object.
+	/// </summary>
+	private sealed class CaptureState
+	{
+		public string Caption;
+
+		public MainForm Owner;
+	}
+
+	/// <summary>
+	/// Each small setter class holds one value and copies it onto one control of the form passed
+	/// in. The form is not stored in the object.
+	/// </summary>
+	private sealed class CheckboxBinder
+	{
+		public bool IsChecked;
+
+		internal void ApplyChecked(MainForm form)
+		{
+			form.normalizeCheck.Checked = this.IsChecked;
+		}
+	}
+
+	private sealed class IntValueSetter
+	{
+		public int Position;
+	}
+
+	/// <summary>
+	/// Stores a page index and its form so ReadPageRecord can be called later with no arguments.
+	/// </summary>
+	private sealed class IndexInvoker
+	{
+		public int Index;
+
+		public MainForm Target;
+
+		internal void InvokeTarget()
+		{
+			this.Target.ReadPageRecord(this.Index);
+		}
+	}
+
+	/// <summary>
+	/// All fields are static, so every MainForm instance shares the same actions; Instance is the
+	/// single shared object.
+	/// </summary>
+	[Serializable]
+	private sealed class ActionHolder
+	{
+		public static readonly ActionHolder Instance = new ActionHolder();
+
+		public static Action<MainForm> OnRefreshAction;
+
+		public static Action<MainForm> OnResetAction;
+
+		public static Action<MainForm> OnSaveAction;
+
+		public static Action<MainForm> OnLoadAction;
+
+		public static Action<MainForm> OnClearAction;
+
+		public static Action<MainForm> OnApplyAction;
+
+		public static Action<MainForm> OnCloseAction;
+	}
+
+	private sealed class NumberSetter
+	{
+		public int Amount;
+
+		internal void ApplyAmount(MainForm form)
+		{
+			form.MaxValueInput.Value = this.Amount;
+		}
+	}
+
+	private sealed class LookupHolder
+	{
+		public string Filter;
+
+		public Func<string, IEnumerable<string>> Resolver;
+	}
+
+	private sealed class CheckedSetter
+	{
+		public bool IsEnabled;
+
+		internal void ApplyEnabled(MainForm form)
+		{
+			form.ConfirmCheckBox.Checked = this.IsEnabled;
+		}
+	}
+
+	private sealed class SerialReceiveContext
+	{
+		public string Prefix;
+
+		public MainForm Owner;
+	}
+
+	private sealed class FlagSetter
+	{
+		public bool IsVisible;
+
+		internal void ApplyVisible(MainForm form)
+		{
+			form.AutoStartCheckBox.Checked = this.IsVisible;
+		}
+	}
+
+	private sealed class FlagFormCapture
+	{
+		public bool IsSelected;
+
+		public MainForm Owner;
+	}
+
+	private sealed class CheckSetter
+	{
+		public bool IsChecked;
+
+		internal void ApplyCheckState(MainForm form)
+		{
+			form.CloseMenuItem.Checked = this.IsChecked;
+		}
+	}
+
+	private sealed class FlagHolder
+	{
+		public bool IsLocked;
+	}
+
+	/// <summary>
+	/// Shows a modal OK box owned by the given form with the stored text, title and icon.
+	/// </summary>
+	private sealed class MessageDisplay
+	{
+		public string MessageText;
+
+		public string MessageTitle;
+
+		public MessageBoxIcon MessageIcon;
+
+		internal void ShowMessage(MainForm form)
+		{
+			MessageBox.Show(form, this.MessageText, this.MessageTitle, MessageBoxButtons.OK, this.MessageIcon);
+		}
+	}
+
+	/// <summary>
+	/// Same signature as EventHandler.
+	/// </summary>
+	private delegate void EventCallback(object sender, EventArgs e);
+
+	/// <summary>
+	/// Polling is stopped first when this routine runs.
+	/// </summary>
+	private void StartupRoutine()
+	{
+		this.StopPolling();
+	}
+}

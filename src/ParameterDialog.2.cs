@@ -1,0 +1,103 @@
+using System;
+using System.Windows.Forms;
+
+
+/// <summary>
+/// Выбор диапазона частот (параметры сканирования)
+/// </summary>
+public sealed partial class ParameterDialog : Form  {
+    /// <summary>
+    /// Режим (набор параметров), который редактируется
+    /// </summary>
+    private AppConfig.ViewMode Ax;
+
+    /// <summary>
+    /// Конструктор
+    /// </summary>
+    public ParameterDialog(int ax)  {
+        InitializeComponent();
+
+        if (!AppConfig.IsDesignMode)  {
+            this.BackColor = System.Drawing.Color.FromArgb(240, 240, 240);
+            AppConfig.FormChange(Controls);
+        }
+
+        // ax is cast without a range check. Any value other than A1 edits Header.
+        Ax = (AppConfig.ViewMode)ax;
+    }
+
+    
+    /// <summary>
+    /// Обработчик события - загрузка формы
+    /// </summary>
+    private void FormVectorParametrs_Load(object sender, EventArgs e)  {
+        if (Ax == AppConfig.ViewMode.A1)  {
+            // An empty setting leaves every field at its default.
+            if (AppConfig.Filter.Length > 0)  {
+                // The stored string must hold at least six numbers separated by comma or
+                // semicolon, in the order time 1, time 2, start 1, start 2, stop 1, stop 2. Fewer
+                // parts throw IndexOutOfRangeException. Text that Convert.ToDecimal cannot parse
+                // in the current culture throws, and so does a value above 0.9999.
+                string[] array = AppConfig.Filter.Split(new char[] { ',', ';' });
+                p11.Value = System.Convert.ToDecimal(array[0]);
+                p12.Value = System.Convert.ToDecimal(array[1]);
+                p21.Value = System.Convert.ToDecimal(array[2]);
+                p22.Value = System.Convert.ToDecimal(array[3]);
+                p31.Value = System.Convert.ToDecimal(array[4]);
+                p32.Value = System.Convert.ToDecimal(array[5]);
+            }
+        } else { 
+            if (AppConfig.Header.Length > 0)  {
+                string[] array = AppConfig.Header.Split(new char[] { ',', ';' });
+                p11.Value = System.Convert.ToDecimal(array[0]);
+                p12.Value = System.Convert.ToDecimal(array[1]);
+                p21.Value = System.Convert.ToDecimal(array[2]);
+                p22.Value = System.Convert.ToDecimal(array[3]);
+                p31.Value = System.Convert.ToDecimal(array[4]);
+                p32.Value = System.Convert.ToDecimal(array[5]);
+            }
+        }
+    }
+
+
+    /// <summary>
+    /// Обработчик события - Нажали кнопку <OK>
+    /// </summary>
+    private void Ok_Click(object sender, EventArgs e)  {
+        if (Ax == AppConfig.ViewMode.A1)  {
+            // This is written in the same order Load reads it, separated by commas. Changing only
+            // one side shifts the fields.
+            AppConfig.Filter = AppConfig.ConvertPointZpt(p11.Value.ToString()) + @"," + AppConfig.ConvertPointZpt(p12.Value.ToString()) + "," +
+                            AppConfig.ConvertPointZpt(p21.Value.ToString()) + @"," + AppConfig.ConvertPointZpt(p22.Value.ToString()) + "," +
+                            AppConfig.ConvertPointZpt(p31.Value.ToString()) + @"," + AppConfig.ConvertPointZpt(p32.Value.ToString());
+        } else  {
+            AppConfig.Header = AppConfig.ConvertPointZpt(p11.Value.ToString()) + @"," + AppConfig.ConvertPointZpt(p12.Value.ToString()) + "," +
+                            AppConfig.ConvertPointZpt(p21.Value.ToString()) + @"," + AppConfig.ConvertPointZpt(p22.Value.ToString()) + "," +
+                            AppConfig.ConvertPointZpt(p31.Value.ToString()) + @"," + AppConfig.ConvertPointZpt(p32.Value.ToString());
+        }
+        // Ok has no DialogResult of its own, so this line is what closes the modal dialog with OK.
+        DialogResult = DialogResult.OK;
+    }
+
+
+    /// <summary>
+    /// Обработчик события - нажали на клавишу ESC
+    /// </summary>
+    private void FormVectorParametrs_KeyUp(object sender, KeyEventArgs e)  {
+        if (!this.Enabled || !KeyPreview) return;
+        // Escape also triggers CancelButton, and both paths give Cancel.
+        if (e.KeyCode == Keys.Escape) DialogResult = DialogResult.Cancel;
+    }
+
+
+    /// <summary>
+    /// Освобождает занятые формой ресурсы
+    /// </summary>
+    /// <param name="disposing">Надо ли освобождать неуправляемые ресурсы</param>
+    protected override void Dispose(bool disposing)  {
+        if (disposing && (components != null))  {
+            components.Dispose();
+        }
+        base.Dispose(disposing);
+    }
+}

@@ -1,0 +1,1 @@
+public delegate void ServerEventHandler(object sender, RangeChangedEventArgs e);

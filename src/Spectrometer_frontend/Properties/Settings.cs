@@ -1,0 +1,12 @@
+namespace Spectrometer_frontend.Properties;
+
+[global::System.CodeDom.Compiler.GeneratedCode("Microsoft.VisualStudio.Editors.SettingsDesigner.SettingsSingleFileGenerator", "14.0.0.0")]
+internal sealed class Settings : global::System.Configuration.ApplicationSettingsBase
+{
+	private static Settings defaultInstance = (Settings)global::System.Configuration.ApplicationSettingsBase.Synchronized((global::System.Configuration.ApplicationSettingsBase)new Settings());
+
+	public static Settings GetInstance()
+	{
+		return global::Spectrometer_frontend.Properties.Settings.defaultInstance;
+	}
+}
