@@ -62,6 +62,13 @@ public sealed partial class AnimatedPanel : UserControl
     private int indicatorHeight = 100;
     private System.Windows.Forms.Timer animationTimer = new System.Windows.Forms.Timer();
     private bool autoCenter = true;
+    private bool circular = true;
+    private int stepCount = 12;
+
+    public enum DisplayMode
+    {
+        Dots
+    }
 
     public AnimatedPanel()
     {
@@ -113,6 +120,294 @@ public sealed partial class AnimatedPanel : UserControl
             needsRebuild = true;
         }
         DrawFrame();
+    }
+
+    private void InitializeComponent()
+    {
+        components = new Container();
+        AutoScaleMode = AutoScaleMode.Font;
+        Name = nameof(AnimatedPanel);
+    }
+
+    public void SetAnchorStyle(AnchorStyles anchor)
+    {
+        savedAnchor = anchor;
+        Anchor = anchor;
+    }
+
+    public void SetScrollMargin(Size margin)
+    {
+        savedAutoScrollMargin = margin;
+        AutoScrollMargin = margin;
+    }
+
+    public void SetScrollMinSize(Size size)
+    {
+        savedAutoScrollMinSize = size;
+        AutoScrollMinSize = size;
+    }
+
+    public void SetSizeMode(AutoSizeMode mode)
+    {
+        savedAutoSizeMode = mode;
+        AutoSizeMode = mode;
+    }
+
+    /// <summary>Frames the tip text with a border.</summary>
+    public void SetShowBorder(bool show)
+    {
+        savedBorderStyle = show ? BorderStyle.FixedSingle : BorderStyle.None;
+        needsRebuild = true;
+    }
+
+    /// <summary>Runs the dots on an ellipse around the target; otherwise on its rectangle.</summary>
+    public void SetCircular(bool on)
+    {
+        circular = on;
+        needsRebuild = true;
+    }
+
+    public void SetIndicatorColor(Color color)
+    {
+        indicatorColor = color;
+        needsRebuild = true;
+    }
+
+    public void SetInnerColor(Color color)
+    {
+        panelColor = color;
+        needsRebuild = true;
+    }
+
+    public void SetSpokeWidth(int width)
+    {
+        lineWidth = width;
+        needsRebuild = true;
+    }
+
+    public void SetLabelFont(Font font)
+    {
+        textFont = font;
+        needsRebuild = true;
+    }
+
+    public void SetLabelColor(Color color)
+    {
+        textColor = color;
+        needsRebuild = true;
+    }
+
+    public void SetLabelOffset(Point labelOffset)
+    {
+        offset = labelOffset;
+        needsRebuild = true;
+    }
+
+    public void SetLabelText(string text)
+    {
+        labelText = text;
+        needsRebuild = true;
+    }
+
+    /// <summary>Milliseconds between two animation steps.</summary>
+    public void SetInterval(int interval)
+    {
+        animationTimer.Interval = interval;
+    }
+
+    /// <summary>Number of dots on the ring, one lit per step.</summary>
+    public void SetStepCount(int count)
+    {
+        stepCount = Math.Max(1, count);
+        frameIndex %= stepCount;
+        needsRebuild = true;
+    }
+
+    public void EnableAnimation(bool on)
+    {
+        animationTimer.Enabled = on;
+    }
+
+    /// <summary>With transparency on, only the dots and the tip show; the rest shows the parent.</summary>
+    public void UpdateTransparency(bool on)
+    {
+        isTransparent = on;
+        needsRebuild = true;
+        Invalidate();
+    }
+
+    /// <summary>Rebuilds the frame when the panel has moved or changed size since the last one.</summary>
+    private void UpdateTransparency()
+    {
+        if (Location != lastPosition || ClientRectangle != clientBounds)
+        {
+            lastPosition = Location;
+            clientBounds = ClientRectangle;
+            needsRebuild = true;
+        }
+    }
+
+    /// <summary>Sets the tip text.</summary>
+    public void cbs(string text)
+    {
+        SetLabelText(text);
+        if (Visible)
+        {
+            Invalidate();
+        }
+    }
+
+    /// <summary>
+    /// Points at the rectangle at location (form coordinates) of the given size: the ring of dots
+    /// runs around it and the tip text stands below it. The panel comes to the front, shows and runs.
+    /// </summary>
+    public void cbs(Point location, int width, int height)
+    {
+        int margin = DotSize() + 4;
+        indicatorWidth = width + 2 * margin;
+        indicatorHeight = height + 2 * margin;
+        Size label = LabelSize();
+        int panelWidth = Math.Max(indicatorWidth, label.Width + Math.Abs(offset.X));
+        Bounds = new Rectangle(location.X - margin - (panelWidth - indicatorWidth) / 2, location.Y - margin, panelWidth, indicatorHeight + label.Height + Math.Abs(offset.Y));
+        center = new Point(Width / 2, indicatorHeight / 2);
+        needsRebuild = true;
+        BringToFront();
+        Visible = true;
+        EnableAnimation(true);
+        Invalidate();
+    }
+
+    /// <summary>Stops the animation and hides the pointer.</summary>
+    public void cbv()
+    {
+        EnableAnimation(false);
+        Visible = false;
+    }
+
+    private int DotSize()
+    {
+        return 2 * lineWidth + 2;
+    }
+
+    private Size LabelSize()
+    {
+        if (!showText || string.IsNullOrEmpty(labelText))
+        {
+            return Size.Empty;
+        }
+        Size text = TextRenderer.MeasureText(labelText, textFont);
+        return new Size(text.Width + 8, text.Height + 4);
+    }
+
+    private PointF DotPosition(int index)
+    {
+        double angle = 2 * Math.PI * index / stepCount - Math.PI / 2;
+        float rx = (indicatorWidth - DotSize()) / 2f;
+        float ry = (indicatorHeight - DotSize()) / 2f;
+        float x = (float)Math.Cos(angle);
+        float y = (float)Math.Sin(angle);
+        if (!circular)
+        {
+            // Projects the ellipse point onto the rectangle around it.
+            float scale = 1f / Math.Max(Math.Abs(x), Math.Abs(y));
+            x *= scale;
+            y *= scale;
+        }
+        return new PointF(center.X + x * rx, center.Y + y * ry);
+    }
+
+    private Rectangle LabelBounds()
+    {
+        Size label = LabelSize();
+        return new Rectangle(center.X - label.Width / 2 + offset.X, indicatorHeight + offset.Y, label.Width, label.Height);
+    }
+
+    /// <summary>
+    /// Draws the ring of dots, the lit one in indicatorColor and the others fading behind it, and
+    /// the tip text on an indicatorColor box below the ring.
+    /// </summary>
+    private void DrawFrame()
+    {
+        if (Width <= 0 || Height <= 0)
+        {
+            return;
+        }
+        int dot = DotSize();
+        if (needsRebuild || frameBitmap == null)
+        {
+            frameBitmap?.Dispose();
+            bufferBitmap?.Dispose();
+            frameBitmap = new Bitmap(Width, Height);
+            bufferBitmap = new Bitmap(Width, Height);
+            Rectangle label = LabelBounds();
+            using (Graphics graphics = Graphics.FromImage(frameBitmap))
+            {
+                graphics.Clear(panelColor);
+                if (!label.IsEmpty)
+                {
+                    using (SolidBrush brush = new SolidBrush(indicatorColor))
+                    {
+                        graphics.FillRectangle(brush, label);
+                    }
+                    if (savedBorderStyle != BorderStyle.None)
+                    {
+                        graphics.DrawRectangle(Pens.Black, label.X, label.Y, label.Width - 1, label.Height - 1);
+                    }
+                    TextRenderer.DrawText(graphics, labelText, textFont, label, textColor, TextFormatFlags.HorizontalCenter | TextFormatFlags.VerticalCenter);
+                }
+            }
+            if (isTransparent)
+            {
+                Region shape = new Region(label);
+                for (int i = 0; i < stepCount; i++)
+                {
+                    PointF p = DotPosition(i);
+                    shape.Union(new Rectangle((int)(p.X - dot / 2f), (int)(p.Y - dot / 2f), dot + 1, dot + 1));
+                }
+                Region = shape;
+            }
+            else
+            {
+                Region = null;
+            }
+            needsRebuild = false;
+        }
+        using (Graphics graphics = Graphics.FromImage(bufferBitmap))
+        {
+            graphics.DrawImageUnscaled(frameBitmap, 0, 0);
+            graphics.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.AntiAlias;
+            for (int i = 0; i < stepCount; i++)
+            {
+                int age = (frameIndex - i + stepCount) % stepCount;
+                int alpha = Math.Max(40, 255 - age * 255 / Math.Max(1, Math.Min(stepCount, 12)));
+                PointF p = DotPosition(i);
+                using (SolidBrush brush = new SolidBrush(Color.FromArgb(alpha, indicatorColor)))
+                {
+                    graphics.FillEllipse(brush, p.X - dot / 2f, p.Y - dot / 2f, dot, dot);
+                }
+            }
+        }
+        using (Graphics graphics = CreateGraphics())
+        {
+            graphics.DrawImageUnscaled(bufferBitmap, 0, 0);
+        }
+    }
+
+    private void AnimatedPanel_Resize(object sender, EventArgs e)
+    {
+        clientBounds = ClientRectangle;
+        if (autoCenter)
+        {
+            center = new Point(Width / 2, indicatorHeight / 2);
+        }
+        needsRebuild = true;
+        Invalidate();
+    }
+
+    private void AnimationTimer_Tick(object sender, EventArgs e)
+    {
+        frameIndex = (frameIndex + 1) % stepCount;
+        Invalidate();
     }
 
     protected override void Dispose(bool disposing)

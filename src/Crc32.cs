@@ -42,6 +42,18 @@ public sealed partial class Crc32  {
 
 
     /// <summary>
+    /// Entry of the reflected CRC-32 table (polynomial 0xEDB88320) for one byte value
+    /// </summary>
+    private static uint ComputeTableEntry(int index)  {
+        uint entry = (uint)index;
+        for (int bit = 0; bit < 8; bit++)  {
+            entry = (entry & 1) != 0 ? (entry >> 1) ^ 0xEDB88320u : entry >> 1;
+        }
+        return entry;
+    }
+
+
+    /// <summary>
     /// Добавляет одно значение к контрольной сумме
     /// </summary>
     private uint UpdateChecksum<T>(uint checksum, T value)  {

@@ -65,6 +65,14 @@ using System.Windows.Forms;
             public float DY;
         }
 
+        /// <summary>
+        /// The picture a particle shows: an index into bitmaps.
+        /// </summary>
+        private enum cv
+        {
+            Spark = 0
+        }
+
  
 
         private List<Bitmap> bitmaps = new List<Bitmap>();
@@ -96,6 +104,44 @@ using System.Windows.Forms;
         public DemoForm()
         {
             this.aoj();
+        }
+
+        private void aoj()
+        {
+            this.components = new Container();
+            this.infoGroupBox = new GroupBox();
+            this.titleLabel = new Label();
+            this.startButton = new Button();
+            this.label1 = new Label();
+            this.label2 = new Label();
+            this.label3 = new Label();
+            this.label4 = new Label();
+            this.label5 = new Label();
+            this.label6 = new Label();
+            this.infoGroupBox.SuspendLayout();
+            this.SuspendLayout();
+            Label[] labels = { this.label1, this.label2, this.label3, this.label4, this.label5, this.label6 };
+            for (int i = 0; i < labels.Length; i++)
+            {
+                labels[i].AutoSize = true;
+                labels[i].Location = new Point(12, 48 + i * 20);
+                this.infoGroupBox.Controls.Add(labels[i]);
+            }
+            this.titleLabel.AutoSize = true;
+            this.titleLabel.Location = new Point(12, 20);
+            this.startButton.Location = new Point(12, 176);
+            this.startButton.Size = new Size(100, 25);
+            this.infoGroupBox.Controls.Add(this.titleLabel);
+            this.infoGroupBox.Controls.Add(this.startButton);
+            this.infoGroupBox.Dock = DockStyle.Right;
+            this.infoGroupBox.Width = 200;
+            this.ClientSize = new Size(640, 480);
+            this.Controls.Add(this.infoGroupBox);
+            this.DoubleBuffered = true;
+            this.KeyPreview = true;
+            this.infoGroupBox.ResumeLayout(false);
+            this.infoGroupBox.PerformLayout();
+            this.ResumeLayout(false);
         }
 
         protected override void Dispose(bool disposing)

@@ -2202,7 +2202,7 @@ public sealed partial class MainForm : Form
         this.dataSource.SetCircular(true);
         this.dataSource.Location = new System.Drawing.Point(559, 413);
         this.dataSource.Margin = new System.Windows.Forms.Padding(5);
-        this.dataSource.SetSpokeColor(Color.Orange);
+        this.dataSource.SetIndicatorColor(Color.Orange);
         this.dataSource.SetInnerColor(Color.White);
         this.dataSource.SetSpokeWidth(3);
         this.dataSource.SetLabelFont(new System.Drawing.Font(ResourceStrings.Get(-838976947), 11.25F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(0))));
@@ -2213,7 +2213,7 @@ public sealed partial class MainForm : Form
         this.dataSource.Name = ResourceStrings.Get(-838953784);
         this.dataSource.Size = new System.Drawing.Size(50, 52);
         this.dataSource.SetStepCount(47);
-        this.dataSource.SetRunning(false);
+        this.dataSource.EnableAnimation(false);
         this.dataSource.Visible = false;
         // 
         // MainForm

@@ -163,6 +163,16 @@ public sealed class RequestServer : IDisposable
 	}
     }
 
+    /// <summary>
+    /// One receive: the client socket (adc), its buffer (ada) and the count received so far (adb).
+    /// </summary>
+    private sealed class ReceiveState
+    {
+	public byte[] ada = new byte[10240];
+	public int adb;
+	public Socket adc;
+    }
+
     private bool Receive(Socket socket, out byte[] buffer, out int length)
     {
 	ReceiveState state = new ReceiveState();

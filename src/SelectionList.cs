@@ -20,7 +20,7 @@ public sealed class SelectionList : UserControl
 	private Color _ItemForeColorNormal = SystemColors.ControlText;
 	private Color _ItemForeColorHover = Color.White;
 	private Color _ItemForeColorSelected = Color.White;
-	private Font _ItemFont = new Font(My_Modern.Settings.Default.SpecFontName, 8.25f);
+	private Font _ItemFont = new Font(Spectrometer_frontend.Properties.Settings.GetInstance().SpecFontName, 8.25f);
 	private Cursor _ItemCursor = Cursors.Hand;
 	private int _Selected = -1;
 

@@ -1,3 +1,4 @@
+using System;
 using System.ComponentModel;
 using System.Drawing;
 using System.Drawing.Drawing2D;
@@ -185,6 +186,67 @@ public sealed partial class ShadowedLabel : Label
 				}
 			}
 		}
+	}
+
+	public enum ShadowPosition
+	{
+		Left,
+		Right,
+		Top,
+		Bottom
+	}
+
+	public enum ShadowStyle
+	{
+		Solid,
+		Soft
+	}
+
+	private void InitializeComponent()
+	{
+		this.components = new Container();
+	}
+
+	private void UpdateShadow(object sender, EventArgs e)
+	{
+		this.UpdateShadow();
+	}
+
+	/// <summary>
+	/// Rebuilds the shadow at client size: the text at its unpadded place in shadowColor, drawn
+	/// shadowDepth times towards shadowEdgeColor when the style is Soft. OnPaint pads the real text
+	/// away from the shadow side, so the shadow shows there.
+	/// </summary>
+	private void UpdateShadow()
+	{
+		if (!this.shadowDirty && this.shadowBitmap != null && this.lastBounds == base.ClientRectangle)
+		{
+			return;
+		}
+		Size size = new Size(Math.Max(1, base.ClientRectangle.Width), Math.Max(1, base.ClientRectangle.Height));
+		this.shadowBitmap?.Dispose();
+		this.shadowBitmap = new Bitmap(size.Width, size.Height);
+		using (Graphics graphics = Graphics.FromImage(this.shadowBitmap))
+		{
+			graphics.TextRenderingHint = TextRenderingHint.AntiAlias;
+			SizeF textSize = graphics.MeasureString(this.Text, this.textFont);
+			PointF origin = new PointF(base.Padding.Left, (size.Height - textSize.Height) / 2f);
+			int layers = this.shadowStyle == ShadowedLabel.ShadowStyle.Soft ? Math.Max(1, this.shadowDepth) : 1;
+			for (int layer = layers - 1; layer >= 0; layer--)
+			{
+				float share = layers == 1 ? 0f : (float)layer / (layers - 1);
+				Color color = Color.FromArgb(
+					(int)(this.shadowColor.R + (this.shadowEdgeColor.R - this.shadowColor.R) * share),
+					(int)(this.shadowColor.G + (this.shadowEdgeColor.G - this.shadowColor.G) * share),
+					(int)(this.shadowColor.B + (this.shadowEdgeColor.B - this.shadowColor.B) * share));
+				using (SolidBrush brush = new SolidBrush(color))
+				{
+					graphics.DrawString(this.Text, this.textFont, brush, origin.X + layer, origin.Y + layer);
+				}
+			}
+		}
+		this.lastBounds = base.ClientRectangle;
+		this.shadowDirty = false;
 	}
 
 	protected override void Dispose(bool disposing)

@@ -9,4 +9,12 @@ internal sealed class Settings : global::System.Configuration.ApplicationSetting
 	{
 		return global::Spectrometer_frontend.Properties.Settings.defaultInstance;
 	}
+
+	[global::System.Configuration.UserScopedSetting]
+	[global::System.Configuration.DefaultSettingValue("Microsoft Sans Serif")]
+	public string SpecFontName
+	{
+		get { return (string)this["SpecFontName"]; }
+		set { this["SpecFontName"] = value; }
+	}
 }
