@@ -120,7 +120,7 @@ public sealed partial class MainForm : Form {
 		this.Cursor = Cursors.Default;
 	}
 	bool LoadFile(string port) {
-		if(AppConfig.Entries[selectedIndex].Kind == ResourceStrings.Get(-838964620)) {
+		if(AppConfig.Entries[selectedIndex].Comment == ResourceStrings.Get(-838964620)) {
 			MessageBox.Show(this, ResourceStrings.Get(-838942870), ResourceStrings.Get(-838979145), MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
 			return false;
 		}
@@ -137,7 +137,7 @@ public sealed partial class MainForm : Form {
 		string reply = string.Empty;
 		// The query reply becomes the build label and the recent-list entry, so a recent item
 		// holds this reply rather than the port string typed in.
-		if(!AppConfig.Transfer(ref AppConfig.Preferences, ResourceStrings.Get(-838964032), ref reply, 150)) {
+		if(!AppConfig.SendCommand(ref AppConfig.Preferences, ResourceStrings.Get(-838964032), ref reply, 150)) {
 			MessageBox.Show(this, ResourceStrings.Get(-838942847) + reply + ResourceStrings.Get(-838943154) + Environment.NewLine + ResourceStrings.Get(-838942721) + AppConfig.CurrentIndex + ResourceStrings.Get(-838942803), ResourceStrings.Get(-838966231), MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
 			AppConfig.ClosePort(ref AppConfig.Preferences);
 			return false;

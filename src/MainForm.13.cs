@@ -163,10 +163,10 @@ public sealed partial class MainForm : Form
     /// </summary>
     private void SuspendRefresh()
     {
-        // In design mode the poll refresh is switched through AppConfig.Preferences.bti instead of
+        // In design mode the poll refresh is switched through SetDataReceivedEnabled instead of
         // pollTimer, and ResumeRefresh must mirror this branch exactly.
         if (AppConfig.IsDesignMode)
-            AppConfig.Preferences.bti(false);
+            AppConfig.Preferences.SetDataReceivedEnabled(false);
         else
             pollTimer.Enabled = false;
         // autoTimer is only switched off while the box is checked, because ResumeRefresh only
@@ -189,7 +189,7 @@ public sealed partial class MainForm : Form
         {
             autoTimer.Enabled = true;
             if (AppConfig.IsDesignMode)
-                AppConfig.Preferences.bti(true);
+                AppConfig.Preferences.SetDataReceivedEnabled(true);
             else
                 pollTimer.Enabled = true;
         }

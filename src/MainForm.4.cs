@@ -32,7 +32,7 @@ sealed partial class MainForm : Form
                 autoTimer.Enabled = false;
                 if (AppConfig.IsDesignMode)
                 {
-                    AppConfig.Preferences.bti(false);
+                    AppConfig.Preferences.SetDataReceivedEnabled(false);
                 }
                 else
                 {
@@ -43,9 +43,9 @@ sealed partial class MainForm : Form
             {
                 PollTimer.Stop();
             }
-            AppConfig.cjv(ref AppConfig.Preferences);
+            AppConfig.StopDevice(ref AppConfig.Preferences);
             recentFiles.Clear();
-            AppConfig.Preferences.btk();
+            AppConfig.Preferences.ClosePort();
             chartReady = false;
             AppConfig.AppDataPath = string.Empty;
             ToolPanel.byq();

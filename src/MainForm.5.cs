@@ -154,7 +154,7 @@ public sealed partial class MainForm : Form
 				{
 					// The grating number is sent as two digits, e.g. 3 gives "g03". RetryCount is
 					// updated only on success, so a failed set is tried again on the next run.
-					if (!AppConfig.Query(ref AppConfig.Preferences, "g" + MaxValueInput.Value.ToString("00"), ref response, 1200))
+					if (!AppConfig.SendCommand(ref AppConfig.Preferences, "g" + MaxValueInput.Value.ToString("00"), ref response, 1200))
 					{
 						MessageBox.Show(this, "Grating couldn't be set.\r\nPlease verify your connection to the spectrometer.", "Device Error", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
 						isPaused = true;
@@ -369,7 +369,7 @@ public sealed partial class MainForm : Form
 				{
 					// Sent after every pass when AutoStartCheckBox is checked; qlof is sent once
 					// when the run ends.
-					AppConfig.Query(ref AppConfig.Preferences, "qlon", ref response, 1200);
+					AppConfig.SendCommand(ref AppConfig.Preferences, "qlon", ref response, 1200);
 				}
 				// Evaluate device response
 				if (!isPaused)
@@ -703,7 +703,7 @@ public sealed partial class MainForm : Form
 					}
 					// A failed query leaves the main loop, skipping the remaining queries and the
 					// log row.
-					if (!AppConfig.Query(ref AppConfig.Preferences, "ax?", ref response, 1200))
+					if (!AppConfig.SendCommand(ref AppConfig.Preferences, "ax?", ref response, 1200))
 					{
 						MessageBox.Show(this, "Please check the spectrometer is turned on or the cable is attached.", "Device Error", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
 						isPaused = true;
@@ -768,7 +768,7 @@ public sealed partial class MainForm : Form
 					{
 						SidePanel.AppendLog("bx?", false);
 					}
-					if (!AppConfig.Query(ref AppConfig.Preferences, "bx?", ref response, 1200))
+					if (!AppConfig.SendCommand(ref AppConfig.Preferences, "bx?", ref response, 1200))
 					{
 						MessageBox.Show(this, "Error checking boxcar mode.", "Device Error", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
 						isPaused = true;
@@ -804,7 +804,7 @@ public sealed partial class MainForm : Form
 					{
 						SidePanel.AppendLog("af?", false);
 					}
-					if (!AppConfig.Query(ref AppConfig.Preferences, "af?", ref response, 4200))
+					if (!AppConfig.SendCommand(ref AppConfig.Preferences, "af?", ref response, 4200))
 					{
 						MessageBox.Show(this, "Error checking automatic filter mode.", "Device Error", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
 						isPaused = true;
@@ -846,7 +846,7 @@ public sealed partial class MainForm : Form
 					{
 						SidePanel.AppendLog(command, false);
 					}
-					if (!AppConfig.Query(ref AppConfig.Preferences, command, ref response, 1500))
+					if (!AppConfig.SendCommand(ref AppConfig.Preferences, command, ref response, 1500))
 					{
 						MessageBox.Show(this, "Integration time couldn't be confirmed.\r\nCommand Error: " + command, "Device Error", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
 						isPaused = true;
@@ -878,7 +878,7 @@ public sealed partial class MainForm : Form
 					{
 						SidePanel.AppendLog(command, false);
 					}
-					if (!AppConfig.Query(ref AppConfig.Preferences, command, ref response, 1500))
+					if (!AppConfig.SendCommand(ref AppConfig.Preferences, command, ref response, 1500))
 					{
 						MessageBox.Show(this, "Integration time couldn't be confirmed.\r\nCommand Error: " + command, "Device Error", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
 						isPaused = true;
@@ -910,7 +910,7 @@ public sealed partial class MainForm : Form
 					{
 						SidePanel.AppendLog("yi?", false);
 					}
-					if (!AppConfig.Query(ref AppConfig.Preferences, "yi?", ref response, 1500))
+					if (!AppConfig.SendCommand(ref AppConfig.Preferences, "yi?", ref response, 1500))
 					{
 						MessageBox.Show(this, "Spectrometer did not respond.\r\nPlease review the connection to the spectrometer.", "Device Error", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
 						isPaused = true;
@@ -954,7 +954,7 @@ public sealed partial class MainForm : Form
 					{
 						SidePanel.AppendLog("lt?", false);
 					}
-					if (!AppConfig.Query(ref AppConfig.Preferences, "lt?", ref response, 1200))
+					if (!AppConfig.SendCommand(ref AppConfig.Preferences, "lt?", ref response, 1200))
 					{
 						MessageBox.Show(this, "CPU device temperature unknown.\r\nPlease verify your connection to the spectrometer.", "Device Error", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
 						isPaused = true;
@@ -990,7 +990,7 @@ public sealed partial class MainForm : Form
 					{
 						SidePanel.AppendLog("qe0?", false);
 					}
-					if (!AppConfig.Query(ref AppConfig.Preferences, "qe0?", ref response, 2500))
+					if (!AppConfig.SendCommand(ref AppConfig.Preferences, "qe0?", ref response, 2500))
 					{
 						MessageBox.Show(this, "eQE inversion failed.\r\nPlease verify your connection to the spectrometer.", "Device Error", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
 						isPaused = true;
@@ -1029,7 +1029,7 @@ public sealed partial class MainForm : Form
 					{
 						SidePanel.AppendLog("qe02?", false);
 					}
-					if (!AppConfig.Query(ref AppConfig.Preferences, "qe02?", ref response, 2500))
+					if (!AppConfig.SendCommand(ref AppConfig.Preferences, "qe02?", ref response, 2500))
 					{
 						MessageBox.Show(this, "eQE value readin failed.\r\nPlease verify your connection to the spectrometer.", "Device Error", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
 						isPaused = true;
@@ -1054,13 +1054,13 @@ public sealed partial class MainForm : Form
 					{
 						SidePanel.AppendLog("va?", false);
 					}
-					if (!AppConfig.Query(ref AppConfig.Preferences, "va?", ref response, 1200))
+					if (!AppConfig.SendCommand(ref AppConfig.Preferences, "va?", ref response, 1200))
 					{
 						if (AppConfig.DebugMode)
 						{
 							SidePanel.AppendLog("vq!", false);
 						}
-						if (!AppConfig.Query(ref AppConfig.Preferences, "vq!", ref response, 1200))
+						if (!AppConfig.SendCommand(ref AppConfig.Preferences, "vq!", ref response, 1200))
 						{
 							MessageBox.Show(this, "Math average format is unknown.\r\nPlease verify your connection to the spectrometer.", "Device Error", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
 							isPaused = true;
@@ -1101,7 +1101,7 @@ public sealed partial class MainForm : Form
 						SidePanel.AppendLog("as?", false);
 					}
 					// A failure here does not stop the run; the field keeps "-".
-					if (AppConfig.Query(ref AppConfig.Preferences, "as?", ref response, 1200))
+					if (AppConfig.SendCommand(ref AppConfig.Preferences, "as?", ref response, 1200))
 					{
 						if (AppConfig.DebugMode)
 						{
@@ -1531,7 +1531,7 @@ public sealed partial class MainForm : Form
 		cancelButton.Visible = false;
 		if (AutoStartCheckBox.Checked)
 		{
-			AppConfig.Query(ref AppConfig.Preferences, "qlof", ref response, 1200);
+			AppConfig.SendCommand(ref AppConfig.Preferences, "qlof", ref response, 1200);
 			currentFile = string.Empty;
 			if (AppConfig.IsDesignMode)
 			{

@@ -22,7 +22,7 @@ public sealed partial class MainForm : Form
     private void PopulateSettingsGrid(string SettingsPath, bool InvalidateGrid)
     {
         FillHeaderColumn(SettingsPath);
-        if (AppConfig.CurrentView == ViewMode.Expert)
+        if (AppConfig.CurrentView == AppConfig.ViewMode.Expert)
             cellValues[rowIndexes[ResourceStrings.Get(-838963151)], 1] = ResourceStrings.Get(-838973878);
         else
             cellValues[rowIndexes[ResourceStrings.Get(-838963151)], 1] = ResourceStrings.Get(-838973878);
@@ -217,7 +217,7 @@ public sealed partial class MainForm : Form
         OpenMenuItem.Enabled = true;
         SaveMenuItem.Enabled = true;
         CloseMenuItem.Enabled = true;
-        if (AppConfig.CurrentView == ViewMode.Expert)
+        if (AppConfig.CurrentView == AppConfig.ViewMode.Expert)
             TerminalPanel.Enabled = true;
         else
             ViewPanel.Enabled = true;
@@ -995,7 +995,7 @@ public sealed partial class MainForm : Form
             }
             // Waits up to 500 ms for the reply. An Elapsed of 500 or more counts as no answer.
             PortConnection.ReadResult Result = AppConfig.Preferences.ReadResponse(500, 0, ResourceStrings.Get(-838979039), false);
-            if (Result.Elapsed >= 500)
+            if (Result.ElapsedMs >= 500)
             {
                 MessageBox.Show(this, ResourceStrings.Get(-838968020) + Environment.NewLine + ResourceStrings.Get(-838974999), ResourceStrings.Get(-838979145), MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                 KeyPreview = true;
@@ -1023,7 +1023,7 @@ public sealed partial class MainForm : Form
                 AppConfig.Preferences.SetDataReceivedEnabled(false);
             else
                 pollTimer.Enabled = false;
-            if (!AppConfig.SendAndConfirm(ref AppConfig.Preferences, ResourceStrings.Get(-838966607) + MaxValueInput.Value.ToString(ResourceStrings.Get(-838979244)), ref Response, 1200))
+            if (!AppConfig.SendCommand(ref AppConfig.Preferences, ResourceStrings.Get(-838966607) + MaxValueInput.Value.ToString(ResourceStrings.Get(-838979244)), ref Response, 1200))
                 MessageBox.Show(this, ResourceStrings.Get(-838966624), ResourceStrings.Get(-838979145), MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
             else
                 AppConfig.RetryCount = (int)MaxValueInput.Value;

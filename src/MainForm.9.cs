@@ -35,7 +35,7 @@ public sealed partial class MainForm : Form
 		result = AppConfig.Preferences.ReadResponse(400, 0, ResourceStrings.Get(-838983828), false);
 		// An elapsed time at or past the timeout means no reply came. Each failure path turns the
 		// form back on before returning.
-		if (result.Elapsed >= 400)
+		if (result.ElapsedMs >= 400)
 		{
 			MessageBox.Show(this, ResourceStrings.Get(-838968020) + Environment.NewLine + ResourceStrings.Get(-838974999), ResourceStrings.Get(-838979145), MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
 			KeyPreview = true;
@@ -59,7 +59,7 @@ public sealed partial class MainForm : Form
 			AppConfig.Preferences.SendCommand(ResourceStrings.Get(-838975229));
 
 		result = AppConfig.Preferences.ReadResponse(500, 0, ResourceStrings.Get(-838979039), false);
-		if (result.Elapsed >= 500)
+		if (result.ElapsedMs >= 500)
 		{
 			MessageBox.Show(this, ResourceStrings.Get(-838968020) + Environment.NewLine + ResourceStrings.Get(-838974999), ResourceStrings.Get(-838979145), MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
 			KeyPreview = true;
@@ -325,7 +325,7 @@ public sealed partial class MainForm : Form
 			// the next run.
 			if (AppConfig.RetryCount != (int)MaxValueInput.Value)
 			{
-				if (!AppConfig.TryExecute(ref AppConfig.Preferences, ResourceStrings.Get(-838966607) + MaxValueInput.Value.ToString(ResourceStrings.Get(-838979244)), ref text, 1200))
+				if (!AppConfig.SendCommand(ref AppConfig.Preferences, ResourceStrings.Get(-838966607) + MaxValueInput.Value.ToString(ResourceStrings.Get(-838979244)), ref text, 1200))
 				{
 					MessageBox.Show(this, ResourceStrings.Get(-838966624), ResourceStrings.Get(-838979145), MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
 					isPaused = true;
@@ -341,7 +341,7 @@ public sealed partial class MainForm : Form
 			do
 			{
 				ShowOverlay(true, ResourceStrings.Get(-838975366));
-				if (!AppConfig.PerformMeasurement(this, selectedValue))
+				if (!AppConfig.RunCalibration(this, selectedValue))
 				{
 					aborted = true;
 					break;
@@ -352,7 +352,7 @@ public sealed partial class MainForm : Form
 				{
 					AppConfig.Preferences.SendCommand(ResourceStrings.Get(-838975394));
 					response = AppConfig.Preferences.ReadResponse(14000, 0, ResourceStrings.Get(-838979039), false);
-					if (response.Matched || response.Elapsed > 14000)
+					if (response.Matched || response.ElapsedMs > 14000)
 					{
 						MessageBox.Show(this, ResourceStrings.Get(-838975416), ResourceStrings.Get(-838979145), MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
 						isPaused = true;
