@@ -14,7 +14,7 @@ public sealed partial class MainForm : Form
         int sample;
         DataSeries result;
         List<string> titles = new List<string>();
-        if (ToolPanel.coh(0))
+        if (ToolPanel.IsSeriesVisible(0))
             titles.Add(ResourceStrings.bpn(-838963059));
         int index;
         if (columnSpecs.Count > 0)
@@ -247,17 +247,17 @@ public sealed partial class MainForm : Form
                     }
                 }
             }
-            if (ToolPanel.cny() > 0)
+            if (ToolPanel.GetSeriesCount() > 0)
             {
-                ToolPanel.bym(values, scan.SampleCount, scan.Maximum, scan.Average, 0);
+                ToolPanel.UpdateSeries(values, scan.SampleCount, scan.Maximum, scan.Average, 0);
             }
             else
             {
-                ToolPanel.bym(values, scan.SampleCount, scan.Maximum, scan.Average, true, Color.Red, ResourceStrings.bpn(-838963059));
+                ToolPanel.AddSeries(values, scan.SampleCount, scan.Maximum, scan.Average, true, Color.Red, ResourceStrings.bpn(-838963059));
             }
-            if (!ToolPanel.coh(0))
+            if (!ToolPanel.IsSeriesVisible(0))
             {
-                ToolPanel.byn(0);
+                ToolPanel.ShowSeries(0);
             }
             // In ReadOnly mode with no columns, this runs addButton's click handler.
             if (AppConfig.ReadOnly && columnSpecs.Count == 0)
@@ -274,17 +274,17 @@ public sealed partial class MainForm : Form
             {
                 zeros[j] = 0;
             }
-            if (ToolPanel.cny() > 0)
+            if (ToolPanel.GetSeriesCount() > 0)
             {
-                ToolPanel.bym(zeros, scan.SampleCount, scan.Maximum, scan.Average, 0);
-                if (!ToolPanel.coh(0))
+                ToolPanel.UpdateSeries(zeros, scan.SampleCount, scan.Maximum, scan.Average, 0);
+                if (!ToolPanel.IsSeriesVisible(0))
                 {
-                    ToolPanel.byn(0);
+                    ToolPanel.ShowSeries(0);
                 }
             }
             else
             {
-                ToolPanel.bym(zeros, scan.SampleCount, scan.Maximum, scan.Average, true, Color.Red, ResourceStrings.bpn(-838963059));
+                ToolPanel.AddSeries(zeros, scan.SampleCount, scan.Maximum, scan.Average, true, Color.Red, ResourceStrings.bpn(-838963059));
             }
         }
         // In Absolute view this row shows the Y range; in any other view it shows the X range.
@@ -493,10 +493,10 @@ public sealed partial class MainForm : Form
                         interpolated[j] = interpolated[j] / peak;
                     }
                 }
-                ToolPanel.bym(interpolated, interpolated.Length, pendingColumns[frame].Maximum, pendingColumns[frame].Average, 0);
-                if (!ToolPanel.coh(0))
+                ToolPanel.UpdateSeries(interpolated, interpolated.Length, pendingColumns[frame].Maximum, pendingColumns[frame].Average, 0);
+                if (!ToolPanel.IsSeriesVisible(0))
                 {
-                    ToolPanel.byn(0);
+                    ToolPanel.ShowSeries(0);
                 }
                 progressLabel.Text = ResourceStrings.bpn(-838970551) + frame.ToString() + ResourceStrings.bpn(-838976075) + AppConfig.aas(start, DateTime.Now);
             }
@@ -530,10 +530,10 @@ public sealed partial class MainForm : Form
                     last[m] = last[m] / pendingColumns[frame].Total;
                 }
             }
-            ToolPanel.bym(last, last.Length, pendingColumns[frame].Maximum, pendingColumns[frame].Average, 0);
-            if (!ToolPanel.coh(0))
+            ToolPanel.UpdateSeries(last, last.Length, pendingColumns[frame].Maximum, pendingColumns[frame].Average, 0);
+            if (!ToolPanel.IsSeriesVisible(0))
             {
-                ToolPanel.byn(0);
+                ToolPanel.ShowSeries(0);
             }
             ToolPanel.Invalidate();
         }

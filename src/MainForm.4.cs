@@ -48,7 +48,7 @@ sealed partial class MainForm : Form
             AppConfig.Preferences.btk();
             chartReady = false;
             AppConfig.AppDataPath = string.Empty;
-            ToolPanel.byq();
+            ToolPanel.ClearSeries();
             for (int i = 0; i < baseSeries.SampleCount; i++)
             {
                 baseSeries.Samples[i] = 0d;

@@ -206,7 +206,7 @@ public sealed partial class MainForm : Form
 				progressPanel.Visible = true;
 				// The previous curve is shown grey while acquiring and turned red again after
 				// plotting.
-				if (ToolPanel.SeriesCount() > 0)
+				if (ToolPanel.GetSeriesCount() > 0)
 				{
 					ToolPanel.SetSeriesColor(0, Color.Gray);
 				}
@@ -603,7 +603,7 @@ public sealed partial class MainForm : Form
 						}
 					}
 					baseSeries.SampleCount = count;
-					ToolPanel.TopMargin = 20d;
+					ToolPanel.Threshold = 20d;
 					normalized = new double[baseSeries.SampleCount];
 					// ReadOnly plots raw values; otherwise each sample is divided by the peak,
 					// e.g. 2, 5, 10 become 0.2, 0.5, 1.0. With a zero peak the array stays all
@@ -620,7 +620,7 @@ public sealed partial class MainForm : Form
 							normalized[sampleIndex] = baseSeries.Samples[sampleIndex] / baseSeries.Total;
 						}
 					}
-					if (ToolPanel.SeriesCount() > 0)
+					if (ToolPanel.GetSeriesCount() > 0)
 					{
 						ToolPanel.UpdateSeries(normalized, baseSeries.SampleCount, baseSeries.Maximum, baseSeries.Average, 0);
 					}
@@ -653,7 +653,7 @@ public sealed partial class MainForm : Form
 					{
 						emptySamples[zeroIndex] = 0d;
 					}
-					if (ToolPanel.SeriesCount() > 0)
+					if (ToolPanel.GetSeriesCount() > 0)
 					{
 						ToolPanel.UpdateSeries(emptySamples, baseSeries.SampleCount, baseSeries.Maximum, baseSeries.Average, 0);
 						if (!ToolPanel.IsSeriesVisible(0))
@@ -1332,7 +1332,7 @@ public sealed partial class MainForm : Form
 						for (columnIndex = 0; columnIndex < baseSeries.SampleCount; columnIndex++)
 						{
 							response = response + separator + baseSeries.Samples[columnIndex].ToString().Replace(',', '.');
-							header = header + separator + "'" + Math.Round((decimal)ToolPanel.GetStartX() + VoltageInput.Value * columnIndex, 1).ToString() + "'";
+							header = header + separator + "'" + Math.Round((decimal)ToolPanel.GetStartWavelength() + VoltageInput.Value * columnIndex, 1).ToString() + "'";
 						}
 					}
 					if (!AppConfig.EnableLogging)

@@ -165,11 +165,11 @@ public sealed partial class MainForm : Form
 
 	private void SyncSeriesSelection(object sender, EventArgs e)
 	{
-		if (this.ToolPanel.cod())
+		if (this.ToolPanel.IsCursorActive())
 		{
 			this.OpenMenuItem.Checked = false;
 		}
-		if (this.ToolPanel.cog())
+		if (this.ToolPanel.IsMarkerActive())
 		{
 			this.SaveMenuItem.Checked = false;
 		}
@@ -182,17 +182,17 @@ public sealed partial class MainForm : Form
 		// columnSpecs[k]. ShowCurveListMenu tags its items with the same numbering.
 		if (!this.baseSeries.IsActive && this.columnSpecs.Count == 0)
 		{
-			this.ToolPanel.byq(-1);
+			this.ToolPanel.SelectSeries(-1);
 		}
 		else
 		{
 			if (this.baseSeries.IsActive && this.columnSpecs.Count == 0)
 			{
-				this.ToolPanel.byq(0);
+				this.ToolPanel.SelectSeries(0);
 			}
 			else
 			{
-				if (!this.baseSeries.IsActive && this.ToolPanel.cob() == 0)
+				if (!this.baseSeries.IsActive && this.ToolPanel.GetSelectedSeries() == 0)
 				{
 					int firstActive = -1;
 					for (int i = 0; i < this.columnSpecs.Count; i++)
@@ -204,18 +204,18 @@ public sealed partial class MainForm : Form
 						}
 					}
 					// If no curve is active, firstActive stays -1 and this selects index 0.
-					this.ToolPanel.byq(firstActive + 1);
+					this.ToolPanel.SelectSeries(firstActive + 1);
 				}
 				else
 				{
 					// Selection index minus one gives the curve in columnSpecs. If the selected
 					// curve is no longer active, the selection moves to the base series when that
 					// is active, or else to the first active curve.
-					if (!this.columnSpecs[this.ToolPanel.cob() - 1].IsActive)
+					if (!this.columnSpecs[this.ToolPanel.GetSelectedSeries() - 1].IsActive)
 					{
 						if (this.baseSeries.IsActive)
 						{
-							this.ToolPanel.byq(0);
+							this.ToolPanel.SelectSeries(0);
 						}
 						else
 						{
@@ -228,15 +228,15 @@ public sealed partial class MainForm : Form
 									break;
 								}
 							}
-							this.ToolPanel.byq(firstActive + 1);
+							this.ToolPanel.SelectSeries(firstActive + 1);
 						}
 					}
 				}
 			}
 		}
-		this.ToolPanel.byo(this.CloseMenuItem.Checked);
+		this.ToolPanel.SetCursorShown(this.CloseMenuItem.Checked);
 		// The difference label stays visible while any of the three overlay flags is set.
-		if (this.ToolPanel.cod() || this.ToolPanel.cog() || this.ToolPanel.cnz())
+		if (this.ToolPanel.IsCursorActive() || this.ToolPanel.IsMarkerActive() || this.ToolPanel.IsCursorShown())
 		{
 			this.differenceLabel.Visible = true;
 			return;
@@ -246,16 +246,16 @@ public sealed partial class MainForm : Form
 
 	private void ShowCursorReading(object sender, MouseEventArgs e)
 	{
-		if (this.ToolPanel.cnz())
+		if (this.ToolPanel.IsCursorShown())
 		{
 			int decimals = 0;
-			if (this.ToolPanel.col() < 1.0)
+			if (this.ToolPanel.GetCursorValue() < 1.0)
 			{
 				// Counts how many times the value must be multiplied by ten to reach 1, stopping
 				// at zero or after nine steps. For 0.0034 the count is 3, so the value is rounded
 				// to 5 places and stays 0.0034. A value of 1 or more keeps 2 places. A negative
 				// value never reaches 1, so it hits the nine-step cap and is shown with 11 places.
-				for (double scaled = this.ToolPanel.col(); scaled < 1.0; scaled *= 10.0, decimals++)
+				for (double scaled = this.ToolPanel.GetCursorValue(); scaled < 1.0; scaled *= 10.0, decimals++)
 				{
 					if (scaled == 0.0 || decimals == 9)
 					{
@@ -263,7 +263,7 @@ public sealed partial class MainForm : Form
 					}
 				}
 			}
-			this.differenceLabel.Text = ResourceStrings.bpn(-838971115) + this.ToolPanel.coi().ToString() + ResourceStrings.bpn(-838970477) + Math.Round(this.ToolPanel.col(), decimals + 2).ToString() + ResourceStrings.bpn(-838978636);
+			this.differenceLabel.Text = ResourceStrings.bpn(-838971115) + this.ToolPanel.GetCursorWavelength().ToString() + ResourceStrings.bpn(-838970477) + Math.Round(this.ToolPanel.GetCursorValue(), decimals + 2).ToString() + ResourceStrings.bpn(-838978636);
 		}
 	}
 
@@ -276,15 +276,15 @@ public sealed partial class MainForm : Form
 			this.trayRestartItem.Enabled = (this.runButton.Enabled && this.chartReady);
 			this.renameMenuItem.Enabled = (this.runButton.Enabled && this.chartReady);
 			this.deleteMenuItem.Enabled = (this.runButton.Enabled && this.chartReady);
-			this.aboutMenuItem.Enabled = this.ToolPanel.coj();
-			this.helpMenuItem.Enabled = !this.ToolPanel.coj();
+			this.aboutMenuItem.Enabled = this.ToolPanel.IsZoomed();
+			this.helpMenuItem.Enabled = !this.ToolPanel.IsZoomed();
 			this.firstSeriesMenuItem.Enabled = this.OpenMenuItem.Enabled;
 			this.firstSeriesMenuItem.Checked = this.OpenMenuItem.Checked;
 			this.marginsMenuItem.Enabled = this.SaveMenuItem.Enabled;
 			this.marginsMenuItem.Checked = this.SaveMenuItem.Checked;
 			this.headerFooterMenuItem.Enabled = this.CloseMenuItem.Enabled;
 			this.headerFooterMenuItem.Checked = this.CloseMenuItem.Checked;
-			this.gridMenuItem.Checked = this.ToolPanel.cnv();
+			this.gridMenuItem.Checked = this.ToolPanel.GetShowGrid();
 			// This later assignment replaces the earlier one. Delete depends only on whether any
 			// extra curves exist.
 			this.deleteMenuItem.Enabled = (this.columnSpecs.Count > 0);
@@ -323,7 +323,7 @@ public sealed partial class MainForm : Form
 	{
 		MenuItem menuItem = sender as MenuItem;
 		// Tag is always a boxed int set in ShowCurveListMenu.
-		this.ToolPanel.byq((int)menuItem.Tag);
+		this.ToolPanel.SelectSeries((int)menuItem.Tag);
 	}
 
 	private void CopyDataToClipboard(object sender, EventArgs e)
@@ -340,7 +340,7 @@ public sealed partial class MainForm : Form
 			{
 				value /= maxValue;
 			}
-			stringWriter.WriteLine(AppConfig.cjw((this.ToolPanel.cnw() + Math.Round((double)((float)this.ThresholdTrackBar.Value * (float)i / 10f), 1)).ToString()) + ResourceStrings.bpn(-838977021) + AppConfig.cjw(value.ToString()));
+			stringWriter.WriteLine(AppConfig.cjw((this.ToolPanel.GetStartWavelength() + Math.Round((double)((float)this.ThresholdTrackBar.Value * (float)i / 10f), 1)).ToString()) + ResourceStrings.bpn(-838977021) + AppConfig.cjw(value.ToString()));
 		}
 		Clipboard.SetText(stringWriter.ToString());
 		stringWriter.Dispose();
@@ -362,7 +362,7 @@ public sealed partial class MainForm : Form
 				StreamWriter streamWriter = new StreamWriter(saveFileDialog.FileName);
 				try
 				{
-					streamWriter.WriteLine(ResourceStrings.bpn(-838970817) + this.ToolPanel.cnx() + ResourceStrings.bpn(-838979564));
+					streamWriter.WriteLine(ResourceStrings.bpn(-838970817) + this.ToolPanel.GetYAxisTitle() + ResourceStrings.bpn(-838979564));
 					double maxValue = this.baseSeries.Samples.Max();
 					for (int i = 0; i < this.baseSeries.SampleCount; i++)
 					{
@@ -371,7 +371,7 @@ public sealed partial class MainForm : Form
 						{
 							value /= maxValue;
 						}
-						streamWriter.WriteLine((this.ToolPanel.cnw() + Math.Round((double)((float)this.ThresholdTrackBar.Value * (float)i / 10f), 1)).ToString().Replace(',', '.') + ResourceStrings.bpn(-838977021) + value.ToString().Replace(',', '.'));
+						streamWriter.WriteLine((this.ToolPanel.GetStartWavelength() + Math.Round((double)((float)this.ThresholdTrackBar.Value * (float)i / 10f), 1)).ToString().Replace(',', '.') + ResourceStrings.bpn(-838977021) + value.ToString().Replace(',', '.'));
 					}
 					streamWriter.Close();
 				}
@@ -422,10 +422,10 @@ public sealed partial class MainForm : Form
 					streamWriter.WriteLine(line);
 					for (int j = 0; j < this.baseSeries.SampleCount; j++)
 					{
-						// X for row j is the ToolPanel.cnw() offset plus the step width times j,
+						// X for row j is the ToolPanel.GetStartWavelength() offset plus the step width times j,
 						// rounded to one decimal. With the trackbar at 5 the step is 0.5, so row 3
 						// adds 1.5. The comma is replaced so the file always uses a decimal point.
-						line = (this.ToolPanel.cnw() + Math.Round((double)((float)this.ThresholdTrackBar.Value * (float)j / 10f), 1)).ToString().Replace(',', '.');
+						line = (this.ToolPanel.GetStartWavelength() + Math.Round((double)((float)this.ThresholdTrackBar.Value * (float)j / 10f), 1)).ToString().Replace(',', '.');
 						if (this.baseSeries.SampleCount > 0)
 						{
 							double baseValue = this.baseSeries.Samples[j];
@@ -480,7 +480,7 @@ public sealed partial class MainForm : Form
 			AppConfig.BasePath = Path.GetDirectoryName(saveFileDialog.FileName);
 			try
 			{
-				this.ToolPanel.bym(saveFileDialog.FileName);
+				this.ToolPanel.SaveImage(saveFileDialog.FileName);
 			}
 			catch
 			{
@@ -491,24 +491,24 @@ public sealed partial class MainForm : Form
 
 	private void CopyGraphImage(object sender, EventArgs e)
 	{
-		Clipboard.SetImage(this.ToolPanel.cno());
+		Clipboard.SetImage(this.ToolPanel.GetChartImage());
 	}
 
 	private void ToggleGridLines(object sender, EventArgs e)
 	{
-		this.ToolPanel.byn(this.gridMenuItem.Checked);
+		this.ToolPanel.SetShowGrid(this.gridMenuItem.Checked);
 		AppConfig.ShowGrid = this.gridMenuItem.Checked;
 	}
 
 	private void SetOverlayOn(object sender, EventArgs e)
 	{
-		this.ToolPanel.byr(true);
+		this.ToolPanel.SetZoomed(true);
 		this.backdropPending = true;
 	}
 
 	private void SetOverlayOff(object sender, EventArgs e)
 	{
-		this.ToolPanel.byr(false);
+		this.ToolPanel.SetZoomed(false);
 		this.backdropPending = true;
 	}
 
@@ -855,7 +855,7 @@ public sealed partial class MainForm : Form
 					{
 						// X uses the same step rule as the exports. The separator between x and y
 						// is the same string LoadDataFile requires in each line.
-						streamWriter.WriteLine((this.ToolPanel.cnw() + Math.Round((double)((float)this.ThresholdTrackBar.Value * (float)i / 10f), 1)).ToString() + ResourceStrings.bpn(-838977374) + AppConfig.cjw(series.Samples[i].ToString()));
+						streamWriter.WriteLine((this.ToolPanel.GetStartWavelength() + Math.Round((double)((float)this.ThresholdTrackBar.Value * (float)i / 10f), 1)).ToString() + ResourceStrings.bpn(-838977374) + AppConfig.cjw(series.Samples[i].ToString()));
 					}
 					streamWriter.WriteLine(ResourceStrings.bpn(-838979268));
 					streamWriter.Close();

@@ -292,15 +292,15 @@ public sealed partial class MainForm : Form
 			bool flag10 = ToolPanel.GetSeriesCount() == 0;
 			if (flag10)
 			{
-				ToolPanel.AddCurve(values, series.SampleCount, series.Maximum, series.Average, true);
+				ToolPanel.AddSeries(values, series.SampleCount, series.Maximum, series.Average, true);
 			}
 			else
 			{
-				ToolPanel.UpdateCurve(values, series.SampleCount, series.Maximum, series.Average, 0);
-				bool flag11 = !ToolPanel.IsCurveVisible(0);
+				ToolPanel.UpdateSeries(values, series.SampleCount, series.Maximum, series.Average, 0);
+				bool flag11 = !ToolPanel.IsSeriesVisible(0);
 				if (flag11)
 				{
-					ToolPanel.ShowCurve(0);
+					ToolPanel.ShowSeries(0);
 				}
 			}
 		}
@@ -802,7 +802,7 @@ public sealed partial class MainForm : Form
 	/// </summary>
 	private void UpdateDifferenceView(Object sender, EventArgs e)
 	{
-		bool flag = ToolPanel.IsZoomActive();
+		bool flag = ToolPanel.IsCursorShown();
 		if (flag)
 		{
 			CloseMenuItem.Checked = false;
@@ -819,7 +819,7 @@ public sealed partial class MainForm : Form
 		{
 			differenceLabel.Text = ResourceStrings.Get(-838973631) + (ToolPanel.GetRightCursor() - ToolPanel.GetLeftCursor()).ToString() + ResourceStrings.Get(-838969869);
 		}
-		bool flag3 = ToolPanel.IsCursorActive() || ToolPanel.IsMarkerActive() || ToolPanel.IsZoomActive();
+		bool flag3 = ToolPanel.IsCursorActive() || ToolPanel.IsMarkerActive() || ToolPanel.IsCursorShown();
 		if (flag3)
 		{
 			differenceLabel.Visible = true;
@@ -1192,7 +1192,7 @@ public sealed partial class MainForm : Form
 				}
 			}
 		}
-		ToolPanel.AddCurve(array, series.SampleCount, series.Maximum, series.Average, true, series.LineColor, series.Title);
+		ToolPanel.AddSeries(array, series.SampleCount, series.Maximum, series.Average, true, series.LineColor, series.Title);
 		ViewPanel.AddPoint(series.MinX, series.MaxX, series.Title, true, series.LineColor);
 		TerminalPanel.AddPoint(series.MinY, series.MaxY, series.Title, true, series.LineColor);
 		columnSpecs.Add(series);

@@ -104,7 +104,7 @@ public sealed partial class MainForm : Form
         DataSeries TempEntry = columnSpecs[Index];
         TempEntry.LineColor = NewColor;
         columnSpecs[Index] = TempEntry;
-        ToolPanel.ChangeLineColor(Index + 1, NewColor);
+        ToolPanel.SetSeriesColor(Index + 1, NewColor);
         ViewPanel.ChangeColor(Index + 1, NewColor);
     }
     /// <summary>
@@ -202,7 +202,7 @@ public sealed partial class MainForm : Form
         {
             TerminalPanel.AddPoint(0.33f, 0.33f, "S-Pol\nW: 380-780", false, TempEntry.LineColor);
         }
-        if (ToolPanel.GetCount() == 0)
+        if (ToolPanel.GetSeriesCount() == 0)
         {
             double[] LightFreqarr = new double[4100];
             for (int ii = 0; ii < 4100; ii++)
@@ -210,7 +210,7 @@ public sealed partial class MainForm : Form
                 LightFreqarr[ii] = 0d;
             }
             // The tool panel reference is 4100 zero samples spanning 380 to 780.
-            ToolPanel.AddParameters(LightFreqarr, 4100, 380d, 780d, false, Color.Red, "S-Pol\nW: 380-780");
+            ToolPanel.AddSeries(LightFreqarr, 4100, 380d, 780d, false, Color.Red, "S-Pol\nW: 380-780");
         }
         AddMeasurement(TempEntry, false, string.Empty);
         clearToolButton.Enabled = true;
@@ -255,7 +255,7 @@ public sealed partial class MainForm : Form
             // The track bar holds the voltage input times 10, so dividing by 10 gives the step.
             // With value 5, sample 3 sits at start + 1.5. Commas become dots so the output has a
             // dot decimal separator in any culture, with a semicolon between the two columns.
-            Writer.WriteLine((ToolPanel.GetStart() + Math.Round(ThresholdTrackBar.Value * (float)i / 10f, 1)).ToString().Replace(',', '.') + ";" + Data.ToString().Replace(',', '.'));
+            Writer.WriteLine((ToolPanel.GetStartWavelength() + Math.Round(ThresholdTrackBar.Value * (float)i / 10f, 1)).ToString().Replace(',', '.') + ";" + Data.ToString().Replace(',', '.'));
         }
         Clipboard.SetText(Writer.ToString());
         Writer.Dispose();
@@ -290,7 +290,7 @@ public sealed partial class MainForm : Form
             // With no series left, the reference column is reset to 200 pixels.
             resultsGrid.Columns[1].Width = 200;
         }
-        else if (columnSpecs.Count > 1 || ToolPanel.ParametersPresent(0))
+        else if (columnSpecs.Count > 1 || ToolPanel.IsSeriesVisible(0))
         {
             compareMenuItem.Enabled = true;
         }
@@ -368,14 +368,14 @@ public sealed partial class MainForm : Form
         columnSpecs[Index] = TempEntry;
         if (Visible)
         {
-            ToolPanel.ShowLine(Index + 1);
+            ToolPanel.ShowSeries(Index + 1);
             resultsGrid.Columns[columnSpecs[Index].Rank].Visible = true;
             resultsGrid.Refresh();
             ViewPanel.EnablePoint(Index + 1, true);
             TerminalPanel.EnableLine(Index + 1, true);
             return;
         }
-        ToolPanel.HideLine(Index + 1);
+        ToolPanel.HideCurve(Index + 1);
         resultsGrid.Columns[columnSpecs[Index].Rank].Visible = false;
         resultsGrid.Refresh();
         ViewPanel.EnablePoint(Index + 1, false);
@@ -608,9 +608,9 @@ public sealed partial class MainForm : Form
             {
                 TerminalPanel.EnableLine(0, false);
             }
-            if (ToolPanel.GetCount() > 0)
+            if (ToolPanel.GetSeriesCount() > 0)
             {
-                ToolPanel.HideLine(0);
+                ToolPanel.HideCurve(0);
             }
             RefreshUnitItems();
         }
@@ -619,7 +619,7 @@ public sealed partial class MainForm : Form
         StartFocusTimer(outputWriter);
         ResumeRefresh();
         string SummaryKey = ResourceStrings.Get(-838988392);
-        if (ToolPanel.ParametersPresent(0))
+        if (ToolPanel.IsSeriesVisible(0))
         {
             cellValues[rowIndexes[SummaryKey], 0] = SummaryKey;
         }
@@ -754,7 +754,7 @@ public sealed partial class MainForm : Form
     /// <param name="e">Event args</param>
     private void OnCursorDifferenceChanged(object sender, RangeChangedEventArgs e)
     {
-        differenceLabel.Text = "P2P d: " + Math.Round(ToolPanel.GetAxsisDown() - ToolPanel.GetAxsisUp(), 3).ToString() + " nm";
+        differenceLabel.Text = "P2P d: " + Math.Round(ToolPanel.GetSecondCursor() - ToolPanel.GetFirstCursor(), 3).ToString() + " nm";
     }
     /// <summary>
     /// Log width between range cursors
@@ -767,9 +767,9 @@ public sealed partial class MainForm : Form
         // A width of 0.0123 gives log10 −1.91, rounded to −2, so 4 digits and 0.0123. A width of
         // 250 gives 2 + 2 = 4 digits as well. A zero width makes Log10 return negative infinity,
         // and Convert.ToInt32 throws on that.
-        int TmpRoundCounter = Convert.ToInt32(Math.Abs(Math.Log10(Math.Abs(ToolPanel.GetFWHMRight() - ToolPanel.GetFWHMLeft())))) + 2;
+        int TmpRoundCounter = Convert.ToInt32(Math.Abs(Math.Log10(Math.Abs(ToolPanel.GetRightCursor() - ToolPanel.GetLeftCursor())))) + 2;
         // Math.Round accepts at most 15 digits, so widths below about 1e-13 throw here.
-        double TempPeakToPeakDistance = Math.Round(ToolPanel.GetFWHMRight() - ToolPanel.GetFWHMLeft(), TmpRoundCounter);
+        double TempPeakToPeakDistance = Math.Round(ToolPanel.GetRightCursor() - ToolPanel.GetLeftCursor(), TmpRoundCounter);
         // Above 5 digits, the fixed ten-place format keeps small widths out of exponent notation.
         differenceLabel.Text = TmpRoundCounter <= 5 ? "FWHM d: " + TempPeakToPeakDistance.ToString() : "FWHM d: " + TempPeakToPeakDistance.ToString("0.0000000000");
     }
@@ -812,7 +812,7 @@ public sealed partial class MainForm : Form
         {
             CloseMenuItem.Checked = false;
         }
-        if (ToolPanel.IsFWHMShown())
+        if (ToolPanel.IsCursorActive())
         {
             OpenMenuItem.Checked = false;
         }
@@ -820,10 +820,10 @@ public sealed partial class MainForm : Form
         AppConfig.EnableShortcuts = SaveMenuItem.Checked;
         if (OpenMenuItem.Checked)
         {
-            differenceLabel.Text = "FWHM d: " + (ToolPanel.GetFWHMRight() - ToolPanel.GetFWHMLeft()).ToString();
+            differenceLabel.Text = "FWHM d: " + (ToolPanel.GetRightCursor() - ToolPanel.GetLeftCursor()).ToString();
         }
         // The difference label is shown only while the FWHM, the pointer or the cursor is shown.
-        if (ToolPanel.IsFWHMShown() || ToolPanel.IsPointerShown() || ToolPanel.IsCursorShown())
+        if (ToolPanel.IsCursorActive() || ToolPanel.IsMarkerActive() || ToolPanel.IsCursorShown())
         {
             differenceLabel.Visible = true;
         }

@@ -111,20 +111,20 @@ public sealed partial class MainForm : Form
 		if (normalizeCheck.Checked && !AppConfig.ReadOnly)
 		{
 			AppConfig.ReadOnly = true;
-			ToolPanel.SetAxisTitle(AppConfig.FormatCaption(ResourceStrings.Get(-838983124), AppConfig.TempDirectory) + ResourceStrings.Get(-838978627) + AppConfig.GetUnitPrefix(AppConfig.TempDirectory) + ResourceStrings.Get(-838963776));
+			ToolPanel.SetYAxisTitle(AppConfig.FormatCaption(ResourceStrings.Get(-838983124), AppConfig.TempDirectory) + ResourceStrings.Get(-838978627) + AppConfig.GetUnitPrefix(AppConfig.TempDirectory) + ResourceStrings.Get(-838963776));
 		}
 		else if (!normalizeCheck.Checked && AppConfig.ReadOnly)
 		{
 			AppConfig.ReadOnly = false;
 			ToolPanel.SetScale(1);
-			ToolPanel.SetAxisTitle(ResourceStrings.Get(-838963779));
+			ToolPanel.SetYAxisTitle(ResourceStrings.Get(-838963779));
 		}
 
 		if (AppConfig.ReadOnly)
 			ToolPanel.SetScale(double.Parse(countCombo.Items[countCombo.SelectedIndex].ToString()) * AppConfig.ParseScaled(ResourceStrings.Get(-838975077) + orientationCombo.Items[orientationCombo.SelectedIndex]));
 
 		if (ToolPanel.GetSeriesCount() > 0 &&
-			ToolPanel.IsSeriesShown(0))
+			ToolPanel.IsSeriesVisible(0))
 		{
 			// Raw samples are plotted when ReadOnly and IsVisible agree. A hidden series under
 			// ReadOnly plots as zeros. A visible series without ReadOnly is divided by its peak,
@@ -184,7 +184,7 @@ public sealed partial class MainForm : Form
 		if (AppConfig.ReadOnly && ToolPanel.GetSeriesCount() == 1)
 			addButton.PerformClick();
 
-		if (ToolPanel.IsCursorActive())
+		if (ToolPanel.IsCursorShown())
 			ShowCursorReading(obj, new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0));
 
 		if (normalizeCheck.Checked)
@@ -904,11 +904,11 @@ public sealed partial class MainForm : Form
 	{
 		// -9.9e+100 means no shown series. It is checked after the loops to skip scale selection.
 		double highest = -9.9e+100;
-		if (ToolPanel.GetSeriesCount() > 0 && ToolPanel.IsSeriesShown(0) && baseSeries.Total > highest)
+		if (ToolPanel.GetSeriesCount() > 0 && ToolPanel.IsSeriesVisible(0) && baseSeries.Total > highest)
 		    highest = baseSeries.Total;
 		if (columnSpecs.Count > 0)
 			for (int i = 0; i < columnSpecs.Count; i++)
-				if (ToolPanel.IsSeriesShown(i + 1) && columnSpecs[i].Total > highest)
+				if (ToolPanel.IsSeriesVisible(i + 1) && columnSpecs[i].Total > highest)
 					highest = columnSpecs[i].Total;
 		if (highest == -9.9e+100)
 		    return;
