@@ -298,21 +298,21 @@ public sealed partial class MainForm : Form
             cellValues[rowIndexes[ResourceStrings.bpn(-838963151)], 0] = ResourceStrings.bpn(-838968370);
             cellValues[rowIndexes[ResourceStrings.bpn(-838963151)], 1] = scan.MinX.ToString(ResourceStrings.bpn(-838976070)) + ResourceStrings.bpn(-838968361) + scan.MaxX.ToString(ResourceStrings.bpn(-838976070));
         }
-        if (ViewPanel.ckt() == 0)
+        if (ViewPanel.GetPointCount() == 0)
         {
-            ViewPanel.asd(scan.MinX, scan.MaxX, ResourceStrings.bpn(-838963059), true, 0, scan.LineColor);
+            ViewPanel.AddPoint(scan.MinX, scan.MaxX, ResourceStrings.bpn(-838963059), true, scan.LineColor);
         }
         else
         {
-            ViewPanel.asd(0, scan.MinX, scan.MaxX, ResourceStrings.bpn(-838963059), true);
+            ViewPanel.UpdatePoint(0, scan.MinX, scan.MaxX, ResourceStrings.bpn(-838963059), true);
         }
-        if (TerminalPanel.cir() == 0)
+        if (TerminalPanel.GetPointCount() == 0)
         {
-            TerminalPanel.lc(scan.MinY, scan.MaxY, ResourceStrings.bpn(-838963059), true, 0, scan.LineColor);
+            TerminalPanel.AddPoint(scan.MinY, scan.MaxY, ResourceStrings.bpn(-838963059), true, scan.LineColor);
         }
         else
         {
-            TerminalPanel.lc(0, scan.MinY, scan.MaxY, ResourceStrings.bpn(-838963059), true);
+            TerminalPanel.UpdatePoint(0, scan.MinY, scan.MaxY, ResourceStrings.bpn(-838963059), true);
         }
         cellValues[rowIndexes[ResourceStrings.bpn(-838963952)], 0] = ResourceStrings.bpn(-838963952);
         cellValues[rowIndexes[ResourceStrings.bpn(-838963952)], 1] = scan.OffsetX.ToString(ResourceStrings.bpn(-838943439)) + ResourceStrings.bpn(-838968361) + scan.OffsetY.ToString(ResourceStrings.bpn(-838943439)) + ResourceStrings.bpn(-838968361) + scan.Scale.ToString(ResourceStrings.bpn(-838943439));
@@ -370,11 +370,11 @@ public sealed partial class MainForm : Form
             summary = string.Empty;
             if (AppConfig.CurrentView == AppConfig.ViewMode.Absolute)
             {
-                summary = TerminalPanel.cjd(scan.MinY, scan.MaxY);
+                summary = TerminalPanel.FindPeakLabel(scan.MinY, scan.MaxY);
             }
             else
             {
-                summary = ViewPanel.clf(scan.MinX, scan.MaxX);
+                summary = ViewPanel.FindPeakLabel(scan.MinX, scan.MaxX);
             }
             if (summary.Length > 0)
             {

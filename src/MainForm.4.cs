@@ -118,10 +118,10 @@ sealed partial class MainForm : Form
             {
                 CloseMenuItem.Checked = false;
             }
-            ViewPanel.asg();
-            ViewPanel.ask();
-            TerminalPanel.lf();
-            TerminalPanel.lj();
+            ViewPanel.RemoveAllPoints();
+            ViewPanel.ResetZoom();
+            TerminalPanel.RemoveAllPoints();
+            TerminalPanel.ResetZoom();
             differenceLabel.Text = ResourceStrings.bpn(-838966315);
             differenceLabel.Visible = false;
             exportDropDown.Enabled = false;

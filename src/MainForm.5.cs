@@ -732,21 +732,21 @@ public sealed partial class MainForm : Form
 					}
 					// The first call creates peak 0 with the series colour; later calls update it
 					// in place.
-					if (ViewPanel.PeakCount() == 0)
+					if (ViewPanel.GetPointCount() == 0)
 					{
-						ViewPanel.SetPeak(baseSeries.MinX, baseSeries.MaxX, "Spectro", true, 0, baseSeries.LineColor);
+						ViewPanel.AddPoint(baseSeries.MinX, baseSeries.MaxX, "Spectro", true, baseSeries.LineColor);
 					}
 					else
 					{
-						ViewPanel.SetPeak(0, baseSeries.MinX, baseSeries.MaxX, "Spectro", true);
+						ViewPanel.UpdatePoint(0, baseSeries.MinX, baseSeries.MaxX, "Spectro", true);
 					}
-					if (TerminalPanel.PeakCount() == 0)
+					if (TerminalPanel.GetPointCount() == 0)
 					{
-						TerminalPanel.SetPeak(baseSeries.MinY, baseSeries.MaxY, "Spectro", true, 0, baseSeries.LineColor);
+						TerminalPanel.AddPoint(baseSeries.MinY, baseSeries.MaxY, "Spectro", true, baseSeries.LineColor);
 					}
 					else
 					{
-						TerminalPanel.SetPeak(0, baseSeries.MinY, baseSeries.MaxY, "Spectro", true);
+						TerminalPanel.UpdatePoint(0, baseSeries.MinY, baseSeries.MaxY, "Spectro", true);
 					}
 				}
 				// Boxcar

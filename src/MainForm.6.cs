@@ -559,11 +559,11 @@ public sealed partial class MainForm : Form
 			{
 				if (AppConfig.CurrentView == AppConfig.ViewMode.Spectrum)
 				{
-					this.TerminalPanel.lc(saveFileDialog.FileName);
+					this.TerminalPanel.SaveImage(saveFileDialog.FileName);
 				}
 				else
 				{
-					this.ViewPanel.asd(saveFileDialog.FileName);
+					this.ViewPanel.SaveImage(saveFileDialog.FileName);
 				}
 			}
 			catch
@@ -577,23 +577,23 @@ public sealed partial class MainForm : Form
 	{
 		if (AppConfig.CurrentView == AppConfig.ViewMode.Spectrum)
 		{
-			Clipboard.SetImage(this.TerminalPanel.cil());
+			Clipboard.SetImage(this.TerminalPanel.GetChartImage());
 			return;
 		}
-		Clipboard.SetImage(this.ViewPanel.ckn());
+		Clipboard.SetImage(this.ViewPanel.GetChartImage());
 	}
 
 	private void ToggleRawOutput(object sender, EventArgs e)
 	{
-		this.ViewPanel.asd(this.rawMenuItem.Checked);
-		this.TerminalPanel.lc(this.rawMenuItem.Checked);
+		this.ViewPanel.SetShowPlanckian(this.rawMenuItem.Checked);
+		this.TerminalPanel.SetShowPlanckian(this.rawMenuItem.Checked);
 		AppConfig.ShowRuler = this.rawMenuItem.Checked;
 	}
 
 	private void ToggleSmoothOutput(object sender, EventArgs e)
 	{
-		this.ViewPanel.asf(this.fastModeItem.Checked);
-		this.TerminalPanel.le(this.fastModeItem.Checked);
+		this.ViewPanel.SetLabelPoints(this.fastModeItem.Checked);
+		this.TerminalPanel.SetLabelPoints(this.fastModeItem.Checked);
 		AppConfig.EnableSounds = this.fastModeItem.Checked;
 	}
 
@@ -628,11 +628,11 @@ public sealed partial class MainForm : Form
 			// curves read up to that point.
 			if (AppConfig.CurrentView == AppConfig.ViewMode.Spectrum)
 			{
-				this.TerminalPanel.lh();
+				this.TerminalPanel.ClearPoints();
 			}
 			else
 			{
-				this.ViewPanel.asi();
+				this.ViewPanel.ClearPoints();
 			}
 			StreamReader streamReader = new StreamReader(path);
 			try
@@ -648,7 +648,7 @@ public sealed partial class MainForm : Form
 						string name;
 						string values;
 						// A line is either "name = points" or just the points. In the second case
-						// the name is generated from ViewPanel.ckx().
+						// the name is generated from ViewPanel.SeriesCount().
 						if (line.Contains('='))
 						{
 							name = AppConfig.aas(line, 0).Trim();
@@ -656,7 +656,7 @@ public sealed partial class MainForm : Form
 						}
 						else
 						{
-							name = ResourceStrings.bpn(-838971983) + this.ViewPanel.ckx().ToString();
+							name = ResourceStrings.bpn(-838971983) + this.ViewPanel.SeriesCount().ToString();
 							values = line;
 						}
 						if (name.Length == 0 || values.Length == 0)
@@ -699,7 +699,7 @@ public sealed partial class MainForm : Form
 								xValues.Add(x);
 								yValues.Add(y);
 							}
-							this.TerminalPanel.lc(name, xValues.ToArray(), yValues.ToArray(), yValues.Count, true);
+							this.TerminalPanel.AddSeries(name, xValues.ToArray(), yValues.ToArray(), yValues.Count, true);
 						}
 						else
 						{
@@ -720,7 +720,7 @@ public sealed partial class MainForm : Form
 								xValues.Add(x);
 								yValues.Add(y);
 							}
-							this.ViewPanel.asd(name, xValues.ToArray(), yValues.ToArray(), xValues.Count, true);
+							this.ViewPanel.AddSeries(name, xValues.ToArray(), yValues.ToArray(), xValues.Count, true);
 						}
 					}
 					lineNumber++;
@@ -736,11 +736,11 @@ public sealed partial class MainForm : Form
 			// Runs only after every line has loaded.
 			if (AppConfig.CurrentView == AppConfig.ViewMode.Spectrum)
 			{
-				this.TerminalPanel.lf(true);
+				this.TerminalPanel.ShowSeries(true);
 			}
 			else
 			{
-				this.ViewPanel.asg(true);
+				this.ViewPanel.ShowSeries(true);
 			}
 			return true;
 		}
@@ -755,11 +755,11 @@ public sealed partial class MainForm : Form
 	{
 		if (AppConfig.CurrentView == AppConfig.ViewMode.Spectrum)
 		{
-			this.TerminalPanel.lh();
+			this.TerminalPanel.ClearPoints();
 			AppConfig.Footer = string.Empty;
 			return;
 		}
-		this.ViewPanel.asi();
+		this.ViewPanel.ClearPoints();
 		AppConfig.Separator = string.Empty;
 	}
 
@@ -767,10 +767,10 @@ public sealed partial class MainForm : Form
 	{
 		if (AppConfig.CurrentView == AppConfig.ViewMode.Spectrum)
 		{
-			this.TerminalPanel.lj();
+			this.TerminalPanel.ResetZoom();
 			return;
 		}
-		this.ViewPanel.ask();
+		this.ViewPanel.ResetZoom();
 	}
 
 	private void ShowPanelContextMenu(object sender, MouseEventArgs e)
@@ -783,16 +783,16 @@ public sealed partial class MainForm : Form
 			if (AppConfig.CurrentView == AppConfig.ViewMode.Spectrum)
 			{
 				this.fontStrikeItem.Text = ResourceStrings.bpn(-838972342);
-				this.clearMenuItem.Enabled = this.TerminalPanel.cin();
-				this.actualSizeMenuItem.Enabled = this.TerminalPanel.lk();
-				this.fontBoldItem.Enabled = (!this.TerminalPanel.cin() && this.runButton.Enabled && this.chartReady);
+				this.clearMenuItem.Enabled = this.TerminalPanel.IsZoomed();
+				this.actualSizeMenuItem.Enabled = this.TerminalPanel.IsCustomRange();
+				this.fontBoldItem.Enabled = (!this.TerminalPanel.IsZoomed() && this.runButton.Enabled && this.chartReady);
 				this.headerContextMenu.Show(this.TerminalPanel.PointToScreen(new Point(e.X, e.Y)));
 				return;
 			}
 			this.fontStrikeItem.Text = ResourceStrings.bpn(-838972353);
-			this.clearMenuItem.Enabled = this.ViewPanel.ckp();
-			this.actualSizeMenuItem.Enabled = this.ViewPanel.asl();
-			this.fontBoldItem.Enabled = (!this.ViewPanel.ckp() && this.runButton.Enabled && this.chartReady);
+			this.clearMenuItem.Enabled = this.ViewPanel.IsZoomed();
+			this.actualSizeMenuItem.Enabled = this.ViewPanel.IsCustomRange();
+			this.fontBoldItem.Enabled = (!this.ViewPanel.IsZoomed() && this.runButton.Enabled && this.chartReady);
 			this.headerContextMenu.Show(this.ViewPanel.PointToScreen(new Point(e.X, e.Y)));
 		}
 	}

@@ -194,11 +194,11 @@ public sealed partial class MainForm : Form
         }
         // The first series also creates the reference entry at slot 0 of each panel, which is why
         // series are addressed there as Index + 1.
-        if (ViewPanel.GetCount() == 0)
+        if (ViewPanel.GetPointCount() == 0)
         {
             ViewPanel.AddPoint(0.33f, 0.33f, "S-Pol\nW: 380-780", false, TempEntry.LineColor);
         }
-        if (TerminalPanel.GetCount() == 0)
+        if (TerminalPanel.GetPointCount() == 0)
         {
             TerminalPanel.AddPoint(0.33f, 0.33f, "S-Pol\nW: 380-780", false, TempEntry.LineColor);
         }
@@ -280,7 +280,7 @@ public sealed partial class MainForm : Form
             columnSpecs[CurrentMeasurement] = TempMeasurementClass;
         }
         ViewPanel.RemovePoint(Index + 1);
-        TerminalPanel.RemoveLine(Index + 1);
+        TerminalPanel.RemovePoint(Index + 1);
         chartWindow.RemoveSpectrum(Index);
         //Checking if anything left in charts/table
         if (columnSpecs.Count == 0)
@@ -371,15 +371,15 @@ public sealed partial class MainForm : Form
             ToolPanel.ShowLine(Index + 1);
             resultsGrid.Columns[columnSpecs[Index].Rank].Visible = true;
             resultsGrid.Refresh();
-            ViewPanel.EnablePoint(Index + 1, true);
-            TerminalPanel.EnableLine(Index + 1, true);
+            ViewPanel.SetPointVisible(Index + 1, true);
+            TerminalPanel.SetPointVisible(Index + 1, true);
             return;
         }
         ToolPanel.HideLine(Index + 1);
         resultsGrid.Columns[columnSpecs[Index].Rank].Visible = false;
         resultsGrid.Refresh();
-        ViewPanel.EnablePoint(Index + 1, false);
-        TerminalPanel.EnableLine(Index + 1, false);
+        ViewPanel.SetPointVisible(Index + 1, false);
+        TerminalPanel.SetPointVisible(Index + 1, false);
     }
     /// <summary>
     /// Check if spectrum holds enough data to be plotted
@@ -600,13 +600,13 @@ public sealed partial class MainForm : Form
         {
             PopulateSettingsGrid(AppConfig.TempDirectory, true);
             // After a rebuild, the reference entry at slot 0 of each panel is hidden.
-            if (ViewPanel.GetCount() > 0)
+            if (ViewPanel.GetPointCount() > 0)
             {
-                ViewPanel.EnablePoint(0, false);
+                ViewPanel.SetPointVisible(0, false);
             }
-            if (TerminalPanel.GetCount() > 0)
+            if (TerminalPanel.GetPointCount() > 0)
             {
-                TerminalPanel.EnableLine(0, false);
+                TerminalPanel.SetPointVisible(0, false);
             }
             if (ToolPanel.GetCount() > 0)
             {
