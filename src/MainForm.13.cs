@@ -154,7 +154,7 @@ public sealed partial class MainForm : Form
             MessageBox.Show(this, ResourceStrings.bpn(-838944223), ResourceStrings.bpn(-838944019), MessageBoxButtons.OK,
                             MessageBoxIcon.Information);
         else
-            using (var about_f = new ComponentSetupForm())
+            using (var about_f = new AboutForm())
                 about_f.ShowDialog(this);
     }
 
@@ -209,7 +209,7 @@ public sealed partial class MainForm : Form
         // A pass only runs while openButton is hidden.
         if (!openButton.Visible)
         {
-            // Timers are stopped before the form is disabled so that no tick runs while bgq is
+            // Timers are stopped before the form is disabled so that no tick runs while SelectChannel is
             // working.
             SuspendRefresh();
             Cursor = Cursors.WaitCursor;
@@ -217,8 +217,8 @@ public sealed partial class MainForm : Form
             // KeyPreview is turned off so the form's key handlers see nothing during the pass. The
             // restore steps below undo these settings in the same order.
             KeyPreview = false;
-            // The two pass handlers are identical except for the flags given to bgq here.
-            bgq(true, false);
+            // The two pass handlers are identical except for the flags given to SelectChannel here.
+            SelectChannel(true, false);
             // The title is updated before the form is re-enabled, so the user never sees stale
             // text on an active window.
             UpdateTitle();
@@ -241,7 +241,7 @@ public sealed partial class MainForm : Form
             Cursor = Cursors.WaitCursor;
             Enabled = false;
             KeyPreview = false;
-            bgq(false, true);
+            SelectChannel(false, true);
             UpdateTitle();
             Enabled = true;
             Cursor = Cursors.Default;

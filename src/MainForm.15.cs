@@ -117,6 +117,20 @@ public sealed partial class MainForm : Form
 	private sealed class IntValueSetter
 	{
 		public int Position;
+
+		internal void ApplyPosition(MainForm form)
+		{
+			form.SpeedInput.Value = this.Position;
+		}
+
+		/// <summary>
+		/// The trackbar and the threshold follow the input, as a typed entry does.
+		/// </summary>
+		internal void UpdatePosition(MainForm form)
+		{
+			form.SpeedTrackBar.Value = Math.Min(this.Position, form.SpeedTrackBar.Maximum);
+			AppConfig.Threshold = ((form.ModeComboBox.SelectedIndex == 0) ? ((decimal)form.SpeedTrackBar.Value / 1000m) : ((decimal)form.SpeedTrackBar.Value));
+		}
 	}
 
 	/// <summary>
@@ -173,6 +187,14 @@ public sealed partial class MainForm : Form
 		public string Filter;
 
 		public Func<string, IEnumerable<string>> Resolver;
+
+		/// <summary>
+		/// The files in the resolved folder that match one pattern.
+		/// </summary>
+		internal IEnumerable<string> bol(string pattern)
+		{
+			return System.IO.Directory.GetFiles(this.Filter, pattern);
+		}
 	}
 
 	private sealed class CheckedSetter
@@ -207,6 +229,11 @@ public sealed partial class MainForm : Form
 		public bool IsSelected;
 
 		public MainForm Owner;
+
+		internal void CaptureSelection(MainForm form)
+		{
+			this.IsSelected = form.LimitCheckBox.Checked;
+		}
 	}
 
 	private sealed class CheckSetter
@@ -222,6 +249,11 @@ public sealed partial class MainForm : Form
 	private sealed class FlagHolder
 	{
 		public bool IsLocked;
+
+		internal void ApplyLock(MainForm form)
+		{
+			form.LimitCheckBox.Checked = this.IsLocked;
+		}
 	}
 
 	/// <summary>

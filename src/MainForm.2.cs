@@ -65,7 +65,7 @@ public sealed partial class MainForm : Form
                 }
                 else return false;
             }
-            else if (upper == ResourceStrings.Get(-838963380)) { ControlExtensions.InvokeOnUi(this, new Action<MainForm>((frmMain) => { frmMain.bGetVersion.PerformClick(); })); }
+            else if (upper == ResourceStrings.Get(-838963380)) { ControlExtensions.InvokeOnUi(this, new Action<MainForm>((frmMain) => { frmMain.ApplyButton.PerformClick(); })); }
             else if (upper.Contains(ResourceStrings.Get(-838963399)) && command.Length == 11)
             {
                 if (command[10] == 'x') { response = baseSeries.MinX.ToString(); }
@@ -181,8 +181,8 @@ public sealed partial class MainForm : Form
             else if (upper == ResourceStrings.Get(-838964827))
             {
                 // The button is clicked only when the requested view differs from the current one.
-                if ((argument.Trim().ToUpper().Contains(ResourceStrings.Get(-838964849))) && (AppConfig.CurrentView != AppConfig.ViewMode.Extended)) ControlExtensions.InvokeOnUi(this, new Action<MainForm>((frmMain) => { frmMain.rbOpMode0.PerformClick(); }));
-                else if ((argument.Trim().ToUpper().Contains(ResourceStrings.Get(-838964860))) && (AppConfig.CurrentView != AppConfig.ViewMode.Standard)) ControlExtensions.InvokeOnUi(this, new Action<MainForm>((frmMain) => { frmMain.rbOpMode1.PerformClick(); }));
+                if ((argument.Trim().ToUpper().Contains(ResourceStrings.Get(-838964849))) && (AppConfig.CurrentView != AppConfig.ViewMode.Extended)) ControlExtensions.InvokeOnUi(this, new Action<MainForm>((frmMain) => { frmMain.listModeItem.PerformClick(); }));
+                else if ((argument.Trim().ToUpper().Contains(ResourceStrings.Get(-838964860))) && (AppConfig.CurrentView != AppConfig.ViewMode.Standard)) ControlExtensions.InvokeOnUi(this, new Action<MainForm>((frmMain) => { frmMain.chartViewItem.PerformClick(); }));
                 else
                 {
                     response = ResourceStrings.Get(-838963497);
@@ -264,7 +264,6 @@ public sealed partial class MainForm : Form
                 if (result == DialogResult.Yes) response = ResourceStrings.Get(-838983747);
                 else if (result == DialogResult.No) response = ResourceStrings.Get(-838983805);
             }
-            else if (upper == ResourceStrings.Get(-838965081)) { ControlExtensions.InvokeOnUi(this, new Action<MainForm>((frmMain) => { frmMain.bLightSrcAdv.PerformClick(); })); }
             else if (upper == ResourceStrings.Get(-838965100))
             {
                 CheckSetter setter = new CheckSetter();

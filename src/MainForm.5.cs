@@ -169,7 +169,7 @@ public sealed partial class MainForm : Form
 				{
 					if (AppConfig.DebugMode)
 					{
-						SidePanel.AppendLog("nm " + (ThresholdTrackBar.Value / 10f).ToString("0.0").Replace(',', '.'), false);
+						SidePanel.AppendOutput("nm " + (ThresholdTrackBar.Value / 10f).ToString("0.0").Replace(',', '.'), false);
 					}
 					AppConfig.Preferences.SendCommand("nm " + (ThresholdTrackBar.Value / 10f).ToString("0.0").Replace(',', '.'));
 					result = AppConfig.Preferences.ReadResponse(500, 0, "\r", false);
@@ -187,7 +187,7 @@ public sealed partial class MainForm : Form
 					AppConfig.Opacity = ThresholdTrackBar.Value / 10f;
 					if (AppConfig.DebugMode)
 					{
-						SidePanel.AppendLog(result.Text, true);
+						SidePanel.AppendOutput(result.Text, true);
 					}
 				}
 			}
@@ -222,7 +222,7 @@ public sealed partial class MainForm : Form
 					ShowProgress(true, 100);
 					if (AppConfig.DebugMode)
 					{
-						SidePanel.AppendLog("nm 000000", false);
+						SidePanel.AppendOutput("nm 000000", false);
 					}
 					if (!isSorted)
 					{
@@ -238,7 +238,7 @@ public sealed partial class MainForm : Form
 						command = "nm " + SpeedTrackBar.Value.ToString("0.000");
 						if (AppConfig.DebugMode)
 						{
-							SidePanel.AppendLog(command, false);
+							SidePanel.AppendOutput(command, false);
 						}
 						AppConfig.Preferences.SendCommand(command);
 					}
@@ -265,7 +265,7 @@ public sealed partial class MainForm : Form
 						}
 						if (AppConfig.DebugMode)
 						{
-							SidePanel.AppendLog(command, false);
+							SidePanel.AppendOutput(command, false);
 						}
 						AppConfig.Preferences.SendCommand(command);
 					}
@@ -363,7 +363,7 @@ public sealed partial class MainForm : Form
 				HideProgress();
 				if (AppConfig.DebugMode)
 				{
-					SidePanel.AppendLog(received, true);
+					SidePanel.AppendOutput(received, true);
 				}
 				if (AutoStartCheckBox.Checked)
 				{
@@ -534,7 +534,7 @@ public sealed partial class MainForm : Form
 					AppConfig.Preferences.SendCommand(command);
 					if (AppConfig.DebugMode)
 					{
-						SidePanel.AppendLog(command, false);
+						SidePanel.AppendOutput(command, false);
 					}
 					result = AppConfig.Preferences.ReadResponse(14000, 0, "\r", false);
 					// Verify response time
@@ -552,7 +552,7 @@ public sealed partial class MainForm : Form
 					}
 					if (AppConfig.DebugMode)
 					{
-						SidePanel.AppendLog(result.Text, true);
+						SidePanel.AppendOutput(result.Text, true);
 					}
 					parts = result.Text.Split(new char[] {'\r', '\n'}, StringSplitOptions.RemoveEmptyEntries);
 					count = 0;
@@ -687,7 +687,7 @@ public sealed partial class MainForm : Form
 				// Each status query below runs if the "Serial number" form is open with its option
 				// on, if StartMinimized is off, or if its flag is set. Otherwise the field keeps
 				// its default and the grid row is left as it was.
-				if (IsFormOpen("Serial number"))
+				if (IsFormOpen(ResourceStrings.GetString(-838964109)))
 				{
 					showItem = OptionsControl.ShowPosition;
 				}
@@ -695,11 +695,11 @@ public sealed partial class MainForm : Form
 				{
 					showItem = false;
 				}
-				if (showItem || !AppConfig.StartMinimized || (AppConfig.StartMinimized && AppConfig.Flags["POSITION"]))
+				if (showItem || !AppConfig.StartMinimized || (AppConfig.StartMinimized && AppConfig.Flags[ResourceStrings.Get(-838963151)]))
 				{
 					if (AppConfig.DebugMode)
 					{
-						SidePanel.AppendLog("ax?", false);
+						SidePanel.AppendOutput("ax?", false);
 					}
 					// A failed query leaves the main loop, skipping the remaining queries and the
 					// log row.
@@ -711,7 +711,7 @@ public sealed partial class MainForm : Form
 					}
 					if (AppConfig.DebugMode)
 					{
-						SidePanel.AppendLog(response, true);
+						SidePanel.AppendOutput(response, true);
 					}
 					// The reply must hold at least two fields separated by single spaces.
 					// ConvertToWavelength fills MinY and MaxY from them.
@@ -754,7 +754,7 @@ public sealed partial class MainForm : Form
 				baseSeries.OffsetX = 0f;
 				baseSeries.OffsetY = 0f;
 				baseSeries.Scale = 0f;
-				if (IsFormOpen("Serial number"))
+				if (IsFormOpen(ResourceStrings.GetString(-838964109)))
 				{
 					showItem = OptionsControl.ShowBoxcar;
 				}
@@ -762,11 +762,11 @@ public sealed partial class MainForm : Form
 				{
 					showItem = false;
 				}
-				if (showItem || !AppConfig.StartMinimized || (AppConfig.StartMinimized && AppConfig.Flags["BOXCAR"]))
+				if (showItem || !AppConfig.StartMinimized || (AppConfig.StartMinimized && AppConfig.Flags[ResourceStrings.Get(-838963952)]))
 				{
 					if (AppConfig.DebugMode)
 					{
-						SidePanel.AppendLog("bx?", false);
+						SidePanel.AppendOutput("bx?", false);
 					}
 					if (!AppConfig.SendCommand(ref AppConfig.Preferences, "bx?", ref response, 1200))
 					{
@@ -776,7 +776,7 @@ public sealed partial class MainForm : Form
 					}
 					if (AppConfig.DebugMode)
 					{
-						SidePanel.AppendLog(response, true);
+						SidePanel.AppendOutput(response, true);
 					}
 					// Three space-separated fields are required; the grid shows them rounded to
 					// whole numbers.
@@ -790,7 +790,7 @@ public sealed partial class MainForm : Form
 				// Filter
 				exportProgressBar.Value = 64;
 				baseSeries.Code = "0";
-				if (IsFormOpen("Serial number"))
+				if (IsFormOpen(ResourceStrings.GetString(-838964109)))
 				{
 					showItem = OptionsControl.ShowFilter;
 				}
@@ -798,11 +798,11 @@ public sealed partial class MainForm : Form
 				{
 					showItem = false;
 				}
-				if (showItem || !AppConfig.StartMinimized || (AppConfig.StartMinimized && AppConfig.Flags["AF Alert"]))
+				if (showItem || !AppConfig.StartMinimized || (AppConfig.StartMinimized && AppConfig.Flags[ResourceStrings.Get(-838988392)]))
 				{
 					if (AppConfig.DebugMode)
 					{
-						SidePanel.AppendLog("af?", false);
+						SidePanel.AppendOutput("af?", false);
 					}
 					if (!AppConfig.SendCommand(ref AppConfig.Preferences, "af?", ref response, 4200))
 					{
@@ -812,16 +812,16 @@ public sealed partial class MainForm : Form
 					}
 					if (AppConfig.DebugMode)
 					{
-						SidePanel.AppendLog(response, true);
+						SidePanel.AppendOutput(response, true);
 					}
 					baseSeries.Code = response.Replace("\r", string.Empty);
 					ApplyRowWrapping();
 					cellValues[rowIndexes["AF Alert"], 0] = "AF Alert";
 					cellValues[rowIndexes["AF Alert"], 1] = SelectSummaryLine(baseSeries.Code, AppConfig.IsLocked);
 					// The filter is added to notes only while addedCount is zero.
-					if (IsFormOpen("Distress flare") && addedCount == 0)
+					if (IsFormOpen(ResourceStrings.GetString(-838966309)) && addedCount == 0)
 					{
-						notes.AddFilter(baseSeries.Code, "Spectro");
+						notes.LoadValues(baseSeries.Code, "Spectro");
 					}
 				}
 				exportProgressBar.Value = 68;
@@ -831,7 +831,7 @@ public sealed partial class MainForm : Form
 				}
 				// Integration time
 				baseSeries.FilePath = "Time: " + AppConfig.GetDefaultValue("Integration Time (usec)", AppConfig.TempDirectory);
-				if (IsFormOpen("Serial number"))
+				if (IsFormOpen(ResourceStrings.GetString(-838964109)))
 				{
 					showItem = OptionsControl.ShowIntegrationTime;
 				}
@@ -839,12 +839,12 @@ public sealed partial class MainForm : Form
 				{
 					showItem = false;
 				}
-				if (showItem || !AppConfig.StartMinimized || (AppConfig.StartMinimized && AppConfig.Flags["Integration Time (usec)"]))
+				if (showItem || !AppConfig.StartMinimized || (AppConfig.StartMinimized && AppConfig.Flags[ResourceStrings.Get(-838983124)]))
 				{
 					command = AppConfig.GetCommand("Integration Time (usec)", AppConfig.TempDirectory);
 					if (AppConfig.DebugMode)
 					{
-						SidePanel.AppendLog(command, false);
+						SidePanel.AppendOutput(command, false);
 					}
 					if (!AppConfig.SendCommand(ref AppConfig.Preferences, command, ref response, 1500))
 					{
@@ -854,7 +854,7 @@ public sealed partial class MainForm : Form
 					}
 					if (AppConfig.DebugMode)
 					{
-						SidePanel.AppendLog(response, true);
+						SidePanel.AppendOutput(response, true);
 					}
 					baseSeries.FilePath = response.Replace("it value", "it   Val:");
 					cellValues[rowIndexes["Integration Time (usec)"], 0] = AppConfig.GetLabel("Integration Time (usec)", AppConfig.TempDirectory);
@@ -863,7 +863,7 @@ public sealed partial class MainForm : Form
 				// Averaging time
 				exportProgressBar.Value = 72;
 				baseSeries.Version = "Time: " + AppConfig.GetDefaultValue("Time Math Avg (usec)", AppConfig.TempDirectory);
-				if (IsFormOpen("Serial number"))
+				if (IsFormOpen(ResourceStrings.GetString(-838964109)))
 				{
 					showItem = OptionsControl.ShowAverageTime;
 				}
@@ -871,12 +871,12 @@ public sealed partial class MainForm : Form
 				{
 					showItem = false;
 				}
-				if (showItem || !AppConfig.StartMinimized || (AppConfig.StartMinimized && AppConfig.Flags["Time Math Avg (usec)"]))
+				if (showItem || !AppConfig.StartMinimized || (AppConfig.StartMinimized && AppConfig.Flags[ResourceStrings.Get(-838963162)]))
 				{
 					command = AppConfig.GetCommand("Time Math Avg (usec)", AppConfig.TempDirectory);
 					if (AppConfig.DebugMode)
 					{
-						SidePanel.AppendLog(command, false);
+						SidePanel.AppendOutput(command, false);
 					}
 					if (!AppConfig.SendCommand(ref AppConfig.Preferences, command, ref response, 1500))
 					{
@@ -886,7 +886,7 @@ public sealed partial class MainForm : Form
 					}
 					if (AppConfig.DebugMode)
 					{
-						SidePanel.AppendLog(response, true);
+						SidePanel.AppendOutput(response, true);
 					}
 					baseSeries.Version = response.Replace("it value", "it   Val:");
 					cellValues[rowIndexes["Time Math Avg (usec)"], 0] = AppConfig.GetLabel("Time Math Avg (usec)", AppConfig.TempDirectory);
@@ -896,7 +896,7 @@ public sealed partial class MainForm : Form
 				exportProgressBar.Value = 76;
 				baseSeries.Author = " ";
 				baseSeries.Notes = " ";
-				if (IsFormOpen("Serial number"))
+				if (IsFormOpen(ResourceStrings.GetString(-838964109)))
 				{
 					showItem = OptionsControl.ShowInterpolation;
 				}
@@ -904,11 +904,11 @@ public sealed partial class MainForm : Form
 				{
 					showItem = false;
 				}
-				if (showItem || !AppConfig.StartMinimized || (AppConfig.StartMinimized && AppConfig.Flags["Interpolation Status"]))
+				if (showItem || !AppConfig.StartMinimized || (AppConfig.StartMinimized && AppConfig.Flags[ResourceStrings.Get(-838988303)]))
 				{
 					if (AppConfig.DebugMode)
 					{
-						SidePanel.AppendLog("yi?", false);
+						SidePanel.AppendOutput("yi?", false);
 					}
 					if (!AppConfig.SendCommand(ref AppConfig.Preferences, "yi?", ref response, 1500))
 					{
@@ -918,7 +918,7 @@ public sealed partial class MainForm : Form
 					}
 					if (AppConfig.DebugMode)
 					{
-						SidePanel.AppendLog(response, true);
+						SidePanel.AppendOutput(response, true);
 					}
 					parts = response.Split(new char[] {' '});
 					baseSeries.Author = parts[0] + " nm";
@@ -927,10 +927,10 @@ public sealed partial class MainForm : Form
 					cellValues[rowIndexes["Interpolation Status"], 1] = baseSeries.Author;
 					cellValues[rowIndexes["Wavelength Status"], 0] = "Wavelength";
 					cellValues[rowIndexes["Wavelength Status"], 1] = baseSeries.Notes;
-					if (IsFormOpen("Wavelengths Interpolated") && addedCount == 0)
+					if (IsFormOpen(ResourceStrings.GetString(-838988538)) && addedCount == 0)
 					{
 						// The first field must be an integer here, or Convert.ToInt32 throws.
-						detailsForm.AddInterpolation(Convert.ToInt32(parts[0]), "Spectro");
+						detailsForm.SetTitleAndPage(Convert.ToInt32(parts[0]), "Spectro");
 					}
 				}
 				exportProgressBar.Value = 80;
@@ -940,7 +940,7 @@ public sealed partial class MainForm : Form
 				}
 				// CPU temperature
 				baseSeries.SourceName = "0";
-				if (IsFormOpen("Serial number"))
+				if (IsFormOpen(ResourceStrings.GetString(-838964109)))
 				{
 					showItem = OptionsControl.ShowCpuTemperature;
 				}
@@ -948,11 +948,11 @@ public sealed partial class MainForm : Form
 				{
 					showItem = false;
 				}
-				if (showItem || !AppConfig.StartMinimized || (AppConfig.StartMinimized && AppConfig.Flags["cpu_temp"]))
+				if (showItem || !AppConfig.StartMinimized || (AppConfig.StartMinimized && AppConfig.Flags[ResourceStrings.Get(-838963199)]))
 				{
 					if (AppConfig.DebugMode)
 					{
-						SidePanel.AppendLog("lt?", false);
+						SidePanel.AppendOutput("lt?", false);
 					}
 					if (!AppConfig.SendCommand(ref AppConfig.Preferences, "lt?", ref response, 1200))
 					{
@@ -962,7 +962,7 @@ public sealed partial class MainForm : Form
 					}
 					if (AppConfig.DebugMode)
 					{
-						SidePanel.AppendLog(response, true);
+						SidePanel.AppendOutput(response, true);
 					}
 					baseSeries.SourceName = response;
 					// The unit is appended only if the reply lacks it.
@@ -976,7 +976,7 @@ public sealed partial class MainForm : Form
 				// eQE setting
 				exportProgressBar.Value = 84;
 				baseSeries.TargetName = "0";
-				if (IsFormOpen("Serial number"))
+				if (IsFormOpen(ResourceStrings.GetString(-838964109)))
 				{
 					showItem = OptionsControl.ShowEqeSetting;
 				}
@@ -984,11 +984,11 @@ public sealed partial class MainForm : Form
 				{
 					showItem = false;
 				}
-				if (showItem || !AppConfig.StartMinimized || (AppConfig.StartMinimized && AppConfig.Flags["eqe_setting"]))
+				if (showItem || !AppConfig.StartMinimized || (AppConfig.StartMinimized && AppConfig.Flags[ResourceStrings.Get(-838962968)]))
 				{
 					if (AppConfig.DebugMode)
 					{
-						SidePanel.AppendLog("qe0?", false);
+						SidePanel.AppendOutput("qe0?", false);
 					}
 					if (!AppConfig.SendCommand(ref AppConfig.Preferences, "qe0?", ref response, 2500))
 					{
@@ -998,7 +998,7 @@ public sealed partial class MainForm : Form
 					}
 					if (AppConfig.DebugMode)
 					{
-						SidePanel.AppendLog(response, true);
+						SidePanel.AppendOutput(response, true);
 					}
 					baseSeries.TargetName = response;
 					if (!baseSeries.TargetName.Contains("°C"))
@@ -1015,7 +1015,7 @@ public sealed partial class MainForm : Form
 				}
 				// eQE period
 				baseSeries.Comment = "0";
-				if (IsFormOpen("Serial number"))
+				if (IsFormOpen(ResourceStrings.GetString(-838964109)))
 				{
 					showItem = OptionsControl.ShowEqePeriod;
 				}
@@ -1023,11 +1023,11 @@ public sealed partial class MainForm : Form
 				{
 					showItem = false;
 				}
-				if (showItem || !AppConfig.StartMinimized || (AppConfig.StartMinimized && AppConfig.Flags["eqe_period"]))
+				if (showItem || !AppConfig.StartMinimized || (AppConfig.StartMinimized && AppConfig.Flags[ResourceStrings.Get(-838962989)]))
 				{
 					if (AppConfig.DebugMode)
 					{
-						SidePanel.AppendLog("qe02?", false);
+						SidePanel.AppendOutput("qe02?", false);
 					}
 					if (!AppConfig.SendCommand(ref AppConfig.Preferences, "qe02?", ref response, 2500))
 					{
@@ -1037,7 +1037,7 @@ public sealed partial class MainForm : Form
 					}
 					if (AppConfig.DebugMode)
 					{
-						SidePanel.AppendLog(response, true);
+						SidePanel.AppendOutput(response, true);
 					}
 					baseSeries.Comment = response;
 					cellValues[rowIndexes["eqe_period"], 0] = "eQE °C Period";
@@ -1048,17 +1048,17 @@ public sealed partial class MainForm : Form
 				baseSeries.Tag = "0";
 				// Unlike the queries above, this one has no options-form override. If va? fails,
 				// vq! is tried and its reply is used.
-				if (!AppConfig.StartMinimized || (AppConfig.StartMinimized && AppConfig.Flags["MATH AVERAGE"]))
+				if (!AppConfig.StartMinimized || (AppConfig.StartMinimized && AppConfig.Flags[ResourceStrings.Get(-838963954)]))
 				{
 					if (AppConfig.DebugMode)
 					{
-						SidePanel.AppendLog("va?", false);
+						SidePanel.AppendOutput("va?", false);
 					}
 					if (!AppConfig.SendCommand(ref AppConfig.Preferences, "va?", ref response, 1200))
 					{
 						if (AppConfig.DebugMode)
 						{
-							SidePanel.AppendLog("vq!", false);
+							SidePanel.AppendOutput("vq!", false);
 						}
 						if (!AppConfig.SendCommand(ref AppConfig.Preferences, "vq!", ref response, 1200))
 						{
@@ -1069,7 +1069,7 @@ public sealed partial class MainForm : Form
 					}
 					if (AppConfig.DebugMode)
 					{
-						SidePanel.AppendLog(response, true);
+						SidePanel.AppendOutput(response, true);
 					}
 					baseSeries.Tag = response;
 					cellValues[rowIndexes["MATH AVERAGE"], 0] = "Exposure";
@@ -1077,7 +1077,7 @@ public sealed partial class MainForm : Form
 					// Readings below 0.1 raise a warning. Ignore clears isInitialized, so the
 					// warning stays off until that flag is set again. Abort suppresses the details
 					// update for the rest of this run, and Retry, the default, changes nothing.
-					if (IsFormOpen("Serial number") && isInitialized && OptionsControl.CheckExposure() && AppConfig.ParseNumber(baseSeries.Tag) < 0.1)
+					if (IsFormOpen(ResourceStrings.GetString(-838964109)) && isInitialized && OptionsControl.CheckExposure() && AppConfig.ParseNumber(baseSeries.Tag) < 0.1)
 					{
 						Refresh();
 						DialogResult choice = MessageBox.Show(this, "It might be something wrong with the communication channel to the spectrometer." + Environment.NewLine + "When using USB port, verify that it is plugged in on the back of the box." + Environment.NewLine + "If using a serial port, change the COM number to another available port." + Environment.NewLine + "When using AVASPEC Ethernet product revision 11 and later," + Environment.NewLine + "we recommend using static IP instead of DHCP." + Environment.NewLine + "" + Environment.NewLine + "", "Communication Error: Exposure time", MessageBoxButtons.AbortRetryIgnore, MessageBoxIcon.Exclamation, MessageBoxDefaultButton.Button2);
@@ -1094,18 +1094,18 @@ public sealed partial class MainForm : Form
 				// Scans to average
 				exportProgressBar.Value = 96;
 				baseSeries.DisplayLabel = "-";
-				if (!AppConfig.StartMinimized || (AppConfig.StartMinimized && AppConfig.Flags["SCANS TO AVERAGE"]))
+				if (!AppConfig.StartMinimized || (AppConfig.StartMinimized && AppConfig.Flags[ResourceStrings.Get(-838963728)]))
 				{
 					if (AppConfig.DebugMode)
 					{
-						SidePanel.AppendLog("as?", false);
+						SidePanel.AppendOutput("as?", false);
 					}
 					// A failure here does not stop the run; the field keeps "-".
 					if (AppConfig.SendCommand(ref AppConfig.Preferences, "as?", ref response, 1200))
 					{
 						if (AppConfig.DebugMode)
 						{
-							SidePanel.AppendLog(response, true);
+							SidePanel.AppendOutput(response, true);
 						}
 						baseSeries.DisplayLabel = response;
 						cellValues[rowIndexes["SCANS TO AVERAGE"], 0] = "Scans to Average";
@@ -1509,7 +1509,7 @@ public sealed partial class MainForm : Form
 		// This restore runs on every exit, including a declined question and a loop left by break.
 		toolStrip.Enabled = true;
 		// Options stay locked while the "Serial number" form is open.
-		if (!IsFormOpen("Serial number"))
+		if (!IsFormOpen(ResourceStrings.GetString(-838964109)))
 		{
 			optionsGroup.Enabled = true;
 			ConfirmCheckBox.Enabled = true;

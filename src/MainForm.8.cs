@@ -281,7 +281,7 @@ public sealed partial class MainForm : Form
         }
         ViewPanel.RemovePoint(Index + 1);
         TerminalPanel.RemovePoint(Index + 1);
-        chartWindow.RemoveSpectrum(Index);
+        chartWindow?.RemoveChannel(Index);
         //Checking if anything left in charts/table
         if (columnSpecs.Count == 0)
         {
@@ -302,7 +302,7 @@ public sealed partial class MainForm : Form
                 addedCount--;
             else
                 addedCount = 0;
-            if (IsFormOpen("frmVariables"))
+            if (IsFormOpen(ResourceStrings.GetString(-838988538)))
             {
                 // With nothing added and no chart ready, the form is closed. Otherwise it is
                 // reloaded from the last added series, or from the reference when none is left.
@@ -327,10 +327,10 @@ public sealed partial class MainForm : Form
                     // Author must start with an integer before the first space, or Convert.ToInt32
                     // throws.
                     string[] TempList = TempString.Split(' ');
-                    detailsForm.LoadParameters(Convert.ToInt32(TempList[0]), TempString2);
+                    detailsForm.SetTitleAndPage(Convert.ToInt32(TempList[0]), TempString2);
                 }
             }
-            if (IsFormOpen("frmMidVariables"))
+            if (IsFormOpen(ResourceStrings.GetString(-838966309)))
             {
                 if (addedCount == 0 && !chartReady)
                 {
@@ -350,7 +350,7 @@ public sealed partial class MainForm : Form
                         TempString = columnSpecs[addedCount - 1].Code;
                         TempString2 = columnSpecs[addedCount - 1].Title;
                     }
-                    notes.LoadParameters(TempString, TempString2);
+                    notes.LoadValues(TempString, TempString2);
                 }
             }
         }

@@ -121,6 +121,7 @@ public sealed partial class MainForm : Form
     private Button ApplyButton;
     private ToolStripDropDownButton exportDropDown;
     private ToolStripMenuItem exportCsvItem;
+    private ToolStripMenuItem saveSnapshotItem;
     private ToolStripMenuItem exportTextItem;
     private ToolStripSeparator separatorSix;
     private ToolStripMenuItem clearMenuItem;

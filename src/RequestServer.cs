@@ -9,7 +9,7 @@ using System.IO;
 public sealed class RequestServer : IDisposable
 {
     public Dictionary<string, KeyHandler> Handlers = new Dictionary<string, KeyHandler>(); // Address to callback
-    private RequestHandler fallbackHandler; // Callback for every received request
+    private RequestHandler fallbackHandler; // Callback for every request whose address has no handler
     public bool IsListening; // Server initialized
     private ManualResetEvent acceptDone = new ManualResetEvent(false); // Event for client accept
     private ManualResetEvent receiveDone = new ManualResetEvent(false); // Event for client receive
@@ -28,7 +28,7 @@ public sealed class RequestServer : IDisposable
 	Start();
     }
 
-    public void AddFallbackHandler(RequestHandler handler) // Add callback for every received request
+    public void AddFallbackHandler(RequestHandler handler) // Add callback for every request whose address has no handler
     {
 	RequestHandler current = fallbackHandler;
 	RequestHandler previous;
@@ -474,13 +474,6 @@ public sealed class RequestServer : IDisposable
     private bool Dispatch(Socket socket, Command command, out string status)
     {
 	command.Address = command.Address.Trim();
-	if (fallbackHandler != null) {
-	    bool result = fallbackHandler(command.Address, command.Data, out status);
-	    if (status == null) {
-		status = string.Empty;
-	    }
-	    return result;
-	}
 	if (Handlers.ContainsKey(command.Address)) {
 	    bool result2 = Handlers[command.Address](command.Data, out status);
 	    if (status == null) {
@@ -490,6 +483,13 @@ public sealed class RequestServer : IDisposable
 		status = ResourceStrings.bpn(-838977452) + status;
 	    }
 	    return result2;
+	}
+	if (fallbackHandler != null) {
+	    bool result = fallbackHandler(command.Address, command.Data, out status);
+	    if (status == null) {
+		status = string.Empty;
+	    }
+	    return result;
 	}
 	status = ResourceStrings.bpn(-838977471);
 	return false;
