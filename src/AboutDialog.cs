@@ -24,7 +24,7 @@ public sealed class AboutDialog : Form
         if (!AppConfig.IsDesignMode)
         {
             BackColor = Color.FromArgb(240, 240, 240);
-            AppConfig.aas(Controls);
+            AppConfig.ApplyControlStyles(Controls);
         }
 
         // Hiding the checkbox does not change the window height: GPLForm_Load still sizes the
@@ -64,7 +64,7 @@ public sealed class AboutDialog : Form
         if (cbResetSettings.Checked)
         {
             AppConfig.AllowResize = false;
-            AppConfig.aas(this);
+            AppConfig.SaveSettings(this);
         }
         DialogResult = System.Windows.Forms.DialogResult.OK;
     }

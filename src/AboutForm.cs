@@ -21,7 +21,7 @@ public sealed class AboutForm : Form
 		if (!AppConfig.IsDesignMode)
 		{
 			BackColor = Color.FromArgb(240, 240, 240);
-			AppConfig.ApplyControlStyle(Controls);
+			AppConfig.ApplyControlStyles(Controls);
 		}
 	}
 

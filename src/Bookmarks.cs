@@ -36,7 +36,7 @@ public sealed class ContentForm : Form
 		this.InitializeComponent();
 		if (!AppConfig.IsDesignMode)
 		{
-			AppConfig.ApplyTheme(Controls);
+			AppConfig.ApplyControlStyles(Controls);
 		}
 	}
 
@@ -252,7 +252,7 @@ public sealed class ContentForm : Form
 		// substituted values become part of the document.
 		markup = markup.Replace(ResourceStrings.Get(-838938320), AppConfig.BuildLabel);
 		markup = markup.Replace(ResourceStrings.Get(-838938323), AppConfig.CurrentIndex.ToString());
-		markup = markup.Replace(ResourceStrings.Get(-838938340), AppConfig.FormatPath(AppConfig.TempDirectory));
+		markup = markup.Replace(ResourceStrings.Get(-838938340), AppConfig.GetValueUnit(AppConfig.TempDirectory));
 		XmlDocument xmlDocument = new XmlDocument();
 		try
 		{

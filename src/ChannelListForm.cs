@@ -52,7 +52,7 @@ public sealed class ChannelListForm : Form
         if (!AppConfig.IsDesignMode)
         {
             this.BackColor = Color.FromArgb(240, 240, 240);
-            AppConfig.ApplyTheme(this.Controls);
+            AppConfig.ApplyControlStyles(this.Controls);
         }
     }
 

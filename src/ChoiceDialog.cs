@@ -27,7 +27,7 @@ public sealed class ChoiceDialog : Form
 		if (!AppConfig.IsDesignMode)
 		{
 			BackColor = Color.FromArgb(240, 240, 240);
-			AppConfig.aas(Controls);
+			AppConfig.ApplyControlStyles(Controls);
 		}
 		radioButton1.Text = firstOption;
 		radioButton2.Text = secondOption;

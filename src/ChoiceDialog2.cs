@@ -30,7 +30,7 @@ public sealed class ChoiceDialog2 : Form
 		if (AppConfig.IsDesignMode == false)
 		{
 			BackColor = Color.FromArgb(240, 240, 240);
-			AppConfig.SetControlsTheme(Controls);
+			AppConfig.ApplyControlStyles(Controls);
 			Panel1.BackColor = Color.FromArgb(240, 240, 240);
 			SelectionList1.BackColor = Color.FromArgb(240, 240, 240);
 			// Also becomes the normal colour for rows added later through AddChoice.
@@ -234,7 +234,7 @@ public sealed class ChoiceDialog2 : Form
 		SelectionList1.SetHoverBackColor(Color.Blue);
 		SelectionList1.SetSelectedBackColor(Color.BlueViolet);
 		SelectionList1.SetItemCursor(Cursors.Hand);
-		SelectionList1.SetItemFont(new Font(My_Modern.Settings.Default.SpecFontName, 8.25f));
+		SelectionList1.SetItemFont(new Font(Spectrometer_frontend.Properties.Settings.GetInstance().SpecFontName, 8.25f));
 		SelectionList1.SetItemHeight(28);
 		SelectionList1.SetItemForeColor(SystemColors.ControlText);
 		SelectionList1.SetHoverForeColor(Color.White);

@@ -12,7 +12,7 @@ public sealed class CodeEntryForm : Form
 		if (!AppConfig.IsDesignMode)
 		{
 			BackColor = Color.FromArgb(240, 240, 240);
-			AppConfig.aas(Controls);
+			AppConfig.ApplyControlStyles(Controls);
 		}
 	}
 

@@ -379,7 +379,7 @@ using System.Threading;
            if (!AppConfig.IsDesignMode)
            {
                this.BackColor = Color.FromArgb(240, 240, 240);
-               AppConfig.ApplyTheme(Controls);
+               AppConfig.ApplyControlStyles(Controls);
                // Kept white after the theme is applied to all controls.
                this.inputTextBox.BackColor = Color.White;
            }

@@ -33,7 +33,7 @@ public sealed class ImageChoiceDialog : Form
         if (!AppConfig.IsDesignMode)
         {
             BackColor = Color.FromArgb(240, 240, 240);
-            AppConfig.aas(Controls);
+            AppConfig.ApplyControlStyles(Controls);
 
             // Change anchor of the buttons to Top, Left.
             btnOK.Anchor = AnchorStyles.Top | AnchorStyles.Left;

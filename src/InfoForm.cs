@@ -83,7 +83,7 @@ using System.Windows.Forms;
             if (!AppConfig.IsDesignMode)
             {
                 this.BackColor = Color.FromArgb(240, 240, 240);
-                AppConfig.ApplyTheme(Controls);
+                AppConfig.ApplyControlStyles(Controls);
                 this.infoGrid.BackgroundColor = Color.White;
             }
             checked

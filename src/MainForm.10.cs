@@ -100,15 +100,15 @@ public sealed partial class MainForm : Form
         result.Code = ResourceStrings.bpn(-838977382);
         result.LineColor = Color.Black;
         // These fields are combined as numbers rounded to two places and stored back as text.
-        double value = Math.Round(choice[1] == 0 ? AppConfig.ckb(first.Version) + AppConfig.ckb(second.Version) : AppConfig.ckb(first.Version) - AppConfig.cjy(second.Version), 2);
+        double value = Math.Round(choice[1] == 0 ? AppConfig.ParseSuffixedValue(first.Version) + AppConfig.ParseSuffixedValue(second.Version) : AppConfig.ParseSuffixedValue(first.Version) - AppConfig.ParseSuffixedValue(second.Version), 2);
         result.Version = value.ToString();
-        value = Math.Round(choice[1] == 0 ? AppConfig.ckb(first.TargetName) + AppConfig.ckb(second.TargetName) : AppConfig.ckb(first.TargetName) - AppConfig.ckb(second.TargetName), 2);
+        value = Math.Round(choice[1] == 0 ? AppConfig.ParseSuffixedValue(first.TargetName) + AppConfig.ParseSuffixedValue(second.TargetName) : AppConfig.ParseSuffixedValue(first.TargetName) - AppConfig.ParseSuffixedValue(second.TargetName), 2);
         result.TargetName = value.ToString();
-        value = Math.Round(choice[1] == 0 ? AppConfig.ckb(first.SourceName) + AppConfig.ckb(second.SourceName) : AppConfig.ckb(first.SourceName) - AppConfig.ckb(second.SourceName), 2);
+        value = Math.Round(choice[1] == 0 ? AppConfig.ParseSuffixedValue(first.SourceName) + AppConfig.ParseSuffixedValue(second.SourceName) : AppConfig.ParseSuffixedValue(first.SourceName) - AppConfig.ParseSuffixedValue(second.SourceName), 2);
         result.SourceName = value.ToString();
-        value = Math.Round(choice[1] == 0 ? AppConfig.cjy(first.FilePath) + AppConfig.cjy(second.FilePath) : AppConfig.cjy(first.FilePath) - AppConfig.cjy(second.FilePath), 2);
+        value = Math.Round(choice[1] == 0 ? AppConfig.ParseSuffixedValue(first.FilePath) + AppConfig.ParseSuffixedValue(second.FilePath) : AppConfig.ParseSuffixedValue(first.FilePath) - AppConfig.ParseSuffixedValue(second.FilePath), 2);
         result.FilePath = value.ToString();
-        value = Math.Round(choice[1] == 0 ? AppConfig.ckb(first.Comment) + AppConfig.ckb(second.Comment) : AppConfig.ckb(first.Comment) - AppConfig.ckb(second.Comment), 2);
+        value = Math.Round(choice[1] == 0 ? AppConfig.ParseSuffixedValue(first.Comment) + AppConfig.ParseSuffixedValue(second.Comment) : AppConfig.ParseSuffixedValue(first.Comment) - AppConfig.ParseSuffixedValue(second.Comment), 2);
         result.Comment = value.ToString();
         // The result is sized by first.SampleCount, so second must have at least that many
         // samples.
@@ -340,9 +340,9 @@ public sealed partial class MainForm : Form
                 notes.LoadValues(scan.Code, ResourceStrings.bpn(-838963059));
             }
         }
-        cellValues[rowIndexes[ResourceStrings.bpn(-838983124)], 0] = AppConfig.aat(ResourceStrings.bpn(-838983124), AppConfig.TempDirectory);
+        cellValues[rowIndexes[ResourceStrings.bpn(-838983124)], 0] = AppConfig.GetFieldCaption(ResourceStrings.bpn(-838983124), AppConfig.TempDirectory);
         cellValues[rowIndexes[ResourceStrings.bpn(-838983124)], 1] = scan.FilePath;
-        cellValues[rowIndexes[ResourceStrings.bpn(-838963162)], 0] = AppConfig.aat(ResourceStrings.bpn(-838963162), AppConfig.TempDirectory);
+        cellValues[rowIndexes[ResourceStrings.bpn(-838963162)], 0] = AppConfig.GetFieldCaption(ResourceStrings.bpn(-838963162), AppConfig.TempDirectory);
         cellValues[rowIndexes[ResourceStrings.bpn(-838963162)], 1] = scan.Version;
         cellValues[rowIndexes[ResourceStrings.bpn(-838988303)], 0] = ResourceStrings.bpn(-838988303);
         cellValues[rowIndexes[ResourceStrings.bpn(-838988303)], 1] = scan.Author;
@@ -352,7 +352,7 @@ public sealed partial class MainForm : Form
         {
             if (addedCount == 0)
             {
-                detailsForm.SetTitleAndPage(AppConfig.cjz(scan.Author), ResourceStrings.bpn(-838963059));
+                detailsForm.SetTitleAndPage(AppConfig.ParseInt(scan.Author), ResourceStrings.bpn(-838963059));
             }
         }
         cellValues[rowIndexes[ResourceStrings.bpn(-838963199)], 0] = ResourceStrings.bpn(-838969888);
@@ -401,7 +401,7 @@ public sealed partial class MainForm : Form
     /// </summary>
     private void SelectScanIndex(int index)
     {
-        string elapsed = AppConfig.aas(pendingColumns[0].Created, pendingColumns[index].Created);
+        string elapsed = AppConfig.FormatElapsed(pendingColumns[0].Created, pendingColumns[index].Created);
         infoLabel.Text = ResourceStrings.bpn(-838943454) + checked(index + 1).ToString() + ResourceStrings.bpn(-838970565) + pendingColumns[index].Created.ToString(ResourceStrings.bpn(-838970384)) + Environment.NewLine + ResourceStrings.bpn(-838943477) + elapsed;
         DisplayScan(pendingColumns[index]);
     }
@@ -498,7 +498,7 @@ public sealed partial class MainForm : Form
                 {
                     ToolPanel.byn(0);
                 }
-                progressLabel.Text = ResourceStrings.bpn(-838970551) + frame.ToString() + ResourceStrings.bpn(-838976075) + AppConfig.aas(start, DateTime.Now);
+                progressLabel.Text = ResourceStrings.bpn(-838970551) + frame.ToString() + ResourceStrings.bpn(-838976075) + AppConfig.FormatElapsed(start, DateTime.Now);
             }
             else
             {
@@ -690,12 +690,12 @@ public sealed partial class MainForm : Form
             maxXMean += pendingColumns[i].MaxX;
             minYMean += pendingColumns[i].MinY;
             maxYMean += pendingColumns[i].MaxY;
-            filePathMean += AppConfig.cjy(pendingColumns[i].FilePath);
-            versionMean += AppConfig.cjy(pendingColumns[i].Version);
-            authorMean += AppConfig.cjy(pendingColumns[i].Author);
-            notesMean += AppConfig.cjy(pendingColumns[i].Notes);
-            targetMean += AppConfig.cjy(pendingColumns[i].TargetName);
-            sourceMean += AppConfig.cjy(pendingColumns[i].SourceName);
+            filePathMean += AppConfig.ParseSuffixedValue(pendingColumns[i].FilePath);
+            versionMean += AppConfig.ParseSuffixedValue(pendingColumns[i].Version);
+            authorMean += AppConfig.ParseSuffixedValue(pendingColumns[i].Author);
+            notesMean += AppConfig.ParseSuffixedValue(pendingColumns[i].Notes);
+            targetMean += AppConfig.ParseSuffixedValue(pendingColumns[i].TargetName);
+            sourceMean += AppConfig.ParseSuffixedValue(pendingColumns[i].SourceName);
         }
         for (t = 0; t < result.SampleCount; t = checked(t + 1))
         {
@@ -724,12 +724,12 @@ public sealed partial class MainForm : Form
             result.MaxX += System.Convert.ToSingle(System.Math.Pow(pendingColumns[j].MaxX, 2d) - System.Math.Pow(maxXMean, 2d));
             result.MinY += System.Convert.ToSingle(System.Math.Pow(pendingColumns[j].MinY, 2d) - System.Math.Pow(minYMean, 2d));
             result.MaxY += System.Convert.ToSingle(System.Math.Pow(pendingColumns[j].MaxY, 2d) - System.Math.Pow(maxYMean, 2d));
-            filePathVar += System.Convert.ToSingle(System.Math.Pow(AppConfig.cjy(pendingColumns[j].FilePath), 2d) - System.Math.Pow(filePathMean, 2d));
-            versionVar += System.Convert.ToSingle(System.Math.Pow(AppConfig.cjy(pendingColumns[j].Version), 2d) - System.Math.Pow(versionMean, 2d));
-            authorVar += System.Convert.ToSingle(System.Math.Pow(AppConfig.cjy(pendingColumns[j].Author), 2d) - System.Math.Pow(authorMean, 2d));
-            notesVar += System.Convert.ToSingle(System.Math.Pow(AppConfig.cjy(pendingColumns[j].Notes), 2d) - System.Math.Pow(notesMean, 2d));
-            targetVar += System.Convert.ToSingle(System.Math.Pow(AppConfig.cjy(pendingColumns[j].TargetName), 2d) - System.Math.Pow(targetMean, 2d));
-            sourceVar += System.Convert.ToSingle(System.Math.Pow(AppConfig.cjy(pendingColumns[j].SourceName), 2d) - System.Math.Pow(sourceMean, 2d));
+            filePathVar += System.Convert.ToSingle(System.Math.Pow(AppConfig.ParseSuffixedValue(pendingColumns[j].FilePath), 2d) - System.Math.Pow(filePathMean, 2d));
+            versionVar += System.Convert.ToSingle(System.Math.Pow(AppConfig.ParseSuffixedValue(pendingColumns[j].Version), 2d) - System.Math.Pow(versionMean, 2d));
+            authorVar += System.Convert.ToSingle(System.Math.Pow(AppConfig.ParseSuffixedValue(pendingColumns[j].Author), 2d) - System.Math.Pow(authorMean, 2d));
+            notesVar += System.Convert.ToSingle(System.Math.Pow(AppConfig.ParseSuffixedValue(pendingColumns[j].Notes), 2d) - System.Math.Pow(notesMean, 2d));
+            targetVar += System.Convert.ToSingle(System.Math.Pow(AppConfig.ParseSuffixedValue(pendingColumns[j].TargetName), 2d) - System.Math.Pow(targetMean, 2d));
+            sourceVar += System.Convert.ToSingle(System.Math.Pow(AppConfig.ParseSuffixedValue(pendingColumns[j].SourceName), 2d) - System.Math.Pow(sourceMean, 2d));
         }
         for (u = 0; u < result.SampleCount; u = checked(u + 1))
         {
@@ -744,9 +744,9 @@ public sealed partial class MainForm : Form
         result.MinY = System.Convert.ToSingle(System.Math.Sqrt(result.MinY / System.Convert.ToSingle(pendingColumns.Count)));
         result.MaxY = System.Convert.ToSingle(System.Math.Sqrt(result.MaxY / System.Convert.ToSingle(pendingColumns.Count)));
         filePathVar = System.Convert.ToSingle(System.Math.Sqrt(filePathVar / System.Convert.ToSingle(pendingColumns.Count)));
-        result.FilePath = filePathVar.ToString(ResourceStrings.bpn(-838943532)) + AppConfig.aav(ResourceStrings.bpn(-838983124), AppConfig.TempDirectory);
+        result.FilePath = filePathVar.ToString(ResourceStrings.bpn(-838943532)) + AppConfig.GetFieldUnit(ResourceStrings.bpn(-838983124), AppConfig.TempDirectory);
         versionVar = System.Convert.ToSingle(System.Math.Sqrt(versionVar / System.Convert.ToSingle(pendingColumns.Count)));
-        result.Version = versionVar.ToString(ResourceStrings.bpn(-838943532)) + AppConfig.aav(ResourceStrings.bpn(-838963162), AppConfig.TempDirectory);
+        result.Version = versionVar.ToString(ResourceStrings.bpn(-838943532)) + AppConfig.GetFieldUnit(ResourceStrings.bpn(-838963162), AppConfig.TempDirectory);
         authorVar = System.Convert.ToSingle(System.Math.Sqrt(authorVar / System.Convert.ToSingle(pendingColumns.Count)));
         result.Author = authorVar.ToString(ResourceStrings.bpn(-838943558)) + ResourceStrings.bpn(-838976196);
         notesVar = System.Convert.ToSingle(System.Math.Sqrt(notesVar / System.Convert.ToSingle(pendingColumns.Count)));

@@ -54,10 +54,10 @@ public sealed partial class MainForm : Form {
 			average.MaxY += pendingColumns[column].MaxY;
 			// These text fields are parsed to numbers, summed here, averaged below, and formatted
 			// back into text.
-			filePathSum += AppConfig.ParseValue(pendingColumns[column].FilePath);
-			versionSum += AppConfig.ParseValue(pendingColumns[column].Version);
-			authorSum += AppConfig.ParseValue(pendingColumns[column].Author);
-			notesSum += AppConfig.ParseValue(pendingColumns[column].Notes);
+			filePathSum += AppConfig.ParseSuffixedValue(pendingColumns[column].FilePath);
+			versionSum += AppConfig.ParseSuffixedValue(pendingColumns[column].Version);
+			authorSum += AppConfig.ParseSuffixedValue(pendingColumns[column].Author);
+			notesSum += AppConfig.ParseSuffixedValue(pendingColumns[column].Notes);
 			targetSum += AppConfig.ParseSuffixedValue(pendingColumns[column].TargetName);
 			sourceSum += AppConfig.ParseSuffixedValue(pendingColumns[column].SourceName);
 		}
@@ -76,8 +76,8 @@ public sealed partial class MainForm : Form {
 		notesSum = notesSum / (Convert.ToSingle(pendingColumns.Count));
 		targetSum = targetSum / (Convert.ToSingle(pendingColumns.Count));
 		sourceSum = sourceSum / (Convert.ToSingle(pendingColumns.Count));
-		average.FilePath = filePathSum.ToString(ResourceStrings.Get(-838943532)) + AppConfig.FormatUnit(ResourceStrings.Get(-838983124), AppConfig.TempDirectory);
-		average.Version = versionSum.ToString(ResourceStrings.Get(-838943532)) + AppConfig.FormatUnit(ResourceStrings.Get(-838963162), AppConfig.TempDirectory);
+		average.FilePath = filePathSum.ToString(ResourceStrings.Get(-838943532)) + AppConfig.GetFieldUnit(ResourceStrings.Get(-838983124), AppConfig.TempDirectory);
+		average.Version = versionSum.ToString(ResourceStrings.Get(-838943532)) + AppConfig.GetFieldUnit(ResourceStrings.Get(-838963162), AppConfig.TempDirectory);
 		average.Author = authorSum.ToString(ResourceStrings.Get(-838943558)) + ResourceStrings.Get(-838976196);
 		average.Notes = notesSum.ToString(ResourceStrings.Get(-838943561));
 		average.TargetName = targetSum.ToString(ResourceStrings.Get(-838976070)) + ResourceStrings.Get(-838969878);

@@ -272,8 +272,8 @@ using FTD2XX_NET;
                 themeRedItem.Text = ResourceStrings.Get(-838944304);
             }
 
-            themeSepiaItem.Text = AppConfig.FormatMenuLabel(ResourceStrings.Get(-838983124), AppConfig.TempDirectory);
-            themeContrastItem.Text = AppConfig.FormatMenuLabel(ResourceStrings.Get(-838963162), AppConfig.TempDirectory);
+            themeSepiaItem.Text = AppConfig.GetFieldCaption(ResourceStrings.Get(-838983124), AppConfig.TempDirectory);
+            themeContrastItem.Text = AppConfig.GetFieldCaption(ResourceStrings.Get(-838963162), AppConfig.TempDirectory);
             // The checked states mirror the stored flags under the same keys the filter handlers
             // write.
             themeRedItem.Checked = AppConfig.Flags[ResourceStrings.Get(-838963151)];
@@ -379,7 +379,7 @@ using FTD2XX_NET;
 
             // Only the first selected cell is used. It is parsed to a number and reformatted by
             // FormatNumber, while CopyCellText copies the raw text.
-            Clipboard.SetText(AppConfig.FormatNumber(AppConfig.ParseDouble(resultsGrid.SelectedCells[0].Value.ToString()).ToString()));
+            Clipboard.SetText(AppConfig.ConvertPointZpt(AppConfig.ParseSuffixedValue(resultsGrid.SelectedCells[0].Value.ToString()).ToString()));
         }
 
         private void CopyCellText(object sender, EventArgs e)
@@ -408,7 +408,7 @@ using FTD2XX_NET;
                     if (i == 0)
                         list += resultsGrid.Rows[j].Cells[i].Value.ToString();
                     else
-                        list += AppConfig.ParseDouble(resultsGrid.Rows[j].Cells[i].Value.ToString()).ToString();
+                        list += AppConfig.ParseSuffixedValue(resultsGrid.Rows[j].Cells[i].Value.ToString()).ToString();
                 }
             }
 
@@ -422,7 +422,7 @@ using FTD2XX_NET;
         private void ExportTableToFile(object sender, EventArgs e)
         {
             SaveFileDialog dialog = new SaveFileDialog();
-            dialog.InitialDirectory = AppConfig.ResolveDirectory(Environment.GetFolderPath(Environment.SpecialFolder.Personal));
+            dialog.InitialDirectory = AppConfig.GetInitialDirectory(Environment.GetFolderPath(Environment.SpecialFolder.Personal));
             dialog.Title = ResourceStrings.Get(-838944313);
             dialog.Filter = ResourceStrings.Get(-838944338);
 
@@ -472,8 +472,8 @@ using FTD2XX_NET;
 
                                     // Commas become periods, so the written numbers use a period
                                     // separator whatever the current culture formats.
-                                    lines[0] = lines[0] + ResourceStrings.Get(-838977021) + AppConfig.ParseDouble(parts[0].Trim()).ToString().Replace(',', '.');
-                                    lines[1] = lines[1] + ResourceStrings.Get(-838977021) + AppConfig.ParseDouble(parts[1].Trim()).ToString().Replace(',', '.');
+                                    lines[0] = lines[0] + ResourceStrings.Get(-838977021) + AppConfig.ParseSuffixedValue(parts[0].Trim()).ToString().Replace(',', '.');
+                                    lines[1] = lines[1] + ResourceStrings.Get(-838977021) + AppConfig.ParseSuffixedValue(parts[1].Trim()).ToString().Replace(',', '.');
                                 }
                             }
                             else if (row == rowIndexes[ResourceStrings.Get(-838963952)])
@@ -488,9 +488,9 @@ using FTD2XX_NET;
                                 {
                                     string[] parts = resultsGrid.Rows[row].Cells[column].Value.ToString().Split(new char[] { ';' }, StringSplitOptions.RemoveEmptyEntries);
 
-                                    lines[0] = lines[0] + ResourceStrings.Get(-838977021) + AppConfig.ParseDouble(parts[0].Trim()).ToString().Replace(',', '.');
-                                    lines[1] = lines[1] + ResourceStrings.Get(-838977021) + AppConfig.ParseDouble(parts[1].Trim()).ToString().Replace(',', '.');
-                                    lines[2] = lines[2] + ResourceStrings.Get(-838977021) + AppConfig.ParseDouble(parts[2].Trim()).ToString().Replace(',', '.');
+                                    lines[0] = lines[0] + ResourceStrings.Get(-838977021) + AppConfig.ParseSuffixedValue(parts[0].Trim()).ToString().Replace(',', '.');
+                                    lines[1] = lines[1] + ResourceStrings.Get(-838977021) + AppConfig.ParseSuffixedValue(parts[1].Trim()).ToString().Replace(',', '.');
+                                    lines[2] = lines[2] + ResourceStrings.Get(-838977021) + AppConfig.ParseSuffixedValue(parts[2].Trim()).ToString().Replace(',', '.');
                                 }
                             }
                             else if (row == rowIndexes[ResourceStrings.Get(-838963728)])
@@ -508,7 +508,7 @@ using FTD2XX_NET;
                             }
                             else
                             {
-                                lines[0] = lines[0] + ResourceStrings.Get(-838977021) + AppConfig.ParseDouble(resultsGrid.Rows[row].Cells[column].Value.ToString()).ToString().Replace(',', '.');
+                                lines[0] = lines[0] + ResourceStrings.Get(-838977021) + AppConfig.ParseSuffixedValue(resultsGrid.Rows[row].Cells[column].Value.ToString()).ToString().Replace(',', '.');
                             }
                         }
 
@@ -688,7 +688,7 @@ using FTD2XX_NET;
         private void ExportTableToFileLimited(object sender, EventArgs e)
         {
             SaveFileDialog dialog = new SaveFileDialog();
-            dialog.InitialDirectory = AppConfig.ResolveDirectory(Environment.GetFolderPath(Environment.SpecialFolder.Personal));
+            dialog.InitialDirectory = AppConfig.GetInitialDirectory(Environment.GetFolderPath(Environment.SpecialFolder.Personal));
             dialog.Title = ResourceStrings.Get(-838944313);
             dialog.Filter = ResourceStrings.Get(-838944338);
 
@@ -729,8 +729,8 @@ using FTD2XX_NET;
                                 {
                                     string[] parts = resultsGrid.Rows[row].Cells[column].Value.ToString().Split(new char[] { ';' }, StringSplitOptions.RemoveEmptyEntries);
 
-                                    lines[0] = lines[0] + ResourceStrings.Get(-838977021) + AppConfig.ParseDouble(parts[0].Trim()).ToString().Replace(',', '.');
-                                    lines[1] = lines[1] + ResourceStrings.Get(-838977021) + AppConfig.ParseDouble(parts[1].Trim()).ToString().Replace(',', '.');
+                                    lines[0] = lines[0] + ResourceStrings.Get(-838977021) + AppConfig.ParseSuffixedValue(parts[0].Trim()).ToString().Replace(',', '.');
+                                    lines[1] = lines[1] + ResourceStrings.Get(-838977021) + AppConfig.ParseSuffixedValue(parts[1].Trim()).ToString().Replace(',', '.');
                                 }
                             }
                             else if (row == rowIndexes[ResourceStrings.Get(-838963952)])
@@ -745,9 +745,9 @@ using FTD2XX_NET;
                                 {
                                     string[] parts = resultsGrid.Rows[row].Cells[column].Value.ToString().Split(new char[] { ';' }, StringSplitOptions.RemoveEmptyEntries);
 
-                                    lines[0] = lines[0] + ResourceStrings.Get(-838977021) + AppConfig.ParseDouble(parts[0].Trim()).ToString().Replace(',', '.');
-                                    lines[1] = lines[1] + ResourceStrings.Get(-838977021) + AppConfig.ParseDouble(parts[1].Trim()).ToString().Replace(',', '.');
-                                    lines[2] = lines[2] + ResourceStrings.Get(-838977021) + AppConfig.ParseDouble(parts[2].Trim()).ToString().Replace(',', '.');
+                                    lines[0] = lines[0] + ResourceStrings.Get(-838977021) + AppConfig.ParseSuffixedValue(parts[0].Trim()).ToString().Replace(',', '.');
+                                    lines[1] = lines[1] + ResourceStrings.Get(-838977021) + AppConfig.ParseSuffixedValue(parts[1].Trim()).ToString().Replace(',', '.');
+                                    lines[2] = lines[2] + ResourceStrings.Get(-838977021) + AppConfig.ParseSuffixedValue(parts[2].Trim()).ToString().Replace(',', '.');
                                 }
                             }
                             else if (row == rowIndexes[ResourceStrings.Get(-838963728)])
@@ -763,7 +763,7 @@ using FTD2XX_NET;
                             }
                             else
                             {
-                                lines[0] = lines[0] + ResourceStrings.Get(-838977021) + AppConfig.ParseDouble(resultsGrid.Rows[row].Cells[column].Value.ToString()).ToString().Replace(',', '.');
+                                lines[0] = lines[0] + ResourceStrings.Get(-838977021) + AppConfig.ParseSuffixedValue(resultsGrid.Rows[row].Cells[column].Value.ToString()).ToString().Replace(',', '.');
                             }
                         }
 
@@ -886,16 +886,16 @@ using FTD2XX_NET;
             // These values are set after the loop, so for these keys the report shows baseSeries
             // minus footerColumn instead of the copied table value.
             previewForm.SetValue(ResourceStrings.Get(-838963151), (baseSeries.MinX - footerColumn.MinX).ToString(ResourceStrings.Get(-838976070)) + ResourceStrings.Get(-838968361) + (baseSeries.MaxX - footerColumn.MaxX).ToString(ResourceStrings.Get(-838976070)));
-            previewForm.SetValue(ResourceStrings.Get(-838983124), (AppConfig.ParseDouble(baseSeries.FilePath) - AppConfig.ParseDouble(footerColumn.FilePath)).ToString(ResourceStrings.Get(-838943561)) + ResourceStrings.Get(-838976149) + AppConfig.GetUnitLabel(ResourceStrings.Get(-838983124), AppConfig.TempDirectory));
-            previewForm.SetValue(ResourceStrings.Get(-838963162), (AppConfig.ParseDouble(baseSeries.Version) - AppConfig.ParseDouble(footerColumn.Version)).ToString(ResourceStrings.Get(-838943561)) + ResourceStrings.Get(-838976149) + AppConfig.GetUnitLabel(ResourceStrings.Get(-838963162), AppConfig.TempDirectory));
+            previewForm.SetValue(ResourceStrings.Get(-838983124), (AppConfig.ParseSuffixedValue(baseSeries.FilePath) - AppConfig.ParseSuffixedValue(footerColumn.FilePath)).ToString(ResourceStrings.Get(-838943561)) + ResourceStrings.Get(-838976149) + AppConfig.GetFieldUnit(ResourceStrings.Get(-838983124), AppConfig.TempDirectory));
+            previewForm.SetValue(ResourceStrings.Get(-838963162), (AppConfig.ParseSuffixedValue(baseSeries.Version) - AppConfig.ParseSuffixedValue(footerColumn.Version)).ToString(ResourceStrings.Get(-838943561)) + ResourceStrings.Get(-838976149) + AppConfig.GetFieldUnit(ResourceStrings.Get(-838963162), AppConfig.TempDirectory));
             // This subtraction is checked, so a difference outside the int range throws
             // OverflowException instead of wrapping.
             previewForm.SetValue(ResourceStrings.Get(-838988303), checked(AppConfig.ParseInt(baseSeries.Author) - AppConfig.ParseInt(footerColumn.Author)).ToString() + ResourceStrings.Get(-838976196));
-            previewForm.SetValue(ResourceStrings.Get(-838963178), (AppConfig.ParseValue(baseSeries.Notes) - AppConfig.ParseValue(footerColumn.Notes)).ToString(ResourceStrings.Get(-838976070)));
-            previewForm.SetValue(ResourceStrings.Get(-838963199), Math.Round(AppConfig.ParseValue(baseSeries.SourceName) - AppConfig.ParseValue(footerColumn.SourceName), 2).ToString() + ResourceStrings.Get(-838969878));
-            previewForm.SetValue(ResourceStrings.Get(-838962968), Math.Round(AppConfig.ParseValue(baseSeries.TargetName) - AppConfig.ParseValue(footerColumn.TargetName), 2).ToString() + ResourceStrings.Get(-838969878));
-            previewForm.SetValue(ResourceStrings.Get(-838962989), Math.Round(AppConfig.ParseValue(baseSeries.Comment) - AppConfig.ParseValue(footerColumn.Comment), 2).ToString() + ResourceStrings.Get(-838969878));
-            previewForm.SetValue(ResourceStrings.Get(-838963001), Math.Round(AppConfig.ParseValue(baseSeries.DisplayLabel) - AppConfig.ParseValue(footerColumn.DisplayLabel), 1).ToString() + ResourceStrings.Get(-838944560));
+            previewForm.SetValue(ResourceStrings.Get(-838963178), (AppConfig.ParseSuffixedValue(baseSeries.Notes) - AppConfig.ParseSuffixedValue(footerColumn.Notes)).ToString(ResourceStrings.Get(-838976070)));
+            previewForm.SetValue(ResourceStrings.Get(-838963199), Math.Round(AppConfig.ParseSuffixedValue(baseSeries.SourceName) - AppConfig.ParseSuffixedValue(footerColumn.SourceName), 2).ToString() + ResourceStrings.Get(-838969878));
+            previewForm.SetValue(ResourceStrings.Get(-838962968), Math.Round(AppConfig.ParseSuffixedValue(baseSeries.TargetName) - AppConfig.ParseSuffixedValue(footerColumn.TargetName), 2).ToString() + ResourceStrings.Get(-838969878));
+            previewForm.SetValue(ResourceStrings.Get(-838962989), Math.Round(AppConfig.ParseSuffixedValue(baseSeries.Comment) - AppConfig.ParseSuffixedValue(footerColumn.Comment), 2).ToString() + ResourceStrings.Get(-838969878));
+            previewForm.SetValue(ResourceStrings.Get(-838963001), Math.Round(AppConfig.ParseSuffixedValue(baseSeries.DisplayLabel) - AppConfig.ParseSuffixedValue(footerColumn.DisplayLabel), 1).ToString() + ResourceStrings.Get(-838944560));
         }
 
         private void OnRefreshRequested(object sender, EventArgs e)

@@ -34,7 +34,7 @@ public sealed partial class MainForm : Form
                 s_temp = Path.GetFullPath(Path.Combine(s_temp, ResourceStrings.bpn(-838977673), ResourceStrings.bpn(-838977754),
                                                        ResourceStrings.bpn(-838977764), ResourceStrings.bpn(-838978720).ToLower()));
                 if (File.Exists(Path.Combine(s_temp, ResourceStrings.bpn(-838944584))))
-                    AppConfig.aas(this, Path.Combine(s_temp, ResourceStrings.bpn(-838944584)));
+                    AppConfig.OpenUserManual(this, Path.Combine(s_temp, ResourceStrings.bpn(-838944584)));
             }
             else
             {
@@ -45,11 +45,11 @@ public sealed partial class MainForm : Form
                                                  ResourceStrings.bpn(-838978720).ToLower(), ResourceStrings.bpn(-838944584));
                 // An installed copy of the manual takes precedence over the bundled one.
                 if (File.Exists(s_user_manual))
-                    AppConfig.aas(this, s_user_manual);
+                    AppConfig.OpenUserManual(this, s_user_manual);
                 else
                     // Use the bundled user manual.
                     if (File.Exists(Path.Combine(Application.StartupPath, ResourceStrings.bpn(-838944584))))
-                    AppConfig.aas(this, Path.Combine(Application.StartupPath, ResourceStrings.bpn(-838944584)));
+                    AppConfig.OpenUserManual(this, Path.Combine(Application.StartupPath, ResourceStrings.bpn(-838944584)));
             }
         }
         catch (Exception ex)
@@ -130,7 +130,7 @@ public sealed partial class MainForm : Form
             // Show help file if it is there.
             // Could not find the help file, so inform the user.
             if (helpFilePath.Length > 0)
-                AppConfig.aat(this, helpFilePath);
+                AppConfig.ShowHelpFile(this, helpFilePath);
             else
                 MessageBox.Show(this, ResourceStrings.bpn(-838943967) + Environment.NewLine +
                                       ResourceStrings.bpn(-838943765) + Environment.NewLine +

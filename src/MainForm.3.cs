@@ -439,7 +439,7 @@ public sealed partial class MainForm : Form
         // Only the first four characters are parsed, so the reply must hold at least four. A
         // failed TryParse leaves Opacity at 0. For example, "2.50" gives 2.5, which puts the track
         // bar at 25. The checked cast throws on overflow.
-        float.TryParse(AppConfig.NormalizeNumber(response.Substring(0, 4).Trim()), out AppConfig.Opacity);
+        float.TryParse(AppConfig.NormalizeDecimal(response.Substring(0, 4).Trim()), out AppConfig.Opacity);
         ThresholdTrackBar.Value = checked((int)(AppConfig.Opacity * 10f));
         VoltageInput.Value = (decimal)AppConfig.Opacity;
 
@@ -815,10 +815,10 @@ public sealed partial class MainForm : Form
 
     private void UpdateChannelRows()
     {
-        cellValues[rowIndexes[ResourceStrings.GetString(-838983124)], 0] = AppConfig.GetSettingText(ResourceStrings.GetString(-838983124), AppConfig.TempDirectory);
-        cellValues[rowIndexes[ResourceStrings.GetString(-838983124)], 1] = ResourceStrings.GetString(-838967148) + AppConfig.GetSettingLimits(ResourceStrings.GetString(-838983124), AppConfig.TempDirectory);
-        cellValues[rowIndexes[ResourceStrings.GetString(-838963162)], 0] = AppConfig.GetSettingText(ResourceStrings.GetString(-838963162), AppConfig.TempDirectory);
-        cellValues[rowIndexes[ResourceStrings.GetString(-838963162)], 1] = ResourceStrings.GetString(-838967148) + AppConfig.GetSettingLimits(ResourceStrings.GetString(-838963162), AppConfig.TempDirectory);
+        cellValues[rowIndexes[ResourceStrings.GetString(-838983124)], 0] = AppConfig.GetFieldCaption(ResourceStrings.GetString(-838983124), AppConfig.TempDirectory);
+        cellValues[rowIndexes[ResourceStrings.GetString(-838983124)], 1] = ResourceStrings.GetString(-838967148) + AppConfig.GetFieldUnit(ResourceStrings.GetString(-838983124), AppConfig.TempDirectory);
+        cellValues[rowIndexes[ResourceStrings.GetString(-838963162)], 0] = AppConfig.GetFieldCaption(ResourceStrings.GetString(-838963162), AppConfig.TempDirectory);
+        cellValues[rowIndexes[ResourceStrings.GetString(-838963162)], 1] = ResourceStrings.GetString(-838967148) + AppConfig.GetFieldUnit(ResourceStrings.GetString(-838963162), AppConfig.TempDirectory);
     }
 
     /// <summary>

@@ -25,7 +25,7 @@ sealed partial class MainForm : Form
             // restore both.
             this.Cursor = Cursors.WaitCursor;
             this.Enabled = false;
-            AppConfig.aas(this);
+            AppConfig.SaveSettings(this);
             ReadToolButton.Enabled = false;
             if (AutoStartCheckBox.Checked || SidePanel.Visible)
             {

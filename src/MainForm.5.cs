@@ -718,7 +718,7 @@ public sealed partial class MainForm : Form
 					parts = response.Split(new char[] {' '});
 					baseSeries.MinX = (float)Convert.ToDouble(AppConfig.NormalizeDecimal(parts[0]));
 					baseSeries.MaxX = (float)Convert.ToDouble(AppConfig.NormalizeDecimal(parts[1]));
-					AppConfig.ConvertToWavelength(baseSeries.MinX, baseSeries.MaxX, ref baseSeries.MinY, ref baseSeries.MaxY);
+					AppConfig.ConvertCoordinates(baseSeries.MinX, baseSeries.MaxX, ref baseSeries.MinY, ref baseSeries.MaxY);
 					// The grid shows the nm pair in nm view and the raw pair otherwise.
 					if (AppConfig.CurrentView == AppConfig.ViewMode.nm)
 					{
@@ -857,7 +857,7 @@ public sealed partial class MainForm : Form
 						SidePanel.AppendLog(response, true);
 					}
 					baseSeries.FilePath = response.Replace("it value", "it   Val:");
-					cellValues[rowIndexes["Integration Time (usec)"], 0] = AppConfig.GetLabel("Integration Time (usec)", AppConfig.TempDirectory);
+					cellValues[rowIndexes["Integration Time (usec)"], 0] = AppConfig.GetFieldCaption("Integration Time (usec)", AppConfig.TempDirectory);
 					cellValues[rowIndexes["Integration Time (usec)"], 1] = baseSeries.FilePath;
 				}
 				// Averaging time
@@ -889,7 +889,7 @@ public sealed partial class MainForm : Form
 						SidePanel.AppendLog(response, true);
 					}
 					baseSeries.Version = response.Replace("it value", "it   Val:");
-					cellValues[rowIndexes["Time Math Avg (usec)"], 0] = AppConfig.GetLabel("Time Math Avg (usec)", AppConfig.TempDirectory);
+					cellValues[rowIndexes["Time Math Avg (usec)"], 0] = AppConfig.GetFieldCaption("Time Math Avg (usec)", AppConfig.TempDirectory);
 					cellValues[rowIndexes["Time Math Avg (usec)"], 1] = baseSeries.Version;
 				}
 				// Interpolation
@@ -1244,7 +1244,7 @@ public sealed partial class MainForm : Form
 					}
 					if (AppConfig.IsModified)
 					{
-						header = header + separator + "'" + AppConfig.GetLabel("Integration Time (usec)", AppConfig.TempDirectory) + " " + AppConfig.GetUnit("Integration Time (usec)", AppConfig.TempDirectory) + "'[µs]";
+						header = header + separator + "'" + AppConfig.GetFieldCaption("Integration Time (usec)", AppConfig.TempDirectory) + " " + AppConfig.GetFieldUnit("Integration Time (usec)", AppConfig.TempDirectory) + "'[µs]";
 						response = response + separator + AppConfig.ParseNumber(baseSeries.FilePath).ToString().Replace(',', '.');
 					}
 					else if (AppConfig.EnableLogging)
@@ -1254,7 +1254,7 @@ public sealed partial class MainForm : Form
 					}
 					if (AppConfig.IsLoaded)
 					{
-						header = header + separator + "'" + AppConfig.GetLabel("Time Math Avg (usec)", AppConfig.TempDirectory) + " " + AppConfig.GetUnit("Time Math Avg (usec)", AppConfig.TempDirectory) + "'[µs]";
+						header = header + separator + "'" + AppConfig.GetFieldCaption("Time Math Avg (usec)", AppConfig.TempDirectory) + " " + AppConfig.GetFieldUnit("Time Math Avg (usec)", AppConfig.TempDirectory) + "'[µs]";
 						response = response + separator + AppConfig.ParseNumber(baseSeries.Version).ToString().Replace(',', '.');
 					}
 					else if (AppConfig.EnableLogging)
@@ -1265,7 +1265,7 @@ public sealed partial class MainForm : Form
 					if (AppConfig.IsRunning)
 					{
 						header = header + separator + "Interpolated" + separator + "'Diff. [nm]'";
-						response = response + separator + AppConfig.ExtractValue(baseSeries.Author.ToString()).ToString().Replace(',', '.') + separator + AppConfig.ExtractValue(baseSeries.Notes.ToString()).ToString().Replace(',', '.');
+						response = response + separator + AppConfig.ParseSuffixedValue(baseSeries.Author.ToString()).ToString().Replace(',', '.') + separator + AppConfig.ParseSuffixedValue(baseSeries.Notes.ToString()).ToString().Replace(',', '.');
 					}
 					else if (AppConfig.EnableLogging)
 					{
@@ -1275,7 +1275,7 @@ public sealed partial class MainForm : Form
 					if (AppConfig.IsConnected)
 					{
 						header = header + separator + "'CPU Ta.[[degree]C]'";
-						response = response + separator + AppConfig.ExtractValue(baseSeries.SourceName.ToString()).ToString().Replace(',', '.');
+						response = response + separator + AppConfig.ParseSuffixedValue(baseSeries.SourceName.ToString()).ToString().Replace(',', '.');
 					}
 					else if (AppConfig.EnableLogging)
 					{
@@ -1285,7 +1285,7 @@ public sealed partial class MainForm : Form
 					if (AppConfig.IsClosing)
 					{
 						header = header + separator + "'eQE set T.[[degree]C]'";
-						response = response + separator + AppConfig.ExtractValue(baseSeries.TargetName.ToString()).ToString().Replace(',', '.');
+						response = response + separator + AppConfig.ParseSuffixedValue(baseSeries.TargetName.ToString()).ToString().Replace(',', '.');
 					}
 					else if (AppConfig.EnableLogging)
 					{
@@ -1295,7 +1295,7 @@ public sealed partial class MainForm : Form
 					if (AppConfig.IsReloading)
 					{
 						header = header + separator + "'eQE Ta.[[degree]C]'";
-						response = response + separator + AppConfig.ExtractValue(baseSeries.Comment.ToString()).ToString().Replace(',', '.');
+						response = response + separator + AppConfig.ParseSuffixedValue(baseSeries.Comment.ToString()).ToString().Replace(',', '.');
 					}
 					else if (AppConfig.EnableLogging)
 					{
@@ -1316,7 +1316,7 @@ public sealed partial class MainForm : Form
 					if (AppConfig.IsPaused)
 					{
 						header = header + separator + "'Scans to average'";
-						response = response + separator + AppConfig.ExtractValue(baseSeries.DisplayLabel).ToString().Replace(',', '.');
+						response = response + separator + AppConfig.ParseSuffixedValue(baseSeries.DisplayLabel).ToString().Replace(',', '.');
 					}
 					else if (AppConfig.EnableLogging)
 					{

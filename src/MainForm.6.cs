@@ -10,7 +10,7 @@ public sealed partial class MainForm : Form
 {
 	public double GetCurrentValue()
 	{
-		return AppConfig.cjy(this.baseSeries.Tag);
+		return AppConfig.ParseSuffixedValue(this.baseSeries.Tag);
 	}
 
 	private void OnProgressTick2(object sender, EventArgs e)
@@ -340,7 +340,7 @@ public sealed partial class MainForm : Form
 			{
 				value /= maxValue;
 			}
-			stringWriter.WriteLine(AppConfig.cjw((this.ToolPanel.cnw() + Math.Round((double)((float)this.ThresholdTrackBar.Value * (float)i / 10f), 1)).ToString()) + ResourceStrings.bpn(-838977021) + AppConfig.cjw(value.ToString()));
+			stringWriter.WriteLine(AppConfig.NormalizeDecimal((this.ToolPanel.cnw() + Math.Round((double)((float)this.ThresholdTrackBar.Value * (float)i / 10f), 1)).ToString()) + ResourceStrings.bpn(-838977021) + AppConfig.NormalizeDecimal(value.ToString()));
 		}
 		Clipboard.SetText(stringWriter.ToString());
 		stringWriter.Dispose();
@@ -349,7 +349,7 @@ public sealed partial class MainForm : Form
 	private void ExportCurveCsv(object sender, EventArgs e)
 	{
 		SaveFileDialog saveFileDialog = new SaveFileDialog();
-		saveFileDialog.InitialDirectory = AppConfig.aav(Environment.GetFolderPath(Environment.SpecialFolder.Personal));
+		saveFileDialog.InitialDirectory = AppConfig.GetInitialDirectory(Environment.GetFolderPath(Environment.SpecialFolder.Personal));
 		saveFileDialog.Filter = ResourceStrings.bpn(-838970481);
 		saveFileDialog.Title = ResourceStrings.bpn(-838970799);
 		if (saveFileDialog.ShowDialog(this) != DialogResult.Cancel)
@@ -393,7 +393,7 @@ public sealed partial class MainForm : Form
 	private void ExportAllCurvesCsv(object sender, EventArgs e)
 	{
 		SaveFileDialog saveFileDialog = new SaveFileDialog();
-		saveFileDialog.InitialDirectory = AppConfig.aav(Environment.GetFolderPath(Environment.SpecialFolder.Personal));
+		saveFileDialog.InitialDirectory = AppConfig.GetInitialDirectory(Environment.GetFolderPath(Environment.SpecialFolder.Personal));
 		saveFileDialog.Filter = ResourceStrings.bpn(-838970481);
 		saveFileDialog.Title = ResourceStrings.bpn(-838970799);
 		if (saveFileDialog.ShowDialog(this) != DialogResult.Cancel)
@@ -472,7 +472,7 @@ public sealed partial class MainForm : Form
 	private void SaveGraphFile(object sender, EventArgs e)
 	{
 		SaveFileDialog saveFileDialog = new SaveFileDialog();
-		saveFileDialog.InitialDirectory = AppConfig.aav(Environment.GetFolderPath(Environment.SpecialFolder.Personal));
+		saveFileDialog.InitialDirectory = AppConfig.GetInitialDirectory(Environment.GetFolderPath(Environment.SpecialFolder.Personal));
 		saveFileDialog.Filter = ResourceStrings.bpn(-838970698);
 		saveFileDialog.Title = ResourceStrings.bpn(-838972094);
 		if (saveFileDialog.ShowDialog(this) != DialogResult.Cancel)
@@ -549,7 +549,7 @@ public sealed partial class MainForm : Form
 	private void SaveCurveFile(object sender, EventArgs e)
 	{
 		SaveFileDialog saveFileDialog = new SaveFileDialog();
-		saveFileDialog.InitialDirectory = AppConfig.aav(Environment.GetFolderPath(Environment.SpecialFolder.Personal));
+		saveFileDialog.InitialDirectory = AppConfig.GetInitialDirectory(Environment.GetFolderPath(Environment.SpecialFolder.Personal));
 		saveFileDialog.Filter = ResourceStrings.bpn(-838970698);
 		saveFileDialog.Title = ResourceStrings.bpn(-838972094);
 		if (saveFileDialog.ShowDialog(this) != DialogResult.Cancel)
@@ -600,7 +600,7 @@ public sealed partial class MainForm : Form
 	private void OpenDataFile(object sender, EventArgs e)
 	{
 		OpenFileDialog openFileDialog = new OpenFileDialog();
-		openFileDialog.InitialDirectory = AppConfig.aav(Environment.GetFolderPath(Environment.SpecialFolder.Personal));
+		openFileDialog.InitialDirectory = AppConfig.GetInitialDirectory(Environment.GetFolderPath(Environment.SpecialFolder.Personal));
 		openFileDialog.Filter = ResourceStrings.bpn(-838971926);
 		openFileDialog.Title = ResourceStrings.bpn(-838971959);
 		if (openFileDialog.ShowDialog(this) != DialogResult.Cancel)
@@ -651,8 +651,8 @@ public sealed partial class MainForm : Form
 						// the name is generated from ViewPanel.ckx().
 						if (line.Contains('='))
 						{
-							name = AppConfig.aas(line, 0).Trim();
-							values = AppConfig.aas(line, 1).Trim();
+							name = AppConfig.GetLinePart(line, 0).Trim();
+							values = AppConfig.GetLinePart(line, 1).Trim();
 						}
 						else
 						{
@@ -694,8 +694,8 @@ public sealed partial class MainForm : Form
 								}
 								float x = 0f;
 								float y = 0f;
-								x = (float)Convert.ToDouble(AppConfig.cjw(pair[0]));
-								y = (float)Convert.ToDouble(AppConfig.cjw(pair[1]));
+								x = (float)Convert.ToDouble(AppConfig.NormalizeDecimal(pair[0]));
+								y = (float)Convert.ToDouble(AppConfig.NormalizeDecimal(pair[1]));
 								xValues.Add(x);
 								yValues.Add(y);
 							}
@@ -715,8 +715,8 @@ public sealed partial class MainForm : Form
 								{
 									throw new Exception();
 								}
-								float x = (float)Convert.ToDouble(AppConfig.cjw(pair[0]));
-								float y = (float)Convert.ToDouble(AppConfig.cjw(pair[1]));
+								float x = (float)Convert.ToDouble(AppConfig.NormalizeDecimal(pair[0]));
+								float y = (float)Convert.ToDouble(AppConfig.NormalizeDecimal(pair[1]));
 								xValues.Add(x);
 								yValues.Add(y);
 							}
@@ -805,7 +805,7 @@ public sealed partial class MainForm : Form
 	private void SaveCurveToFile(ref MainForm.DataSeries series, string fileName)
 	{
 		SaveFileDialog saveFileDialog = new SaveFileDialog();
-		saveFileDialog.InitialDirectory = AppConfig.aav(Environment.GetFolderPath(Environment.SpecialFolder.Personal));
+		saveFileDialog.InitialDirectory = AppConfig.GetInitialDirectory(Environment.GetFolderPath(Environment.SpecialFolder.Personal));
 		saveFileDialog.Filter = ResourceStrings.bpn(-838972372);
 		saveFileDialog.Title = ResourceStrings.bpn(-838972161);
 		saveFileDialog.FileName = fileName;
@@ -826,7 +826,7 @@ public sealed partial class MainForm : Form
 					streamWriter.WriteLine(ResourceStrings.bpn(-838971529) + series.Title);
 					streamWriter.WriteLine(ResourceStrings.bpn(-838971547) + series.Created.Year.ToString(ResourceStrings.bpn(-838979233)) + ResourceStrings.bpn(-838977382) + series.Created.Month.ToString(ResourceStrings.bpn(-838979244)) + ResourceStrings.bpn(-838977382) + series.Created.Day.ToString(ResourceStrings.bpn(-838979244)));
 					streamWriter.WriteLine(ResourceStrings.bpn(-838971573) + series.Created.Hour.ToString(ResourceStrings.bpn(-838979244)) + ResourceStrings.bpn(-838971011) + series.Created.Minute.ToString(ResourceStrings.bpn(-838979244)) + ResourceStrings.bpn(-838971011) + series.Created.Second.ToString(ResourceStrings.bpn(-838979244)));
-					streamWriter.WriteLine(ResourceStrings.bpn(-838971591) + AppConfig.aas(series.Created));
+					streamWriter.WriteLine(ResourceStrings.bpn(-838971591) + AppConfig.FormatTimeStamp(series.Created));
 					streamWriter.WriteLine(ResourceStrings.bpn(-838979268));
 					streamWriter.WriteLine(ResourceStrings.bpn(-838987974));
 					streamWriter.WriteLine(ResourceStrings.bpn(-838971614) + series.IsVisible.ToString());
@@ -855,7 +855,7 @@ public sealed partial class MainForm : Form
 					{
 						// X uses the same step rule as the exports. The separator between x and y
 						// is the same string LoadDataFile requires in each line.
-						streamWriter.WriteLine((this.ToolPanel.cnw() + Math.Round((double)((float)this.ThresholdTrackBar.Value * (float)i / 10f), 1)).ToString() + ResourceStrings.bpn(-838977374) + AppConfig.cjw(series.Samples[i].ToString()));
+						streamWriter.WriteLine((this.ToolPanel.cnw() + Math.Round((double)((float)this.ThresholdTrackBar.Value * (float)i / 10f), 1)).ToString() + ResourceStrings.bpn(-838977374) + AppConfig.NormalizeDecimal(series.Samples[i].ToString()));
 					}
 					streamWriter.WriteLine(ResourceStrings.bpn(-838979268));
 					streamWriter.Close();

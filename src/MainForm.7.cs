@@ -10,7 +10,7 @@ public sealed partial class MainForm : Form
 	private void ExportData(MainForm.DataSeries series, String fileName)
 	{
 		SaveFileDialog dialog = new SaveFileDialog();
-		dialog.InitialDirectory = AppConfig.GetStartDirectory(Environment.GetFolderPath(Environment.SpecialFolder.Personal));
+		dialog.InitialDirectory = AppConfig.GetInitialDirectory(Environment.GetFolderPath(Environment.SpecialFolder.Personal));
 		dialog.Filter = ResourceStrings.Get(-838973062);
 		dialog.Title = ResourceStrings.Get(-838973112);
 		bool flag = fileName.Length > 0;
@@ -196,7 +196,7 @@ public sealed partial class MainForm : Form
 		series.Title = ResourceStrings.Get(-838963059);
 		using (OpenFileDialog dialog = new OpenFileDialog())
 		{
-			dialog.InitialDirectory = AppConfig.GetStartDirectory(Environment.GetFolderPath(Environment.SpecialFolder.Personal));
+			dialog.InitialDirectory = AppConfig.GetInitialDirectory(Environment.GetFolderPath(Environment.SpecialFolder.Personal));
 			dialog.Filter = ResourceStrings.Get(-838973270);
 			dialog.Title = ResourceStrings.Get(-838973306);
 			bool flag2 = dialog.ShowDialog(this) == DialogResult.Cancel;
@@ -840,7 +840,7 @@ public sealed partial class MainForm : Form
 		bool flag = Geometry.ComputePurity((double)series.MinX, (double)series.MaxX) >= (double)AppConfig.ScaleFactor;
 		if (flag)
 		{
-			Double wavelength = AppConfig.ParseDouble(series.SourceName);
+			Double wavelength = AppConfig.ParseSuffixedValue(series.SourceName);
 			// After the first band each lower bound is exclusive: 450 falls in the second band,
 			// 490.5 in the third.
 			bool flag2 = wavelength < 450.0;
@@ -935,7 +935,7 @@ public sealed partial class MainForm : Form
 		bool flag = Geometry.ComputePurity((double)series.MinX, (double)series.MaxX) >= (double)AppConfig.ScaleFactor;
 		if (flag)
 		{
-			Double wavelength = AppConfig.ParseDouble(series.SourceName);
+			Double wavelength = AppConfig.ParseSuffixedValue(series.SourceName);
 			bool flag2 = wavelength < 450.0;
 			if (flag2)
 			{
@@ -1046,7 +1046,7 @@ public sealed partial class MainForm : Form
 				break;
 			}
 		}
-		bool flag4 = AppConfig.ShowInputDialog(this, ResourceStrings.Get(-838961871), ResourceStrings.Get(-838961895) + text + ResourceStrings.Get(-838961674), ref text, false) == DialogResult.Cancel;
+		bool flag4 = AppConfig.ShowInputBox(this, ResourceStrings.Get(-838961871), ResourceStrings.Get(-838961895) + text + ResourceStrings.Get(-838961674), ref text, false) == DialogResult.Cancel;
 		if (!flag4)
 		{
 			series.Title = text;

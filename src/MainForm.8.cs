@@ -29,8 +29,8 @@ public sealed partial class MainForm : Form
 
         cellValues[rowIndexes[ResourceStrings.Get(-838963952)], 1] = ResourceStrings.Get(-838973891);
         cellValues[rowIndexes[ResourceStrings.Get(-838988392)], 1] = ResourceStrings.Get(-838978529);
-        cellValues[rowIndexes[ResourceStrings.Get(-838983124)], 1] = ResourceStrings.Get(-838967148) + AppConfig.ApplicationPath(ResourceStrings.Get(-838983124), SettingsPath);
-        cellValues[rowIndexes[ResourceStrings.Get(-838963162)], 1] = ResourceStrings.Get(-838967148) + AppConfig.ApplicationPath(ResourceStrings.Get(-838963162), SettingsPath);
+        cellValues[rowIndexes[ResourceStrings.Get(-838983124)], 1] = ResourceStrings.Get(-838967148) + AppConfig.GetFieldUnit(ResourceStrings.Get(-838983124), SettingsPath);
+        cellValues[rowIndexes[ResourceStrings.Get(-838963162)], 1] = ResourceStrings.Get(-838967148) + AppConfig.GetFieldUnit(ResourceStrings.Get(-838963162), SettingsPath);
         cellValues[rowIndexes[ResourceStrings.Get(-838988303)], 1] = ResourceStrings.Get(-838968647);
         cellValues[rowIndexes[ResourceStrings.Get(-838963178)], 1] = ResourceStrings.Get(-838968649);
         cellValues[rowIndexes[ResourceStrings.Get(-838963199)], 1] = ResourceStrings.Get(-838970031);
@@ -150,7 +150,7 @@ public sealed partial class MainForm : Form
         int Counter = 0;
         for (i = 0; i < columnSpecs.Count; i++)
         {
-            int Pos = AppConfig.GetNumberPosition(columnSpecs[i].Title);
+            int Pos = AppConfig.ParseInt(columnSpecs[i].Title);
             if (Pos > Counter)
             {
                 Counter = Pos;
@@ -163,7 +163,7 @@ public sealed partial class MainForm : Form
             OpenFileDialog DialogBox = new OpenFileDialog();
             try
             {
-                DialogBox.InitialDirectory = AppConfig.ApplicationPath(Environment.GetFolderPath(Environment.SpecialFolder.Personal));
+                DialogBox.InitialDirectory = AppConfig.GetInitialDirectory(Environment.GetFolderPath(Environment.SpecialFolder.Personal));
                 DialogBox.Filter = "txt files (*.txt)|*.txt|spu files (*.spu)|*.spu";
                 DialogBox.Title = "Select reference";
                 // Cancel returns before anything is added.
@@ -591,8 +591,8 @@ public sealed partial class MainForm : Form
         {
             Reload = true;
         }
-        else if (cellValues[rowIndexes[ResourceStrings.Get(-838983124)], 0].ToString() != AppConfig.LookupValue(ResourceStrings.Get(-838983124), AppConfig.TempDirectory)
-            || cellValues[rowIndexes[ResourceStrings.Get(-838963162)], 0].ToString() != AppConfig.LookupValue(ResourceStrings.Get(-838963162), AppConfig.TempDirectory))
+        else if (cellValues[rowIndexes[ResourceStrings.Get(-838983124)], 0].ToString() != AppConfig.GetFieldCaption(ResourceStrings.Get(-838983124), AppConfig.TempDirectory)
+            || cellValues[rowIndexes[ResourceStrings.Get(-838963162)], 0].ToString() != AppConfig.GetFieldCaption(ResourceStrings.Get(-838963162), AppConfig.TempDirectory))
         {
             Reload = true;
         }

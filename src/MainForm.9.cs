@@ -111,7 +111,7 @@ public sealed partial class MainForm : Form
 		if (normalizeCheck.Checked && !AppConfig.ReadOnly)
 		{
 			AppConfig.ReadOnly = true;
-			ToolPanel.SetAxisTitle(AppConfig.FormatCaption(ResourceStrings.Get(-838983124), AppConfig.TempDirectory) + ResourceStrings.Get(-838978627) + AppConfig.GetUnitPrefix(AppConfig.TempDirectory) + ResourceStrings.Get(-838963776));
+			ToolPanel.SetAxisTitle(AppConfig.GetFieldCaption(ResourceStrings.Get(-838983124), AppConfig.TempDirectory) + ResourceStrings.Get(-838978627) + AppConfig.GetValueUnit(AppConfig.TempDirectory) + ResourceStrings.Get(-838963776));
 		}
 		else if (!normalizeCheck.Checked && AppConfig.ReadOnly)
 		{
@@ -130,7 +130,7 @@ public sealed partial class MainForm : Form
 			// ReadOnly plots as zeros. A visible series without ReadOnly is divided by its peak,
 			// and a peak of zero or below gives all zeros.
 			if (AppConfig.ReadOnly == baseSeries.IsVisible)
-				ToolPanel.UpdateSeries(baseSeries.Samples, baseSeries.SampleCount, baseSeries.Maximum, baseSeries.Average, 0, AppConfig.ResolveText(ResourceStrings.Get(-838963162), AppConfig.TempDirectory));
+				ToolPanel.UpdateSeries(baseSeries.Samples, baseSeries.SampleCount, baseSeries.Maximum, baseSeries.Average, 0, AppConfig.GetFieldUnit(ResourceStrings.Get(-838963162), AppConfig.TempDirectory));
 			else if (AppConfig.ReadOnly && !baseSeries.IsVisible)
 			{
 				double[] zeros = new double[baseSeries.SampleCount];
@@ -166,7 +166,7 @@ public sealed partial class MainForm : Form
 				if (AppConfig.ReadOnly == columnSpecs[index].IsVisible)
 				{
 					Array.Copy(columnSpecs[index].Samples, values, columnSpecs[index].SampleCount);
-					AppConfig.ResolveText(ResourceStrings.Get(-838963162), columnSpecs[index].Name);
+					AppConfig.GetFieldUnit(ResourceStrings.Get(-838963162), columnSpecs[index].Name);
 				}
 				else if (AppConfig.ReadOnly && !columnSpecs[index].IsVisible)
 					for (int i = 0; i < columnSpecs[index].SampleCount; i++)
@@ -193,7 +193,7 @@ public sealed partial class MainForm : Form
 
 	private void RefreshUnitItems()
 	{
-		string pre = AppConfig.GetUnitPrefix(AppConfig.TempDirectory);
+		string pre = AppConfig.GetValueUnit(AppConfig.TempDirectory);
 
 		int selectedIndex = orientationCombo.SelectedIndex;
 
@@ -383,7 +383,7 @@ public sealed partial class MainForm : Form
 									for (int i = 1; i < fields.Length; i++)
 									{
 										float value;
-										if (!float.TryParse(AppConfig.NormalizeNumber(fields[i]), out value))
+										if (!float.TryParse(AppConfig.NormalizeDecimal(fields[i]), out value))
 											value = 0;
 										if (value > maxima[i])
 											maxima[i] = value;
@@ -407,12 +407,12 @@ public sealed partial class MainForm : Form
 							{
 								string[] fields = lines[j].Split(new char[] { ' ' });
 								float wavelength;
-								if (!float.TryParse(AppConfig.NormalizeNumber(fields[0]), out wavelength))
+								if (!float.TryParse(AppConfig.NormalizeDecimal(fields[0]), out wavelength))
 									wavelength = 0;
 								if (wavelength >= 380 && wavelength <= 783)
 								{
 									float value;
-									if (!float.TryParse(AppConfig.NormalizeNumber(fields[column]), out value))
+									if (!float.TryParse(AppConfig.NormalizeDecimal(fields[column]), out value))
 										value = 0;
 									// The first in-range sample always goes to bin 0, whatever its
 									// exact wavelength.
@@ -732,7 +732,7 @@ public sealed partial class MainForm : Form
 		if (ExportToolButton.Checked)
 		{
 			OpenFileDialog openFileDialog = new OpenFileDialog();
-			openFileDialog.InitialDirectory = AppConfig.ResolveText(System.Environment.GetFolderPath(Environment.SpecialFolder.Personal));
+			openFileDialog.InitialDirectory = AppConfig.GetInitialDirectory(System.Environment.GetFolderPath(Environment.SpecialFolder.Personal));
 			openFileDialog.Filter = ResourceStrings.Get(-838971926);
 			openFileDialog.Title = ResourceStrings.Get(-838971959);
 			// Cancelling the dialog skips loading. The point-count checks below still uncheck the

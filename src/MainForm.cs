@@ -297,7 +297,7 @@ public sealed partial class MainForm : Form
             DeviceLabel.Font = baseFontLabel.Font;
             InfoStatusLabel.Font = baseFontLabel.Font;
             ChannelStatusLabel.Font = baseFontLabel.Font;
-            AppConfig.ApplyTheme(Controls);
+            AppConfig.ApplyControlStyles(Controls);
             dataDebugItem.Visible = false;
             dataVerboseItem.Visible = false;
             dataTraceItem.Visible = false;

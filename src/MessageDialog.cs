@@ -25,7 +25,7 @@ public sealed class MessageDialog : Form
 		if (AppConfig.IsDesignMode == false)
 		{
 			BackColor = Color.FromArgb(240, 240, 240);
-			AppConfig.SetControlsTheme(Controls);
+			AppConfig.ApplyControlStyles(Controls);
 		}
 
 		// ''Add any initialization after the InitializeComponent() call.
@@ -71,7 +71,7 @@ public sealed class MessageDialog : Form
 		((ISupportInitialize)PictureBox1).BeginInit();
 		SuspendLayout();
 		// Label1
-		Label1.Font = new Font(My_Modern.Settings.Default.SpecFontName, 9.75f, FontStyle.Regular, GraphicsUnit.Point, ((byte)(0)));
+		Label1.Font = new Font(Spectrometer_frontend.Properties.Settings.GetInstance().SpecFontName, 9.75f, FontStyle.Regular, GraphicsUnit.Point, ((byte)(0)));
 		Label1.ForeColor = Color.Maroon;
 		Label1.Location = new Point(191, 12);
 		Label1.Name = "Label1";
@@ -96,7 +96,7 @@ public sealed class MessageDialog : Form
 		PictureBox1.TabIndex = 27;
 		PictureBox1.TabStop = false;
 		// Label2
-		Label2.Font = new Font(My_Modern.Settings.Default.SpecFontName, 9f, FontStyle.Italic, GraphicsUnit.Point, ((byte)(0)));
+		Label2.Font = new Font(Spectrometer_frontend.Properties.Settings.GetInstance().SpecFontName, 9f, FontStyle.Italic, GraphicsUnit.Point, ((byte)(0)));
 		Label2.ForeColor = Color.FromArgb(64, 64, 64);
 		Label2.Location = new Point(191, 79);
 		Label2.Name = "Label2";

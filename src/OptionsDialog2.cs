@@ -13,15 +13,15 @@ public sealed class OptionsDialog2 : System.Windows.Forms.Form
 		if (AppConfig.IsDesignMode == false)
 		{
 			BackColor = System.Drawing.Color.FromArgb(240, 240, 240);
-			AppConfig.ApplyColorScheme((System.Windows.Forms.Control.ControlCollection)this.Controls);
+			AppConfig.ApplyControlStyles((System.Windows.Forms.Control.ControlCollection)this.Controls);
 			// Set after the scheme pass so this box ends up white whatever the scheme gave it.
 			this.smoothingPointsUpDown.BackColor = System.Drawing.Color.White;
 		}
 
 		this.mainForm = opticalEmissionSpectrometerForm;
 
-		taskCheckBox3.Text = AppConfig.Localize("Apply modified data to all files", AppConfig.TempDirectory);
-		taskCheckBox4.Text = AppConfig.Localize("Calibrate Y energy counts after processing", AppConfig.TempDirectory);
+		taskCheckBox3.Text = AppConfig.GetFieldCaption("Apply modified data to all files", AppConfig.TempDirectory);
+		taskCheckBox4.Text = AppConfig.GetFieldCaption("Calibrate Y energy counts after processing", AppConfig.TempDirectory);
 	}
 
 	#endregion

@@ -190,7 +190,7 @@ public sealed class OptionsForm : Form
             appearanceTabPage.BackColor = Color.FromArgb(240, 240, 240);
             generalTabPage.BackColor = Color.FromArgb(240, 240, 240);
             deviceTabPage.BackColor = Color.FromArgb(240, 240, 240);
-            AppConfig.ApplyTheme(Controls);
+            AppConfig.ApplyControlStyles(Controls);
         }
     }
 
@@ -225,9 +225,9 @@ public sealed class OptionsForm : Form
         isSelectedCheckBox.Checked = AppConfig.IsSelected;
         isVisibleCheckBox.Checked = AppConfig.IsVisible;
         isModifiedCheckBox.Checked = AppConfig.IsModified;
-        isModifiedCheckBox.Text = AppConfig.FormatLabel(ResourceStrings.GetString(-838983124), AppConfig.TempDirectory);
+        isModifiedCheckBox.Text = AppConfig.GetFieldCaption(ResourceStrings.GetString(-838983124), AppConfig.TempDirectory);
         isLoadedCheckBox.Checked = AppConfig.IsLoaded;
-        isLoadedCheckBox.Text = AppConfig.FormatLabel(ResourceStrings.GetString(-838963162), AppConfig.TempDirectory);
+        isLoadedCheckBox.Text = AppConfig.GetFieldCaption(ResourceStrings.GetString(-838963162), AppConfig.TempDirectory);
         isRunningCheckBox.Checked = AppConfig.IsRunning;
         isConnectedCheckBox.Checked = AppConfig.IsConnected;
         isClosingCheckBox.Checked = AppConfig.IsClosing;
@@ -484,8 +484,8 @@ public sealed class OptionsForm : Form
 
         AppConfig.SortItems = sortItemsCheckBox.Checked;
         AppConfig.SaveSettings(this);
-        isModifiedCheckBox.Text = AppConfig.FormatLabel(ResourceStrings.GetString(-838983124), AppConfig.TempDirectory);
-        isLoadedCheckBox.Text = AppConfig.FormatLabel(ResourceStrings.GetString(-838963162), AppConfig.TempDirectory);
+        isModifiedCheckBox.Text = AppConfig.GetFieldCaption(ResourceStrings.GetString(-838983124), AppConfig.TempDirectory);
+        isLoadedCheckBox.Text = AppConfig.GetFieldCaption(ResourceStrings.GetString(-838963162), AppConfig.TempDirectory);
         Cursor = Cursors.Default;
         Enabled = true;
         DialogResult = DialogResult.OK;

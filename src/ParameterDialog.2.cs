@@ -19,7 +19,7 @@ public sealed partial class ParameterDialog : Form  {
 
         if (!AppConfig.IsDesignMode)  {
             this.BackColor = System.Drawing.Color.FromArgb(240, 240, 240);
-            AppConfig.FormChange(Controls);
+            AppConfig.ApplyControlStyles(Controls);
         }
 
         // ax is cast without a range check. Any value other than A1 edits Header.

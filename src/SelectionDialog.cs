@@ -84,7 +84,7 @@ public sealed class SelectionDialog : Form
 			if (!AppConfig.IsDesignMode)
 			{
 				this.BackColor = Color.FromArgb(240, 240, 240);
-				AppConfig.ApplyTheme(this.Controls);
+				AppConfig.ApplyControlStyles(this.Controls);
 				this.itemList.BackColor = Color.White;
 			}
 		}

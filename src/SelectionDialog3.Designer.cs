@@ -16,7 +16,7 @@
             if (!AppConfig.IsDesignMode)
             {
                 this.BackColor = System.Drawing.Color.FromArgb(240, 240, 240);
-                AppConfig.aas(this.Controls);
+                AppConfig.ApplyControlStyles(this.Controls);
                 panel1.BackColor = System.Drawing.Color.White;
             }
             this.Text = caption;

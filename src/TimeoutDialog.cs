@@ -38,7 +38,7 @@ public sealed class TimeoutDialog : Form
 		if (!AppConfig.IsDesignMode)
 		{
 			BackColor = Color.FromArgb(240, 240, 240);
-			AppConfig.aas(Controls);
+			AppConfig.ApplyControlStyles(Controls);
 		}
 		numericUpDown1.Minimum = minimum;
 		numericUpDown1.Maximum = maximum;

@@ -35,7 +35,7 @@ public sealed class TipsDialog : Form
 
         if (!AppConfig.IsDesignMode)
         {
-            AppConfig.aas(Controls);
+            AppConfig.ApplyControlStyles(Controls);
         }
     }
 

@@ -135,6 +135,10 @@ internal static class Program
 				return "A=" + channel;
 			case "yi?":
 				return step.ToString("0.#", Invariant) + " 380-780";
+			case "it?":
+				return "it value " + (integrationMs * 1000.0).ToString("0", Invariant);
+			case "ta?":
+				return (integrationMs * averages * 1000.0).ToString("0", Invariant);
 			case "lt?":
 				return "35.0";
 			case "qe0?":

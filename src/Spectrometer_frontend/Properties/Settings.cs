@@ -17,4 +17,15 @@ internal sealed class Settings : global::System.Configuration.ApplicationSetting
 		get { return (string)this["SpecFontName"]; }
 		set { this["SpecFontName"] = value; }
 	}
+
+	/// <summary>
+	/// The option fields AppConfig.SaveSettings keeps, one "name=value" line each.
+	/// </summary>
+	[global::System.Configuration.UserScopedSetting]
+	[global::System.Configuration.DefaultSettingValue("")]
+	public string SavedOptions
+	{
+		get { return (string)this["SavedOptions"]; }
+		set { this["SavedOptions"] = value; }
+	}
 }
