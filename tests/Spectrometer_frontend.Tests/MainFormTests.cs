@@ -1,0 +1,75 @@
+using System;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+using System.Windows.Forms;
+using Xunit;
+
+/// <summary>
+/// The program as Program.cs starts it: the request server, then the main window in its own
+/// message loop. Modal dialogs that open are answered by the given choice (Cancel by default).
+/// </summary>
+internal sealed class RunningProgram : IDisposable
+{
+	public MainForm Form;
+	public Func<Form, DialogResult> Answer = dialog => DialogResult.Cancel;
+	private readonly Thread thread;
+	private readonly ManualResetEvent shown = new ManualResetEvent(false);
+
+	public RunningProgram()
+	{
+		thread = new Thread(() =>
+		{
+			AppConfig.Host = new RequestServer();
+			AppConfig.Host.Start();
+			AppConfig.Host.Handlers.Add(ResourceStrings.Get(-838985670), new RequestServer.KeyHandler(Launcher.ShowMessage));
+			Form = new MainForm();
+			System.Windows.Forms.Timer dismiss = new System.Windows.Forms.Timer { Interval = 200 };
+			dismiss.Tick += (sender, e) =>
+			{
+				foreach (Form dialog in Application.OpenForms.Cast<Form>().Where(f => f != Form && f.Modal).ToList())
+				{
+					dialog.DialogResult = Answer(dialog);
+				}
+			};
+			dismiss.Start();
+			Form.Shown += (sender, e) => shown.Set();
+			Application.Run(Form);
+			dismiss.Dispose();
+		});
+		thread.SetApartmentState(ApartmentState.STA);
+		thread.Start();
+		Assert.True(shown.WaitOne(60000), "the main window was not shown");
+	}
+
+	/// <summary>Runs the action on the window's thread and returns its result.</summary>
+	public T On<T>(Func<MainForm, T> action)
+	{
+		return (T)Form.Invoke(action, Form);
+	}
+
+	public void Dispose()
+	{
+		if (thread.IsAlive)
+		{
+			Form.BeginInvoke(new Action(Form.Close));
+			Assert.True(thread.Join(60000), "the window did not close");
+		}
+	}
+}
+
+public class MainFormTests
+{
+	[Fact]
+	public void ProgramStartsShowsAndClosesFreeingTheServerPort()
+	{
+		RunningProgram program = new RunningProgram();
+		Assert.True(program.On(form => form.Visible));
+		Assert.True(AppConfig.Host.IsListening);
+		program.Dispose();
+		TcpListener listener = new TcpListener(IPAddress.Loopback, 31980);
+		listener.Start();
+		listener.Stop();
+	}
+}
