@@ -1,4 +1,6 @@
 using System;
+using System.Diagnostics;
+using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
@@ -6,9 +8,14 @@ using System.Threading;
 using System.Windows.Forms;
 using Xunit;
 
+// The tests share the server port, the stand-in's port and the program's static state.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 /// <summary>
 /// The program as Program.cs starts it: the request server, then the main window in its own
 /// message loop. Modal dialogs that open are answered by the given choice (Cancel by default).
+/// With the stand-in, the spectrometer stand-in answers on /dev/ttyUSB9 (behind socat), where the
+/// program's port search finds it.
 /// </summary>
 internal sealed class RunningProgram : IDisposable
 {
@@ -16,9 +23,21 @@ internal sealed class RunningProgram : IDisposable
 	public Func<Form, DialogResult> Answer = dialog => DialogResult.Cancel;
 	private readonly Thread thread;
 	private readonly ManualResetEvent shown = new ManualResetEvent(false);
+	private Process standIn;
+	public const string StandInPort = "/dev/ttyUSB9";
 
-	public RunningProgram()
+	public RunningProgram(bool withStandIn = false)
 	{
+		if (withStandIn)
+		{
+			ProcessStartInfo start = new ProcessStartInfo("socat", "PTY,link=" + StandInPort + ",raw,echo=0 \"EXEC:mono " + Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "SpectrometerStandIn.exe") + "\"");
+			start.UseShellExecute = false;
+			standIn = Process.Start(start);
+			for (int i = 0; i < 100 && !File.Exists(StandInPort); i++)
+			{
+				Thread.Sleep(50);
+			}
+		}
 		thread = new Thread(() =>
 		{
 			AppConfig.Host = new RequestServer();
@@ -55,6 +74,11 @@ internal sealed class RunningProgram : IDisposable
 		{
 			Form.BeginInvoke(new Action(Form.Close));
 			Assert.True(thread.Join(60000), "the window did not close");
+		}
+		if (standIn != null)
+		{
+			standIn.Kill();
+			standIn.WaitForExit();
 		}
 	}
 }
