@@ -85,7 +85,7 @@ public sealed class DataForm : Form
 		Controls.Add(spectrumViewer);
 		Font = new Font(ResourceStrings.GetString(-838976947), 8.25f, FontStyle.Regular, GraphicsUnit.Point, 0);
 		FormBorderStyle = FormBorderStyle.SizableToolWindow;
-		Name = ResourceStrings.GetString(-838988371);
+		Name = ResourceStrings.GetString(-838966309);
 		ShowIcon = false;
 		ShowInTaskbar = false;
 		StartPosition = FormStartPosition.Manual;
