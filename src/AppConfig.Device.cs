@@ -112,12 +112,13 @@ internal static partial class AppConfig
 
 	/// <summary>
 	/// Has the device measure at the integration time from TimeoutDialog (0 = automatic) and waits
-	/// for the end of the scan, as OnRunClicked does; reports a failure to the owner.
+	/// for the end of the scan, as OnRunClicked does; reports a failure to the owner. A success
+	/// restarts the idle reminder's countdown (ByteCount).
 	/// </summary>
 	public static bool RunCalibration(Form owner, decimal integrationTime)
 	{
 		int timeout = integrationTime == 0m ? MaxItems * 1000 : (int)((integrationTime + 300m) * RetryCount) + 1000;
-		Preferences.SendCommand(integrationTime == 0m ? ResourceStrings.Get(-838975229) : ResourceStrings.Get(-838975208) + integrationTime.ToString(ResourceStrings.Get(-838984519)));
+		Preferences.SendCommand(integrationTime == 0m ? "nm 000000" : "nm " + integrationTime.ToString(ResourceStrings.Get(-838984519)));
 		PortConnection.ReadResult result = Preferences.ReadResponse(timeout, 0, "OVERFLOW", false);
 		if (result.ElapsedMs >= timeout)
 		{
@@ -129,6 +130,7 @@ internal static partial class AppConfig
 			MessageBox.Show(owner, ResourceStrings.Get(-838975042) + Environment.NewLine + ResourceStrings.Get(-838974999), ResourceStrings.Get(-838979145), MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
 			return false;
 		}
+		ByteCount = GetTimeStamp();
 		return true;
 	}
 }

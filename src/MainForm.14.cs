@@ -905,6 +905,7 @@ public sealed partial class MainForm : Form
         // optionsGroup
         // 
         this.optionsGroup.Anchor = AnchorStyles.Bottom | AnchorStyles.Left;
+        this.optionsGroup.Enabled = false;
         this.optionsGroup.Controls.Add(this.ModeComboBox);
         this.optionsGroup.Controls.Add(this.addButton);
         this.optionsGroup.Controls.Add(this.orientationCombo);
@@ -933,6 +934,7 @@ public sealed partial class MainForm : Form
         this.ModeComboBox.DropDownStyle = ComboBoxStyle.DropDownList;
         this.ModeComboBox.Enabled = false;
         this.ModeComboBox.FormattingEnabled = true;
+        this.ModeComboBox.Items.AddRange(new object[] { ResourceStrings.Get(-838961446), ResourceStrings.Get(-838961455) });
         this.ModeComboBox.Location = new System.Drawing.Point(305, 159);
         this.ModeComboBox.Name = ResourceStrings.Get(-838962710);
         this.ModeComboBox.Size = new System.Drawing.Size(37, 21);
@@ -972,6 +974,8 @@ public sealed partial class MainForm : Form
         this.countCombo.DropDownStyle = ComboBoxStyle.DropDownList;
         this.countCombo.Enabled = false;
         this.countCombo.FormattingEnabled = true;
+        this.countCombo.Items.AddRange(new object[] { "1", "2", "5", "10", "20", "50", "100", "200", "500" });
+        this.countCombo.SelectedIndex = 0;
         this.countCombo.Location = new System.Drawing.Point(199, 32);
         this.countCombo.Name = ResourceStrings.Get(-838948602);
         this.countCombo.Size = new System.Drawing.Size(52, 21);

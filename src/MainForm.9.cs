@@ -202,8 +202,8 @@ public sealed partial class MainForm : Form
 		for (int i = 0; i < unitNames.Count(); i++)
 		    orientationCombo.Items.Add(unitNames[i] + pre);
 		// The list is always rebuilt with the same four entries, so the previous index stays
-		// valid, and -1 stays -1.
-		orientationCombo.SelectedIndex = selectedIndex;
+		// valid; the first time (-1) the unit without prefix is chosen.
+		orientationCombo.SelectedIndex = selectedIndex < 0 ? unitNames.Count() - 1 : selectedIndex;
 	}
 
 	private void UpdateDifference()

@@ -2,7 +2,9 @@
 // and output, which socat joins to a pseudo-terminal the program opens as a serial port (see the
 // README). Commands behind ResourceStrings ids arrive as the ids' numbers, and replies the program
 // compares with hidden strings are those ids' numbers. Replies are computed from the settings it
-// was sent; a command it does not know gets no answer.
+// was sent; a command it does not know gets no answer. Arguments: the unit's code and the date of
+// its last calibration as yyyy-MM-dd (both optional). In triggered mode it measures on its own
+// every two seconds, as an external trigger would start it, except between qlon and qlof.
 using System;
 using System.Globalization;
 using System.IO;
@@ -34,6 +36,12 @@ internal static class Program
 
 	private static bool autoMode = false;
 
+	private static bool held = false;
+
+	private static string calibrated = "?";
+
+	private static Timer trigger;
+
 	private static bool highPriority = false;
 
 	private static Timer scan;
@@ -48,6 +56,11 @@ internal static class Program
 		{
 			code = args[0];
 		}
+		if (args.Length > 1)
+		{
+			calibrated = args[1];
+		}
+		trigger = new Timer(state => Trigger(), null, 2000, 2000);
 		output = Console.OpenStandardOutput();
 		Stream input = Console.OpenStandardInput();
 		StringBuilder line = new StringBuilder();
@@ -82,7 +95,7 @@ internal static class Program
 			case "-838965484":
 				return typeof(Program).Assembly.GetName().Version.ToString();
 			case "-838978972":
-				return "-838964929: " + step.ToString("0.00", Invariant) + "\r\n-838965703: " + averages + "\r\n-838965328: ? :";
+				return "-838964929: " + step.ToString("0.00", Invariant) + "\r\n-838965703: " + averages + "\r\n-838965328: " + calibrated + " :";
 			case "-838965641":
 				return highPriority ? "-838965657" : "0";
 			case "-838931270":
@@ -101,7 +114,7 @@ internal static class Program
 				autoMode = command == "-838970419";
 				return "-838983828";
 			case "-838975229":
-				StartScan(0.0);
+				integrationMs = 0.0;
 				return "-838979039";
 			case "-838988394":
 				return "A" + channel;
@@ -111,6 +124,8 @@ internal static class Program
 				return "V" + channel;
 			case "-838967292":
 				return channel.ToString(Invariant);
+			case "-838978988":
+				return string.Join("\r\n", Enumerable.Range(1, 3).Select(n => n + " A" + n + " S" + n + " V" + n));
 			case "notool":
 				if (scan != null)
 				{
@@ -118,10 +133,12 @@ internal static class Program
 				}
 				scanning = false;
 				return command;
-			case "-838966027":
-			case "-838966127":
 			case "qlon":
 			case "qlof":
+				held = command == "qlon";
+				return command;
+			case "-838966027":
+			case "-838966127":
 				return command;
 			case "spectral resolution":
 				return Spectrum();
@@ -156,7 +173,10 @@ internal static class Program
 		return Setting(command);
 	}
 
-	/// <summary>Commands that carry a value: averages, integration time, step, channel, speed.</summary>
+	/// <summary>
+	/// Commands that carry a value: averages, integration time (of the triggered scans, or of a
+	/// scan "nm" starts), step, channel, speed.
+	/// </summary>
 	private static string Setting(string command)
 	{
 		double value;
@@ -168,7 +188,7 @@ internal static class Program
 		}
 		if (command.StartsWith("-838975208") && double.TryParse(command.Substring(10), NumberStyles.Float, Invariant, out value))
 		{
-			StartScan(value);
+			integrationMs = value;
 			return "-838979039";
 		}
 		if (command.StartsWith("nm ") && double.TryParse(command.Substring(3), NumberStyles.Float, Invariant, out value))
@@ -216,6 +236,16 @@ internal static class Program
 			Write("OVERFLOW\r\n");
 			scanning = false;
 		}, null, duration, Timeout.Infinite);
+	}
+
+	/// <summary>A triggered measurement: the 15-character trigger line, then the scan.</summary>
+	private static void Trigger()
+	{
+		if (autoMode && !held && !scanning)
+		{
+			Write("-838975174".PadRight(15) + "\r\n");
+			StartScan(integrationMs);
+		}
 	}
 
 	/// <summary>The last spectrum as "wavelength value" lines, once a running scan has ended.</summary>

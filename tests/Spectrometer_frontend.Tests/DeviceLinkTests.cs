@@ -73,10 +73,10 @@ public class DeviceLinkTests : IDisposable
 	[Fact]
 	public void UnansweredCommandReadsAsTimeout()
 	{
-		connection.SendCommand(ResourceStrings.Get(-838978988));
+		connection.SendCommand(ResourceStrings.Get(-838979011));
 		PortConnection.ReadResult result = connection.ReadResponse(300, 0, "\r", false);
 		Assert.True(result.ElapsedMs >= 300);
 		string reply = string.Empty;
-		Assert.False(AppConfig.SendCommand(ref connection, ResourceStrings.Get(-838978988), ref reply, 300));
+		Assert.False(AppConfig.SendCommand(ref connection, ResourceStrings.Get(-838979011), ref reply, 300));
 	}
 }

@@ -1,0 +1,542 @@
+using System;
+using System.Collections;
+using System.Collections.Concurrent;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using Xunit;
+
+/// <summary>
+/// The device jobs J1-J10 and the command-line options, run as a user runs them against the
+/// spectrometer stand-in. Its lamp peaks at 450 nm (1 + 0.6 e^-4 = 1.010989) with a second band at
+/// 570 nm (0.6), at 500 counts per ms and scan; automatic exposure is 0.8 * 65535 / 500 ms.
+/// </summary>
+public class DeviceJobTests
+{
+	private const BindingFlags Members = BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public;
+
+	private static T Field<T>(object owner, string name)
+	{
+		return (T)owner.GetType().GetField(name, Members).GetValue(owner);
+	}
+
+	/// <summary>Clicks a button, menu item or status label of the main window, as the user does.</summary>
+	private static void Click(RunningProgram program, string name)
+	{
+		program.On(form =>
+		{
+			object control = Field<object>(form, name);
+			control.GetType().GetMethod("PerformClick").Invoke(control, null);
+			return 0;
+		});
+	}
+
+	/// <summary>Raises a control's own event, e.g. OnScroll once the user has moved a track bar.</summary>
+	private static void Raise(Control control, string method)
+	{
+		control.GetType().GetMethod(method, Members, null, new[] { typeof(EventArgs) }, null).Invoke(control, new object[] { EventArgs.Empty });
+	}
+
+	private static string Text(RunningProgram program, string name)
+	{
+		return program.On(form => Field<ToolStripItem>(form, name).Text);
+	}
+
+	/// <summary>The samples of a curve of the spectrum chart.</summary>
+	private static double[] Plotted(RunningProgram program, int index = 0)
+	{
+		return program.On(form =>
+		{
+			object series = Field<IList>(Field<SpectrumChart>(form, "ToolPanel"), "seriesList")[index];
+			return (double[])series.GetType().GetField("Values").GetValue(series);
+		});
+	}
+
+	/// <summary>The value the results grid shows in the row of the key.</summary>
+	private static string Cell(RunningProgram program, string key)
+	{
+		return program.On(form => Convert.ToString(Field<DataGridView>(form, "resultsGrid").Rows[Field<Dictionary<string, int>>(form, "rowIndexes")[key]].Cells[1].Value));
+	}
+
+	/// <summary>A list of MainForm's spectra (baseSeries kept in pendingColumns or columnSpecs).</summary>
+	private static List<object> Spectra(RunningProgram program, string name)
+	{
+		return program.On(form => Field<IList>(form, name).Cast<object>().ToList());
+	}
+
+	private static void WaitFor(Func<bool> condition)
+	{
+		for (int i = 0; i < 200 && !condition(); i++)
+		{
+			Thread.Sleep(50);
+		}
+	}
+
+	/// <summary>
+	/// The window becomes the active one, as the user's window is; the idle reminder, which waits
+	/// for that and comes at once after a connect, is answered (Cancel by default) before going on.
+	/// </summary>
+	private static void Activate(RunningProgram program)
+	{
+		program.On(form =>
+		{
+			Raise(form, "OnActivated");
+			return 0;
+		});
+		WaitFor(() => AppConfig.ByteCount != 0);
+	}
+
+	/// <summary>
+	/// The program with its stand-in, once the stand-in answers (its Mono start can take longer
+	/// than the program's probe waits).
+	/// </summary>
+	private static RunningProgram Started()
+	{
+		RunningProgram program = new RunningProgram(withStandIn: true);
+		Ready(RunningProgram.StandInPort);
+		return program;
+	}
+
+	private static void Ready(string port)
+	{
+		PortConnection connection = new PortConnection();
+		int baudRate = 0;
+		WaitFor(() => connection.OpenPort(port, ref baudRate, true));
+		connection.SendCommand("type?");
+		Assert.NotEqual(string.Empty, connection.ReadResponse(20000, 0, "\r", false).Text);
+		connection.ClosePort();
+	}
+
+	private static RunningProgram Connected()
+	{
+		RunningProgram program = Started();
+		Click(program, "openButton");
+		Activate(program);
+		if (!program.On(form => Field<ToolStripItem>(form, "ReadToolButton").Visible))
+		{
+			program.Dispose();
+			Assert.Fail("not connected");
+		}
+		return program;
+	}
+
+	/// <summary>A second stand-in behind socat on the port, with its code and calibration date.</summary>
+	private static Process StandIn(string port, string arguments)
+	{
+		ProcessStartInfo start = new ProcessStartInfo("socat", "PTY,link=" + port + ",raw,echo=0 \"EXEC:mono " + Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "SpectrometerStandIn.exe") + " " + arguments + "\"");
+		start.UseShellExecute = false;
+		Process socat = Process.Start(start);
+		try
+		{
+			Ready(port);
+		}
+		catch
+		{
+			socat.Kill();
+			throw;
+		}
+		return socat;
+	}
+
+	/// <summary>Ends a stand-in started by StandIn and removes its link, which a killed socat leaves.</summary>
+	private static void Stop(Process socat, string port)
+	{
+		socat.Kill();
+		socat.WaitForExit();
+		File.Delete(port);
+	}
+
+	[Fact]
+	public void J1ConnectOffersTwoStandInsAndShowsTheChosenOnesInformationAndCalibrationAge()
+	{
+		string calibrated = DateTime.Now.AddDays(-400).ToString("yyyy-MM-dd");
+		Process second = StandIn("/dev/ttyUSB8", "0002 " + calibrated);
+		try
+		{
+			using (RunningProgram program = Started())
+			{
+				List<string> offered = new List<string>();
+				bool aged = false;
+				program.Answer = dialog =>
+				{
+					aged |= dialog is MessageDialog;
+					SelectionDialog selection = dialog as SelectionDialog;
+					if (selection == null)
+					{
+						return DialogResult.Cancel;
+					}
+					offered.AddRange(Field<List<Label>>(Field<SelectionList>(selection, "itemList"), "ListItems").Select(item => item.Text));
+					selection.SelectedIndex = AppConfig.Entries.FindIndex(entry => entry.Key == "/dev/ttyUSB8");
+					return DialogResult.OK;
+				};
+				Click(program, "openButton");
+				Activate(program);
+				Assert.Equal(new[] { "[0001] /dev/ttyUSB9", "[0002] /dev/ttyUSB8" }, offered.OrderBy(item => item));
+				Assert.False(Field<ToolStripItem>(program.Form, "openButton").Visible);
+				Assert.Equal(ResourceStrings.Get(-838967010) + ResourceStrings.Get(-838964645), Text(program, "DeviceLabel"));
+				Assert.Equal(ResourceStrings.Get(-838967032) + "0002", Text(program, "PortLabel"));
+				Assert.Equal(ResourceStrings.Get(-838966424) + "A1" + ResourceStrings.Get(-838966439) + "S1" + ResourceStrings.Get(-838966452) + "V1", Text(program, "ChannelStatusLabel"));
+				Assert.StartsWith(ResourceStrings.Get(-838966815) + calibrated + ResourceStrings.Get(-838978627) + "1" + ResourceStrings.Get(-838966798), Text(program, "InfoStatusLabel"));
+				Assert.Equal(Color.DarkOrange, program.On(form => Field<ToolStripItem>(form, "InfoStatusLabel").ForeColor));
+				Assert.True(aged);
+				Assert.Equal(ResourceStrings.Get(-838967148) + AppConfig.GetFieldUnit(ResourceStrings.Get(-838983124), "S1"), Cell(program, "Integration Time (usec)"));
+			}
+		}
+		finally
+		{
+			Stop(second, "/dev/ttyUSB8");
+		}
+	}
+
+	[Fact]
+	public void J2ConnectByCodeRefusesAShortCodeAndReconnectsFromTheRecentList()
+	{
+		using (RunningProgram program = Started())
+		{
+			Queue<string> typed = new Queue<string>(new[] { "", "12", "0001" });
+			int refused = 0;
+			program.Answer = dialog =>
+			{
+				CodeEntryForm entry = dialog as CodeEntryForm;
+				if (entry != null && Application.OpenForms.Cast<Form>().Count(f => f.Modal) == 1 && typed.Count > 0)
+				{
+					string code = typed.Dequeue();
+					entry.BeginInvoke(new Action(() =>
+					{
+						Field<TextBox>(entry, "codeTextBox").Text = code;
+						Field<Button>(entry, "okButton").PerformClick();
+					}));
+				}
+				refused += dialog.Text == ResourceStrings.Get(-838929519) ? 1 : 0;
+				return entry != null ? entry.DialogResult : dialog.Text == ResourceStrings.Get(-838965993) ? DialogResult.OK : DialogResult.Cancel;
+			};
+			Click(program, "BootMenuItem");
+			Click(program, "openButton");
+			Activate(program);
+			Assert.Equal(2, refused);
+			Assert.Equal("0001", AppConfig.Note);
+			ToolStripItem recent = program.On(form => Field<ToolStripDropDownButton>(form, "ModeDropDown").DropDownItems.Cast<ToolStripItem>().Single(item => item.Available && item.Text == "0001"));
+			program.On(form =>
+			{
+				AppConfig.BuildLabel = string.Empty;
+				recent.PerformClick();
+				return 0;
+			});
+			Assert.Equal(ResourceStrings.Get(-838967032) + "0001", Text(program, "PortLabel"));
+			Thread.Sleep(1000);
+			Click(program, "runButton");
+			Assert.Equal("OVERFLOW", Cell(program, "errorRow"));
+		}
+	}
+
+	[Fact]
+	public void J3ChannelIsChosenFromTheStatusBar()
+	{
+		using (RunningProgram program = Connected())
+		{
+			int chosen = 2;
+			bool help = false;
+			program.Answer = dialog =>
+			{
+				ChoiceDialog2 choice = dialog as ChoiceDialog2;
+				if (choice != null)
+				{
+					choice.selectedIndex = chosen;
+					return DialogResult.OK;
+				}
+				help |= dialog is HelpDialog;
+				return DialogResult.Cancel;
+			};
+			Click(program, "ChannelStatusLabel");
+			Assert.Equal(ResourceStrings.Get(-838966424) + "A2" + ResourceStrings.Get(-838966439) + "S2" + ResourceStrings.Get(-838966452) + "V2", Text(program, "ChannelStatusLabel"));
+			Assert.Equal(ResourceStrings.Get(-838966466) + "2", Text(program, "WarningLabel"));
+			chosen = 0;
+			Click(program, "WarningLabel");
+			Assert.True(help);
+		}
+	}
+
+	[Fact]
+	public void J4DisconnectClosesThePortClearsTheWindowAndOffersConnectAgain()
+	{
+		using (RunningProgram program = Connected())
+		{
+			Click(program, "runButton");
+			Click(program, "ReadToolButton");
+			Assert.True(program.On(form => Field<ToolStripItem>(form, "openButton").Visible && !Field<Button>(form, "runButton").Enabled));
+			Assert.Empty(AppConfig.Preferences.LoadExcludedPorts());
+			Assert.Equal(0, program.On(form => Field<SpectrumChart>(form, "ToolPanel").GetSeriesCount()));
+			Assert.Equal(string.Empty, Cell(program, "errorRow"));
+			Click(program, "openButton");
+			Assert.True(program.On(form => Field<ToolStripItem>(form, "ReadToolButton").Visible));
+		}
+	}
+
+	[Fact]
+	public void J5RunPlotsTheSpectrumFillsTheGridAndLogsEachRunOfASeriesThatCanBeStopped()
+	{
+		string log = Path.Combine(Path.GetTempPath(), "spectro-" + Guid.NewGuid().ToString("N") + ".csv");
+		using (RunningProgram program = Connected())
+		{
+			AppConfig.IsBusy = AppConfig.IsPaused = true;
+			AppConfig.Culture = log;
+			try
+			{
+				Click(program, "runButton");
+				Assert.Equal(401, Plotted(program).Length);
+				Assert.Equal(1.0, Plotted(program)[70], 6);
+				Assert.Equal(0.6 / 1.010989, Plotted(program)[190], 5);
+				Assert.Equal("0.346 / 0.348", Cell(program, "POSITION"));
+				Assert.Equal("4", Cell(program, "SCANS TO AVERAGE"));
+				int repetitions = 3;
+				program.Answer = dialog =>
+				{
+					if (dialog is OptionsDialog)
+					{
+						Field<NumericUpDown>(dialog, "repetitionsInput").Value = repetitions;
+						Field<NumericUpDown>(dialog, "pauseInput").Value = 1;
+						Field<Button>(dialog, "okButton").PerformClick();
+					}
+					return dialog is OptionsDialog ? DialogResult.OK : DialogResult.Cancel;
+				};
+				program.On(form => Field<CheckBox>(form, "ConfirmCheckBox").Checked = true);
+				Stopwatch series = Stopwatch.StartNew();
+				Click(program, "runButton");
+				Assert.True(series.ElapsedMilliseconds >= 2000);
+				Assert.Equal(1 + 4, File.ReadAllLines(log).Length);
+				Assert.All(File.ReadAllLines(log).Skip(1), line => Assert.EndsWith(";4", line));
+				repetitions = 0;
+				program.Form.BeginInvoke(new Action(() => Field<Button>(program.Form, "runButton").PerformClick()));
+				Thread.Sleep(2000);
+				Click(program, "cancelButton");
+				WaitFor(() => program.On(form => Field<Button>(form, "runButton").Visible));
+				Assert.InRange(File.ReadAllLines(log).Length, 1 + 5, 1 + 7);
+			}
+			finally
+			{
+				AppConfig.IsBusy = AppConfig.IsPaused = false;
+				AppConfig.Culture = string.Empty;
+				AppConfig.ThreadCount = 1;
+				AppConfig.ErrorCount = 0;
+				File.Delete(log);
+			}
+		}
+	}
+
+	[Fact]
+	public void J6SeriesBrowserShowsReplaysAddsAndReducesTheScans()
+	{
+		using (RunningProgram program = Connected())
+		{
+			program.Answer = dialog =>
+			{
+				if (dialog is OptionsDialog)
+				{
+					Field<NumericUpDown>(dialog, "repetitionsInput").Value = 3;
+					Field<Button>(dialog, "okButton").PerformClick();
+				}
+				return dialog is OptionsDialog ? DialogResult.OK : DialogResult.Cancel;
+			};
+			program.On(form => Field<CheckBox>(form, "ConfirmCheckBox").Checked = true);
+			Click(program, "runButton");
+			AppConfig.ThreadCount = 1;
+			Assert.True(program.On(form => Field<GroupBox>(form, "advancedGroup").Visible));
+			Assert.Equal(3, Spectra(program, "pendingColumns").Count);
+			program.On(form => Field<TrackBar>(form, "indexBar").Value = 2);
+			Assert.StartsWith(ResourceStrings.Get(-838943454) + "3" + ResourceStrings.Get(-838970565), program.On(form => Field<Label>(form, "infoLabel").Text));
+			Click(program, "applyButton");
+			Assert.Equal(ResourceStrings.Get(-838966383), program.On(form => Field<Label>(form, "progressLabel").Text));
+			Click(program, "trayShowItem");
+			Click(program, "trayHideItem");
+			Click(program, "trayOpenItem");
+			Click(program, "trayExitItem");
+			List<object> added = Spectra(program, "columnSpecs");
+			Assert.Equal(new[] { "Single2", "Single4", "Single3", "Single2", ResourceStrings.Get(-838943614), ResourceStrings.Get(-838943512) }, added.Select(spectrum => Field<string>(spectrum, "Title").Split(' ')[0]));
+			Assert.Equal(212016.6, Field<double[]>(added[4], "Samples")[70], 1);
+			// The identical scans' variance, E[x²] - mean², is rounding noise of values near 2e5,
+			// below zero at some samples (NaN).
+			Assert.All(Field<double[]>(added[5], "Samples").Where(deviation => !double.IsNaN(deviation)), deviation => Assert.InRange(deviation, 0.0, 0.01));
+			Assert.Equal(1 + 6, program.On(form => Field<SpectrumChart>(form, "ToolPanel").GetSeriesCount()));
+		}
+	}
+
+	[Fact]
+	public void J7TriggeredModePlotsWhatTheStandInMeasuresOnItsOwn()
+	{
+		using (RunningProgram program = Connected())
+		{
+			program.On(form => Field<CheckBox>(form, "AutoStartCheckBox").Checked = true);
+			Assert.Equal(0, program.On(form => Field<SpectrumChart>(form, "ToolPanel").GetSeriesCount()));
+			WaitFor(() => program.On(form => Field<SpectrumChart>(form, "ToolPanel").GetSeriesCount()) > 0 && Cell(program, "SCANS TO AVERAGE") == "4");
+			Assert.Equal(1.0, Plotted(program)[70], 6);
+			Assert.Equal("OVERFLOW", Cell(program, "errorRow"));
+			program.On(form => Field<CheckBox>(form, "AutoStartCheckBox").Checked = false);
+			Thread.Sleep(1000);
+			Click(program, "runButton");
+			Assert.Equal("0.346 / 0.348", Cell(program, "POSITION"));
+		}
+	}
+
+	[Fact]
+	public void J8AveragesStepAndExposureReachTheStandInInTheNextRun()
+	{
+		using (RunningProgram program = Connected())
+		{
+			program.On(form =>
+			{
+				Field<NumericUpDown>(form, "MaxValueInput").Value = 8;
+				Field<TrackBar>(form, "ThresholdTrackBar").Value = 20;
+				Raise(Field<TrackBar>(form, "ThresholdTrackBar"), "OnScroll");
+				Field<CheckBox>(form, "LimitCheckBox").Checked = true;
+				Field<TrackBar>(form, "SpeedTrackBar").Value = 50;
+				Raise(Field<TrackBar>(form, "SpeedTrackBar"), "OnScroll");
+				return 0;
+			});
+			Click(program, "runButton");
+			Assert.Equal(201, Plotted(program).Length);
+			Assert.Equal(1.010989 * 500 * 50 * 8, program.On(form => Field<double>(Field<object>(form, "baseSeries"), "Total")), 0);
+			Assert.Equal("8", Cell(program, "SCANS TO AVERAGE"));
+			Assert.EndsWith(" 50000", Cell(program, "Integration Time (usec)"));
+		}
+	}
+
+	[Fact]
+	public void J9IdleReminderCalibratesShowsTheCurveAndRestartsItsCountdown()
+	{
+		using (RunningProgram program = Started())
+		{
+			int reminders = 0;
+			double[] curve = null;
+			program.Answer = dialog =>
+			{
+				reminders += dialog.Text == ResourceStrings.Get(-838964340) ? 1 : 0;
+				if (dialog is TimeoutDialog)
+				{
+					Field<RadioButton>(dialog, "radioButtonSpare4").Checked = true;
+					Field<NumericUpDown>(dialog, "numericUpDown1").Value = 50;
+					Field<Button>(dialog, "buttonOk").PerformClick();
+				}
+				curve = dialog is CurveDialog ? Field<double[]>(dialog, "curve") : curve;
+				return dialog.DialogResult == DialogResult.None ? DialogResult.OK : dialog.DialogResult;
+			};
+			Click(program, "openButton");
+			Activate(program);
+			WaitFor(() => curve != null);
+			Thread.Sleep(1000);
+			Assert.Equal(1, reminders);
+			Assert.Equal(1.0, curve[70], 6);
+			Assert.Equal(0.6 / 1.010989, curve[190], 5);
+			Assert.True(program.On(form => Field<CheckBox>(form, "LimitCheckBox").Checked));
+			Assert.Equal(50m, program.On(form => Field<NumericUpDown>(form, "SpeedInput").Value));
+		}
+	}
+
+	[Fact]
+	public void J10AbsoluteDisplayShowsTheValuesOnTheChosenScale()
+	{
+		using (RunningProgram program = Connected())
+		{
+			Click(program, "runButton");
+			program.On(form => Field<CheckBox>(form, "normalizeCheck").Checked = true);
+			Assert.Equal(212016.6, Plotted(program)[70], 1);
+			Assert.Equal(new[] { "nS1", "uS1", "mS1", "S1" }, program.On(form => Field<ComboBox>(form, "orientationCombo").Items.Cast<string>().ToArray()));
+			program.On(form =>
+			{
+				Field<ComboBox>(form, "countCombo").SelectedIndex = 7;
+				Field<ComboBox>(form, "orientationCombo").SelectedIndex = 2;
+				return 0;
+			});
+			Assert.Equal(0.2, program.On(form => Field<double>(Field<SpectrumChart>(form, "ToolPanel"), "maxValue")), 9);
+			// The stand-in's counts (2e5) exceed every full scale (up to 500 of the unit), so the
+			// best fit finds no pair and keeps the user's choice.
+			Click(program, "addButton");
+			Assert.Equal(0.2, program.On(form => Field<double>(Field<SpectrumChart>(form, "ToolPanel"), "maxValue")), 9);
+			program.On(form => Field<CheckBox>(form, "normalizeCheck").Checked = false);
+			Assert.Equal(1.0, Plotted(program)[70], 6);
+		}
+	}
+
+	private static readonly BlockingCollection<string[]> mainCalls = new BlockingCollection<string[]>();
+
+	/// <summary>
+	/// Starts the program through Program.cs's Main with these arguments (one thread makes every
+	/// call and holds the single-instance mutex), clicks Connect and answers the dialogs; returns
+	/// the main window, or null when the program has ended.
+	/// </summary>
+	private static MainForm StartAndConnect(string[] args, Func<Form, DialogResult> answer)
+	{
+		MainForm form = null;
+		mainCalls.Add(args);
+		WaitFor(() => (form = Application.OpenForms.OfType<MainForm>().FirstOrDefault(f => f.Visible)) != null);
+		form.BeginInvoke(new Action(() => Field<ToolStripItem>(form, "openButton").PerformClick()));
+		for (int i = 0; i < 400; i++)
+		{
+			Thread.Sleep(50);
+			List<Form> dialogs = Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList();
+			if (dialogs.Count == 0 && (form.IsDisposed || (bool)form.Invoke(new Func<bool>(() => Field<ToolStripItem>(form, "ReadToolButton").Visible))))
+			{
+				break;
+			}
+			dialogs.ForEach(dialog => dialog.BeginInvoke(new Action(() => dialog.DialogResult = answer(dialog))));
+		}
+		return form.IsDisposed ? null : form;
+	}
+
+	[Fact]
+	public void OptionsLimitProbingToOnePortOrTurnItOff()
+	{
+		Process second = StandIn("/dev/ttyUSB8", "0002");
+		Process first = StandIn(RunningProgram.StandInPort, "0001");
+		MethodInfo main = typeof(Launcher).GetMethod("Main", BindingFlags.Static | BindingFlags.NonPublic);
+		Thread thread = new Thread(() =>
+		{
+			for (string[] args = mainCalls.Take(); args.Length > 0; args = mainCalls.Take())
+			{
+				main.Invoke(null, new object[] { args });
+			}
+		});
+		thread.SetApartmentState(ApartmentState.STA);
+		thread.Start();
+		try
+		{
+			MainForm form = StartAndConnect(new[] { ResourceStrings.Get(-838985626), RunningProgram.StandInPort }, dialog => DialogResult.Cancel);
+			Assert.Equal(new[] { RunningProgram.StandInPort }, AppConfig.Entries.Select(entry => entry.Key));
+			Assert.Equal(ResourceStrings.Get(-838967032) + "0001", (string)form.Invoke(new Func<string>(() => Field<ToolStripItem>(form, "PortLabel").Text)));
+			form.Invoke(new Action(form.Close));
+			Assert.Null(StartAndConnect(new[] { ResourceStrings.Get(-838985626), "/dev/ttyUSB7" }, dialog => DialogResult.Cancel));
+			// Application.Exit raises no FormClosed under Mono; the process's end frees the server port.
+			AppConfig.Host.Dispose();
+			AppConfig.Caption = string.Empty;
+			List<string> offered = new List<string>();
+			form = StartAndConnect(new[] { ResourceStrings.Get(-838985646) }, dialog =>
+			{
+				SelectionDialog selection = dialog as SelectionDialog;
+				if (selection == null)
+				{
+					return DialogResult.Cancel;
+				}
+				offered.AddRange(Field<List<Label>>(Field<SelectionList>(selection, "itemList"), "ListItems").Select(item => item.Text));
+				selection.SelectedIndex = AppConfig.Entries.FindIndex(entry => entry.Key == RunningProgram.StandInPort);
+				return DialogResult.OK;
+			});
+			Assert.Subset(new HashSet<string>(offered), new HashSet<string> { RunningProgram.StandInPort, "/dev/ttyUSB8" });
+			Assert.Equal(new[] { RunningProgram.StandInPort }, AppConfig.Entries.Where(entry => entry.Comment.Length > 0).Select(entry => entry.Key));
+			Assert.True((bool)form.Invoke(new Func<bool>(() => Field<ToolStripItem>(form, "ReadToolButton").Visible)));
+			form.Invoke(new Action(form.Close));
+		}
+		finally
+		{
+			mainCalls.Add(new string[0]);
+			Assert.True(thread.Join(30000));
+			AppConfig.Caption = string.Empty;
+			AppConfig.ShowToolbar = true;
+			Stop(first, RunningProgram.StandInPort);
+			Stop(second, "/dev/ttyUSB8");
+		}
+	}
+}
