@@ -119,7 +119,7 @@ public sealed partial class AnimatedPanel : UserControl
             // With no frame bitmap yet, the next DrawFrame must rebuild it.
             needsRebuild = true;
         }
-        DrawFrame();
+        DrawFrame(e.Graphics);
     }
 
     private void InitializeComponent()
@@ -326,7 +326,7 @@ public sealed partial class AnimatedPanel : UserControl
     /// Draws the ring of dots, the lit one in indicatorColor and the others fading behind it, and
     /// the tip text on an indicatorColor box below the ring.
     /// </summary>
-    private void DrawFrame()
+    private void DrawFrame(Graphics target)
     {
         if (Width <= 0 || Height <= 0)
         {
@@ -387,10 +387,7 @@ public sealed partial class AnimatedPanel : UserControl
                 }
             }
         }
-        using (Graphics graphics = CreateGraphics())
-        {
-            graphics.DrawImageUnscaled(bufferBitmap, 0, 0);
-        }
+        target.DrawImageUnscaled(bufferBitmap, 0, 0);
     }
 
     private void AnimatedPanel_Resize(object sender, EventArgs e)

@@ -111,8 +111,10 @@ public sealed class ContentForm : Form
 	public void LoadSection(string section)
 	{
 		// An unrecognised section leaves the page list empty and shows no page, but its name is
-		// still recorded below.
+		// still recorded below. The previous section's position and history go with its pages.
 		this.pages.Clear();
+		this.history.Clear();
+		this.currentPage = -1;
 		if (section == ResourceStrings.Get(-838963839))
 		{
 			this.pages.Add(ResourceStrings.Get(-838984967));

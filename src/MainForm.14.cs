@@ -933,6 +933,7 @@ public sealed partial class MainForm : Form
         this.ModeComboBox.DropDownStyle = ComboBoxStyle.DropDownList;
         this.ModeComboBox.Enabled = false;
         this.ModeComboBox.FormattingEnabled = true;
+        this.ModeComboBox.Items.AddRange(new object[] { ResourceStrings.Get(-838961446), ResourceStrings.Get(-838961455) });
         this.ModeComboBox.Location = new System.Drawing.Point(305, 159);
         this.ModeComboBox.Name = ResourceStrings.Get(-838962710);
         this.ModeComboBox.Size = new System.Drawing.Size(37, 21);

@@ -348,10 +348,12 @@ public sealed partial class MainForm : Form
             // and re-enter this handler while the prompt is pending.
             PollTimer.Stop();
 
-            // Keep the UI responsive until closeSignal is set. This blocks with no time limit.
+            // Keep the UI responsive until closeSignal is set; a window closed meanwhile asks nothing.
             while (!closeSignal.WaitOne(100))
             {
                 Application.DoEvents();
+                if (IsDisposed)
+                    return;
             }
 
             if (AppConfig.IsDesignMode)

@@ -94,8 +94,9 @@ static class Launcher
 
         // The mutex was created with initial ownership. If this process created it, it already
         // owns it and the zero-timeout wait succeeds. If another instance holds it, the wait fails
-        // at once.
-        if (!mutex.WaitOne(TimeSpan.Zero, true))
+        // at once. Mono does not share named mutexes between processes; there the request server,
+        // which cannot listen on the port another instance holds, tells the same.
+        if (!mutex.WaitOne(TimeSpan.Zero, true) || !AppConfig.Host.IsListening)
         {
             MessageBox.Show(ResourceStrings.Get(-838985673) + Environment.NewLine + ResourceStrings.Get(-838985715), ResourceStrings.Get(-838985584), MessageBoxButtons.OK, MessageBoxIcon.Information);
             // No message loop has been started here, so Main simply returns after the message box.

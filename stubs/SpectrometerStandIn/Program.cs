@@ -147,7 +147,8 @@ internal static class Program
 				return integrationMs.ToString("0", Invariant);
 			case "va?":
 			case "vq!":
-				return (spectrum.Length == 0 ? 0.0 : spectrum.Average() / spectrum.Max()).ToString("0.000", Invariant);
+				// The exposure in seconds (the program logs it times 1000 as milliseconds).
+				return (integrationMs / 1000.0).ToString("0.000", Invariant);
 		}
 		if (command == code)
 		{
@@ -192,7 +193,8 @@ internal static class Program
 			channel = number;
 			return command;
 		}
-		return command.StartsWith("-838966172") ? command : null;
+		// The baud command (its prefix set in the program's ResourceStrings.txt) is echoed.
+		return command.StartsWith("-966172") ? command : null;
 	}
 
 	/// <summary>Measures for integration time × averages (at most 2 s), then reports OVERFLOW.</summary>
