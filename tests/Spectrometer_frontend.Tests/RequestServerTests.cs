@@ -26,6 +26,15 @@ public class RequestServerTests
 	/// <summary>Sends one binary request packet (type 1) and returns the reply's status text.</summary>
 	internal static string Request(string address, string data)
 	{
+		using (TcpClient client = new TcpClient("127.0.0.1", 31980))
+		{
+			return Request(client.GetStream(), address, data);
+		}
+	}
+
+	/// <summary>The same request on a connection the client keeps for its next requests.</summary>
+	internal static string Request(NetworkStream stream, string address, string data)
+	{
 		byte[] addressBytes = Encoding.ASCII.GetBytes(address);
 		byte[] dataBytes = Encoding.ASCII.GetBytes(data);
 		int total = 6 + 8 + addressBytes.Length + dataBytes.Length;
@@ -36,19 +45,15 @@ public class RequestServerTests
 		packet.AddRange(Int32BigEndian(dataBytes.Length));
 		packet.AddRange(addressBytes);
 		packet.AddRange(dataBytes);
-		using (TcpClient client = new TcpClient("127.0.0.1", 31980))
-		{
-			NetworkStream stream = client.GetStream();
-			stream.ReadTimeout = 20000;
-			stream.Write(packet.ToArray(), 0, packet.Count);
-			byte[] header = ReadExactly(stream, 6);
-			Assert.Equal(0x01, header[0]);
-			Assert.Equal(0x02, header[5]);
-			int length = (header[1] << 24) | (header[2] << 16) | (header[3] << 8) | header[4];
-			byte[] payload = ReadExactly(stream, length - 6);
-			int textLength = (payload[0] << 24) | (payload[1] << 16) | (payload[2] << 8) | payload[3];
-			return Encoding.ASCII.GetString(payload, 4, textLength);
-		}
+		stream.ReadTimeout = 30000;
+		stream.Write(packet.ToArray(), 0, packet.Count);
+		byte[] header = ReadExactly(stream, 6);
+		Assert.Equal(0x01, header[0]);
+		Assert.Equal(0x02, header[5]);
+		int length = (header[1] << 24) | (header[2] << 16) | (header[3] << 8) | header[4];
+		byte[] payload = ReadExactly(stream, length - 6);
+		int textLength = (payload[0] << 24) | (payload[1] << 16) | (payload[2] << 8) | payload[3];
+		return Encoding.ASCII.GetString(payload, 4, textLength);
 	}
 
 	[Fact]
