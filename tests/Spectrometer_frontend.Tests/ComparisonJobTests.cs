@@ -1,0 +1,150 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using Xunit;
+using static DeviceJobTests;
+
+/// <summary>
+/// The jobs on measured spectra J11, J12 and J20-J23, run as a user runs them on spectra the
+/// stand-in measured (its lamp peaks at 450 nm with 0.6 at 570 nm, at 500 counts per ms and scan).
+/// </summary>
+public class ComparisonJobTests
+{
+	/// <summary>Runs a measurement with this many averages (the J8 input).</summary>
+	private static void Measure(RunningProgram program, int averages)
+	{
+		program.On(form => Field<NumericUpDown>(form, "MaxValueInput").Value = averages);
+		Click(program, "runButton");
+	}
+
+	private static double[] Samples(object spectrum)
+	{
+		return Field<double[]>(spectrum, "Samples").Take(Field<int>(spectrum, "SampleCount")).ToArray();
+	}
+
+	/// <summary>The text box of an input box (AppConfig.ShowInputBox) or null.</summary>
+	private static TextBox InputBox(Form dialog)
+	{
+		return dialog.GetType() == typeof(Form) ? dialog.Controls.OfType<TextBox>().FirstOrDefault() : null;
+	}
+
+	/// <summary>
+	/// Answers a file dialog (Mono's own form) as the user does: types the path and clicks Open or Save.
+	/// </summary>
+	private static DialogResult Choose(Form dialog, string path)
+	{
+		FileDialog owner = (FileDialog)typeof(CommonDialog).GetNestedType("DialogForm", Members).GetField("owner", Members).GetValue(dialog);
+		((ComboBox)typeof(FileDialog).GetField("fileNameComboBox", Members).GetValue(owner)).Text = path;
+		((Button)typeof(FileDialog).GetField("openSaveButton", Members).GetValue(owner)).PerformClick();
+		return DialogResult.OK;
+	}
+
+	private static bool IsFileDialog(Form dialog)
+	{
+		return dialog.GetType().DeclaringType == typeof(CommonDialog);
+	}
+
+	/// <summary>
+	/// The smallest spectrum file LoadFile (MainForm.7.cs:347) reads: the sample block (wavelength;value)
+	/// and the colour block with the chromaticity and dominant wavelength; the reader skips its last line.
+	/// </summary>
+	private static string SpectrumFile(double x, double y, string wavelength, params double[] samples)
+	{
+		string path = Path.Combine(Path.GetTempPath(), "spectro-" + Guid.NewGuid().ToString("N") + ResourceStrings.Get(-838964216));
+		List<string> lines = new List<string> { ResourceStrings.Get(-838971684) };
+		lines.AddRange(samples.Select((sample, i) => (380 + i) + ";" + sample));
+		lines.AddRange(new[] { ResourceStrings.Get(-838979268), ResourceStrings.Get(-838971443) });
+		lines.Add(ResourceStrings.Get(-838962242) + "=" + x);
+		lines.Add(ResourceStrings.Get(-838962250) + "=" + y);
+		lines.Add(ResourceStrings.Get(-838974437) + "=" + wavelength);
+		lines.AddRange(new[] { ResourceStrings.Get(-838979268), string.Empty });
+		File.WriteAllLines(path, lines);
+		return path;
+	}
+
+	[Fact]
+	public void J11ComparisonSetAddsRecoloursRenamesHidesDeletesAndClears()
+	{
+		string blue = SpectrumFile(0.15, 0.06, "470", Enumerable.Range(1, 40).Select(i => (double)i).ToArray());
+		string green = SpectrumFile(0.2, 0.7, "530", Enumerable.Repeat(2.0, 40).ToArray());
+		try
+		{
+			using (RunningProgram program = Connected())
+			{
+				Measure(program, 4);
+				program.Answer = dialog => InputBox(dialog) != null ? DialogResult.OK : DialogResult.Cancel;
+				Click(program, "ResetMenuItem");
+				List<object> set = Spectra(program, "columnSpecs");
+				ChannelListForm list = program.On(form => Application.OpenForms.OfType<ChannelListForm>().Single());
+				Assert.Equal(Samples(program.On(form => Field<object>(form, "baseSeries"))), Samples(Assert.Single(set)));
+				// White light lies below the purity bound: drawn black.
+				Assert.InRange(Geometry.ComputePurity(0.346, 0.348), 0.0, AppConfig.ScaleFactor);
+				Assert.Equal(Color.Black, Field<Color>(set[0], "LineColor"));
+
+				Click(program, "iconSmallItem");
+				Measure(program, 8);
+				Click(program, "iconSmallItem");
+				set = Spectra(program, "columnSpecs");
+				Assert.Equal(2, set.Count);
+				Assert.Equal(2.0 * Samples(set[0])[70], Samples(set[1])[70], 1);
+
+				program.Answer = dialog => IsFileDialog(dialog) ? Choose(dialog, blue) : DialogResult.Cancel;
+				Click(program, "sideHideItem");
+				program.On(form =>
+				{
+					DataObject data = new DataObject(DataFormats.FileDrop, new[] { green });
+					typeof(ChannelListForm).GetMethod("OnDragDrop", Members).Invoke(list, new object[] { new DragEventArgs(data, 0, 0, 0, DragDropEffects.Copy, DragDropEffects.Copy) });
+					return 0;
+				});
+				set = Spectra(program, "columnSpecs");
+				Assert.Equal(4, set.Count);
+				Assert.Equal(Enumerable.Range(1, 40).Select(i => (double)i), Samples(set[2]));
+				// Pure colours are classed by their dominant wavelength.
+				Assert.Equal(new[] { Color.Blue, Color.Green }, set.Skip(2).Select(spectrum => Field<Color>(spectrum, "LineColor")));
+
+				program.Answer = dialog =>
+				{
+					TextBox box = InputBox(dialog);
+					if (box != null)
+					{
+						box.Text = "renamed";
+					}
+					return box != null ? DialogResult.OK : dialog.Text == ResourceStrings.Get(-838961849) ? DialogResult.Yes : DialogResult.Cancel;
+				};
+				program.On(form =>
+				{
+					PictureBox thumbnail = Field<List<PictureBox>>(list, "pictureBoxes")[1];
+					typeof(PictureBox).GetMethod("OnMouseDown", Members).Invoke(thumbnail, new object[] { new MouseEventArgs(MouseButtons.Left, 1, 1, 1, 0) });
+					PictureBox palette = Field<PictureBox>(Field<ColorPicker>(list, "colorPicker"), "panelLine");
+					typeof(PictureBox).GetMethod("OnMouseDown", Members).Invoke(palette, new object[] { new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0) });
+					Field<ToolStripMenuItem>(list, "renameMenuItem").PerformClick();
+					Field<List<ToggleSwitch>>(list, "toggles")[0].Checked(false);
+					Raise(Field<List<ToggleSwitch>>(list, "toggles")[0], "OnClick");
+					Field<List<Button>>(list, "deleteButtons")[3].PerformClick();
+					return 0;
+				});
+				set = Spectra(program, "columnSpecs");
+				Assert.Equal(3, set.Count);
+				Assert.Equal(Color.FromArgb(255, 0, 0), Field<Color>(set[1], "LineColor"));
+				Assert.Equal("renamed", Field<string>(set[1], "Title"));
+				Assert.Equal("renamed", program.On(form => Field<DataGridView>(form, "resultsGrid").Columns[3].HeaderText));
+				Assert.False(Field<bool>(set[0], "IsActive"));
+				Assert.False(program.On(form => Field<SpectrumChart>(form, "ToolPanel").IsSeriesVisible(1)));
+
+				program.Answer = dialog => dialog.Text == ResourceStrings.Get(-838973761) ? DialogResult.Yes : DialogResult.Cancel;
+				Click(program, "collapseItem");
+				Assert.Empty(Spectra(program, "columnSpecs"));
+				Assert.Equal(1, program.On(form => Field<SpectrumChart>(form, "ToolPanel").GetSeriesCount()));
+			}
+		}
+		finally
+		{
+			File.Delete(blue);
+			File.Delete(green);
+		}
+	}
+}
