@@ -147,4 +147,81 @@ public class ComparisonJobTests
 			File.Delete(green);
 		}
 	}
+
+	/// <summary>Answers SelectionDialog2: the two spectra clicked in its lists and add or subtract.</summary>
+	private static DialogResult Pick(Form dialog, int first, int second, bool add)
+	{
+		Raise(Field<List<Label>>(Field<SelectionList>(dialog, "firstList"), "ListItems")[first], "OnClick");
+		Raise(Field<List<Label>>(Field<SelectionList>(dialog, "secondList"), "ListItems")[second], "OnClick");
+		Field<RadioButton>(dialog, add ? "firstOptionToggle" : "secondOptionToggle").Checked = true;
+		Field<Button>(dialog, "okButton").PerformClick();
+		return dialog.DialogResult;
+	}
+
+	/// <summary>Sample 70 (450 nm) of each active spectrum the statistics take.</summary>
+	private static double[] ActivePeaks(RunningProgram program)
+	{
+		return Spectra(program, "columnSpecs").Concat(new[] { program.On(form => Field<object>(form, "baseSeries")) }).Where(spectrum => Field<bool>(spectrum, "IsActive")).Select(spectrum => Samples(spectrum)[70]).ToArray();
+	}
+
+	[Fact]
+	public void J12ArithmeticAndStatisticsAddNewSpectraAndRefuseOtherSteps()
+	{
+		using (RunningProgram program = Connected())
+		{
+			program.Answer = dialog => InputBox(dialog) != null ? DialogResult.OK : DialogResult.Cancel;
+			Measure(program, 4);
+			Click(program, "ResetMenuItem");
+			Measure(program, 8);
+			Click(program, "ResetMenuItem");
+			double[] a = Samples(Spectra(program, "columnSpecs")[0]), b = Samples(Spectra(program, "columnSpecs")[1]);
+
+			Func<double[], double> mean = values => values.Average();
+			Func<double[], double> variance = values => values.Select(value => (value - values.Average()) * (value - values.Average())).Average();
+			Dictionary<string, Func<double[], double>> statistics = new Dictionary<string, Func<double[], double>>
+			{
+				{ "iconListItem", mean },
+				{ "iconDetailItem", values => values.Min() },
+				{ "iconTileItem", values => values.Max() },
+				{ "iconCustomItem", variance },
+				{ "iconResetItem", values => Math.Sqrt(variance(values)) },
+			};
+			foreach (KeyValuePair<string, Func<double[], double>> statistic in statistics)
+			{
+				double expected = statistic.Value(ActivePeaks(program));
+				Click(program, statistic.Key);
+				Assert.Equal(expected, Samples(Spectra(program, "columnSpecs").Last())[70], 6);
+			}
+			Assert.Equal(7, Spectra(program, "columnSpecs").Count);
+
+			// The merged spectra hold SampleCount samples, fewer than the statistics read from
+			// each spectrum (the measured array's length), so they come after them.
+			program.Answer = dialog => dialog is SelectionDialog2 ? Pick(dialog, 0, 1, false) : DialogResult.Cancel;
+			Click(program, "compareMenuItem");
+			program.Answer = dialog => dialog is SelectionDialog2 ? Pick(dialog, 0, 1, true) : DialogResult.Cancel;
+			Click(program, "compareMenuItem");
+			List<object> set = Spectra(program, "columnSpecs");
+			Assert.Equal(9, set.Count);
+			Assert.Equal(a.Zip(b, (x, y) => Math.Abs(x - y)), Samples(set[7]));
+			Assert.Equal(a.Zip(b, (x, y) => x + y), Samples(set[8]));
+
+			// A spectrum measured at another step is refused by MergeScans' own check.
+			program.On(form =>
+			{
+				Field<TrackBar>(form, "ThresholdTrackBar").Value = 20;
+				Raise(Field<TrackBar>(form, "ThresholdTrackBar"), "OnScroll");
+				return 0;
+			});
+			Measure(program, 4);
+			string refused = null;
+			program.Answer = dialog =>
+			{
+				refused = refused ?? (dialog is SelectionDialog2 ? null : dialog.Text);
+				return dialog is SelectionDialog2 ? Pick(dialog, 0, 1, false) : DialogResult.OK;
+			};
+			Click(program, "compareMenuItem");
+			Assert.Equal(ResourceStrings.Get(-838974885), refused);
+			Assert.Equal(9, Spectra(program, "columnSpecs").Count);
+		}
+	}
 }
