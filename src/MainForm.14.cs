@@ -690,6 +690,7 @@ public sealed partial class MainForm : Form
         // 
         // autoScaleMenuItem
         // 
+        this.autoScaleMenuItem.CheckOnClick = true;
         this.autoScaleMenuItem.Name = ResourceStrings.Get(-838947481);
         this.autoScaleMenuItem.Size = new System.Drawing.Size(241, 22);
         this.autoScaleMenuItem.Text = ResourceStrings.Get(-838947516);

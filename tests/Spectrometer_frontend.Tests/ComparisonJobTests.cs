@@ -224,4 +224,96 @@ public class ComparisonJobTests
 			Assert.Equal(9, Spectra(program, "columnSpecs").Count);
 		}
 	}
+
+	/// <summary>Raises a mouse event of the spectrum chart at the wavelength, inside its plot.</summary>
+	private static void Mouse(SpectrumChart chart, string method, double wavelength, MouseButtons button = MouseButtons.Left)
+	{
+		int x = (int)(float)typeof(SpectrumChart).GetMethod("WavelengthToX", Members).Invoke(chart, new object[] { wavelength });
+		int y = (int)(Field<double>(chart, "plotTop") + Field<double>(chart, "plotHeight") / 2);
+		typeof(SpectrumChart).GetMethod(method, Members).Invoke(chart, new object[] { new MouseEventArgs(button, 1, x, y, 0) });
+	}
+
+	/// <summary>The plotted curve at a wavelength between its samples (380 nm on, step 1).</summary>
+	private static double At(double[] curve, double wavelength)
+	{
+		int i = (int)(wavelength - 380);
+		return curve[i] + (curve[i + 1] - curve[i]) * (wavelength - 380 - i);
+	}
+
+	[Fact]
+	public void J20ChartToolsMeasureCursorsHalfMaximumAndValuesAndTheMenuSetsGridZoomCurveAndReading()
+	{
+		using (RunningProgram program = Connected())
+		{
+			Measure(program, 4);
+			double[] curve = Plotted(program);
+			SpectrumChart chart = program.Form.Invoke(new Func<SpectrumChart>(() => Field<SpectrumChart>(program.Form, "ToolPanel"))) as SpectrumChart;
+			Func<string> label = () => program.On(form => Field<Label>(form, "differenceLabel").Text);
+
+			Click(program, "OpenMenuItem");
+			Assert.True(program.On(form => chart.IsCursorActive() && Field<Label>(form, "differenceLabel").Visible));
+			Assert.Equal(ResourceStrings.Get(-838973631) + (chart.GetRightCursor() - chart.GetLeftCursor()) + ResourceStrings.Get(-838969869), label());
+			program.On(form =>
+			{
+				Mouse(chart, "OnMouseDown", chart.GetRightCursor());
+				Mouse(chart, "OnMouseUp", 700);
+				return 0;
+			});
+			Assert.Equal(700, chart.GetRightCursor(), 0);
+			Assert.Equal("FWHM d: " + Math.Round(chart.GetRightCursor() - chart.GetLeftCursor(), 4), label());
+
+			Click(program, "SaveMenuItem");
+			Assert.True(chart.IsMarkerActive() && !chart.IsCursorActive());
+			Assert.Equal(curve.Max() / 2, At(curve, chart.GetFirstCursor()), 6);
+			Assert.Equal(curve.Max() / 2, At(curve, chart.GetSecondCursor()), 6);
+			Assert.InRange(chart.GetFirstCursor(), 380, 450);
+			Assert.Equal("P2P d: " + Math.Round(chart.GetSecondCursor() - chart.GetFirstCursor(), 3) + " nm", label());
+
+			Click(program, "CloseMenuItem");
+			Assert.True(chart.IsCursorShown() && !chart.IsMarkerActive());
+			program.On(form =>
+			{
+				Mouse(chart, "OnMouseMove", 500);
+				return 0;
+			});
+			Assert.Equal(500, chart.GetCursorWavelength());
+			Assert.Equal(curve[120], chart.GetCursorValue());
+			Assert.StartsWith(ResourceStrings.Get(-838971115) + "500" + ResourceStrings.Get(-838970477), label());
+
+			// The graph menu, opened by a right click on the chart each time, as the user opens it.
+			Action<string> menu = item => program.On(form =>
+			{
+				Mouse(chart, "OnMouseDown", 500, MouseButtons.Right);
+				Assert.True(Field<ContextMenuStrip>(form, "graphMenu").Visible);
+				Field<ToolStripItem>(form, item).PerformClick();
+				return 0;
+			});
+			bool grid = chart.GetShowGrid();
+			menu("gridMenuItem");
+			Assert.NotEqual(grid, chart.GetShowGrid());
+			menu("helpMenuItem");
+			Assert.True(chart.IsZoomed());
+			menu("aboutMenuItem");
+			Assert.False(chart.IsZoomed());
+
+			program.Answer = dialog => InputBox(dialog) != null ? DialogResult.OK : DialogResult.Cancel;
+			Click(program, "ResetMenuItem");
+			program.On(form => typeof(MainForm).GetMethod("SelectCurveFromMenu", Members).Invoke(form, new object[] { new MenuItem { Tag = 1 }, EventArgs.Empty }));
+			Assert.Equal(1, chart.GetSelectedSeries());
+
+			// Without the spectral data a run draws an empty graph.
+			try
+			{
+				menu("autoScaleMenuItem");
+				Assert.False(AppConfig.AutoConnect);
+				Measure(program, 4);
+				Assert.Equal(400, Plotted(program).Length);
+				Assert.All(Plotted(program), value => Assert.Equal(0.0, value));
+			}
+			finally
+			{
+				AppConfig.AutoConnect = true;
+			}
+		}
+	}
 }
