@@ -16,6 +16,9 @@ public sealed partial class MainForm : Form
     private void InitializeForm(object sender, EventArgs e)
     {
         AppConfig.LoadSettings();
+        rawMenuItem.Checked = AppConfig.ShowRuler;
+        fastModeItem.Checked = AppConfig.EnableSounds;
+        compactItem.Checked = AppConfig.UseAnimations;
         for (int row = 0; row < resultRowIds.Length; row++)
         {
             string key = ResourceStrings.Get(resultRowIds[row]);

@@ -49,12 +49,22 @@ public class ComparisonJobTests
 	}
 
 	/// <summary>
+	/// The folder of the files the tests give the file dialogs, set as the program's remembered
+	/// folder (where the dialogs open) while a test runs.
+	/// </summary>
+	private static string Folder()
+	{
+		AppConfig.BasePath = Path.Combine(Path.GetTempPath(), "spectro-comparison-tests");
+		return Directory.CreateDirectory(AppConfig.BasePath).FullName;
+	}
+
+	/// <summary>
 	/// The smallest spectrum file LoadFile (MainForm.7.cs:347) reads: the sample block (wavelength;value)
 	/// and the colour block with the chromaticity and dominant wavelength; the reader skips its last line.
 	/// </summary>
 	private static string SpectrumFile(double x, double y, string wavelength, params double[] samples)
 	{
-		string path = Path.Combine(Path.GetTempPath(), "spectro-" + Guid.NewGuid().ToString("N") + ResourceStrings.Get(-838964216));
+		string path = Path.Combine(Folder(), Guid.NewGuid().ToString("N") + ResourceStrings.Get(-838964216));
 		List<string> lines = new List<string> { ResourceStrings.Get(-838971684) };
 		lines.AddRange(samples.Select((sample, i) => (380 + i) + ";" + sample));
 		lines.AddRange(new[] { ResourceStrings.Get(-838979268), ResourceStrings.Get(-838971443) });
@@ -75,6 +85,7 @@ public class ComparisonJobTests
 		{
 			using (RunningProgram program = Connected())
 			{
+				Folder();
 				Measure(program, 4);
 				program.Answer = dialog => InputBox(dialog) != null ? DialogResult.OK : DialogResult.Cancel;
 				Click(program, "ResetMenuItem");
@@ -314,6 +325,232 @@ public class ComparisonJobTests
 			{
 				AppConfig.AutoConnect = true;
 			}
+		}
+	}
+
+	/// <summary>A field of a colour diagram (ChromaticityChart).</summary>
+	private static T Diagram<T>(ChromaticityChart diagram, string name)
+	{
+		return (T)typeof(ChromaticityChart).GetField(name, Members).GetValue(diagram);
+	}
+
+	/// <summary>Opens the colour diagram's menu by a right click on the shown diagram and clicks the item.</summary>
+	private static void DiagramMenu(RunningProgram program, string item)
+	{
+		program.On(form =>
+		{
+			Control diagram = Field<Control>(form, AppConfig.CurrentView == AppConfig.ViewMode.Chart ? "TerminalPanel" : "ViewPanel");
+			typeof(Control).GetMethod("OnMouseDown", Members).Invoke(diagram, new object[] { new MouseEventArgs(MouseButtons.Right, 1, 50, 50, 0) });
+			Assert.True(Field<ContextMenuStrip>(form, "headerContextMenu").Visible);
+			Field<ToolStripItem>(form, item).PerformClick();
+			return 0;
+		});
+	}
+
+	[Fact]
+	public void J21ColourDiagramsSwitchTakeRangesOutlinesFitZoomAnimationAndTheSideColumn()
+	{
+		string outlines = Path.Combine(Folder(), "outlines.txt");
+		File.WriteAllLines(outlines, new[] { "zone = 0.30,0.30;0.40,0.30;0.35,0.40", string.Empty, "0.1,0.1;0.2,0.1;0.15,0.2" });
+		try
+		{
+			using (RunningProgram program = Connected())
+			{
+				Folder();
+				Measure(program, 4);
+				CieChartControl xy = program.On(form => Field<CieChartControl>(form, "ViewPanel"));
+				ChartPanel uv = program.On(form => Field<ChartPanel>(form, "TerminalPanel"));
+				object measured = program.On(form => Field<object>(form, "baseSeries"));
+				Click(program, "chartViewItem");
+				Assert.True(program.On(form => AppConfig.CurrentView == AppConfig.ViewMode.Chart && uv.Visible && !xy.Visible));
+				Assert.Equal(Field<float>(measured, "MinY") + ResourceStrings.Get(-838968361) + Field<float>(measured, "MaxY"), Cell(program, ResourceStrings.Get(-838963151)));
+				DiagramMenu(program, "fontStrikeItem");
+				Assert.True(program.On(form => AppConfig.CurrentView == AppConfig.ViewMode.Table && xy.Visible && !uv.Visible));
+				Assert.Equal(Field<float>(measured, "MinX") + ResourceStrings.Get(-838968361) + Field<float>(measured, "MaxX"), Cell(program, ResourceStrings.Get(-838963151)));
+
+				program.Answer = dialog =>
+				{
+					if (dialog is ParameterDialog)
+					{
+						new[] { "p11", "p12", "p21", "p22", "p31", "p32" }.Select((name, i) => Field<NumericUpDown>(dialog, name).Value = 0.1m * (i + 1)).ToList();
+						Field<Button>(dialog, "Ok").PerformClick();
+						return DialogResult.OK;
+					}
+					return IsFileDialog(dialog) ? Choose(dialog, outlines) : DialogResult.Cancel;
+				};
+				DiagramMenu(program, "fitPageMenuItem");
+				Assert.True(xy.IsCustomRange());
+				Assert.Equal(new[] { new PointF(0.1f, 0.2f), new PointF(0.3f, 0.4f), new PointF(0.5f, 0.6f) }, Diagram<PointF[]>(xy, "customTriangle"));
+				DiagramMenu(program, "actualSizeMenuItem");
+				Assert.False(xy.IsCustomRange());
+
+				DiagramMenu(program, "dataSaveItem");
+				Assert.Equal(2, program.On(form => xy.SeriesCount()));
+				Assert.Equal("zone", program.On(form => xy.FindPeakLabel(0.35f, 0.33f)));
+				Assert.Equal(outlines, AppConfig.Separator);
+				DiagramMenu(program, "dataImportItem");
+				Assert.Equal(0, program.On(form => xy.SeriesCount()));
+
+				// The diagram options start as the settings give them, and each item turns its option over.
+				bool animate = Diagram<bool>(xy, "animated"), labels = Diagram<bool>(xy, "labelPoints"), planckian = Diagram<bool>(xy, "showPlanckian");
+				Assert.Equal(new[] { AppConfig.UseAnimations, AppConfig.EnableSounds, AppConfig.ShowRuler }, new[] { animate, labels, planckian });
+				DiagramMenu(program, "fastModeItem");
+				DiagramMenu(program, "rawMenuItem");
+				Assert.Equal(!labels, Diagram<bool>(uv, "labelPoints"));
+				Assert.Equal(!planckian, Diagram<bool>(xy, "showPlanckian"));
+				DiagramMenu(program, "fastModeItem");
+				DiagramMenu(program, "rawMenuItem");
+				if (!animate)
+				{
+					DiagramMenu(program, "compactItem");
+				}
+				Assert.True(Diagram<bool>(xy, "animated") && Diagram<bool>(uv, "animated"));
+
+				// Fit: the lone measured point with its fixed pad, reached step by step; reset: the whole diagram.
+				RectangleF whole = Diagram<RectangleF>(xy, "view");
+				DiagramMenu(program, "fontBoldItem");
+				Assert.True(xy.IsZoomed());
+				RectangleF fitted = Diagram<RectangleF>(xy, "targetView");
+				Assert.Equal(Field<float>(measured, "MinX") - 0.023f, fitted.X, 4);
+				Assert.Equal(Field<float>(measured, "MaxX") - 0.023f, fitted.Y, 4);
+				Assert.Equal(0.046f, fitted.Width, 4);
+				Assert.NotEqual(fitted, Diagram<RectangleF>(xy, "view"));
+				WaitFor(() => program.On(form => Diagram<RectangleF>(xy, "view")) == fitted);
+				Assert.Equal(fitted, Diagram<RectangleF>(xy, "view"));
+				DiagramMenu(program, "compactItem");
+				DiagramMenu(program, "clearMenuItem");
+				Assert.False(xy.IsZoomed());
+				Assert.Equal(whole, Diagram<RectangleF>(xy, "view"));
+				if (animate)
+				{
+					DiagramMenu(program, "compactItem");
+				}
+
+				// The side column: the button shows at the left edge and folds the diagram away and back.
+				program.On(form =>
+				{
+					typeof(Control).GetMethod("OnMouseMove", Members).Invoke(Field<Control>(form, "contentPanel"), new object[] { new MouseEventArgs(MouseButtons.None, 0, 1, 100, 0) });
+					Assert.True(Field<Button>(form, "sidebarToggleButton").Visible);
+					Field<Button>(form, "sidebarToggleButton").PerformClick();
+					Assert.False(xy.Visible);
+					Assert.NotEqual(33f, Field<TableLayoutPanel>(form, "layoutPanel").ColumnStyles[1].Width);
+					Field<Button>(form, "sidebarToggleButton").PerformClick();
+					Assert.True(xy.Visible);
+					Assert.Equal(33f, Field<TableLayoutPanel>(form, "layoutPanel").ColumnStyles[1].Width);
+					return 0;
+				});
+			}
+		}
+		finally
+		{
+			File.Delete(outlines);
+			AppConfig.Separator = AppConfig.Header = string.Empty;
+		}
+	}
+
+	[Fact]
+	public void J22ReferenceModeLoadsTheFileNamesTheMeasuredZoneAndHoldsTheView()
+	{
+		string zones = Path.Combine(Folder(), "zones.txt");
+		File.WriteAllLines(zones, new[] { "blue = 0.10,0.10;0.20,0.10;0.15,0.20", "white = 0.30,0.30;0.40,0.30;0.40,0.40;0.30,0.40" });
+		try
+		{
+			using (RunningProgram program = Connected())
+			{
+				Folder();
+				Measure(program, 4);
+				string refused = null;
+				program.Answer = dialog =>
+				{
+					refused = IsFileDialog(dialog) ? refused : dialog.Text;
+					return IsFileDialog(dialog) ? Choose(dialog, zones) : DialogResult.OK;
+				};
+				Click(program, "ExportToolButton");
+				CieChartControl xy = program.On(form => Field<CieChartControl>(form, "ViewPanel"));
+				Assert.True(program.On(form => Field<ToolStripButton>(form, "ExportToolButton").Checked));
+				Assert.True(Diagram<bool>(xy, "referenceMode"));
+				Assert.Equal(2, program.On(form => xy.SeriesCount()));
+				int[] shown = { -838988303, -838963178, -838963740, -838963162 };
+				Dictionary<string, int> rows = program.On(form => Field<Dictionary<string, int>>(form, "rowIndexes"));
+				Assert.All(Enumerable.Range(1, 9), row => Assert.Equal(shown.Any(id => rows[ResourceStrings.Get(id)] == row), program.On(form => Field<DataGridView>(form, "resultsGrid").Rows[row].Visible)));
+				Assert.True(program.On(form => Field<DataGridView>(form, "resultsGrid").Rows[rows["BOXCAR_LE"]].Visible));
+
+				Measure(program, 4);
+				Assert.Equal("white", Cell(program, "BOXCAR_LE"));
+
+				Click(program, "chartViewItem");
+				Assert.Equal(ResourceStrings.Get(-838974603), refused);
+				Assert.Equal(AppConfig.ViewMode.Table, AppConfig.CurrentView);
+
+				Click(program, "ExportToolButton");
+				Assert.False(Diagram<bool>(xy, "referenceMode"));
+				Assert.False(program.On(form => Field<DataGridView>(form, "resultsGrid").Rows[rows["BOXCAR_LE"]].Visible));
+				Assert.All(Enumerable.Range(0, 13), row => Assert.True(program.On(form => Field<DataGridView>(form, "resultsGrid").Rows[row].Visible)));
+				Measure(program, 4);
+				Assert.Equal("-", Cell(program, "BOXCAR_LE"));
+			}
+		}
+		finally
+		{
+			File.Delete(zones);
+			AppConfig.Separator = string.Empty;
+		}
+	}
+
+	/// <summary>Opens the results grid's menu and clicks the item.</summary>
+	private static void GridMenu(RunningProgram program, string item)
+	{
+		program.On(form =>
+		{
+			Field<ContextMenuStrip>(form, "themeContextMenu").Show(Field<DataGridView>(form, "resultsGrid"), new Point(20, 20));
+			Field<ToolStripItem>(form, item).PerformClick();
+			return 0;
+		});
+	}
+
+	[Fact]
+	public void J23ResultsGridFiltersRowsWrapsTheSummaryAndOpensTheDetailWindows()
+	{
+		using (RunningProgram program = Connected())
+		{
+			Measure(program, 4);
+			Func<int, bool> visible = row => program.On(form => Field<DataGridView>(form, "resultsGrid").Rows[row].Visible);
+			string[] filters = { "themeRedItem", "sideShowItem", "themeGrayItem", "themeSepiaItem", "themeContrastItem", "themeWarmItem", "fontSmallItem", "themeDarkItem", "themeBlueItem", "themeCoolItem", "themeGreenItem", "themeLightItem" };
+			int[] rows = { 0, 1, 2, 3, 4, 5, 6, 7, 8, 9, 10, 12 };
+			for (int i = 0; i < filters.Length; i++)
+			{
+				GridMenu(program, filters[i]);
+				Assert.False(visible(rows[i]));
+				Assert.All(rows.Where(row => row != rows[i]), row => Assert.True(visible(row)));
+				GridMenu(program, filters[i]);
+				Assert.True(visible(rows[i]));
+			}
+			Assert.All(AppConfig.Flags.Values, Assert.True);
+
+			GridMenu(program, "fontLargeItem");
+			Assert.True(AppConfig.IsLocked);
+			Assert.Equal(200, program.On(form => Field<DataGridView>(form, "resultsGrid").Rows[2].Height));
+			GridMenu(program, "fontLargeItem");
+			Assert.False(AppConfig.IsLocked);
+			Assert.Equal(19, program.On(form => Field<DataGridView>(form, "resultsGrid").Rows[2].Height));
+
+			program.Answer = dialog => InputBox(dialog) != null ? DialogResult.OK : DialogResult.Cancel;
+			Click(program, "ResetMenuItem");
+			string title = Field<string>(Spectra(program, "columnSpecs")[0], "Title");
+			Action<int, int> cellClick = (column, row) => program.On(form =>
+			{
+				typeof(DataGridView).GetMethod("OnCellClick", Members).Invoke(Field<DataGridView>(form, "resultsGrid"), new object[] { new DataGridViewCellEventArgs(column, row) });
+				return 0;
+			});
+			// The stand-in's interpolation reply makes the Author "1 nm", its filter reply the Code "A=1".
+			cellClick(2, 5);
+			PreviewForm preview = program.On(form => Application.OpenForms.OfType<PreviewForm>().Single());
+			Assert.Equal(ResourceStrings.Get(-838988480) + title, preview.Text);
+			Assert.Equal(1, Field<int>(Field<TextPreviewPanel>(preview, "previewPanel"), "value"));
+			cellClick(2, 2);
+			DataForm data = program.On(form => Application.OpenForms.OfType<DataForm>().Single());
+			Assert.Equal(ResourceStrings.Get(-838988305) + title + ResourceStrings.Get(-838978636), data.Text);
+			Assert.Equal(new[] { 1f }.Concat(Enumerable.Repeat(0f, 14)), Field<float[]>(Field<ValueGraph>(data, "spectrumViewer"), "values"));
 		}
 	}
 }
