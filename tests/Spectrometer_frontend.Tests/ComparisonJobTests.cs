@@ -1,5 +1,4 @@
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
@@ -259,7 +258,7 @@ public class ComparisonJobTests
 		{
 			Measure(program, 4);
 			double[] curve = Plotted(program);
-			SpectrumChart chart = program.Form.Invoke(new Func<SpectrumChart>(() => Field<SpectrumChart>(program.Form, "ToolPanel"))) as SpectrumChart;
+			SpectrumChart chart = program.On(form => Field<SpectrumChart>(form, "ToolPanel"));
 			Func<string> label = () => program.On(form => Field<Label>(form, "differenceLabel").Text);
 
 			Click(program, "OpenMenuItem");
