@@ -146,6 +146,15 @@ public class ComparisonJobTests
 				Assert.False(Field<bool>(set[0], "IsActive"));
 				Assert.False(program.On(form => Field<SpectrumChart>(form, "ToolPanel").IsSeriesVisible(1)));
 
+				// Copy from the row's menu: wavelength;value lines, the values over their largest.
+				string copied = program.On(form =>
+				{
+					typeof(Control).GetMethod("OnMouseDown", Members).Invoke(Field<List<ToggleSwitch>>(list, "toggles")[2], new object[] { new MouseEventArgs(MouseButtons.Right, 1, 5, 5, 0) });
+					Field<ToolStripMenuItem>(list, "copyMenuItem").PerformClick();
+					return Clipboard.GetText();
+				});
+				Assert.Equal(Enumerable.Range(0, 40).Select(i => (380 + i) + ";" + ((i + 1) / 40.0)), copied.Split(new[] { Environment.NewLine }, StringSplitOptions.RemoveEmptyEntries));
+
 				program.Answer = dialog => dialog.Text == ResourceStrings.Get(-838973761) ? DialogResult.Yes : DialogResult.Cancel;
 				Click(program, "collapseItem");
 				Assert.Empty(Spectra(program, "columnSpecs"));
