@@ -20,13 +20,13 @@ public class DeviceJobTests
 {
 	private const BindingFlags Members = BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public;
 
-	private static T Field<T>(object owner, string name)
+	internal static T Field<T>(object owner, string name)
 	{
 		return (T)owner.GetType().GetField(name, Members).GetValue(owner);
 	}
 
 	/// <summary>Clicks a button, menu item or status label of the main window, as the user does.</summary>
-	private static void Click(RunningProgram program, string name)
+	internal static void Click(RunningProgram program, string name)
 	{
 		program.On(form =>
 		{
@@ -37,7 +37,7 @@ public class DeviceJobTests
 	}
 
 	/// <summary>Raises a control's own event, e.g. OnScroll once the user has moved a track bar.</summary>
-	private static void Raise(Control control, string method)
+	internal static void Raise(Control control, string method)
 	{
 		control.GetType().GetMethod(method, Members, null, new[] { typeof(EventArgs) }, null).Invoke(control, new object[] { EventArgs.Empty });
 	}
@@ -48,7 +48,7 @@ public class DeviceJobTests
 	}
 
 	/// <summary>The samples of a curve of the spectrum chart.</summary>
-	private static double[] Plotted(RunningProgram program, int index = 0)
+	internal static double[] Plotted(RunningProgram program, int index = 0)
 	{
 		return program.On(form =>
 		{
@@ -58,7 +58,7 @@ public class DeviceJobTests
 	}
 
 	/// <summary>The value the results grid shows in the row of the key.</summary>
-	private static string Cell(RunningProgram program, string key)
+	internal static string Cell(RunningProgram program, string key)
 	{
 		return program.On(form => Convert.ToString(Field<DataGridView>(form, "resultsGrid").Rows[Field<Dictionary<string, int>>(form, "rowIndexes")[key]].Cells[1].Value));
 	}
@@ -69,7 +69,7 @@ public class DeviceJobTests
 		return program.On(form => Field<IList>(form, name).Cast<object>().ToList());
 	}
 
-	private static void WaitFor(Func<bool> condition)
+	internal static void WaitFor(Func<bool> condition)
 	{
 		for (int i = 0; i < 200 && !condition(); i++)
 		{
@@ -112,7 +112,7 @@ public class DeviceJobTests
 		connection.ClosePort();
 	}
 
-	private static RunningProgram Connected()
+	internal static RunningProgram Connected()
 	{
 		RunningProgram program = Started();
 		Click(program, "openButton");
