@@ -5,6 +5,12 @@
 set -euo pipefail
 cd "$(dirname "$0")"
 dotnet build src -nologo -v q
+# The print job's printer: a CUPS queue "PDF" that writes PDF files (to ~/PDF), as default.
+command -v cupsd >/dev/null && [ -e /usr/lib/cups/backend/cups-pdf ] || \
+  DEBIAN_FRONTEND=noninteractive apt-get install -qq -y cups printer-driver-cups-pdf >/dev/null
+pgrep -x cupsd >/dev/null || cupsd
+for i in $(seq 50); do lpstat -r >/dev/null 2>&1 && break; sleep 0.1; done
+lpstat -p PDF >/dev/null 2>&1 || { lpadmin -p PDF -v cups-pdf:/ -E -m lsb/usr/cups-pdf/CUPS-PDF_opt.ppd && lpadmin -d PDF; } >/dev/null 2>&1
 dotnet build stubs/SpectrometerStandIn -nologo -v q
 bin=stubs/SpectrometerStandIn/bin/Debug/net48
 socat PTY,link=/dev/ttyUSB0,raw,echo=0 EXEC:"mono $bin/SpectrometerStandIn.exe" &

@@ -468,7 +468,7 @@ using FTD2XX_NET;
                                 }
                                 else
                                 {
-                                    string[] parts = resultsGrid.Rows[row].Cells[column].Value.ToString().Split(new char[] { ';' }, StringSplitOptions.RemoveEmptyEntries);
+                                    string[] parts = resultsGrid.Rows[row].Cells[column].Value.ToString().Split(new char[] { ';', '/' }, StringSplitOptions.RemoveEmptyEntries);
 
                                     // Commas become periods, so the written numbers use a period
                                     // separator whatever the current culture formats.
@@ -486,7 +486,7 @@ using FTD2XX_NET;
                                 }
                                 else
                                 {
-                                    string[] parts = resultsGrid.Rows[row].Cells[column].Value.ToString().Split(new char[] { ';' }, StringSplitOptions.RemoveEmptyEntries);
+                                    string[] parts = resultsGrid.Rows[row].Cells[column].Value.ToString().Split(new char[] { ';', '/' }, StringSplitOptions.RemoveEmptyEntries);
 
                                     lines[0] = lines[0] + ResourceStrings.Get(-838977021) + AppConfig.ParseSuffixedValue(parts[0].Trim()).ToString().Replace(',', '.');
                                     lines[1] = lines[1] + ResourceStrings.Get(-838977021) + AppConfig.ParseSuffixedValue(parts[1].Trim()).ToString().Replace(',', '.');
@@ -727,7 +727,7 @@ using FTD2XX_NET;
                                 }
                                 else
                                 {
-                                    string[] parts = resultsGrid.Rows[row].Cells[column].Value.ToString().Split(new char[] { ';' }, StringSplitOptions.RemoveEmptyEntries);
+                                    string[] parts = resultsGrid.Rows[row].Cells[column].Value.ToString().Split(new char[] { ';', '/' }, StringSplitOptions.RemoveEmptyEntries);
 
                                     lines[0] = lines[0] + ResourceStrings.Get(-838977021) + AppConfig.ParseSuffixedValue(parts[0].Trim()).ToString().Replace(',', '.');
                                     lines[1] = lines[1] + ResourceStrings.Get(-838977021) + AppConfig.ParseSuffixedValue(parts[1].Trim()).ToString().Replace(',', '.');
@@ -743,7 +743,7 @@ using FTD2XX_NET;
                                 }
                                 else
                                 {
-                                    string[] parts = resultsGrid.Rows[row].Cells[column].Value.ToString().Split(new char[] { ';' }, StringSplitOptions.RemoveEmptyEntries);
+                                    string[] parts = resultsGrid.Rows[row].Cells[column].Value.ToString().Split(new char[] { ';', '/' }, StringSplitOptions.RemoveEmptyEntries);
 
                                     lines[0] = lines[0] + ResourceStrings.Get(-838977021) + AppConfig.ParseSuffixedValue(parts[0].Trim()).ToString().Replace(',', '.');
                                     lines[1] = lines[1] + ResourceStrings.Get(-838977021) + AppConfig.ParseSuffixedValue(parts[1].Trim()).ToString().Replace(',', '.');

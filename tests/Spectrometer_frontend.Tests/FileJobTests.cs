@@ -32,17 +32,26 @@ public class FileJobTests : IDisposable
 	/// </summary>
 	private static DialogResult Choose(Form dialog, string path)
 	{
+		// Mono's file dialog lists the folder after it opens: the name is typed once it has.
+		if (dialog != seen)
+		{
+			seen = dialog;
+			return DialogResult.None;
+		}
 		FieldInfo owner = dialog.GetType().GetField("owner", BindingFlags.Instance | BindingFlags.NonPublic);
 		FileDialog files = owner == null ? null : owner.GetValue(dialog) as FileDialog;
 		if (files == null)
 		{
-			File.AppendAllText("/tmp/fj.log", "DIALOG " + dialog.GetType() + " " + dialog.Text + " " + string.Join("|", dialog.Controls.Cast<Control>().Select(c => c.Text)) + "\n");
+			File.AppendAllText("/tmp/fj.log", "DIALOG " + dialog.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic)?.GetValue(dialog) + dialog.GetType() + " " + dialog.Text + " " + string.Join("|", dialog.Controls.Cast<Control>().Select(c => c.Text)) + "\n");
 			return DialogResult.OK;
 		}
 		((ComboBox)typeof(FileDialog).GetField("fileNameComboBox", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(files)).Text = path;
 		((Button)typeof(FileDialog).GetField("openSaveButton", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(files)).PerformClick();
+		File.AppendAllText("/tmp/fj.log", "chosen " + dialog.DialogResult + "\n");
 		return dialog.DialogResult;
 	}
+
+	private static Form seen;
 
 	private static object Series(RunningProgram program)
 	{
@@ -117,5 +126,196 @@ public class FileJobTests : IDisposable
 			Assert.Equal(new[] { ResourceStrings.Get(-838972770) + other + ResourceStrings.Get(-838974090), ResourceStrings.Get(-838972770) + Path.Combine(folder, "missing" + ResourceStrings.Get(-838964216)) + ResourceStrings.Get(-838972787) }, refused);
 			Assert.Empty(program.On(form => DeviceJobTests.Field<IList>(form, "columnSpecs")));
 		}
+	}
+
+	/// <summary>A measurement taken from the stand-in, added to the comparison set if asked.</summary>
+	private static RunningProgram Measured(bool compared)
+	{
+		RunningProgram program = DeviceJobTests.Connected();
+		DeviceJobTests.Click(program, "runButton");
+		if (!compared)
+		{
+			return program;
+		}
+		program.Answer = dialog => { File.AppendAllText("/tmp/fj.log", "ANS " + dialog.GetType() + " " + dialog.Text + "\n"); return DialogResult.OK; };
+		File.AppendAllText("/tmp/fj.log", "ran\n");
+		DeviceJobTests.Click(program, "ResetMenuItem");
+		File.AppendAllText("/tmp/fj.log", "added\n");
+		return program;
+	}
+
+	/// <summary>Clicks the menu item, answering its file dialog with the path; returns the lines written.</summary>
+	private static string[] Written(RunningProgram program, string item, string path)
+	{
+		program.Answer = dialog => { File.AppendAllText("/tmp/fj.log", "CH " + dialog.GetType() + " " + dialog.Text + "\n"); return Choose(dialog, path); };
+		DeviceJobTests.Click(program, item);
+		File.AppendAllText("/tmp/fj.log", "clicked " + item + "\n");
+		File.Copy(path, "/tmp/fj." + Path.GetFileName(path), true);
+		return File.ReadAllLines(path);
+	}
+
+	/// <summary>Numbers as equal as their text (15 digits) keeps them.</summary>
+	private sealed class Close : IEqualityComparer<double>
+	{
+		public bool Equals(double x, double y)
+		{
+			return Math.Abs(x - y) <= Math.Abs(x) * 1e-14;
+		}
+
+		public int GetHashCode(double value)
+		{
+			return 0;
+		}
+	}
+
+	private static double Number(string text)
+	{
+		return double.Parse(text, System.Globalization.CultureInfo.InvariantCulture);
+	}
+
+	[Fact]
+	public void J15ReportHoldsTheColourValuesAndTheSamples()
+	{
+		using (RunningProgram program = Measured(false))
+		{
+			object series = Series(program);
+			string[] lines = Written(program, "saveSnapshotItem", Path.Combine(folder, "report.txt"));
+			Assert.Equal(ResourceStrings.Get(-838973140) + DeviceJobTests.Field<float>(series, "MinX"), lines[0]);
+			Assert.Equal(ResourceStrings.Get(-838973182) + DeviceJobTests.Field<float>(series, "MaxY"), lines[3]);
+			Assert.Contains(ResourceStrings.Get(-838971091) + "A" + ResourceStrings.Get(-838972963) + "1", lines);
+			int count = DeviceJobTests.Field<int>(series, "SampleCount");
+			double[] samples = DeviceJobTests.Field<double[]>(series, "Samples");
+			string[] sampleLines = lines.Skip(lines.Length - count).ToArray();
+			for (int i = 0; i < count; i++)
+			{
+				string[] pair = sampleLines[i].Substring(ResourceStrings.Get(-838973397).Length).Split(new[] { ResourceStrings.Get(-838973412), ResourceStrings.Get(-838970689) }, StringSplitOptions.None);
+				Assert.Equal(380 + i, Number(pair[0]));
+				Assert.Equal(samples[i], Number(pair[1]), samples[i] * 1e-12);
+			}
+		}
+	}
+
+	[Fact]
+	public void J16CsvHoldsTheCurrentSpectrumAndAllSpectra()
+	{
+		using (RunningProgram program = Measured(true))
+		{
+			double[] plotted = DeviceJobTests.Plotted(program);
+			string[] current = Written(program, "borderColorItem", Path.Combine(folder, "current.csv"));
+			string[] all = Written(program, "deleteMenuItem", Path.Combine(folder, "all.csv"));
+			Assert.Equal(1 + plotted.Length, current.Length);
+			Assert.Equal(1 + plotted.Length, all.Length);
+			for (int i = 0; i < plotted.Length; i++)
+			{
+				Assert.Equal(new[] { 380.0 + i, plotted[i] }, current[1 + i].Split(';').Select(Number).ToArray(), new Close());
+				Assert.Equal(new[] { 380.0 + i, plotted[i], plotted[i] }, all[1 + i].Split(';').Select(Number).ToArray(), new Close());
+			}
+		}
+	}
+
+	[Fact]
+	public void J17ResultsTableIsExportedAndCopied()
+	{
+		using (RunningProgram program = Measured(true))
+		{
+			DeviceJobTests.Click(program, "runButton");
+			string position = DeviceJobTests.Cell(program, "POSITION");
+			program.On(form =>
+			{
+				DataGridView grid = DeviceJobTests.Field<DataGridView>(form, "resultsGrid");
+				grid.CurrentCell = grid.Rows[DeviceJobTests.Field<Dictionary<string, int>>(form, "rowIndexes")["POSITION"]].Cells[1];
+				return 0;
+			});
+			string[] table = Written(program, "fontColorItem", Path.Combine(folder, "table.txt"));
+			string[] column = Written(program, "alignJustifyItem", Path.Combine(folder, "column.txt"));
+			string[] xy = position.Split('/').Select(value => value.Trim()).ToArray();
+			Assert.Contains(ResourceStrings.Get(-838944651) + ";" + xy[0] + ";" + xy[0], table);
+			Assert.Contains(ResourceStrings.Get(-838944678) + ";" + xy[1] + ";" + xy[1], table);
+			Assert.Contains(ResourceStrings.Get(-838944651) + ";" + xy[0], column);
+			Assert.Contains(ResourceStrings.Get(-838944678) + ";" + xy[1], column);
+			Func<string, string> copied = item =>
+			{
+				DeviceJobTests.Click(program, item);
+				return program.On(form => Clipboard.GetText());
+			};
+			Assert.Equal(xy[0], copied("themeNoneItem"));
+			Assert.Equal(position, copied("themeCustomItem"));
+			Assert.Contains(xy[0], copied("themeDefaultItem").Split(new[] { Environment.NewLine }, StringSplitOptions.None));
+			program.On(form =>
+			{
+				Clipboard.Clear();
+				typeof(Control).GetMethod("OnKeyUp", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(DeviceJobTests.Field<DataGridView>(form, "resultsGrid"), new object[] { new KeyEventArgs(Keys.C | Keys.Control | Keys.Shift) });
+				return 0;
+			});
+			Assert.Equal(xy[0], program.On(form => Clipboard.GetText()));
+		}
+	}
+
+	[Fact]
+	public void J18ChartImagesAndSpectrumDataAreSavedAndCopied()
+	{
+		using (RunningProgram program = Measured(false))
+		{
+			double[] plotted = DeviceJobTests.Plotted(program);
+			string spectrum = Path.Combine(folder, "spectrum.png");
+			string diagram = Path.Combine(folder, "diagram.png");
+			Written(program, "fillColorItem", spectrum);
+			Written(program, "alignLeftItem", diagram);
+			Size chart = program.On(form => DeviceJobTests.Field<SpectrumChart>(form, "ToolPanel").GetChartImage().Size);
+			Size cie = program.On(form => DeviceJobTests.Field<CieChartControl>(form, "ViewPanel").GetChartImage().Size);
+			Assert.NotEqual(chart, cie);
+			using (Image image = Image.FromFile(spectrum))
+			{
+				Assert.Equal(chart, image.Size);
+			}
+			using (Image image = Image.FromFile(diagram))
+			{
+				Assert.Equal(cie, image.Size);
+			}
+			// Mono's clipboard keeps an image but gives none back to the program that set it.
+			foreach (string item in new[] { "duplicateMenuItem", "editMenuItem" })
+			{
+				program.On(form =>
+				{
+					Clipboard.Clear();
+					return 0;
+				});
+				DeviceJobTests.Click(program, item);
+				Assert.True(program.On(form => Clipboard.ContainsImage()));
+			}
+			DeviceJobTests.Click(program, "renameMenuItem");
+			string[] data = program.On(form => Clipboard.GetText()).Split(new[] { Environment.NewLine }, StringSplitOptions.RemoveEmptyEntries);
+			Assert.Equal(plotted.Length, data.Length);
+			Assert.All(Enumerable.Range(0, data.Length), i => Assert.Equal(new[] { 380.0 + i, plotted[i] }, data[i].Split(';').Select(Number).ToArray(), new Close()));
+		}
+	}
+
+	[Fact]
+	public void J19ReportPrintsToTheCupsPdfPrinter()
+	{
+		string printed = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), "PDF");
+		Directory.CreateDirectory(printed);
+		DateTime start = DateTime.Now;
+		using (RunningProgram program = Measured(false))
+		{
+			bool asked = false;
+			program.Answer = dialog =>
+			{
+				FieldInfo owner = dialog.GetType().GetField("owner", BindingFlags.Instance | BindingFlags.NonPublic);
+				PrintDialog print = owner == null ? null : owner.GetValue(dialog) as PrintDialog;
+				if (print == null)
+				{
+					return DialogResult.Cancel;
+				}
+				asked = true;
+				((Button)typeof(PrintDialog).GetField("accept_button", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(print)).PerformClick();
+				return dialog.DialogResult;
+			};
+			DeviceJobTests.Click(program, "clearToolButton");
+			Assert.True(asked);
+		}
+		Func<FileInfo> pdf = () => new DirectoryInfo(printed).GetFiles("*.pdf").FirstOrDefault(file => file.LastWriteTime >= start && file.Length > 0);
+		DeviceJobTests.WaitFor(() => pdf() != null);
+		Assert.InRange(pdf().Length, 20000, long.MaxValue);
 	}
 }
