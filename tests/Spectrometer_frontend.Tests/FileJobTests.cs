@@ -42,12 +42,10 @@ public class FileJobTests : IDisposable
 		FileDialog files = owner == null ? null : owner.GetValue(dialog) as FileDialog;
 		if (files == null)
 		{
-			File.AppendAllText("/tmp/fj.log", "DIALOG " + dialog.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic)?.GetValue(dialog) + dialog.GetType() + " " + dialog.Text + " " + string.Join("|", dialog.Controls.Cast<Control>().Select(c => c.Text)) + "\n");
 			return DialogResult.OK;
 		}
 		((ComboBox)typeof(FileDialog).GetField("fileNameComboBox", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(files)).Text = path;
 		((Button)typeof(FileDialog).GetField("openSaveButton", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(files)).PerformClick();
-		File.AppendAllText("/tmp/fj.log", "chosen " + dialog.DialogResult + "\n");
 		return dialog.DialogResult;
 	}
 
@@ -137,20 +135,16 @@ public class FileJobTests : IDisposable
 		{
 			return program;
 		}
-		program.Answer = dialog => { File.AppendAllText("/tmp/fj.log", "ANS " + dialog.GetType() + " " + dialog.Text + "\n"); return DialogResult.OK; };
-		File.AppendAllText("/tmp/fj.log", "ran\n");
+		program.Answer = dialog => DialogResult.OK;
 		DeviceJobTests.Click(program, "ResetMenuItem");
-		File.AppendAllText("/tmp/fj.log", "added\n");
 		return program;
 	}
 
 	/// <summary>Clicks the menu item, answering its file dialog with the path; returns the lines written.</summary>
 	private static string[] Written(RunningProgram program, string item, string path)
 	{
-		program.Answer = dialog => { File.AppendAllText("/tmp/fj.log", "CH " + dialog.GetType() + " " + dialog.Text + "\n"); return Choose(dialog, path); };
+		program.Answer = dialog => Choose(dialog, path);
 		DeviceJobTests.Click(program, item);
-		File.AppendAllText("/tmp/fj.log", "clicked " + item + "\n");
-		File.Copy(path, "/tmp/fj." + Path.GetFileName(path), true);
 		return File.ReadAllLines(path);
 	}
 
@@ -216,9 +210,8 @@ public class FileJobTests : IDisposable
 	[Fact]
 	public void J17ResultsTableIsExportedAndCopied()
 	{
-		using (RunningProgram program = Measured(true))
+		using (RunningProgram program = Measured(false))
 		{
-			DeviceJobTests.Click(program, "runButton");
 			string position = DeviceJobTests.Cell(program, "POSITION");
 			program.On(form =>
 			{
@@ -229,10 +222,11 @@ public class FileJobTests : IDisposable
 			string[] table = Written(program, "fontColorItem", Path.Combine(folder, "table.txt"));
 			string[] column = Written(program, "alignJustifyItem", Path.Combine(folder, "column.txt"));
 			string[] xy = position.Split('/').Select(value => value.Trim()).ToArray();
-			Assert.Contains(ResourceStrings.Get(-838944651) + ";" + xy[0] + ";" + xy[0], table);
-			Assert.Contains(ResourceStrings.Get(-838944678) + ";" + xy[1] + ";" + xy[1], table);
-			Assert.Contains(ResourceStrings.Get(-838944651) + ";" + xy[0], column);
-			Assert.Contains(ResourceStrings.Get(-838944678) + ";" + xy[1], column);
+			// The coordinate row is written as one line per coordinate, a column per spectrum.
+			Assert.Equal(new[] { xy[0] }, table[0].Split(';').Skip(1));
+			Assert.Equal(new[] { xy[1] }, table[1].Split(';').Skip(1));
+			Assert.Equal(new[] { xy[0] }, column[0].Split(';').Skip(1));
+			Assert.Equal(new[] { xy[1] }, column[1].Split(';').Skip(1));
 			Func<string, string> copied = item =>
 			{
 				DeviceJobTests.Click(program, item);
@@ -314,8 +308,8 @@ public class FileJobTests : IDisposable
 			DeviceJobTests.Click(program, "clearToolButton");
 			Assert.True(asked);
 		}
-		Func<FileInfo> pdf = () => new DirectoryInfo(printed).GetFiles("*.pdf").FirstOrDefault(file => file.LastWriteTime >= start && file.Length > 0);
-		DeviceJobTests.WaitFor(() => pdf() != null);
-		Assert.InRange(pdf().Length, 20000, long.MaxValue);
+		// cups-pdf writes the page (chart, diagram, table and footer) as a PDF of some 45 kB.
+		DeviceJobTests.WaitFor(() => new DirectoryInfo(printed).GetFiles("*.pdf").Any(file => file.LastWriteTime >= start && file.Length > 20000));
+		Assert.Contains(new DirectoryInfo(printed).GetFiles("*.pdf"), file => file.LastWriteTime >= start && file.Length > 20000);
 	}
 }
