@@ -204,6 +204,18 @@ public class FileJobTests : IDisposable
 				Assert.Equal(new[] { 380.0 + i, plotted[i] }, current[1 + i].Split(';').Select(Number).ToArray(), new Close());
 				Assert.Equal(new[] { 380.0 + i, plotted[i], plotted[i] }, all[1 + i].Split(';').Select(Number).ToArray(), new Close());
 			}
+			// J14 from the spectra list window: the compared spectrum is saved in the program's own format.
+			string listed = Path.Combine(folder, "listed" + ResourceStrings.Get(-838964216));
+			DeviceJobTests.Click(program, "addMenuItem");
+			program.Answer = dialog => Choose(dialog, listed);
+			program.On(form =>
+			{
+				ChannelListForm list = DeviceJobTests.Field<ChannelListForm>(form, "chartWindow");
+				typeof(ChannelListForm).GetField("selectedIndex", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(list, 0);
+				DeviceJobTests.Field<ToolStripMenuItem>(list, "applyNameMenuItem").PerformClick();
+				return 0;
+			});
+			Assert.Equal(plotted.Length, File.ReadAllLines(listed).Count(line => line.Contains(";")));
 		}
 	}
 
