@@ -447,7 +447,7 @@ using FTD2XX_NET;
 
                         for (int column = 0; column < resultsGrid.ColumnCount; column += 1)
                         {
-                            // Rows under these two keys hold several ';'-separated numbers in one
+                            // Rows under these two keys hold several ';'- or '/'-separated numbers in one
                             // cell. They are written as one line per number: two lines here and
                             // three under the next key. A cell with fewer parts throws
                             // IndexOutOfRangeException, which the catch reports as a warning.
