@@ -113,19 +113,25 @@ public sealed partial class MainForm : Form
     /// </summary>
     private void ProcessDroppedFile(object sender, EventArgs e)
     {
+        // A file dropped while another one is opening waits for a later tick.
+        if (dropBusy)
+        {
+            return;
+        }
         dropTimer.Stop();
-        if (dropBusy || droppedPath.Length == 0)
+        string path = droppedPath;
+        droppedPath = string.Empty;
+        if (path.Length == 0)
         {
             return;
         }
         dropBusy = true;
         try
         {
-            AddSeries(droppedPath);
+            AddSeries(path);
         }
         finally
         {
-            droppedPath = string.Empty;
             dropBusy = false;
         }
     }

@@ -105,7 +105,12 @@ public class AppConfigTests
 			Assert.Equal(DialogResult.OK, dialog.ShowDialog());
 		}
 		Assert.Equal(3, AppConfig.ThreadCount);
+		long ticks = AppConfig.StartTicks;
+		// The series settings go back to a single run, as the next tests' runs expect.
+		AppConfig.StartTicks = 0;
+		AppConfig.ThreadCount = 1;
 		Assert.Equal(20, AppConfig.ErrorCount);
-		Assert.Equal(end.Ticks / TimeSpan.TicksPerSecond, AppConfig.StartTicks / TimeSpan.TicksPerSecond);
+		AppConfig.ErrorCount = 0;
+		Assert.Equal(end.Ticks / TimeSpan.TicksPerSecond, ticks / TimeSpan.TicksPerSecond);
 	}
 }

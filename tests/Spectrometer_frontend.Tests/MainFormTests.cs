@@ -47,6 +47,11 @@ internal sealed class RunningProgram : IDisposable
 			System.Windows.Forms.Timer dismiss = new System.Windows.Forms.Timer { Interval = 200 };
 			dismiss.Tick += (sender, e) =>
 			{
+				// Under Mono the loop can outlive its closed window; it ends with it.
+				if (Form.IsDisposed)
+				{
+					Application.ExitThread();
+				}
 				foreach (Form dialog in Application.OpenForms.Cast<Form>().Where(f => f != Form && f.Modal).ToList())
 				{
 					dialog.DialogResult = Answer(dialog);

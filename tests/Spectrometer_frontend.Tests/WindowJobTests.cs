@@ -51,12 +51,21 @@ public class WindowJobTests
 		return condition();
 	}
 
-	private static RunningProgram Connected()
+	/// <summary>Connected, and the active window as the user's is, unless the test wants it inactive.</summary>
+	private static RunningProgram Connected(bool active = true)
 	{
 		RunningProgram program = new RunningProgram(withStandIn: true);
 		program.Answer = dialog => dialog is AboutDialog ? DialogResult.OK : DialogResult.Cancel;
 		Click(program, "openButton");
 		Assert.True(program.On(form => Field<ToolStripButton>(form, "ReadToolButton").Visible));
+		if (active)
+		{
+			// The idle reminder that is due comes once the window is active, and is answered.
+			ulong since = AppConfig.ByteCount;
+			bool due = Convert.ToInt32(AppConfig.GetTimeStamp() - since) > AppConfig.TimeoutSeconds * 60;
+			program.On(form => { Raise(form, "OnActivated", EventArgs.Empty); return 0; });
+			DeviceJobTests.WaitFor(() => !due || AppConfig.ByteCount != since);
+		}
 		return program;
 	}
 
@@ -265,7 +274,7 @@ public class WindowJobTests
 	public void J29SecondStartActivationResizeEscapeDropAndClose()
 	{
 		List<string> captions = new List<string>();
-		using (RunningProgram program = Connected())
+		using (RunningProgram program = Connected(active: false))
 		{
 			// A second start shows the single-instance message and ends once it is answered.
 			Process second = Process.Start(new ProcessStartInfo("mono", Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Spectrometer_frontend.exe")) { UseShellExecute = false });
