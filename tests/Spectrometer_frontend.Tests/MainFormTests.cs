@@ -44,13 +44,18 @@ internal sealed class RunningProgram : IDisposable
 			AppConfig.Host.Start();
 			AppConfig.Host.Handlers.Add(ResourceStrings.Get(-838985670), new RequestServer.KeyHandler(Launcher.ShowMessage));
 			Form = new MainForm();
+			ApplicationContext context = new ApplicationContext(Form);
 			System.Windows.Forms.Timer dismiss = new System.Windows.Forms.Timer { Interval = 200 };
 			dismiss.Tick += (sender, e) =>
 			{
-				// Under Mono the loop can outlive its closed window; it ends with it.
-				if (Form.IsDisposed)
+				// Under Mono the loop can outlive its closed window: the quit message went to the
+				// destroyed window. It is sent again through a window that is there.
+				if (Form.IsDisposed && context.MainForm == Form)
 				{
-					Application.ExitThread();
+					context.MainForm = new Form();
+					IntPtr window = context.MainForm.Handle;
+					context.ExitThread();
+					return;
 				}
 				foreach (Form dialog in Application.OpenForms.Cast<Form>().Where(f => f != Form && f.Modal).ToList())
 				{
@@ -59,7 +64,7 @@ internal sealed class RunningProgram : IDisposable
 			};
 			dismiss.Start();
 			Form.Shown += (sender, e) => shown.Set();
-			Application.Run(Form);
+			Application.Run(context);
 			dismiss.Dispose();
 		});
 		thread.SetApartmentState(ApartmentState.STA);
