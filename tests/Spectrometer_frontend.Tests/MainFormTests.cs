@@ -50,11 +50,14 @@ internal sealed class RunningProgram : IDisposable
 			{
 				// Under Mono the loop can outlive its closed window: the quit message went to the
 				// destroyed window. It is sent again through a window that is there.
-				if (Form.IsDisposed && context.MainForm == Form)
+				if (Form.IsDisposed)
 				{
-					context.MainForm = new Form();
-					IntPtr window = context.MainForm.Handle;
-					context.ExitThread();
+					if (context.MainForm == Form)
+					{
+						context.MainForm = new Form();
+						IntPtr window = context.MainForm.Handle;
+						context.ExitThread();
+					}
 					return;
 				}
 				foreach (Form dialog in Application.OpenForms.Cast<Form>().Where(f => f != Form && f.Modal).ToList())
