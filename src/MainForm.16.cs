@@ -35,6 +35,8 @@ public sealed partial class MainForm : Form
         {
             resultsGrid.Rows[row].Visible = AppConfig.Flags[ResourceStrings.Get(resultRowIds[row])];
         }
+        // The comparison row is shown in reference mode only, as OnFileModeToggled leaves it.
+        resultsGrid.Rows[rowIndexes[ResourceStrings.Get(-838963740)]].Visible = false;
         SidePanel = new CommandForm(this);
         SidePanel.FormClosed += DetachSearchForm;
         pollTimer.Tick += OnResponseReceived;
