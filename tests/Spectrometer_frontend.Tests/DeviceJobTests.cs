@@ -37,9 +37,10 @@ public class DeviceJobTests
 	}
 
 	/// <summary>Raises a control's own event, e.g. OnScroll once the user has moved a track bar.</summary>
-	internal static void Raise(Control control, string method)
+	internal static void Raise(Control control, string method, EventArgs e = null)
 	{
-		control.GetType().GetMethod(method, Members, null, new[] { typeof(EventArgs) }, null).Invoke(control, new object[] { EventArgs.Empty });
+		e = e ?? EventArgs.Empty;
+		control.GetType().GetMethod(method, Members, null, new[] { e.GetType() }, null).Invoke(control, new object[] { e });
 	}
 
 	private static string Text(RunningProgram program, string name)

@@ -8,38 +8,17 @@ using System.Threading;
 using System.Windows.Forms;
 using Spectrometer_frontend.Properties;
 using Xunit;
+using static DeviceJobTests;
 
 /// <summary>
 /// Jobs J24-J29 run through the program's own window and controls, against the stand-in.
 /// </summary>
 public class WindowJobTests
 {
-	private static T Field<T>(object owner, string name)
-	{
-		return (T)owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(owner);
-	}
-
-	/// <summary>A click on the window's button or menu item of that field.</summary>
-	private static void Click(RunningProgram program, string name)
-	{
-		program.On(form =>
-		{
-			object control = Field<object>(form, name);
-			control.GetType().GetMethod("PerformClick").Invoke(control, null);
-			return 0;
-		});
-	}
-
 	/// <summary>A key message as the focused control gets it from the keyboard.</summary>
 	private static void Key(Control control, int message, Keys key)
 	{
 		typeof(Control).GetMethod("ProcessKeyMessage", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(control, new object[] { Message.Create(control.Handle, message, (IntPtr)key, IntPtr.Zero) });
-	}
-
-	/// <summary>Raises one of the window's own events, as the window system does.</summary>
-	private static void Raise(Form form, string method, EventArgs e)
-	{
-		typeof(Form).GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic, null, new[] { e.GetType() }, null).Invoke(form, new object[] { e });
 	}
 
 	private static bool Until(Func<bool> condition)
@@ -63,7 +42,7 @@ public class WindowJobTests
 			// The idle reminder that is due comes once the window is active, and is answered.
 			ulong since = AppConfig.ByteCount;
 			bool due = Convert.ToInt32(AppConfig.GetTimeStamp() - since) > AppConfig.TimeoutSeconds * 60;
-			program.On(form => { Raise(form, "OnActivated", EventArgs.Empty); return 0; });
+			program.On(form => { Raise(form, "OnActivated"); return 0; });
 			DeviceJobTests.WaitFor(() => !due || AppConfig.ByteCount != since);
 		}
 		return program;
@@ -286,9 +265,9 @@ public class WindowJobTests
 			program.Answer = dialog => { captions.Add(dialog.Text); return dialog is OptionsDialog && captions.Count == 1 ? Series(dialog) : DialogResult.Cancel; };
 			Thread.Sleep(300);
 			Assert.Empty(captions);
-			program.On(form => { Raise(form, "OnActivated", EventArgs.Empty); return 0; });
+			program.On(form => { Raise(form, "OnActivated"); return 0; });
 			Assert.True(Until(() => captions.Contains(ResourceStrings.Get(-838964340))));
-			program.On(form => { Raise(form, "OnDeactivate", EventArgs.Empty); return 0; });
+			program.On(form => { Raise(form, "OnDeactivate"); return 0; });
 			captions.Clear();
 			// A resize puts the overlay back in the middle.
 			program.On(form => { form.Width += 100; return 0; });
