@@ -85,6 +85,9 @@ internal sealed class RunningProgram : IDisposable
 	{
 		if (thread.IsAlive)
 		{
+			// The window asks before it closes (the question's caption is the window's title).
+			Func<Form, DialogResult> earlier = Answer;
+			Answer = dialog => dialog.Text == Form.Text ? DialogResult.Yes : earlier(dialog);
 			Form.BeginInvoke(new Action(Form.Close));
 			Assert.True(thread.Join(60000), "the window did not close");
 		}
