@@ -488,6 +488,17 @@ public class DeviceJobTests
 		return form.IsDisposed ? null : form;
 	}
 
+	/// <summary>Closes the window and answers Yes to its question.</summary>
+	private static void Close(MainForm form)
+	{
+		form.BeginInvoke(new Action(form.Close));
+		WaitFor(() =>
+		{
+			Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList().ForEach(dialog => dialog.BeginInvoke(new Action(() => dialog.DialogResult = DialogResult.Yes)));
+			return form.IsDisposed;
+		});
+	}
+
 	[Fact]
 	public void OptionsLimitProbingToOnePortOrTurnItOff()
 	{
@@ -508,7 +519,7 @@ public class DeviceJobTests
 			MainForm form = StartAndConnect(new[] { ResourceStrings.Get(-838985626), RunningProgram.StandInPort }, dialog => DialogResult.Cancel);
 			Assert.Equal(new[] { RunningProgram.StandInPort }, AppConfig.Entries.Select(entry => entry.Key));
 			Assert.Equal(ResourceStrings.Get(-838967032) + "0001", (string)form.Invoke(new Func<string>(() => Field<ToolStripItem>(form, "PortLabel").Text)));
-			form.Invoke(new Action(form.Close));
+			Close(form);
 			Assert.Null(StartAndConnect(new[] { ResourceStrings.Get(-838985626), "/dev/ttyUSB7" }, dialog => DialogResult.Cancel));
 			// Application.Exit raises no FormClosed under Mono; the process's end frees the server port.
 			AppConfig.Host.Dispose();
@@ -528,7 +539,7 @@ public class DeviceJobTests
 			Assert.Subset(new HashSet<string>(offered), new HashSet<string> { RunningProgram.StandInPort, "/dev/ttyUSB8" });
 			Assert.Equal(new[] { RunningProgram.StandInPort }, AppConfig.Entries.Where(entry => entry.Comment.Length > 0).Select(entry => entry.Key));
 			Assert.True((bool)form.Invoke(new Func<bool>(() => Field<ToolStripItem>(form, "ReadToolButton").Visible)));
-			form.Invoke(new Action(form.Close));
+			Close(form);
 		}
 		finally
 		{
