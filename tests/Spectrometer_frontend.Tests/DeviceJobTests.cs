@@ -474,11 +474,24 @@ public class DeviceJobTests
 		MainForm form = null;
 		mainCalls.Add(args);
 		WaitFor(() => (form = Application.OpenForms.OfType<MainForm>().FirstOrDefault(f => f.Visible)) != null);
-		form.BeginInvoke(new Action(() => Field<ToolStripItem>(form, "openButton").PerformClick()));
+		// The window is active, as the user's is, and Connect is clicked once the tips shown at
+		// the start are gone.
+		Action connect = null;
+		connect = () =>
+		{
+			if (Application.OpenForms.Cast<Form>().Any(f => f != form))
+			{
+				form.BeginInvoke(connect);
+				return;
+			}
+			Raise(form, "OnActivated");
+			Field<ToolStripItem>(form, "openButton").PerformClick();
+		};
+		form.BeginInvoke(connect);
 		for (int i = 0; i < 400; i++)
 		{
 			Thread.Sleep(50);
-			List<Form> dialogs = Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList();
+			List<Form> dialogs = Application.OpenForms.Cast<Form>().Where(f => f.Modal && f.IsHandleCreated).ToList();
 			if (dialogs.Count == 0 && (form.IsDisposed || (bool)form.Invoke(new Func<bool>(() => Field<ToolStripItem>(form, "ReadToolButton").Visible))))
 			{
 				break;
@@ -494,7 +507,7 @@ public class DeviceJobTests
 		form.BeginInvoke(new Action(form.Close));
 		WaitFor(() =>
 		{
-			Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList().ForEach(dialog => dialog.BeginInvoke(new Action(() => dialog.DialogResult = DialogResult.Yes)));
+			Application.OpenForms.Cast<Form>().Where(f => f.Modal && f.IsHandleCreated).ToList().ForEach(dialog => dialog.BeginInvoke(new Action(() => dialog.DialogResult = DialogResult.Yes)));
 			return form.IsDisposed;
 		});
 	}
