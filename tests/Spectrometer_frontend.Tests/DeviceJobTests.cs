@@ -474,24 +474,11 @@ public class DeviceJobTests
 		MainForm form = null;
 		mainCalls.Add(args);
 		WaitFor(() => (form = Application.OpenForms.OfType<MainForm>().FirstOrDefault(f => f.Visible)) != null);
-		// The window is active, as the user's is, and Connect is clicked once the tips shown at
-		// the start are gone.
-		Action connect = null;
-		connect = () =>
-		{
-			if (Application.OpenForms.Cast<Form>().Any(f => f != form))
-			{
-				form.BeginInvoke(connect);
-				return;
-			}
-			Raise(form, "OnActivated");
-			Field<ToolStripItem>(form, "openButton").PerformClick();
-		};
-		form.BeginInvoke(connect);
+		form.BeginInvoke(new Action(() => Field<ToolStripItem>(form, "openButton").PerformClick()));
 		for (int i = 0; i < 400; i++)
 		{
 			Thread.Sleep(50);
-			List<Form> dialogs = Application.OpenForms.Cast<Form>().Where(f => f.Modal && f.IsHandleCreated).ToList();
+			List<Form> dialogs = Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList();
 			if (dialogs.Count == 0 && (form.IsDisposed || (bool)form.Invoke(new Func<bool>(() => Field<ToolStripItem>(form, "ReadToolButton").Visible))))
 			{
 				break;
@@ -499,17 +486,6 @@ public class DeviceJobTests
 			dialogs.ForEach(dialog => dialog.BeginInvoke(new Action(() => dialog.DialogResult = answer(dialog))));
 		}
 		return form.IsDisposed ? null : form;
-	}
-
-	/// <summary>Closes the window and answers Yes to its question.</summary>
-	private static void Close(MainForm form)
-	{
-		form.BeginInvoke(new Action(form.Close));
-		WaitFor(() =>
-		{
-			Application.OpenForms.Cast<Form>().Where(f => f.Modal && f.IsHandleCreated).ToList().ForEach(dialog => dialog.BeginInvoke(new Action(() => dialog.DialogResult = DialogResult.Yes)));
-			return form.IsDisposed;
-		});
 	}
 
 	[Fact]
@@ -532,7 +508,7 @@ public class DeviceJobTests
 			MainForm form = StartAndConnect(new[] { ResourceStrings.Get(-838985626), RunningProgram.StandInPort }, dialog => DialogResult.Cancel);
 			Assert.Equal(new[] { RunningProgram.StandInPort }, AppConfig.Entries.Select(entry => entry.Key));
 			Assert.Equal(ResourceStrings.Get(-838967032) + "0001", (string)form.Invoke(new Func<string>(() => Field<ToolStripItem>(form, "PortLabel").Text)));
-			Close(form);
+			form.Invoke(new Action(form.Close));
 			Assert.Null(StartAndConnect(new[] { ResourceStrings.Get(-838985626), "/dev/ttyUSB7" }, dialog => DialogResult.Cancel));
 			// Application.Exit raises no FormClosed under Mono; the process's end frees the server port.
 			AppConfig.Host.Dispose();
@@ -552,7 +528,7 @@ public class DeviceJobTests
 			Assert.Subset(new HashSet<string>(offered), new HashSet<string> { RunningProgram.StandInPort, "/dev/ttyUSB8" });
 			Assert.Equal(new[] { RunningProgram.StandInPort }, AppConfig.Entries.Where(entry => entry.Comment.Length > 0).Select(entry => entry.Key));
 			Assert.True((bool)form.Invoke(new Func<bool>(() => Field<ToolStripItem>(form, "ReadToolButton").Visible)));
-			Close(form);
+			form.Invoke(new Action(form.Close));
 		}
 		finally
 		{
