@@ -73,10 +73,17 @@ public sealed partial class MainForm : Form
     }
 
     /// <summary>
-    /// Stops the timers and the device, closes the port and keeps the settings.
+    /// Asks the user before the window closes; once confirmed, stops the timers and the device,
+    /// closes the port and keeps the settings. A close by the program itself (Application.Exit)
+    /// or by the system does not ask. The question's id is new: no line of the sources holds it.
     /// </summary>
     private void ConfirmClosing(object sender, FormClosingEventArgs e)
     {
+        if (e.CloseReason == CloseReason.UserClosing && MessageBox.Show(this, ResourceStrings.Get(-838927000), Text, MessageBoxButtons.YesNo, MessageBoxIcon.Question) != DialogResult.Yes)
+        {
+            e.Cancel = true;
+            return;
+        }
         SuspendRefresh();
         if (ReadToolButton.Visible)
         {

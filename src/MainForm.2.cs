@@ -349,12 +349,12 @@ public sealed partial class MainForm : Form
             PollTimer.Stop();
 
             // Keep the UI responsive until closeSignal is set; a window closed meanwhile asks nothing.
-            while (!closeSignal.WaitOne(100))
+            while (!closeSignal.WaitOne(100) && !IsDisposed)
             {
                 Application.DoEvents();
-                if (IsDisposed)
-                    return;
             }
+            if (IsDisposed)
+                return;
 
             if (AppConfig.IsDesignMode)
                 AppConfig.Preferences.SetDataReceivedEnabled(false);

@@ -474,18 +474,55 @@ public class DeviceJobTests
 		MainForm form = null;
 		mainCalls.Add(args);
 		WaitFor(() => (form = Application.OpenForms.OfType<MainForm>().FirstOrDefault(f => f.Visible)) != null);
-		form.BeginInvoke(new Action(() => Field<ToolStripItem>(form, "openButton").PerformClick()));
+		// Connect is clicked once no dialog is up, as the user can: a dialog answered here leaves
+		// OpenForms at once but its loop ends later (the tips shown at the start).
+		List<Form> answered = new List<Form>();
+		bool clicked = false;
+		Action connect = () =>
+		{
+			if (!clicked && !answered.Concat(Application.OpenForms.Cast<Form>()).Any(f => f.Modal))
+			{
+				clicked = true;
+				Field<ToolStripItem>(form, "openButton").PerformClick();
+			}
+		};
 		for (int i = 0; i < 400; i++)
 		{
+			if (!clicked)
+			{
+				form.BeginInvoke(connect);
+			}
 			Thread.Sleep(50);
 			List<Form> dialogs = Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList();
 			if (dialogs.Count == 0 && (form.IsDisposed || (bool)form.Invoke(new Func<bool>(() => Field<ToolStripItem>(form, "ReadToolButton").Visible))))
 			{
 				break;
 			}
-			dialogs.ForEach(dialog => dialog.BeginInvoke(new Action(() => dialog.DialogResult = answer(dialog))));
+			dialogs.ForEach(dialog => dialog.BeginInvoke(new Action(() =>
+			{
+				answered.Add(dialog);
+				dialog.DialogResult = answer(dialog);
+			})));
 		}
 		return form.IsDisposed ? null : form;
+	}
+
+	/// <summary>
+	/// Closes the window, active as the user's is (a due idle reminder asks instead of waiting
+	/// under the question), and answers Yes to its question.
+	/// </summary>
+	private static void Close(MainForm form)
+	{
+		form.BeginInvoke(new Action(() =>
+		{
+			Raise(form, "OnActivated");
+			form.Close();
+		}));
+		WaitFor(() =>
+		{
+			Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList().ForEach(dialog => dialog.BeginInvoke(new Action(() => dialog.DialogResult = DialogResult.Yes)));
+			return form.IsDisposed;
+		});
 	}
 
 	[Fact]
@@ -508,7 +545,7 @@ public class DeviceJobTests
 			MainForm form = StartAndConnect(new[] { ResourceStrings.Get(-838985626), RunningProgram.StandInPort }, dialog => DialogResult.Cancel);
 			Assert.Equal(new[] { RunningProgram.StandInPort }, AppConfig.Entries.Select(entry => entry.Key));
 			Assert.Equal(ResourceStrings.Get(-838967032) + "0001", (string)form.Invoke(new Func<string>(() => Field<ToolStripItem>(form, "PortLabel").Text)));
-			form.Invoke(new Action(form.Close));
+			Close(form);
 			Assert.Null(StartAndConnect(new[] { ResourceStrings.Get(-838985626), "/dev/ttyUSB7" }, dialog => DialogResult.Cancel));
 			// Application.Exit raises no FormClosed under Mono; the process's end frees the server port.
 			AppConfig.Host.Dispose();
@@ -528,7 +565,7 @@ public class DeviceJobTests
 			Assert.Subset(new HashSet<string>(offered), new HashSet<string> { RunningProgram.StandInPort, "/dev/ttyUSB8" });
 			Assert.Equal(new[] { RunningProgram.StandInPort }, AppConfig.Entries.Where(entry => entry.Comment.Length > 0).Select(entry => entry.Key));
 			Assert.True((bool)form.Invoke(new Func<bool>(() => Field<ToolStripItem>(form, "ReadToolButton").Visible)));
-			form.Invoke(new Action(form.Close));
+			Close(form);
 		}
 		finally
 		{

@@ -85,7 +85,16 @@ internal sealed class RunningProgram : IDisposable
 	{
 		if (thread.IsAlive)
 		{
-			Form.BeginInvoke(new Action(Form.Close));
+			// The window asks before it closes (the question's caption is the window's title).
+			Func<Form, DialogResult> earlier = Answer;
+			Answer = dialog => dialog.Text == Form.Text ? DialogResult.Yes : earlier(dialog);
+			// The user's window is active as it is closed: a due idle reminder asks, and does not
+			// wait for the window under the question.
+			Form.BeginInvoke(new Action(() =>
+			{
+				DeviceJobTests.Raise(Form, "OnActivated");
+				Form.Close();
+			}));
 			Assert.True(thread.Join(60000), "the window did not close");
 		}
 		if (standIn != null)

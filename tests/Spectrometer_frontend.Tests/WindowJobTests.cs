@@ -294,6 +294,11 @@ public class WindowJobTests
 			});
 			Assert.True(Until(() => captions.Contains(ResourceStrings.Get(-838979145))));
 			File.Delete(file);
+			// Closing asks; without a Yes the window stays open (Dispose answers Yes).
+			captions.Clear();
+			program.On(form => { form.Close(); return 0; });
+			Assert.Equal(new[] { program.Form.Text }, captions);
+			Assert.True(program.On(form => form.Visible));
 		}
 	}
 
