@@ -17,6 +17,12 @@ internal static class Program
 	/// <summary>Counts per millisecond of integration at the peak of the lamp.</summary>
 	private const double Rate = 500.0;
 
+	/// <summary>
+	/// The calibrated value per unit of the lamp model, in the unit of the program's full scales:
+	/// a calibrated instrument reports the same values at any integration time and averages.
+	/// </summary>
+	private const double Calibration = 0.012;
+
 	private static readonly object writeLock = new object();
 
 	private static readonly CultureInfo Invariant = CultureInfo.InvariantCulture;
@@ -225,16 +231,16 @@ internal static class Program
 		double[] values = new double[(int)Math.Round(400.0 / step) + 1];
 		for (int i = 0; i < values.Length; i++)
 		{
-			values[i] = Lamp(380.0 + i * step) * Rate * integrationMs * averages;
+			values[i] = Lamp(380.0 + i * step) * Calibration;
 		}
 		if (scan != null)
 		{
 			scan.Dispose();
 		}
-		spectrum = values;
 		scanning = true;
 		scan = new Timer(state =>
 		{
+			spectrum = values;
 			Write("OVERFLOW\r\n");
 			scanning = false;
 		}, null, duration, Timeout.Infinite);
@@ -250,17 +256,13 @@ internal static class Program
 		}
 	}
 
-	/// <summary>The last spectrum as "wavelength value" lines, once a running scan has ended.</summary>
+	/// <summary>The spectrum of the last finished scan as "wavelength value" lines; a running scan does not delay it.</summary>
 	private static string Spectrum()
 	{
-		while (scanning)
-		{
-			Thread.Sleep(10);
-		}
 		StringBuilder text = new StringBuilder();
 		for (int i = 0; i < spectrum.Length; i++)
 		{
-			text.Append((380.0 + i * step).ToString("0.0", Invariant) + " " + spectrum[i].ToString("0.000", Invariant) + "\r\n");
+			text.Append((380.0 + i * step).ToString("0.0", Invariant) + " " + spectrum[i].ToString("G9", Invariant) + "\r\n");
 		}
 		return text.ToString();
 	}

@@ -11,8 +11,18 @@ using static DeviceJobTests;
 /// The jobs on measured spectra J11, J12 and J20-J23, run as a user runs them on spectra the
 /// stand-in measured (its lamp peaks at 450 nm with 0.6 at 570 nm, at 500 counts per ms and scan).
 /// </summary>
-public class ComparisonJobTests
+public class ComparisonJobTests : IDisposable
 {
+	private static readonly string folder = Path.Combine(Path.GetTempPath(), "spectro-comparison-tests");
+
+	public void Dispose()
+	{
+		if (Directory.Exists(folder))
+		{
+			Directory.Delete(folder, true);
+		}
+	}
+
 	/// <summary>Runs a measurement with this many averages (the J8 input).</summary>
 	private static void Measure(RunningProgram program, int averages)
 	{
@@ -53,7 +63,7 @@ public class ComparisonJobTests
 	/// </summary>
 	private static string Folder()
 	{
-		AppConfig.BasePath = Path.Combine(Path.GetTempPath(), "spectro-comparison-tests");
+		AppConfig.BasePath = folder;
 		return Directory.CreateDirectory(AppConfig.BasePath).FullName;
 	}
 
@@ -101,7 +111,7 @@ public class ComparisonJobTests
 				Click(program, "iconSmallItem");
 				set = Spectra(program, "columnSpecs");
 				Assert.Equal(2, set.Count);
-				Assert.Equal(2.0 * Samples(set[0])[70], Samples(set[1])[70], 1);
+				Assert.Equal(Samples(program.On(form => Field<object>(form, "baseSeries"))), Samples(set[1]));
 
 				program.Answer = dialog => IsFileDialog(dialog) ? Choose(dialog, blue) : DialogResult.Cancel;
 				Click(program, "sideHideItem");
@@ -194,6 +204,9 @@ public class ComparisonJobTests
 			Click(program, "ResetMenuItem");
 			Measure(program, 8);
 			Click(program, "ResetMenuItem");
+			// The stand-in is calibrated, so the second spectrum is made one of twice the light.
+			double[] twice = Field<double[]>(Spectra(program, "columnSpecs")[1], "Samples");
+			Array.ForEach(Enumerable.Range(0, twice.Length).ToArray(), i => twice[i] *= 2);
 			double[] a = Samples(Spectra(program, "columnSpecs")[0]), b = Samples(Spectra(program, "columnSpecs")[1]);
 
 			Func<double[], double> mean = values => values.Average();

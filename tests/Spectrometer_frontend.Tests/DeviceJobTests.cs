@@ -14,7 +14,8 @@ using Xunit;
 /// <summary>
 /// The device jobs J1-J10 and the command-line options, run as a user runs them against the
 /// spectrometer stand-in. Its lamp peaks at 450 nm (1 + 0.6 e^-4 = 1.010989) with a second band at
-/// 570 nm (0.6), at 500 counts per ms and scan; automatic exposure is 0.8 * 65535 / 500 ms.
+/// 570 nm (0.6), reported calibrated (0.012 per unit of the lamp, at any exposure); automatic
+/// exposure is 0.8 * 65535 / 500 ms.
 /// </summary>
 public class DeviceJobTests
 {
@@ -138,7 +139,7 @@ public class DeviceJobTests
 		}
 		catch
 		{
-			socat.Kill();
+			Stop(socat, port);
 			throw;
 		}
 		return socat;
@@ -358,10 +359,10 @@ public class DeviceJobTests
 			Click(program, "trayExitItem");
 			List<object> added = Spectra(program, "columnSpecs");
 			Assert.Equal(new[] { "Single2", "Single4", "Single3", "Single2", ResourceStrings.Get(-838943614), ResourceStrings.Get(-838943512) }, added.Select(spectrum => Field<string>(spectrum, "Title").Split(' ')[0]));
-			Assert.Equal(212016.6, Field<double[]>(added[4], "Samples")[70], 1);
-			// The identical scans' variance, E[x²] - mean², is rounding noise of values near 2e5,
-			// below zero at some samples (NaN).
-			Assert.All(Field<double[]>(added[5], "Samples").Where(deviation => !double.IsNaN(deviation)), deviation => Assert.InRange(deviation, 0.0, 0.01));
+			Assert.Equal(0.012 * 1.010989, Field<double[]>(added[4], "Samples")[70], 6);
+			// The identical scans' variance, E[x²] - mean², is rounding noise, below zero at some
+			// samples (NaN).
+			Assert.All(Field<double[]>(added[5], "Samples").Where(deviation => !double.IsNaN(deviation)), deviation => Assert.InRange(deviation, 0.0, 1e-6));
 			Assert.Equal(1 + 6, program.On(form => Field<SpectrumChart>(form, "ToolPanel").GetSeriesCount()));
 		}
 	}
@@ -384,6 +385,29 @@ public class DeviceJobTests
 	}
 
 	[Fact]
+	public void J7ScansThatEndAsTheNextTriggerComesKeepTheProgramMeasuring()
+	{
+		using (RunningProgram program = Connected())
+		{
+			// 249 ms and 8 averages: each scan ends 8 ms before the stand-in's next trigger, which
+			// starts the next scan before the program holds the unit for the spectrum's request.
+			program.On(form =>
+			{
+				Field<NumericUpDown>(form, "MaxValueInput").Value = 8;
+				Field<CheckBox>(form, "LimitCheckBox").Checked = true;
+				Field<TrackBar>(form, "SpeedTrackBar").Value = 249;
+				Raise(Field<TrackBar>(form, "SpeedTrackBar"), "OnScroll");
+				return Field<CheckBox>(form, "AutoStartCheckBox").Checked = true;
+			});
+			Thread.Sleep(9000);
+			Assert.True(program.Form.BeginInvoke(new Action(() => { })).AsyncWaitHandle.WaitOne(5000), "the window's thread ended");
+			Assert.Equal("8", Cell(program, "SCANS TO AVERAGE"));
+			Assert.EndsWith(" 249000", Cell(program, "Integration Time (usec)"));
+			program.On(form => Field<CheckBox>(form, "AutoStartCheckBox").Checked = false);
+		}
+	}
+
+	[Fact]
 	public void J8AveragesStepAndExposureReachTheStandInInTheNextRun()
 	{
 		using (RunningProgram program = Connected())
@@ -400,7 +424,6 @@ public class DeviceJobTests
 			});
 			Click(program, "runButton");
 			Assert.Equal(201, Plotted(program).Length);
-			Assert.Equal(1.010989 * 500 * 50 * 8, program.On(form => Field<double>(Field<object>(form, "baseSeries"), "Total")), 0);
 			Assert.Equal("8", Cell(program, "SCANS TO AVERAGE"));
 			Assert.EndsWith(" 50000", Cell(program, "Integration Time (usec)"));
 		}
@@ -444,7 +467,7 @@ public class DeviceJobTests
 		{
 			Click(program, "runButton");
 			program.On(form => Field<CheckBox>(form, "normalizeCheck").Checked = true);
-			Assert.Equal(212016.6, Plotted(program)[70], 1);
+			Assert.Equal(0.012 * 1.010989, Plotted(program)[70], 6);
 			Assert.Equal(new[] { "nS1", "uS1", "mS1", "S1" }, program.On(form => Field<ComboBox>(form, "orientationCombo").Items.Cast<string>().ToArray()));
 			program.On(form =>
 			{
@@ -453,10 +476,15 @@ public class DeviceJobTests
 				return 0;
 			});
 			Assert.Equal(0.2, program.On(form => Field<double>(Field<SpectrumChart>(form, "ToolPanel"), "maxValue")), 9);
-			// The stand-in's counts (2e5) exceed every full scale (up to 500 of the unit), so the
-			// best fit finds no pair and keeps the user's choice.
+			// The best fit is the smallest full scale, in the combos' order, that holds the peak:
+			// 20 m of the unit.
 			Click(program, "addButton");
-			Assert.Equal(0.2, program.On(form => Field<double>(Field<SpectrumChart>(form, "ToolPanel"), "maxValue")), 9);
+			Assert.Equal(0.02, program.On(form => Field<double>(Field<SpectrumChart>(form, "ToolPanel"), "maxValue")), 9);
+			Assert.InRange(Plotted(program).Max(), 0.01, 0.02);
+			// A measurement in absolute display picks the scale the same way.
+			program.On(form => Field<ComboBox>(form, "countCombo").SelectedIndex = 0);
+			Click(program, "runButton");
+			Assert.Equal(0.02, program.On(form => Field<double>(Field<SpectrumChart>(form, "ToolPanel"), "maxValue")), 9);
 			program.On(form => Field<CheckBox>(form, "normalizeCheck").Checked = false);
 			Assert.Equal(1.0, Plotted(program)[70], 6);
 		}

@@ -323,5 +323,6 @@ public class FileJobTests : IDisposable
 		// cups-pdf writes the page (chart, diagram, table and footer) as a PDF of some 45 kB.
 		DeviceJobTests.WaitFor(() => new DirectoryInfo(printed).GetFiles("*.pdf").Any(file => file.LastWriteTime >= start && file.Length > 20000));
 		Assert.Contains(new DirectoryInfo(printed).GetFiles("*.pdf"), file => file.LastWriteTime >= start && file.Length > 20000);
+		new DirectoryInfo(printed).GetFiles("*.pdf").Where(file => file.LastWriteTime >= start).ToList().ForEach(file => file.Delete());
 	}
 }

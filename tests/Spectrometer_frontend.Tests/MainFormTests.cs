@@ -101,6 +101,8 @@ internal sealed class RunningProgram : IDisposable
 		{
 			standIn.Kill();
 			standIn.WaitForExit();
+			// A killed socat leaves its link, which a later stand-in's pty could be probed through.
+			File.Delete(StandInPort);
 		}
 	}
 }
