@@ -378,7 +378,7 @@ using FTD2XX_NET;
             if (resultsGrid.SelectedCells.Count == 0) return;
 
             // Only the first selected cell is used. It is parsed to a number and reformatted by
-            // FormatNumber, while CopyCellText copies the raw text.
+            // ConvertPointZpt, while CopyCellText copies the raw text.
             Clipboard.SetText(AppConfig.ConvertPointZpt(AppConfig.ParseSuffixedValue(resultsGrid.SelectedCells[0].Value.ToString()).ToString()));
         }
 

@@ -714,7 +714,7 @@ public sealed partial class MainForm : Form
 						SidePanel.AppendOutput(response, true);
 					}
 					// The reply must hold at least two fields separated by single spaces.
-					// ConvertToWavelength fills MinY and MaxY from them.
+					// ConvertCoordinates fills MinY and MaxY from them.
 					parts = response.Split(new char[] {' '});
 					baseSeries.MinX = (float)Convert.ToDouble(AppConfig.NormalizeDecimal(parts[0]));
 					baseSeries.MaxX = (float)Convert.ToDouble(AppConfig.NormalizeDecimal(parts[1]));

@@ -796,7 +796,7 @@ public sealed partial class MainForm : Form
 	}
 
 	/// <summary>
-	/// Zoom clears CloseMenuItem's check and marker clears SaveMenuItem's. The label shows the
+	/// IsCursorShown clears CloseMenuItem's check and IsMarkerActive SaveMenuItem's. The label shows the
 	/// right cursor minus the left and stays visible while any cursor, marker or zoom tool is
 	/// active.
 	/// </summary>

@@ -80,7 +80,7 @@ public sealed class SelectionDialog : Form
 		checked
 		{
 			// Theming is skipped in the designer. The list background is set back to white after
-			// ApplyTheme so the theme does not change it.
+			// ApplyControlStyles so the theme does not change it.
 			if (!AppConfig.IsDesignMode)
 			{
 				this.BackColor = Color.FromArgb(240, 240, 240);

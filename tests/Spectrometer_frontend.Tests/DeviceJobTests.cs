@@ -351,6 +351,7 @@ public class DeviceJobTests
 			Assert.Equal(3, Spectra(program, "pendingColumns").Count);
 			program.On(form => Field<TrackBar>(form, "indexBar").Value = 2);
 			Assert.StartsWith(ResourceStrings.Get(-838943454) + "3" + ResourceStrings.Get(-838970565), program.On(form => Field<Label>(form, "infoLabel").Text));
+			Assert.Matches(@"^\d+ / \d+ / \d+$", Cell(program, "BOXCAR"));
 			Click(program, "applyButton");
 			Assert.Equal(ResourceStrings.Get(-838966383), program.On(form => Field<Label>(form, "progressLabel").Text));
 			Click(program, "trayShowItem");
@@ -360,6 +361,12 @@ public class DeviceJobTests
 			List<object> added = Spectra(program, "columnSpecs");
 			Assert.Equal(new[] { "Single2", "Single4", "Single3", "Single2", ResourceStrings.Get(-838943614), ResourceStrings.Get(-838943512) }, added.Select(spectrum => Field<string>(spectrum, "Title").Split(' ')[0]));
 			Assert.Equal(0.012 * 1.010989, Field<double[]>(added[4], "Samples")[70], 6);
+			// The mean's grid column (2 + its place in the set) holds the scans' times,
+			// interpolation and wavelength as numbers.
+			object scan = Spectra(program, "pendingColumns")[0];
+			string[] keys = { "Integration Time (usec)", "Time Math Avg (usec)", "Interpolation Status", "Wavelength Status" };
+			string[] fields = { "FilePath", "Version", "Author", "Notes" };
+			Assert.All(Enumerable.Range(0, 4), i => Assert.Equal(AppConfig.ParseSuffixedValue(Field<string>(scan, fields[i])), AppConfig.ParseSuffixedValue(program.On(form => Convert.ToString(Field<DataGridView>(form, "resultsGrid").Rows[Field<Dictionary<string, int>>(form, "rowIndexes")[keys[i]]].Cells[2 + 4].Value))), 1));
 			// The identical scans' variance, E[x²] - mean², is rounding noise, below zero at some
 			// samples (NaN).
 			Assert.All(Field<double[]>(added[5], "Samples").Where(deviation => !double.IsNaN(deviation)), deviation => Assert.InRange(deviation, 0.0, 1e-6));

@@ -79,6 +79,7 @@ public class FileJobTests : IDisposable
 			string position = DeviceJobTests.Cell(program, "POSITION");
 			program.Answer = dialog => Choose(dialog, saved);
 			DeviceJobTests.Click(program, "exportCsvItem");
+			Assert.Contains(File.ReadAllLines(saved), line => line.StartsWith(ResourceStrings.Get(-838971547) + DeviceJobTests.Field<DateTime>(measured, "Created").Year));
 			DeviceJobTests.Click(program, "ReadToolButton");
 			DeviceJobTests.Click(program, "openItem");
 			object opened = Series(program);
