@@ -9,7 +9,7 @@ using static DeviceJobTests;
 
 /// <summary>
 /// The jobs on measured spectra J11, J12 and J20-J23, run as a user runs them on spectra the
-/// stand-in measured (its lamp peaks at 450 nm with 0.6 at 570 nm, at 500 counts per ms and scan).
+/// stand-in measured (its lamp peaks at 450 nm with 0.6 at 570 nm, reported calibrated).
 /// </summary>
 public class ComparisonJobTests : IDisposable
 {
@@ -206,7 +206,10 @@ public class ComparisonJobTests : IDisposable
 			Click(program, "ResetMenuItem");
 			// The stand-in is calibrated, so the second spectrum is made one of twice the light.
 			double[] twice = Field<double[]>(Spectra(program, "columnSpecs")[1], "Samples");
-			Array.ForEach(Enumerable.Range(0, twice.Length).ToArray(), i => twice[i] *= 2);
+			for (int i = 0; i < twice.Length; i++)
+			{
+				twice[i] *= 2;
+			}
 			double[] a = Samples(Spectra(program, "columnSpecs")[0]), b = Samples(Spectra(program, "columnSpecs")[1]);
 
 			Func<double[], double> mean = values => values.Average();
