@@ -59,10 +59,10 @@ public class DeviceJobTests
 		});
 	}
 
-	/// <summary>The value the results grid shows in the row of the key.</summary>
-	internal static string Cell(RunningProgram program, string key)
+	/// <summary>The value the results grid shows in the row of the key (column 1: the measurement).</summary>
+	internal static string Cell(RunningProgram program, string key, int column = 1)
 	{
-		return program.On(form => Convert.ToString(Field<DataGridView>(form, "resultsGrid").Rows[Field<Dictionary<string, int>>(form, "rowIndexes")[key]].Cells[1].Value));
+		return program.On(form => Convert.ToString(Field<DataGridView>(form, "resultsGrid").Rows[Field<Dictionary<string, int>>(form, "rowIndexes")[key]].Cells[column].Value));
 	}
 
 	/// <summary>A list of MainForm's spectra (baseSeries kept in pendingColumns or columnSpecs).</summary>
@@ -145,8 +145,8 @@ public class DeviceJobTests
 		return socat;
 	}
 
-	/// <summary>Ends a stand-in started by StandIn and removes its link, which a killed socat leaves.</summary>
-	private static void Stop(Process socat, string port)
+	/// <summary>Ends a stand-in behind socat and removes its link, which a killed socat leaves.</summary>
+	internal static void Stop(Process socat, string port)
 	{
 		socat.Kill();
 		socat.WaitForExit();
@@ -366,7 +366,7 @@ public class DeviceJobTests
 			object scan = Spectra(program, "pendingColumns")[0];
 			string[] keys = { "Integration Time (usec)", "Time Math Avg (usec)", "Interpolation Status", "Wavelength Status" };
 			string[] fields = { "FilePath", "Version", "Author", "Notes" };
-			Assert.All(Enumerable.Range(0, 4), i => Assert.Equal(AppConfig.ParseSuffixedValue(Field<string>(scan, fields[i])), AppConfig.ParseSuffixedValue(program.On(form => Convert.ToString(Field<DataGridView>(form, "resultsGrid").Rows[Field<Dictionary<string, int>>(form, "rowIndexes")[keys[i]]].Cells[2 + 4].Value))), 1));
+			Assert.All(Enumerable.Range(0, 4), i => Assert.Equal(AppConfig.ParseSuffixedValue(Field<string>(scan, fields[i])), AppConfig.ParseSuffixedValue(Cell(program, keys[i], 2 + 4)), 1));
 			// The identical scans' variance, E[x²] - mean², is rounding noise, below zero at some
 			// samples (NaN).
 			Assert.All(Field<double[]>(added[5], "Samples").Where(deviation => !double.IsNaN(deviation)), deviation => Assert.InRange(deviation, 0.0, 1e-6));

@@ -99,10 +99,8 @@ internal sealed class RunningProgram : IDisposable
 		}
 		if (standIn != null)
 		{
-			standIn.Kill();
-			standIn.WaitForExit();
-			// A killed socat leaves its link, which a later stand-in's pty could be probed through.
-			File.Delete(StandInPort);
+			// A link left behind could be probed as a second device by a later stand-in's run.
+			DeviceJobTests.Stop(standIn, StandInPort);
 		}
 	}
 }
