@@ -211,7 +211,7 @@ public sealed partial class MainForm : Form
 					// Selection index minus one gives the curve in columnSpecs. If the selected
 					// curve is no longer active, the selection moves to the base series when that
 					// is active, or else to the first active curve.
-					if (!this.columnSpecs[this.ToolPanel.GetSelectedSeries() - 1].IsActive)
+					if (this.ToolPanel.GetSelectedSeries() > 0 && !this.columnSpecs[this.ToolPanel.GetSelectedSeries() - 1].IsActive)
 					{
 						if (this.baseSeries.IsActive)
 						{

@@ -281,6 +281,10 @@ public class ComparisonJobTests : IDisposable
 	{
 		using (RunningProgram program = Connected())
 		{
+			// The tools read the new measurement (the selected base series) beside a comparison set.
+			Measure(program, 4);
+			program.Answer = dialog => DialogResult.OK;
+			Click(program, "ResetMenuItem");
 			Measure(program, 4);
 			double[] curve = Plotted(program);
 			SpectrumChart chart = program.On(form => Field<SpectrumChart>(form, "ToolPanel"));
