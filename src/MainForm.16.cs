@@ -19,6 +19,9 @@ public sealed partial class MainForm : Form
         rawMenuItem.Checked = AppConfig.ShowRuler;
         fastModeItem.Checked = AppConfig.EnableSounds;
         compactItem.Checked = AppConfig.UseAnimations;
+        // An item left unchecked raises no CheckedChanged, and the diagrams start with both shown.
+        ToggleRawOutput(sender, e);
+        ToggleSmoothOutput(sender, e);
         for (int row = 0; row < resultRowIds.Length; row++)
         {
             string key = ResourceStrings.Get(resultRowIds[row]);

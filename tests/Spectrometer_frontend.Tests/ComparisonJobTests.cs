@@ -4,6 +4,7 @@ using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
+using Spectrometer_frontend.Properties;
 using Xunit;
 using static DeviceJobTests;
 
@@ -381,6 +382,10 @@ public class ComparisonJobTests : IDisposable
 	{
 		string outlines = Path.Combine(Folder(), "outlines.txt");
 		File.WriteAllLines(outlines, new[] { "zone = 0.30,0.30;0.40,0.30;0.35,0.40", string.Empty, "0.1,0.1;0.2,0.1;0.15,0.2" });
+		// The program starts with point labels and the Planckian line turned off in the kept settings.
+		string saved = Settings.GetInstance().SavedOptions;
+		bool sounds = AppConfig.EnableSounds, ruler = AppConfig.ShowRuler;
+		Settings.GetInstance().SavedOptions = saved + "EnableSounds=False" + Environment.NewLine + "ShowRuler=False" + Environment.NewLine;
 		try
 		{
 			using (RunningProgram program = Connected())
@@ -474,6 +479,9 @@ public class ComparisonJobTests : IDisposable
 		{
 			File.Delete(outlines);
 			AppConfig.Separator = AppConfig.Header = string.Empty;
+			Settings.GetInstance().SavedOptions = saved;
+			AppConfig.EnableSounds = sounds;
+			AppConfig.ShowRuler = ruler;
 		}
 	}
 
@@ -556,6 +564,7 @@ public class ComparisonJobTests : IDisposable
 			}
 			Assert.All(AppConfig.Flags.Values, Assert.True);
 
+			AppConfig.IsLocked = false;
 			GridMenu(program, "fontLargeItem");
 			Assert.True(AppConfig.IsLocked);
 			Assert.Equal(200, program.On(form => Field<DataGridView>(form, "resultsGrid").Rows[2].Height));
