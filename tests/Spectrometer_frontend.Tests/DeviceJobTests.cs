@@ -145,12 +145,21 @@ public class DeviceJobTests
 		return socat;
 	}
 
-	/// <summary>Ends a stand-in behind socat and removes its link, which a killed socat leaves.</summary>
+	/// <summary>
+	/// Ends a stand-in behind socat, waiting a few seconds at most (Mono can miss the end of a
+	/// killed child), and removes its link, which a killed socat leaves, whatever happens.
+	/// </summary>
 	internal static void Stop(Process socat, string port)
 	{
-		socat.Kill();
-		socat.WaitForExit();
-		File.Delete(port);
+		try
+		{
+			socat.Kill();
+			socat.WaitForExit(5000);
+		}
+		finally
+		{
+			File.Delete(port);
+		}
 	}
 
 	[Fact]
@@ -529,7 +538,7 @@ public class DeviceJobTests
 			}
 			Thread.Sleep(50);
 			List<Form> dialogs = Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList();
-			if (dialogs.Count == 0 && (form.IsDisposed || (bool)form.Invoke(new Func<bool>(() => Field<ToolStripItem>(form, "ReadToolButton").Visible))))
+			if (dialogs.Count == 0 && (form.IsDisposed || RunningProgram.Call(form, () => Field<ToolStripItem>(form, "ReadToolButton").Visible)))
 			{
 				break;
 			}
@@ -574,12 +583,13 @@ public class DeviceJobTests
 			}
 		});
 		thread.SetApartmentState(ApartmentState.STA);
+		thread.IsBackground = true;
 		thread.Start();
 		try
 		{
 			MainForm form = StartAndConnect(new[] { ResourceStrings.Get(-838985626), RunningProgram.StandInPort }, dialog => DialogResult.Cancel);
 			Assert.Equal(new[] { RunningProgram.StandInPort }, AppConfig.Entries.Select(entry => entry.Key));
-			Assert.Equal(ResourceStrings.Get(-838967032) + "0001", (string)form.Invoke(new Func<string>(() => Field<ToolStripItem>(form, "PortLabel").Text)));
+			Assert.Equal(ResourceStrings.Get(-838967032) + "0001", RunningProgram.Call(form, () => Field<ToolStripItem>(form, "PortLabel").Text));
 			Close(form);
 			Assert.Null(StartAndConnect(new[] { ResourceStrings.Get(-838985626), "/dev/ttyUSB7" }, dialog => DialogResult.Cancel));
 			// Application.Exit raises no FormClosed under Mono; the process's end frees the server port.
@@ -599,7 +609,7 @@ public class DeviceJobTests
 			});
 			Assert.Subset(new HashSet<string>(offered), new HashSet<string> { RunningProgram.StandInPort, "/dev/ttyUSB8" });
 			Assert.Equal(new[] { RunningProgram.StandInPort }, AppConfig.Entries.Where(entry => entry.Comment.Length > 0).Select(entry => entry.Key));
-			Assert.True((bool)form.Invoke(new Func<bool>(() => Field<ToolStripItem>(form, "ReadToolButton").Visible)));
+			Assert.True(RunningProgram.Call(form, () => Field<ToolStripItem>(form, "ReadToolButton").Visible));
 			Close(form);
 		}
 		finally

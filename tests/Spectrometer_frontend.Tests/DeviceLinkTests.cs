@@ -35,9 +35,14 @@ public class DeviceLinkTests : IDisposable
 	public void Dispose()
 	{
 		connection.ClosePort();
-		socat.Kill();
-		socat.WaitForExit();
-		Directory.Delete(folder, true);
+		try
+		{
+			DeviceJobTests.Stop(socat, Path.Combine(folder, "tty"));
+		}
+		finally
+		{
+			Directory.Delete(folder, true);
+		}
 	}
 
 	[Fact]

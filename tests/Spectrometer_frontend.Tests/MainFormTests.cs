@@ -71,6 +71,8 @@ internal sealed class RunningProgram : IDisposable
 			dismiss.Dispose();
 		});
 		thread.SetApartmentState(ApartmentState.STA);
+		// A window thread that stops answering does not keep the test host from ending.
+		thread.IsBackground = true;
 		thread.Start();
 		Assert.True(shown.WaitOne(60000), "the main window was not shown");
 	}
@@ -78,10 +80,37 @@ internal sealed class RunningProgram : IDisposable
 	/// <summary>Runs the action on the window's thread and returns its result.</summary>
 	public T On<T>(Func<MainForm, T> action)
 	{
-		return (T)Form.Invoke(action, Form);
+		return Call(Form, () => action(Form));
+	}
+
+	/// <summary>
+	/// Runs the call on the window's thread, as Invoke does, and fails the test when that thread
+	/// has not run it within a minute.
+	/// </summary>
+	internal static T Call<T>(Control window, Func<T> call)
+	{
+		IAsyncResult result = window.BeginInvoke(call);
+		Assert.True(result.AsyncWaitHandle.WaitOne(60000), "the window's thread did not run a call within a minute");
+		return (T)window.EndInvoke(result);
 	}
 
 	public void Dispose()
+	{
+		try
+		{
+			Close();
+		}
+		finally
+		{
+			if (standIn != null)
+			{
+				// A link left behind could be probed as a second device by a later stand-in's run.
+				DeviceJobTests.Stop(standIn, StandInPort);
+			}
+		}
+	}
+
+	private void Close()
 	{
 		if (thread.IsAlive)
 		{
@@ -96,11 +125,6 @@ internal sealed class RunningProgram : IDisposable
 				Form.Close();
 			}));
 			Assert.True(thread.Join(60000), "the window did not close");
-		}
-		if (standIn != null)
-		{
-			// A link left behind could be probed as a second device by a later stand-in's run.
-			DeviceJobTests.Stop(standIn, StandInPort);
 		}
 	}
 }

@@ -10,13 +10,22 @@ public class RequestServerTests
 		return new[] { (byte)(value >> 24), (byte)(value >> 16), (byte)(value >> 8), (byte)value };
 	}
 
-	private static byte[] ReadExactly(NetworkStream stream, int count)
+	/// <summary>Reads the count of bytes of a reply; the stream's read timeout fails the test.</summary>
+	private static byte[] ReadExactly(NetworkStream stream, int count, string address)
 	{
 		byte[] buffer = new byte[count];
 		int read = 0;
 		while (read < count)
 		{
-			int n = stream.Read(buffer, read, count - read);
+			int n = 0;
+			try
+			{
+				n = stream.Read(buffer, read, count - read);
+			}
+			catch (System.IO.IOException)
+			{
+				Assert.Fail("no reply from the server within 30 s to the request " + address);
+			}
 			Assert.True(n > 0, "connection closed before the reply was complete");
 			read += n;
 		}
@@ -47,11 +56,11 @@ public class RequestServerTests
 		packet.AddRange(dataBytes);
 		stream.ReadTimeout = 30000;
 		stream.Write(packet.ToArray(), 0, packet.Count);
-		byte[] header = ReadExactly(stream, 6);
+		byte[] header = ReadExactly(stream, 6, address);
 		Assert.Equal(0x01, header[0]);
 		Assert.Equal(0x02, header[5]);
 		int length = (header[1] << 24) | (header[2] << 16) | (header[3] << 8) | header[4];
-		byte[] payload = ReadExactly(stream, length - 6);
+		byte[] payload = ReadExactly(stream, length - 6, address);
 		int textLength = (payload[0] << 24) | (payload[1] << 16) | (payload[2] << 8) | payload[3];
 		return Encoding.ASCII.GetString(payload, 4, textLength);
 	}

@@ -314,8 +314,7 @@ public class WindowJobTests
 	private static string Xdotool(string arguments)
 	{
 		Process process = Process.Start(new ProcessStartInfo("xdotool", arguments) { UseShellExecute = false, RedirectStandardOutput = true });
-		string output = process.StandardOutput.ReadToEnd().Trim();
-		process.WaitForExit();
-		return output;
+		Assert.True(process.WaitForExit(10000), "xdotool did not end within 10 s");
+		return process.StandardOutput.ReadToEnd().Trim();
 	}
 }
