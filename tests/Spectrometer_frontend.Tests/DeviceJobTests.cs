@@ -146,8 +146,9 @@ public class DeviceJobTests
 	}
 
 	/// <summary>
-	/// Ends a stand-in behind socat, waiting a few seconds at most (Mono can miss the end of a
-	/// killed child), and removes its link, which a killed socat leaves, whatever happens.
+	/// Ends a stand-in behind socat, waiting a few seconds at most (a hung run once kept waiting for a
+	/// killed socat that the test host never reaped), and removes its link, which a killed socat
+	/// leaves, whatever happens.
 	/// </summary>
 	internal static void Stop(Process socat, string port)
 	{
