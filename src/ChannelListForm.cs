@@ -144,8 +144,8 @@ public sealed class ChannelListForm : Form
     /// <summary>
     /// Takes the maximum of each block of length/20 samples, then scales so the largest block
     /// maximum becomes 19, fitting the 20 px thumbnail. For example, length 1000 gives blocks of
-    /// 50, and with a top peak of 500 a peak of 250 becomes 9.5. length must be at least 20: a
-    /// smaller length gives a block size of 0, and the modulo throws DivideByZeroException.
+    /// 50, and with a top peak of 500 a peak of 250 becomes 9.5. The block size is rounded up, so
+    /// at most 20 blocks are filled; a length below 20 gives blocks of 1 and fewer columns.
     /// </summary>
     private void DownsampleCurve(ref double[] target, ref double[] source, int length)
     {
@@ -153,7 +153,7 @@ public sealed class ChannelListForm : Form
         double num = -0.0;
         double num2 = -0.0;
         double num3 = 99000000512.0;
-        int num4 = checked((int) (length/20f));
+        int num4 = checked((int) Math.Ceiling(length/20f));
         int i;
         for (i = 0; i < length; i = checked(i + 1))
         {
@@ -176,8 +176,8 @@ public sealed class ChannelListForm : Form
                 num = -0.0;
             }
         }
-        // Stores the still-open last block when fewer than 19 slots were filled.
-        if (j < 19)
+        // Stores the still-open last block in the next of the 20 slots.
+        if (j < 20)
         {
             target[j] = num;
             if (target[j] > num2)
@@ -224,6 +224,8 @@ public sealed class ChannelListForm : Form
         {
             graphics.DrawLine(pen, 0, bitmap.Height - 1, bitmap.Width, bitmap.Height - 1);
         }
+        graphics.Dispose();
+        pen.Dispose();
     }
 
     /// <summary>

@@ -196,6 +196,18 @@ public class ComparisonJobTests : IDisposable
 	}
 
 	[Fact]
+	public void J11SpectraListDrawsTheThumbnailOfAShortCurve()
+	{
+		// 79 samples make blocks of 4: the 20 block maxima fit the thumbnail's slots.
+		using (ChannelListForm list = new ChannelListForm())
+		{
+			list.AddChannel(0, "short", Color.Blue, Enumerable.Repeat(1.0, 79).ToArray(), 79, true);
+			object channel = Field<System.Collections.IList>(list, "channels")[0];
+			Assert.All(Field<double[]>(channel, "Curve").Take(19), value => Assert.Equal(19.0, value));
+		}
+	}
+
+	[Fact]
 	public void J12ArithmeticAndStatisticsAddNewSpectraAndRefuseOtherSteps()
 	{
 		using (RunningProgram program = Connected())
