@@ -36,25 +36,25 @@ public sealed partial class ParameterDialog : Form  {
             if (AppConfig.Filter.Length > 0)  {
                 // The stored string must hold at least six numbers separated by comma or
                 // semicolon, in the order time 1, time 2, start 1, start 2, stop 1, stop 2. Fewer
-                // parts throw IndexOutOfRangeException. Text that Convert.ToDecimal cannot parse
-                // in the current culture throws, and so does a value above 0.9999.
+                // parts throw IndexOutOfRangeException. The numbers have a decimal point, as Ok_Click
+                // writes them; other text throws, and so does a value above 0.9999.
                 string[] array = AppConfig.Filter.Split(new char[] { ',', ';' });
-                p11.Value = System.Convert.ToDecimal(array[0]);
-                p12.Value = System.Convert.ToDecimal(array[1]);
-                p21.Value = System.Convert.ToDecimal(array[2]);
-                p22.Value = System.Convert.ToDecimal(array[3]);
-                p31.Value = System.Convert.ToDecimal(array[4]);
-                p32.Value = System.Convert.ToDecimal(array[5]);
+                p11.Value = System.Convert.ToDecimal(array[0], System.Globalization.CultureInfo.InvariantCulture);
+                p12.Value = System.Convert.ToDecimal(array[1], System.Globalization.CultureInfo.InvariantCulture);
+                p21.Value = System.Convert.ToDecimal(array[2], System.Globalization.CultureInfo.InvariantCulture);
+                p22.Value = System.Convert.ToDecimal(array[3], System.Globalization.CultureInfo.InvariantCulture);
+                p31.Value = System.Convert.ToDecimal(array[4], System.Globalization.CultureInfo.InvariantCulture);
+                p32.Value = System.Convert.ToDecimal(array[5], System.Globalization.CultureInfo.InvariantCulture);
             }
         } else { 
             if (AppConfig.Header.Length > 0)  {
                 string[] array = AppConfig.Header.Split(new char[] { ',', ';' });
-                p11.Value = System.Convert.ToDecimal(array[0]);
-                p12.Value = System.Convert.ToDecimal(array[1]);
-                p21.Value = System.Convert.ToDecimal(array[2]);
-                p22.Value = System.Convert.ToDecimal(array[3]);
-                p31.Value = System.Convert.ToDecimal(array[4]);
-                p32.Value = System.Convert.ToDecimal(array[5]);
+                p11.Value = System.Convert.ToDecimal(array[0], System.Globalization.CultureInfo.InvariantCulture);
+                p12.Value = System.Convert.ToDecimal(array[1], System.Globalization.CultureInfo.InvariantCulture);
+                p21.Value = System.Convert.ToDecimal(array[2], System.Globalization.CultureInfo.InvariantCulture);
+                p22.Value = System.Convert.ToDecimal(array[3], System.Globalization.CultureInfo.InvariantCulture);
+                p31.Value = System.Convert.ToDecimal(array[4], System.Globalization.CultureInfo.InvariantCulture);
+                p32.Value = System.Convert.ToDecimal(array[5], System.Globalization.CultureInfo.InvariantCulture);
             }
         }
     }

@@ -498,6 +498,33 @@ public class ComparisonJobTests : IDisposable
 	}
 
 	[Fact]
+	public void J21DiagramRangeEnteredUnderACommaCultureOpensAgainWithItsValues()
+	{
+		System.Globalization.CultureInfo culture = System.Threading.Thread.CurrentThread.CurrentCulture;
+		string filter = AppConfig.Filter;
+		System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+		string[] names = { "p11", "p12", "p21", "p22", "p31", "p32" };
+		try
+		{
+			using (ParameterDialog dialog = new ParameterDialog((int)AppConfig.ViewMode.A1))
+			{
+				names.Select((name, i) => Field<NumericUpDown>(dialog, name).Value = 0.1m * (i + 1)).ToList();
+				typeof(ParameterDialog).GetMethod("Ok_Click", Members).Invoke(dialog, new object[] { null, EventArgs.Empty });
+			}
+			using (ParameterDialog dialog = new ParameterDialog((int)AppConfig.ViewMode.A1))
+			{
+				Raise(dialog, "OnLoad");
+				Assert.Equal(new[] { 0.1m, 0.2m, 0.3m, 0.4m, 0.5m, 0.6m }, names.Select(name => Field<NumericUpDown>(dialog, name).Value));
+			}
+		}
+		finally
+		{
+			System.Threading.Thread.CurrentThread.CurrentCulture = culture;
+			AppConfig.Filter = filter;
+		}
+	}
+
+	[Fact]
 	public void J22ReferenceModeLoadsTheFileNamesTheMeasuredZoneAndHoldsTheView()
 	{
 		string zones = Path.Combine(Folder(), "zones.txt");
