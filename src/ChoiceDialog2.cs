@@ -71,13 +71,13 @@ public sealed class ChoiceDialog2 : Form
 		if (SelectionList1.GetSelectedIndex() == -1) return;
 		if (SelectionList1.GetSelectedIndex() > 0)
 		{
-			PicName = choices[SelectionList1.GetSelectedIndex()].ToUpper();
+			PicName = (WasCB ? choices[SelectionList1.GetSelectedIndex()] : choices[SelectionList1.GetSelectedIndex() + 1]).ToUpper();
 			if (PicName.Contains("INSTRUMENT") == false)
 			{
 				string[] Items = PicName.Split(new char[] { ' ' });
 				if (Items.Length >= 3)
 				{
-					if (Array.IndexOf(TheseParams, Items[2].Substring(0, 2)) == -1)
+					if (Array.IndexOf(TheseParams, Items[2].ToLower()) == -1)
 					{
 						ShowDefaultImage = false;
 					}
@@ -119,7 +119,7 @@ public sealed class ChoiceDialog2 : Form
 			string[] Items = PicName.Split(new char[] { ' ' });
 			if (Items.Length >= 3)
 			{
-				int found = Array.IndexOf(TheseParams, Items[2].Substring(0, 2));
+				int found = Array.IndexOf(TheseParams, Items[2]);
 				if (found != -1)
 				{
 					// For example, a matched "_10ms" loads resource "SpecImg51_10ms".

@@ -274,6 +274,23 @@ public class DeviceJobTests
 	}
 
 	[Fact]
+	public void J3ChannelWithAParameterSuffixShowsItsPicture()
+	{
+		string[] channels = { string.Empty, "1 A1 _10ms" };
+		using (ChoiceDialog2 choice = new ChoiceDialog2("channels", channels))
+		{
+			choice.AddHeaderItem();
+			choice.AddChoice(channels[1]);
+			PictureBox picture = Field<PictureBox>(choice, "PicBx1");
+			Image before = picture.Image;
+			Label row = Field<IList>(Field<SelectionList>(choice, "SelectionList1"), "ListItems")[1] as Label;
+			typeof(Control).GetMethod("OnClick", Members).Invoke(row, new object[] { EventArgs.Empty });
+			Assert.Equal(1, choice.selectedIndex);
+			Assert.NotSame(before, picture.Image);
+		}
+	}
+
+	[Fact]
 	public void J4DisconnectClosesThePortClearsTheWindowAndOffersConnectAgain()
 	{
 		using (RunningProgram program = Connected())
