@@ -24,8 +24,8 @@ public sealed class ImageChoiceDialog : Form
         InitializeComponent();
         // Overrides the designer default (rb2 checked). The CheckedChanged handlers run here and
         // set the initial picture borders.
-        rb1.Checked = pciBinningMode;
-        rb2.Checked = !pciBinningMode;
+        rb1.Checked = !pciBinningMode;
+        rb2.Checked = pciBinningMode;
 
         // Outside design mode the buttons are pinned Top|Left before Height is recomputed, so that
         // shrinking the window does not move them with the bottom edge and btnCancel.Top stays
