@@ -212,6 +212,7 @@ using System.Threading;
                        char c = this.outputTextBox.Text[checked(this.outputTextBox.Text.Length - 1)];
                        if (c != '\n' && c != '\r')
                        {
+                           this.outputTextBox.SelectionStart = this.outputTextBox.Text.Length;
                            this.outputTextBox.SelectedText = Environment.NewLine;
                        }
                    }

@@ -70,6 +70,19 @@ public class WindowJobTests
 	}
 
 	[Fact]
+	public void J24CommandSentWhileTextIsSelectedStartsOnANewLineAfterTheReply()
+	{
+		using (CommandForm terminal = new CommandForm(null))
+		{
+			RichTextBox output = Field<RichTextBox>(terminal, "outputTextBox");
+			terminal.AppendOutput("0001", true);
+			output.Select(0, 2);
+			terminal.AppendOutput("cmd", false);
+			Assert.Equal("0001\ncmd\n", output.Text);
+		}
+	}
+
+	[Fact]
 	public void J25ProcessingWindowAsksForItsStatusesWarnsOfLowExposureAndKeepsTheDeviceConnected()
 	{
 		List<string> captions = new List<string>();
