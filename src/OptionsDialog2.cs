@@ -20,7 +20,7 @@ public sealed class OptionsDialog2 : System.Windows.Forms.Form
 
 		this.mainForm = opticalEmissionSpectrometerForm;
 
-		taskCheckBox3.Text = AppConfig.GetFieldCaption("Apply modified data to all files", AppConfig.TempDirectory);
+		taskCheckBox5.Text = AppConfig.GetFieldCaption("Apply modified data to all files", AppConfig.TempDirectory);
 		taskCheckBox4.Text = AppConfig.GetFieldCaption("Calibrate Y energy counts after processing", AppConfig.TempDirectory);
 	}
 

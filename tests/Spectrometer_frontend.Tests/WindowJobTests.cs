@@ -126,6 +126,16 @@ public class WindowJobTests
 	}
 
 	[Fact]
+	public void J25ProcessingTasksKeepTheirOwnLabels()
+	{
+		using (OptionsDialog2 dialog = new OptionsDialog2(null))
+		{
+			Assert.Equal("Scan", Field<CheckBox>(dialog, "taskCheckBox3").Text);
+			Assert.Equal("Apply modified data to all files", Field<CheckBox>(dialog, "taskCheckBox5").Text);
+		}
+	}
+
+	[Fact]
 	public void J26SettingsChangeWhatTheCodeReadsThemForAndComeBackAtTheNextStart()
 	{
 		string saved = Settings.GetInstance().SavedOptions;
