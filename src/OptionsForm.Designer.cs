@@ -241,6 +241,7 @@ public sealed class OptionsForm : Form
             defaultServerRadioButton.Checked = true;
             customServerRadioButton.Checked = false;
             serverComboBox.Enabled = false;
+            serverComboBox.SelectedIndex = 0;
         }
         else
         {
@@ -269,11 +270,11 @@ public sealed class OptionsForm : Form
 
         if (AppConfig.IsOffline)
         {
-            inputDirectoryLabel.Text = ResourceStrings.GetString(-838931163);
+            selectedIndexLabel.Text = ResourceStrings.GetString(-838931163);
         }
         else
         {
-            inputDirectoryLabel.Text = ResourceStrings.GetString(-838930949) + AppConfig.SelectedIndex;
+            selectedIndexLabel.Text = ResourceStrings.GetString(-838930949) + AppConfig.SelectedIndex;
         }
 
         if (AppConfig.InputDirectory.Length > 0)
@@ -698,6 +699,11 @@ public sealed class OptionsForm : Form
         browseImageButton.Enabled = forceUpdateCheckBox.Checked;
     }
 
+    private void customServerRadioButton_CheckedChanged(object sender, EventArgs e)
+    {
+        serverComboBox.Enabled = customServerRadioButton.Checked;
+    }
+
     private void calibrateButton_Click(object sender, EventArgs e)
     {
         string response = "";
@@ -720,6 +726,7 @@ public sealed class OptionsForm : Form
         {
             MessageBox.Show(this, ResourceStrings.GetString(-838930769), ResourceStrings.GetString(-838979145), MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
             Enabled = true;
+            calibrateButton.Enabled = true;
             Cursor = Cursors.Default;
             KeyPreview = true;
             return;
@@ -729,6 +736,7 @@ public sealed class OptionsForm : Form
         {
             MessageBox.Show(this, ResourceStrings.GetString(-838966624), ResourceStrings.GetString(-838979145), MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
             Enabled = true;
+            calibrateButton.Enabled = true;
             Cursor = Cursors.Default;
             KeyPreview = true;
             return;
@@ -1049,6 +1057,7 @@ public sealed class OptionsForm : Form
         customServerRadioButton.TabStop = true;
         customServerRadioButton.Text = ResourceStrings.GetString(-838931956);
         customServerRadioButton.UseVisualStyleBackColor = true;
+        customServerRadioButton.CheckedChanged += new EventHandler(customServerRadioButton_CheckedChanged);
         optionsLabel.AutoSize = true;
         optionsLabel.BackColor = System.Drawing.Color.Transparent;
         optionsLabel.Location = new System.Drawing.Point(3, 3);

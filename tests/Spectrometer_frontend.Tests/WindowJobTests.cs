@@ -203,6 +203,29 @@ public class WindowJobTests
 	}
 
 	[Fact]
+	public void J26SwitchingToTheOtherSeparatorOffersItsChoice()
+	{
+		string separator = AppConfig.ServerName;
+		AppConfig.ServerName = ResourceStrings.GetString(-838978957);
+		try
+		{
+			using (OptionsForm dialog = new OptionsForm(null, 0m, 0, 0, 0, false))
+			{
+				Raise(dialog, "OnLoad");
+				Field<CheckBox>(dialog, "isBusyCheckBox").Checked = true;
+				Field<RadioButton>(dialog, "customServerRadioButton").Checked = true;
+				ComboBox choice = Field<ComboBox>(dialog, "serverComboBox");
+				Assert.True(choice.Enabled);
+				Assert.Equal(0, choice.SelectedIndex);
+			}
+		}
+		finally
+		{
+			AppConfig.ServerName = separator;
+		}
+	}
+
+	[Fact]
 	public void J27TipsHelpAboutLinkAndTheGuidedTourThatPointsAtControlsAndFollowsTheRun()
 	{
 		bool tipsAtStart = false, started = false;
