@@ -59,9 +59,10 @@ public sealed class TimeoutDialog : Form
 		{
 			radioButtonSpare4.Enabled = true;
 		}
-		// Changing the check raises OnAutoCheck, which sets the enabled state of both inputs and
-		// overrides the combo state set above.
+		// OnAutoCheck sets the enabled state of both inputs; it is called also when the check does
+		// not change and so raises no event.
 		radioButtonSpare4.Checked = enabled;
+		OnAutoCheck(this, EventArgs.Empty);
 	}
 
 	private void Form27_Load(object sender, EventArgs e)
@@ -114,7 +115,7 @@ public sealed class TimeoutDialog : Form
 	private void OnAutoCheck(object sender, EventArgs e)
 	{
 		numericUpDown1.Enabled = radioButtonSpare4.Checked;
-		comboBox1.Enabled = radioButtonSpare4.Checked;
+		comboBox1.Enabled = radioButtonSpare4.Checked && AppConfig.CompanyName.Contains(ResourceStrings.bpn(-838984495));
 	}
 
 	private void OnUnitChange(object sender, EventArgs e)
