@@ -107,8 +107,10 @@ public sealed class TipsDialog : Form
     void DrawingImage(int index)
     {
         // A missing key gives an empty picture. A resource that is not a Bitmap makes the cast
-        // throw.
+        // throw. Each lookup gives a new bitmap, so the one shown before is disposed.
+        Image previous = picBox.Image;
         picBox.Image = (Bitmap)ResourceStrings2.GetResourceManager().GetObject(tipImageKeys[index]);
+        previous?.Dispose();
 
         lblModeName.Text = tipTexts[index];
     }
