@@ -44,9 +44,13 @@ public sealed class DataForm : Form
 			}, StringSplitOptions.RemoveEmptyEntries);
 			for (int j = 0; j < 15 && j < array2.Length; j++)
 			{
-				// Only text between the first and second '=' is read, and a line without '='
-				// throws IndexOutOfRangeException. "a=1.5\r\nb=x" gives 1.5, then fourteen zeros.
-				float.TryParse(AppConfig.NormalizeDecimal(array2[j].Split('=')[1]), out array[j]);
+				// Only text between the first and second '=' is read, and a line without '=' leaves
+				// its value 0. "a=1.5\r\nb=x" gives 1.5, then fourteen zeros.
+				string[] parts = array2[j].Split('=');
+				if (parts.Length > 1)
+				{
+					float.TryParse(AppConfig.NormalizeDecimal(parts[1]), out array[j]);
+				}
 			}
 		}
 		spectrumViewer.SetValues(array);

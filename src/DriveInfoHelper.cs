@@ -40,8 +40,8 @@ using System.Linq;
 
         /// <summary>
         /// Checks all system drives, not just the loaded ones. Names are normalized the same way as
-        /// in GetDriveNames. Returns false when no drive matches the name or its format is not one
-        /// of the three.
+        /// in GetDriveNames. Returns false when no drive matches the name, the drive is not ready
+        /// (e.g. an empty card reader) or its format is not one of the three.
         /// </summary>
         public bool IsFormatted(string driveName)
         {
@@ -53,7 +53,7 @@ using System.Linq;
                 {
                     DriveInfo val = allDrives[i];
                     text = val.Name.Replace(ResourceStrings.Get(-838978799), string.Empty);
-                    if (text == driveName)
+                    if (text == driveName && val.IsReady)
                     {
                         text = val.DriveFormat.ToLower();
                         if (text.Contains(ResourceStrings.Get(-838978580)) || text.Contains(ResourceStrings.Get(-838978599)) || text.Contains(ResourceStrings.Get(-838978601)))

@@ -312,7 +312,7 @@ internal sealed class InstallManager
 						try
 						{
 							line = streamReader.ReadLine();
-							while (!streamReader.EndOfStream)
+							while (line != null)
 							{
 								line = line.Trim();
 								if (section == 0)
