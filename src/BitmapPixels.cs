@@ -83,7 +83,13 @@ internal sealed class BitmapPixels
             int pixelFormatSize = this.GetBitsPerPixel()/8;
             this.Pixels(new byte[checked(size*pixelFormatSize)]);
             this.scan0 = this.bitmapData.Scan0;
-            Marshal.Copy(this.scan0, this.Pixels(), 0, this.Pixels().Length);
+            // Rows are copied one by one: in the bitmap each starts a Stride (a multiple of four
+            // bytes) after the one before, in the array right after it.
+            int rowLength = checked(this.GetWidth()*pixelFormatSize);
+            for (int y = 0; y < this.GetHeight(); y++)
+            {
+                Marshal.Copy(this.scan0 + y*this.bitmapData.Stride, this.Pixels(), checked(y*rowLength), rowLength);
+            }
         }
         catch
         {
@@ -92,14 +98,18 @@ internal sealed class BitmapPixels
     }
 
     /// <summary>
-    /// Writes the array back over the locked memory before releasing it. It reuses scan0 and
-    /// bitmapData, so it must follow Lock on the same instance.
+    /// Writes the array back over the locked memory, row by row, before releasing it. It reuses
+    /// scan0 and bitmapData, so it must follow Lock on the same instance.
     /// </summary>
     public void Unlock()
     {
         try
         {
-            Marshal.Copy(this.Pixels(), 0, this.scan0, this.Pixels().Length);
+            int rowLength = checked(this.GetWidth()*(this.GetBitsPerPixel()/8));
+            for (int y = 0; y < this.GetHeight(); y++)
+            {
+                Marshal.Copy(this.Pixels(), checked(y*rowLength), this.scan0 + y*this.bitmapData.Stride, rowLength);
+            }
             this.bitmap.UnlockBits(this.bitmapData);
         }
         catch

@@ -122,7 +122,7 @@ public sealed partial class ShadowedLabel : Label
 			}
 
 			SizeF sizeF = graphics.MeasureString(this.Text, this.Font);
-			SolidBrush solidBrush = new SolidBrush(Color.FromArgb(alpha, this.ForeColor));
+			using SolidBrush solidBrush = new SolidBrush(Color.FromArgb(alpha, this.ForeColor));
 			// This centres on the full client height, so Top and Bottom padding are not used.
 			if (this.TextAlign == ContentAlignment.MiddleLeft)
 			{
@@ -156,19 +156,19 @@ public sealed partial class ShadowedLabel : Label
 							{
 								if (this.TextAlign == ContentAlignment.BottomLeft)
 								{
-									graphics.DrawString(this.Text, this.textFont, solidBrush, (float)padding.Left, (float)padding.Top);
+									graphics.DrawString(this.Text, this.textFont, solidBrush, (float)padding.Left, unchecked((float)this.ClientRectangle.Height - (float)padding.Bottom) - sizeF.Height);
 								}
 								else
 								{
 									if (this.TextAlign == ContentAlignment.BottomCenter)
 									{
-										graphics.DrawString(this.Text, this.textFont, solidBrush, (float)padding.Left + unchecked((float)(this.ClientRectangle.Width - padding.Left - padding.Right) - sizeF.Width) / 2f - (float)padding.Right, unchecked((float)this.ClientRectangle.Height - (float)padding.Bottom) - sizeF.Height / 2f);
+										graphics.DrawString(this.Text, this.textFont, solidBrush, (float)padding.Left + unchecked((float)(this.ClientRectangle.Width - padding.Left - padding.Right) - sizeF.Width) / 2f - (float)padding.Right, unchecked((float)this.ClientRectangle.Height - (float)padding.Bottom) - sizeF.Height);
 									}
 									else
 									{
 										if (this.TextAlign == ContentAlignment.BottomRight)
 										{
-											graphics.DrawString(this.Text, this.textFont, solidBrush, unchecked((float)this.ClientRectangle.Width - (float)padding.Right - sizeF.Width), unchecked((float)this.ClientRectangle.Height - (float)padding.Bottom) - sizeF.Height / 2f);
+											graphics.DrawString(this.Text, this.textFont, solidBrush, unchecked((float)this.ClientRectangle.Width - (float)padding.Right - sizeF.Width), unchecked((float)this.ClientRectangle.Height - (float)padding.Bottom) - sizeF.Height);
 										}
 										else
 										{
