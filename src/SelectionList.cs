@@ -21,11 +21,15 @@ public sealed class SelectionList : UserControl
 	private Color _ItemForeColorHover = Color.White;
 	private Color _ItemForeColorSelected = Color.White;
 	private Font _ItemFont = new Font(Spectrometer_frontend.Properties.Settings.GetInstance().SpecFontName, 8.25f);
+	// The font made above, the only one the list disposes of; a font from SetItemFont stays its
+	// caller's.
+	private Font _OwnItemFont;
 	private Cursor _ItemCursor = Cursors.Hand;
 	private int _Selected = -1;
 
 	public SelectionList()
 	{
+		_OwnItemFont = _ItemFont;
 		InitializeComponent();
 	}
 
@@ -35,7 +39,10 @@ public sealed class SelectionList : UserControl
 
 	private float MeasureStringHeight(string s)
 	{
-		return CreateGraphics().MeasureString(s, _ItemFont).Height;
+		using (Graphics graphics = CreateGraphics())
+		{
+			return graphics.MeasureString(s, _ItemFont).Height;
+		}
 	}
 
 	/// <summary>
@@ -81,7 +88,9 @@ public sealed class SelectionList : UserControl
 		ListItems[i].BackColor = _ItemColorNormal;
 		ListItems[i].ForeColor = _ItemForeColorNormal;
 		ListItems[i].Cursor = _ItemCursor;
-		ListItems[i].Padding = new Padding(3, 0, 0, 0);
+		// The item font and the centring top padding, as SetItemFont gives the rows it finds.
+		ListItems[i].Font = _ItemFont;
+		ListItems[i].Padding = new Padding(3, Math.Max(0, (int)Math.Floor((_ItemHeight - MeasureStringHeight(Item)) / 2.0f)), 0, 0);
 		ListItems[i].MouseEnter += LabelMouseEnter;
 		ListItems[i].MouseLeave += LabelMouseLeave;
 		ListItems[i].MouseClick += LabelMouseClick;
@@ -364,7 +373,7 @@ public sealed class SelectionList : UserControl
 
 	protected override void Dispose(bool disposing)
 	{
-		_ItemFont.Dispose();
+		if (disposing) _OwnItemFont.Dispose();
 		if (disposing && components != null)
 		{
 			components.Dispose();

@@ -164,6 +164,23 @@ public class DeviceJobTests
 	}
 
 	[Fact]
+	public void PortListRowsAddedAfterTheItemFontShowItAndLeaveItToItsOwner()
+	{
+		using (Font font = new Font("Courier New", 9.75f))
+		{
+			SelectionList list = new SelectionList();
+			list.SetItemFont(font);
+			list.SetItemHeight(28);
+			list.AddItem("[0001] /dev/ttyUSB9");
+			Label row = Field<List<Label>>(list, "ListItems")[0];
+			Assert.Same(font, row.Font);
+			Assert.NotEqual(0, row.Padding.Top);
+			list.Dispose();
+			Assert.True(font.GetHeight() > 0);
+		}
+	}
+
+	[Fact]
 	public void J1ConnectOffersTwoStandInsAndShowsTheChosenOnesInformationAndCalibrationAge()
 	{
 		string calibrated = DateTime.Now.AddDays(-400).ToString("yyyy-MM-dd");
