@@ -10,8 +10,8 @@ public sealed class ToggleSwitch : UserControl
     private IContainer components;
     private Font m_font = new Font(ResourceStrings.Get(-838976947), 8.25F, FontStyle.Regular);
     private Color m_foreColor = Color.Black;
-    private Color m_borderLight = Color.DarkGray;
-    private Color m_borderDark = Color.Black;
+    private Color m_borderLight = Color.FromArgb(255, 255, 255);
+    private Color m_borderDark = Color.FromArgb(160, 160, 160);
     private Color m_backColor = SystemColors.Control;
     private Color m_backColorUnpressed = SystemColors.Control;
     private Color m_backcolorPressed = Color.FromArgb(241, 245, 162);
@@ -23,6 +23,7 @@ public sealed class ToggleSwitch : UserControl
     /// </summary>
     public ToggleSwitch()
     {
+        InitializeComponent();
     }
 
     /// <summary>
@@ -33,15 +34,15 @@ public sealed class ToggleSwitch : UserControl
     {
         // The whole client area is cleared to BackColor first, so that color shows in the padding
         // and in the corners outside the rounded body.
-        Graphics gr = CreateGraphics();
+        Graphics gr = e.Graphics;
         gr.Clear(m_backColor);
 
         // Pens for border
-        Pen borderPenDark = new Pen(Color.FromArgb(160, 160, 160));
-        Pen borderPenLight = new Pen(Color.FromArgb(255, 255, 255));
+        using Pen borderPenDark = new Pen(m_borderDark);
+        using Pen borderPenLight = new Pen(m_borderLight);
 
         // Brush for content area
-        Brush bodyBrush = new SolidBrush(m_check ? m_backcolorPressed : m_backColorUnpressed);
+        using Brush bodyBrush = new SolidBrush(m_check ? m_backcolorPressed : m_backColorUnpressed);
 
         // Make sure there's an area to paint
         if (ClientRectangle.Width == 0 || ClientRectangle.Height == 0)
@@ -67,7 +68,8 @@ public sealed class ToggleSwitch : UserControl
         // The text starts one radius in from the left padding and is centred vertically. The first
         // term is integer division, so with height 59 and no padding a 13 px high text lands at 29
         // - 6.5 = 22.5.
-        gr.DrawString(m_text, m_font, new SolidBrush(Color.Black), m_borderRadius + Padding.Left, (ClientRectangle.Height - Padding.Bottom - Padding.Top) / 2 - size.Height / 2 + Padding.Top);
+        using Brush textBrush = new SolidBrush(m_foreColor);
+        gr.DrawString(m_text, m_font, textBrush, m_borderRadius + Padding.Left, (ClientRectangle.Height - Padding.Bottom - Padding.Top) / 2 - size.Height / 2 + Padding.Top);
 
         // Smoothen
         gr.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.AntiAlias;

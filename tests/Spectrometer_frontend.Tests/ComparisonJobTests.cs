@@ -24,6 +24,22 @@ public class ComparisonJobTests : IDisposable
 		}
 	}
 
+	[Fact]
+	public void SpectraListSwitchDrawsItsTextAndBorderInTheColoursSet()
+	{
+		using (ToggleSwitch toggle = new ToggleSwitch { Size = new Size(134, 22), Text = "spectrum", ForeColor = Color.Red })
+		using (Bitmap image = new Bitmap(134, 22))
+		{
+			toggle.BorderColor(Color.Blue);
+			toggle.ShadowColor(Color.Lime);
+			toggle.DrawToBitmap(image, new Rectangle(0, 0, 134, 22));
+			Func<Func<Color, bool>, bool> drawn = test => Enumerable.Range(0, 134 * 22).Any(i => test(image.GetPixel(i % 134, i / 134)));
+			Assert.True(drawn(pixel => pixel.R > pixel.G + 100 && pixel.R > pixel.B + 100));
+			Assert.True(drawn(pixel => pixel.B > pixel.R + 50 && pixel.B > pixel.G + 50));
+			Assert.True(drawn(pixel => pixel.G > pixel.R + 50 && pixel.G > pixel.B + 50));
+		}
+	}
+
 	/// <summary>Runs a measurement with this many averages (the J8 input).</summary>
 	private static void Measure(RunningProgram program, int averages)
 	{
