@@ -174,7 +174,7 @@ public sealed class ContentForm : Form
 		// Back takes the most recent history entry off the list, so repeated clicks step back
 		// through the visited pages in reverse order.
 		string page = this.history.Last<string>();
-		this.history.Remove(page);
+		this.history.RemoveAt(checked(this.history.Count - 1));
 		this.currentPage = this.pages.IndexOf(page);
 		this.ShowPage((string)ResourceStrings2.GetResourceManager().GetObject(page));
 		// Back is disabled on arrival at the first page. Next is reset to its normal label because
@@ -241,12 +241,14 @@ public sealed class ContentForm : Form
 		string previousName = string.Empty;
 		bool focusSet = false;
 		this.renderer.Reset();
-		// This removes the buttons and links added for the previous page, including those the
-		// renderer created through AddControl.
+		// This removes and disposes of the buttons and links added for the previous page, including
+		// those the renderer created through AddControl.
 		while (this.addedControls.Count > 0)
 		{
-			base.Controls.Remove(this.addedControls.Last<Control>());
-			this.addedControls.Remove(this.addedControls.Last<Control>());
+			Control control = this.addedControls.Last<Control>();
+			base.Controls.Remove(control);
+			this.addedControls.Remove(control);
+			control.Dispose();
 		}
 		this.addedControls.Clear();
 		this.renderer.AddClasses(this.classes);
@@ -479,7 +481,6 @@ public sealed class ContentForm : Form
 			}
 			this.BackgroundImage = (Image)this.renderer.GetBitmap();
 			base.Refresh();
-			System.Windows.Forms.Clipboard.SetImage((Image)this.renderer.GetBitmap());
 		}
 		finally
 		{

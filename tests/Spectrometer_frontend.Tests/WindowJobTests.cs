@@ -212,11 +212,14 @@ public class WindowJobTests
 			// The calibration tour: its seventh page points at the calibration button, and the
 			// calibration reports to the tour.
 			Func<MainForm, ContentForm> tour = form => Field<ContentForm>(form, "consoleForm");
+			program.On(form => { Clipboard.SetText("kept"); return 0; });
 			Click(program, "dataRefreshItem");
 			for (int page = 0; page < 6; page++)
 			{
 				program.On(form => { Field<Button>(tour(form), "nextButton").PerformClick(); return 0; });
 			}
+			// The pages shown leave the user's clipboard as it was.
+			Assert.Equal("kept", program.On(form => Clipboard.GetText()));
 			Assert.True(program.On(form => Field<AnimatedPanel>(form, "dataSource").Visible && Field<AnimatedPanel>(form, "dataSource").Bounds.Contains(Field<Button>(form, "ApplyButton").Bounds)));
 			Click(program, "ApplyButton");
 			Assert.Equal(7, program.On(form => Field<int>(tour(form), "currentPage")));
