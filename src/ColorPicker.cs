@@ -51,7 +51,7 @@ internal sealed class ColorPicker : IDisposable  {
                 // column 90 gives hue 180 and row 50 gives 127.5.
                 RgbColor c = HsbToRgb(i / max * 360, 1, 255f * (100 - j) / 100);
                 //С помощью объекта Pen используется метод DrawRectangle для формирования объекта в графическом буфере
-                Pen myPen = new Pen(Color.FromArgb((int)c.Red, (int)c.Green, (int)c.Blue));
+                using Pen myPen = new Pen(Color.FromArgb((int)c.Red, (int)c.Green, (int)c.Blue));
                 g.DrawRectangle(myPen, i, j, 1, 1);
             }
         }

@@ -590,15 +590,15 @@ internal sealed class MarkupRenderer : IDisposable
                                 {
                                     stl.PaddingTop = op5;
                                     stl.PaddingRight = op2;
-                                    stl.PaddingBottom = op2;
-                                    stl.PaddingLeft = op1;
+                                    stl.PaddingBottom = op1;
+                                    stl.PaddingLeft = op2;
                                 }
                                 else if (strCSS == "border")
                                 {
                                     stl.MarginTop = op5;
                                     stl.MarginRight = op2;
-                                    stl.MarginBottom = op2;
-                                    stl.MarginLeft = op1;
+                                    stl.MarginBottom = op1;
+                                    stl.MarginLeft = op2;
                                 }
                             }
                             else if (strStyles.Length == 4)
@@ -853,7 +853,7 @@ internal sealed class MarkupRenderer : IDisposable
             icon = (Bitmap)ResourceStrings2.GetResourceManager().GetObject(stl.ImageKey);
             if (icon != null)
             {
-                iwidth -= icon.Width - iconGap;
+                iwidth -= icon.Width + iconGap;
                 sizeF_Result = _dialogGraphic.MeasureString(_text, stl.TextFont, iwidth,
                     StringFormat.GenericTypographic);
                 int iheightText = stl.PaddingTop + (int)sizeF_Result.Height + stl.PaddingBottom;

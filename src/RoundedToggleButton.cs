@@ -90,13 +90,11 @@ public sealed class RoundedToggleButton : RadioButton
 	/// </summary>
 	protected override void OnPaint(PaintEventArgs e)
 	{
-		GraphicsPath graphicsPath;
 		Rectangle clientRectangle;
-		SolidBrush solidBrush;
 		Graphics graphic = e.Graphics;
-		Pen pen = new Pen(base.FlatAppearance.BorderColor, (float)base.FlatAppearance.BorderSize);
-		Pen pen1 = new Pen(Control.DefaultBackColor, 5f);
-		solidBrush = new SolidBrush(FillColor);
+		using Pen pen = new Pen(base.FlatAppearance.BorderColor, (float)base.FlatAppearance.BorderSize);
+		using Pen pen1 = new Pen(Control.DefaultBackColor, 5f);
+		using SolidBrush solidBrush = new SolidBrush(FillColor);
 		int num = 1;
 		int num1 = 1;
 		clientRectangle = base.ClientRectangle;
@@ -104,8 +102,7 @@ public sealed class RoundedToggleButton : RadioButton
 		clientRectangle = base.ClientRectangle;
 		// The rectangle is inset 1 px. A 100x30 client gives (1,1,98,28).
 		Rectangle rectangle = new Rectangle(num, num1, width, checked(clientRectangle.Height - 2));
-		graphicsPath = new GraphicsPath();
-		Region region = new Region(graphicsPath);
+		using GraphicsPath graphicsPath = new GraphicsPath();
 		clientRectangle = base.ClientRectangle;
 		// Nothing is drawn for an empty client area.
 		if (clientRectangle.Width == 0 || clientRectangle.Height == 0)
@@ -114,7 +111,7 @@ public sealed class RoundedToggleButton : RadioButton
 		}
 		if (!Enabled)
 		{
-			solidBrush = new SolidBrush(GetDisabledColor());
+			solidBrush.Color = GetDisabledColor();
 		}
 		graphic.SmoothingMode = SmoothingMode.AntiAlias;
 		// With width 98 and radius 4, the top edge runs from x=4 to x=93 at y=2. The top-right arc
@@ -133,6 +130,8 @@ public sealed class RoundedToggleButton : RadioButton
 		checked {
 			graphicsPath.AddArc(2, 2, GetCornerRadius() * 2, GetCornerRadius() * 2, 180f, 90f);
 		}
+		// The region is made from the finished outline.
+		using Region region = new Region(graphicsPath);
 		graphic.FillRegion(solidBrush, region);
 		base.OnPaint(e);
 		graphic.DrawRectangle(pen1, rectangle);

@@ -339,11 +339,10 @@ public sealed partial class SpectrumChart : UserControl
                                 // cursor at 501, gives 0.4.
                                 interpolated = seriesList[i].Values[h - 1] + (seriesList[i].Values[h] - seriesList[i].Values[h - 1]) * ((wavelength - prevWavelength) / (nextWavelength - prevWavelength));
                                 double distance = Math.Abs(interpolated - value);
-                                // The tolerance is relative: with interpolated 0.5 the gap must be
-                                // under 0.04. A negative interpolated value makes the ratio
-                                // negative, so the test passes. At exactly zero the ratio is
-                                // Infinity or NaN and always fails.
-                                if (distance < bestDistance && distance / interpolated < 0.08D)
+                                // The tolerance is relative to the size of the value: with
+                                // interpolated 0.5 or -0.5 the gap must be under 0.04. At exactly
+                                // zero the ratio is Infinity or NaN and always fails.
+                                if (distance < bestDistance && distance / Math.Abs(interpolated) < 0.08D)
                                 {
                                     bestDistance = distance;
                                     hoveredSeries = i;
