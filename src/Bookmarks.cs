@@ -242,13 +242,14 @@ public sealed class ContentForm : Form
 		bool focusSet = false;
 		this.renderer.Reset();
 		// This removes and disposes of the buttons and links added for the previous page, including
-		// those the renderer created through AddControl.
+		// those the renderer created through AddControl. They are disposed of once the current
+		// message is done, as a click on one of them may have led here.
 		while (this.addedControls.Count > 0)
 		{
 			Control control = this.addedControls.Last<Control>();
 			base.Controls.Remove(control);
 			this.addedControls.Remove(control);
-			control.Dispose();
+			base.BeginInvoke(new Action(control.Dispose));
 		}
 		this.addedControls.Clear();
 		this.renderer.AddClasses(this.classes);
