@@ -12,10 +12,6 @@ public sealed class RequestServer : IDisposable
     private RequestHandler fallbackHandler; // Callback for every request whose address has no handler
     public bool IsListening; // Server initialized
     private ManualResetEvent acceptDone = new ManualResetEvent(false); // Event for client accept
-    private ManualResetEvent receiveDone = new ManualResetEvent(false); // Event for client receive
-    private ManualResetEvent sendDone = new ManualResetEvent(false); // Event for send
-    private bool receiveFailed;
-    private DateTime receiveStart;
     private bool stopping;
     private Socket listener;
     private Thread listenThread;
@@ -112,7 +108,7 @@ public sealed class RequestServer : IDisposable
 
     private void OnAccept(IAsyncResult result)
     {
-	Socket client;
+	Socket client = null;
 	string[] parts;
 	string text = string.Empty;
 	acceptDone.Set();
@@ -161,16 +157,23 @@ public sealed class RequestServer : IDisposable
 	}
 	catch (Exception) {
 	}
+	if (client != null) {
+	    client.Close();
+	}
     }
 
     /// <summary>
-    /// One receive: the client socket (adc), its buffer (ada) and the count received so far (adb).
+    /// One receive: the client socket (adc), its buffer (ada), the count received so far (adb),
+    /// and its own end event, failure flag and start time, apart from other clients' receives.
     /// </summary>
     private sealed class ReceiveState
     {
 	public byte[] ada = new byte[10240];
 	public int adb;
 	public Socket adc;
+	public ManualResetEvent receiveDone = new ManualResetEvent(false);
+	public bool receiveFailed;
+	public DateTime receiveStart;
     }
 
     private bool Receive(Socket socket, out byte[] buffer, out int length)
@@ -181,25 +184,25 @@ public sealed class RequestServer : IDisposable
 	if (!socket.Connected) {
 	    buffer = null;
 	    length = 0;
-	    receiveFailed = true;
-	    receiveDone.Set();
+	    state.receiveFailed = true;
+	    state.receiveDone.Set();
 	    return false;
 	}
-	receiveDone.Reset();
-	receiveFailed = false;
+	state.receiveDone.Reset();
+	state.receiveFailed = false;
 	buffer = null;
-	receiveStart = DateTime.Now;
+	state.receiveStart = DateTime.Now;
 	try {
 	    socket.BeginReceive(state.ada, 0, 10240, SocketFlags.None, OnReceive, state);
 	}
 	catch {
 	    buffer = null;
 	    length = 0;
-	    receiveFailed = true;
-	    receiveDone.Set();
+	    state.receiveFailed = true;
+	    state.receiveDone.Set();
 	    return false;
 	}
-	receiveDone.WaitOne();
+	state.receiveDone.WaitOne();
 	if (state.adb > 0) {
 	    buffer = state.ada;
 	    length = state.adb;
@@ -208,7 +211,7 @@ public sealed class RequestServer : IDisposable
 	    buffer = null;
 	    length = 0;
 	}
-	if (!receiveFailed) {
+	if (!state.receiveFailed) {
 	    return buffer != null;
 	}
 	return false;
@@ -241,7 +244,7 @@ public sealed class RequestServer : IDisposable
 		else {
 		    flag = false;
 		}
-		if (!flag || !((DateTime.Now - receiveStart).TotalMilliseconds >= 30000)) {
+		if (!flag || !((DateTime.Now - state.receiveStart).TotalMilliseconds >= 30000)) {
 		    if (flag) {
 			int remaining = state.ada.Length - state.adb;
 			if (remaining > 0) {
@@ -250,7 +253,7 @@ public sealed class RequestServer : IDisposable
 			}
 		    }
 		    if (state.adb > 0) {
-			receiveDone.Set();
+			state.receiveDone.Set();
 			return;
 		    }
 		}
@@ -258,8 +261,8 @@ public sealed class RequestServer : IDisposable
 	}
 	state.ada = null;
 	state.adb = 0;
-	receiveFailed = true;
-	receiveDone.Set();
+	state.receiveFailed = true;
+	state.receiveDone.Set();
     }
 
     public void Stop() // Stop server
@@ -288,11 +291,9 @@ public sealed class RequestServer : IDisposable
     {
 	Packet packet = BuildResponsePacket(text);
 	byte[] array = Serialize(packet);
-	sendDone.Reset();
 	if (socket.Connected) {
-	    socket.BeginSend(array, 0, array.Length, SocketFlags.None, OnSend, socket);
+	    socket.BeginSend(array, 0, array.Length, SocketFlags.None, OnSend, socket).AsyncWaitHandle.WaitOne(30000);
 	}
-	sendDone.WaitOne(30000);
     }
 
     private void SendHttpResponse(Socket socket, int statusCode, string text)
@@ -325,11 +326,9 @@ public sealed class RequestServer : IDisposable
 	text2 = text2 + text + ResourceStrings.bpn(-838977047);
 	text2 += ResourceStrings.bpn(-838975877);
 	byte[] bytes = Encoding.UTF8.GetBytes(text2);
-	sendDone.Reset();
 	if (socket.Connected) {
-	    socket.BeginSend(bytes, 0, bytes.Length, SocketFlags.None, OnSend, socket);
+	    socket.BeginSend(bytes, 0, bytes.Length, SocketFlags.None, OnSend, socket).AsyncWaitHandle.WaitOne(30000);
 	}
-	sendDone.WaitOne(30000);
     }
 
     private void OnSend(IAsyncResult result)
@@ -341,7 +340,6 @@ public sealed class RequestServer : IDisposable
 	catch (Exception ex) {
 	    Console.WriteLine(ex.ToString());
 	}
-	sendDone.Set();
     }
 
     private byte[] Serialize(Packet packet)

@@ -77,4 +77,35 @@ public class RequestServerTests
 			Assert.Equal(ResourceStrings.bpn(-838977471), Request("nobody", "x"));
 		}
 	}
+
+	[Fact]
+	public void TwoClientsAreServedSideBySideAndAnEndedConnectionIsClosed()
+	{
+		using (RequestServer server = new RequestServer())
+		using (TcpClient first = new TcpClient("127.0.0.1", 31980))
+		{
+			server.Handlers.Add("echo", (string data, out string status) => { status = "got " + data; return true; });
+			Assert.Equal("got 1", Request(first.GetStream(), "echo", "1"));
+			using (TcpClient second = new TcpClient("127.0.0.1", 31980))
+			{
+				// Each request comes while the other client's connection waits for its next one.
+				System.Threading.Thread.Sleep(200);
+				Assert.Equal("got 2", Request(second.GetStream(), "echo", "2"));
+				System.Threading.Thread.Sleep(200);
+				Assert.Equal("got 3", Request(first.GetStream(), "echo", "3"));
+			}
+			// A client that ends its side sees the server close the connection.
+			first.Client.Shutdown(SocketShutdown.Send);
+			first.GetStream().ReadTimeout = 5000;
+			int read = -1;
+			try
+			{
+				read = first.GetStream().Read(new byte[1], 0, 1);
+			}
+			catch (System.IO.IOException)
+			{
+			}
+			Assert.True(read == 0, "the server kept the ended connection open");
+		}
+	}
 }
