@@ -202,7 +202,9 @@ public sealed class RequestServer : IDisposable
 	    state.receiveDone.Set();
 	    return false;
 	}
-	state.receiveDone.WaitOne();
+	if (!state.receiveDone.WaitOne(30000)) {
+	    state.receiveFailed = true;
+	}
 	if (state.adb > 0) {
 	    buffer = state.ada;
 	    length = state.adb;
@@ -248,8 +250,13 @@ public sealed class RequestServer : IDisposable
 		    if (flag) {
 			int remaining = state.ada.Length - state.adb;
 			if (remaining > 0) {
-			    socket.BeginReceive(state.ada, state.adb, remaining, SocketFlags.None, OnReceive, state);
-			    return;
+			    try {
+				socket.BeginReceive(state.ada, state.adb, remaining, SocketFlags.None, OnReceive, state);
+				return;
+			    }
+			    catch {
+				state.adb = 0; // the receive fails below
+			    }
 			}
 		    }
 		    if (state.adb > 0) {
