@@ -127,7 +127,7 @@ public sealed class RequestServer : IDisposable
 		    if (text.Contains(ResourceStrings.bpn(-838975580))) {
 			parts = text.Split(' ');
 			string[] path = parts[1].Split(new char[1] { '/' }, StringSplitOptions.RemoveEmptyEntries);
-			if (path[0] == ResourceStrings.bpn(-838975600)) {
+			if (path.Length > 1 && path[0] == ResourceStrings.bpn(-838975600)) {
 			    command.Address = path[1];
 			    command.Data = string.Empty;
 			    if (parts[0] == ResourceStrings.bpn(-838975602)) {
