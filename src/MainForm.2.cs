@@ -180,9 +180,10 @@ public sealed partial class MainForm : Form
             else if (upper == ResourceStrings.Get(-838964815)) { bool isChecked = ConfirmCheckBox.Checked; response = isChecked.ToString(); }
             else if (upper == ResourceStrings.Get(-838964827))
             {
-                // The button is clicked only when the requested view differs from the current one.
-                if ((argument.Trim().ToUpper().Contains(ResourceStrings.Get(-838964849))) && (AppConfig.CurrentView != AppConfig.ViewMode.Extended)) ControlExtensions.InvokeOnUi(this, new Action<MainForm>((frmMain) => { frmMain.listModeItem.PerformClick(); }));
-                else if ((argument.Trim().ToUpper().Contains(ResourceStrings.Get(-838964860))) && (AppConfig.CurrentView != AppConfig.ViewMode.Standard)) ControlExtensions.InvokeOnUi(this, new Action<MainForm>((frmMain) => { frmMain.chartViewItem.PerformClick(); }));
+                // The button is clicked only when the requested view differs from the current one;
+                // asking for the view already shown succeeds without a click.
+                if (argument.Trim().ToUpper().Contains(ResourceStrings.Get(-838964849))) { if (AppConfig.CurrentView != AppConfig.ViewMode.Extended) ControlExtensions.InvokeOnUi(this, new Action<MainForm>((frmMain) => { frmMain.listModeItem.PerformClick(); })); }
+                else if (argument.Trim().ToUpper().Contains(ResourceStrings.Get(-838964860))) { if (AppConfig.CurrentView != AppConfig.ViewMode.Standard) ControlExtensions.InvokeOnUi(this, new Action<MainForm>((frmMain) => { frmMain.chartViewItem.PerformClick(); })); }
                 else
                 {
                     response = ResourceStrings.Get(-838963497);

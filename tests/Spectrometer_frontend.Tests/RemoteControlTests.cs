@@ -69,6 +69,24 @@ public class RemoteControlTests : IDisposable
 	}
 
 	[Fact]
+	public void ViewSetRemotelyIsShownAndAskingForTheViewShownSucceeds()
+	{
+		Connect();
+		try
+		{
+			Assert.Equal(ResourceStrings.Get(-838979067), Send(-838964827, ResourceStrings.Get(-838964860)));
+			Assert.Equal(ResourceStrings.Get(-838965157), Send(-838965135));
+			Assert.Equal(ResourceStrings.Get(-838979067), Send(-838964827, ResourceStrings.Get(-838964860)));
+			Assert.Equal(ResourceStrings.Get(-838965157), Send(-838965135));
+			Assert.Equal(ResourceStrings.Get(-838963497), Send(-838964827, "x"));
+		}
+		finally
+		{
+			Send(-838964827, ResourceStrings.Get(-838964849));
+		}
+	}
+
+	[Fact]
 	public void RunsStartedRemotelyAreWaitedForAndTheirSpectrumRead()
 	{
 		Connect();
