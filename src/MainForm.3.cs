@@ -29,6 +29,7 @@ public sealed partial class MainForm : Form
         if (AppConfig.Preferences.ports.Count() == 0)
         {
             MessageBox.Show(this, ResourceStrings.GetString(-838964727), ResourceStrings.GetString(-838964490), MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+            ShowOverlay(false, string.Empty);
             this.Cursor = Cursors.Default;
             this.Enabled = true;
             // With a non-empty Caption the application closes when no port is available.
@@ -62,11 +63,12 @@ public sealed partial class MainForm : Form
                 }
             }
 
-            // Index -1 means the selection dialog was cancelled. The form is re-enabled, but the
-            // port is not closed and the labels are not reset. With a single entry no dialog is
-            // shown and index 0 is used.
+            // Index -1 means the selection dialog was cancelled. The overlay is hidden and the
+            // form is re-enabled, but the port is not closed and the labels are not reset. With a
+            // single entry no dialog is shown and index 0 is used.
             if (index < 0)
             {
+                ShowOverlay(false, string.Empty);
                 this.Cursor = Cursors.Default;
                 this.Enabled = true;
                 return;
@@ -251,9 +253,10 @@ public sealed partial class MainForm : Form
             return false;
         }
 
-        // The result of LoadDeviceInfo is ignored, so the controls below are enabled even if it
-        // stopped early.
-        LoadDeviceInfo();
+        // A device information query that fails makes the caller close the port again, like the
+        // commands above.
+        if (!LoadDeviceInfo())
+            return false;
         ShowOverlay(false, string.Empty);
         RefreshUnitItems();
 

@@ -172,6 +172,9 @@ public class DeviceJobTests
 		{
 			using (RunningProgram program = Started())
 			{
+				// Cancelling the choice leaves the window as it was, uncovered.
+				Click(program, "openButton");
+				Assert.True(program.On(form => Field<ToolStripItem>(form, "openButton").Visible && !Field<Panel>(form, "overlayPanel").Visible));
 				List<string> offered = new List<string>();
 				bool aged = false;
 				program.Answer = dialog =>
