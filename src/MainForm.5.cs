@@ -455,6 +455,7 @@ public sealed partial class MainForm : Form
 						{
 							cellValues[rowIndexes["errorRow"], 0] = "errorRow";
 							cellValues[rowIndexes["errorRow"], 1] = "ERROR";
+							status = "ERROR";
 						}
 					}
 					else if (received.ToLower().Contains("lamp"))

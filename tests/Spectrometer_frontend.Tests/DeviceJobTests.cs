@@ -344,6 +344,25 @@ public class DeviceJobTests
 	}
 
 	[Fact]
+	public void J5AnErrorTheUnitReportsInAConfirmedSeriesStaysWithItsSpectrum()
+	{
+		using (RunningProgram program = Connected())
+		{
+			Click(program, "runButton");
+			// The unit's reply, as triggered mode receives it, reports an error.
+			program.On(form =>
+			{
+				Field<CheckBox>(form, "ConfirmCheckBox").Checked = true;
+				typeof(MainForm).GetField("currentFile", Members).SetValue(form, "ERROR\r\n");
+				typeof(MainForm).GetField("isSorted", Members).SetValue(form, true);
+				Field<Button>(form, "runButton").PerformClick();
+				return Field<CheckBox>(form, "ConfirmCheckBox").Checked = false;
+			});
+			Assert.Equal("ERROR", Cell(program, "errorRow"));
+		}
+	}
+
+	[Fact]
 	public void J6SeriesBrowserShowsReplaysAddsAndReducesTheScans()
 	{
 		using (RunningProgram program = Connected())
