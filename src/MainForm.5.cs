@@ -235,7 +235,7 @@ public sealed partial class MainForm : Form
 				{
 					if (!isSorted)
 					{
-						command = "nm " + SpeedTrackBar.Value.ToString("0.000");
+						command = "nm " + SpeedTrackBar.Value.ToString("0.000").Replace(',', '.');
 						if (AppConfig.DebugMode)
 						{
 							SidePanel.AppendOutput(command, false);
@@ -257,7 +257,7 @@ public sealed partial class MainForm : Form
 							// In the nm/min unit the speed is multiplied by 1000 and sent with
 							// three decimals, e.g. 5 becomes "nm 5000.000". Otherwise the integer
 							// is sent, e.g. "nm 5".
-							command = "nm " + (SpeedTrackBar.Value * 1000).ToString("0.000");
+							command = "nm " + (SpeedTrackBar.Value * 1000).ToString("0.000").Replace(',', '.');
 						}
 						else
 						{

@@ -4,6 +4,7 @@ using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Drawing;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -465,6 +466,46 @@ public class DeviceJobTests
 			Assert.Equal(201, Plotted(program).Length);
 			Assert.Equal("8", Cell(program, "SCANS TO AVERAGE"));
 			Assert.EndsWith(" 50000", Cell(program, "Integration Time (usec)"));
+		}
+	}
+
+	[Fact]
+	public void J8ExposureInThousandthsOrNmPerMinuteReachesTheStandInUnderACommaCulture()
+	{
+		using (RunningProgram program = Connected())
+		{
+			// The window's thread runs the calls in the culture of the caller (BeginInvoke passes it).
+			CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+			string model = AppConfig.CompanyName;
+			try
+			{
+				Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+				program.On(form =>
+				{
+					Field<CheckBox>(form, "LimitCheckBox").Checked = true;
+					Field<ComboBox>(form, "ModeComboBox").SelectedIndex = 0;
+					Field<TrackBar>(form, "SpeedTrackBar").Value = 5000;
+					Raise(Field<TrackBar>(form, "SpeedTrackBar"), "OnScroll");
+					return 0;
+				});
+				Click(program, "runButton");
+				Assert.EndsWith(" 5000", Cell(program, "Integration Time (usec)"));
+				AppConfig.CompanyName = model + "nm/min";
+				program.On(form =>
+				{
+					Field<ComboBox>(form, "ModeComboBox").SelectedIndex = 1;
+					Field<TrackBar>(form, "SpeedTrackBar").Value = 7;
+					Raise(Field<TrackBar>(form, "SpeedTrackBar"), "OnScroll");
+					return 0;
+				});
+				Click(program, "runButton");
+				Assert.EndsWith(" 7000", Cell(program, "Integration Time (usec)"));
+			}
+			finally
+			{
+				AppConfig.CompanyName = model;
+				Thread.CurrentThread.CurrentCulture = culture;
+			}
 		}
 	}
 
