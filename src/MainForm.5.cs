@@ -184,7 +184,10 @@ public sealed partial class MainForm : Form
 						MessageBox.Show(this, "Data Reading Error.\r\nPlease, disconnect and reconnect the spectrometer.", "Device Error", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
 						isPaused = true;
 					}
-					AppConfig.Opacity = ThresholdTrackBar.Value / 10f;
+					else
+					{
+						AppConfig.Opacity = ThresholdTrackBar.Value / 10f;
+					}
 					if (AppConfig.DebugMode)
 					{
 						SidePanel.AppendOutput(result.Text, true);

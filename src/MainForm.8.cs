@@ -993,19 +993,18 @@ public sealed partial class MainForm : Form
             {
                 AppConfig.Preferences.SendCommand(ResourceStrings.Get(-838975229));
             }
-            // Waits up to 500 ms for the reply. An Elapsed of 500 or more counts as no answer.
+            // Waits up to 500 ms for the reply. An Elapsed of 500 or more counts as no answer. A
+            // failure is reported and the restore at the end still runs.
             PortConnection.ReadResult Result = AppConfig.Preferences.ReadResponse(500, 0, ResourceStrings.Get(-838979039), false);
             if (Result.ElapsedMs >= 500)
             {
                 MessageBox.Show(this, ResourceStrings.Get(-838968020) + Environment.NewLine + ResourceStrings.Get(-838974999), ResourceStrings.Get(-838979145), MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                 KeyPreview = true;
-                return;
             }
-            if (Result.Matched || Result.Text.Length == 0)
+            else if (Result.Matched || Result.Text.Length == 0)
             {
                 MessageBox.Show(this, ResourceStrings.Get(-838975042) + Environment.NewLine + ResourceStrings.Get(-838974999), ResourceStrings.Get(-838979145), MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                 KeyPreview = true;
-                return;
             }
         }
         // The retry count is sent only when it differs from the stored one. It is stored only

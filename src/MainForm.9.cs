@@ -34,13 +34,22 @@ public sealed partial class MainForm : Form
 		    AppConfig.Preferences.SendCommand(ResourceStrings.Get(-838968131));
 		result = AppConfig.Preferences.ReadResponse(400, 0, ResourceStrings.Get(-838983828), false);
 		// An elapsed time at or past the timeout means no reply came. Each failure path turns the
-		// form back on before returning.
+		// form back on before returning; when the mode command fails, a running automatic mode
+		// goes on reading.
 		if (result.ElapsedMs >= 400)
 		{
 			MessageBox.Show(this, ResourceStrings.Get(-838968020) + Environment.NewLine + ResourceStrings.Get(-838974999), ResourceStrings.Get(-838979145), MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
 			KeyPreview = true;
 			Enabled = true;
 			Cursor = Cursors.Default;
+			if (PendingAutoStart)
+			{
+				autoTimer.Start();
+				if (AppConfig.IsDesignMode)
+					AppConfig.Preferences.SetDataReceivedEnabled(true);
+				else
+					pollTimer.Enabled = true;
+			}
 			return;
 		}
 		// A matched reply or an empty reply is treated as a failure, just like a timeout.
@@ -50,6 +59,14 @@ public sealed partial class MainForm : Form
 			KeyPreview = true;
 			Enabled = true;
 			Cursor = Cursors.Default;
+			if (PendingAutoStart)
+			{
+				autoTimer.Start();
+				if (AppConfig.IsDesignMode)
+					AppConfig.Preferences.SetDataReceivedEnabled(true);
+				else
+					pollTimer.Enabled = true;
+			}
 			return;
 		}
 
@@ -343,6 +360,7 @@ public sealed partial class MainForm : Form
 				ShowOverlay(true, ResourceStrings.Get(-838975366));
 				if (!AppConfig.RunCalibration(this, selectedValue))
 				{
+					ShowOverlay(false, string.Empty);
 					aborted = true;
 					break;
 				}

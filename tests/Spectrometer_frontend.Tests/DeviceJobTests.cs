@@ -510,6 +510,67 @@ public class DeviceJobTests
 	}
 
 	[Fact]
+	public void J7J8J9AUnitThatStopsAnsweringLeavesTheWindowUsableAndItsSettingsToBeSentAgain()
+	{
+		const string silentPort = "/dev/ttyUSB8";
+		using (RunningProgram program = Connected())
+		{
+			ProcessStartInfo start = new ProcessStartInfo("socat", "PTY,link=" + silentPort + ",raw,echo=0 \"SYSTEM:cat >/dev/null\"");
+			start.UseShellExecute = false;
+			Process silent = Process.Start(start);
+			try
+			{
+				WaitFor(() => File.Exists(silentPort));
+				float step = AppConfig.Opacity;
+				Assert.True(program.On(form => AppConfig.Preferences.Connect(silentPort, 115200)));
+				// J8: the step the unit did not take is sent again with the next run.
+				program.On(form =>
+				{
+					Field<TrackBar>(form, "ThresholdTrackBar").Value = 20;
+					Raise(Field<TrackBar>(form, "ThresholdTrackBar"), "OnScroll");
+					return 0;
+				});
+				Click(program, "runButton");
+				Assert.Equal(step, AppConfig.Opacity);
+				// J9: a calibration the unit does not answer leaves the window uncovered.
+				program.Answer = dialog =>
+				{
+					if (dialog is TimeoutDialog)
+					{
+						Field<RadioButton>(dialog, "radioButtonSpare4").Checked = true;
+						Field<NumericUpDown>(dialog, "numericUpDown1").Value = 50;
+						Field<Button>(dialog, "buttonOk").PerformClick();
+					}
+					return dialog is TimeoutDialog ? DialogResult.OK : DialogResult.Cancel;
+				};
+				Click(program, "ApplyButton");
+				Assert.False(program.On(form => Field<Panel>(form, "overlayPanel").Visible));
+				// J7: triggered mode runs, then the unit stops answering a restart of the mode and
+				// a changed exposure; the mode goes on reading and the window stays usable.
+				program.On(form =>
+				{
+					AppConfig.Preferences.Connect(RunningProgram.StandInPort, 115200);
+					Field<CheckBox>(form, "AutoStartCheckBox").Checked = true;
+					return AppConfig.Preferences.Connect(silentPort, 115200);
+				});
+				program.On(form => typeof(MainForm).GetMethod("StartAcquisition", Members).Invoke(form, null));
+				Assert.True(program.On(form => Field<System.Windows.Forms.Timer>(form, "pollTimer").Enabled && Field<System.Windows.Forms.Timer>(form, "autoTimer").Enabled));
+				program.On(form =>
+				{
+					System.Windows.Forms.Timer autoTimer = Field<System.Windows.Forms.Timer>(form, "autoTimer");
+					Field<CheckBox>(form, "LimitCheckBox").Checked = true;
+					return typeof(MainForm).GetMethod("ApplyConnectionSettings", Members).Invoke(form, new object[] { autoTimer, EventArgs.Empty });
+				});
+				Assert.True(program.On(form => form.Enabled && Field<System.Windows.Forms.Timer>(form, "pollTimer").Enabled && Field<System.Windows.Forms.Timer>(form, "autoTimer").Enabled && !Field<ManualResetEvent>(form, "completionSignal").WaitOne(0)));
+			}
+			finally
+			{
+				Stop(silent, silentPort);
+			}
+		}
+	}
+
+	[Fact]
 	public void J9IdleReminderCalibratesShowsTheCurveAndRestartsItsCountdown()
 	{
 		using (RunningProgram program = Started())
