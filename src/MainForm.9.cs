@@ -398,7 +398,7 @@ public sealed partial class MainForm : Form
 								for (int j = 0; j < lines.Length; j++)
 								{
 									fields = lines[j].Split(new char[] { ' ' });
-									for (int i = 1; i < fields.Length; i++)
+									for (int i = 1; i < fields.Length && i < maxima.Length; i++)
 									{
 										float value;
 										if (!float.TryParse(AppConfig.NormalizeDecimal(fields[i]), out value))
