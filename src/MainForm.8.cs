@@ -138,7 +138,6 @@ public sealed partial class MainForm : Form
         if (TempEntry.LineColor == Color.Red)
             TempEntry.LineColor = palette[columnSpecs.Count % palette.Count()];
 
-        TempEntry.LineColor = palette[columnSpecs.Count % palette.Count()];
         // Grid columns 0 and 1 hold the row names and the reference values, so series start at
         // column 2. The third series (Count 2) gets Rank 4. RemoveSeries keeps Rank equal to list
         // position plus 2.
