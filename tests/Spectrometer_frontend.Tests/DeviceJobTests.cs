@@ -210,6 +210,31 @@ public class DeviceJobTests
 	}
 
 	[Fact]
+	public void J1AUnitThatAnswersItsIdentityButNotItsInformationIsNotTakenAsConnected()
+	{
+		// A unit that answers the probe and the two start commands, and nothing else.
+		string script = Path.Combine(Path.GetTempPath(), "spectro-" + Guid.NewGuid().ToString("N") + ".sh");
+		File.WriteAllText(script, "while IFS= read -r -d $'\\r' c; do case \"$c\" in 'type?') printf '%s\\r\\n' -838964645;; -838964032) printf '0003\\r\\n';; -838966027|-838966127) printf '%s\\r\\n' \"$c\";; esac; done\n");
+		ProcessStartInfo start = new ProcessStartInfo("socat", "PTY,link=/dev/ttyUSB8,raw,echo=0 \"EXEC:bash " + script + "\"");
+		start.UseShellExecute = false;
+		Process unit = Process.Start(start);
+		try
+		{
+			WaitFor(() => File.Exists("/dev/ttyUSB8"));
+			using (RunningProgram program = new RunningProgram())
+			{
+				Click(program, "openButton");
+				Assert.True(program.On(form => Field<ToolStripItem>(form, "openButton").Visible && !Field<Button>(form, "runButton").Enabled && !Field<Panel>(form, "overlayPanel").Visible));
+			}
+		}
+		finally
+		{
+			Stop(unit, "/dev/ttyUSB8");
+			File.Delete(script);
+		}
+	}
+
+	[Fact]
 	public void J2ConnectByCodeRefusesAShortCodeAndReconnectsFromTheRecentList()
 	{
 		using (RunningProgram program = Started())
