@@ -627,6 +627,45 @@ public class DeviceJobTests
 	}
 
 	[Fact]
+	public void J9CalibrationCurveIsShownFromAReplyWhoseLaterLinesHaveMoreColumns()
+	{
+		// A unit that ends each scan at once and reports three samples, the second with an extra
+		// column.
+		string script = Path.Combine(Path.GetTempPath(), "spectro-" + Guid.NewGuid().ToString("N") + ".sh");
+		File.WriteAllText(script, "while IFS= read -r -d $'\\r' c; do case \"$c\" in 'nm '*) printf 'OVERFLOW\\r\\n';; -838975394) printf '380 1\\r\\n381 2 9\\r\\n382 4\\r\\n-838979039\\r\\n';; esac; done\n");
+		ProcessStartInfo start = new ProcessStartInfo("socat", "PTY,link=/dev/ttyUSB8,raw,echo=0 \"EXEC:bash " + script + "\"");
+		start.UseShellExecute = false;
+		Process unit = Process.Start(start);
+		try
+		{
+			using (RunningProgram program = Connected())
+			{
+				WaitFor(() => File.Exists("/dev/ttyUSB8"));
+				Assert.True(program.On(form => AppConfig.Preferences.Connect("/dev/ttyUSB8", 115200)));
+				double[] curve = null;
+				program.Answer = dialog =>
+				{
+					if (dialog is TimeoutDialog)
+					{
+						Field<RadioButton>(dialog, "radioButtonSpare4").Checked = true;
+						Field<NumericUpDown>(dialog, "numericUpDown1").Value = 50;
+						Field<Button>(dialog, "buttonOk").PerformClick();
+					}
+					curve = dialog is CurveDialog ? Field<double[]>(dialog, "curve") : curve;
+					return dialog is TimeoutDialog || dialog is CurveDialog ? DialogResult.OK : DialogResult.Cancel;
+				};
+				Click(program, "ApplyButton");
+				Assert.Equal(new[] { 0.25, 0.5, 1.0 }, curve.Take(3));
+			}
+		}
+		finally
+		{
+			Stop(unit, "/dev/ttyUSB8");
+			File.Delete(script);
+		}
+	}
+
+	[Fact]
 	public void J10AbsoluteDisplayShowsTheValuesOnTheChosenScale()
 	{
 		using (RunningProgram program = Connected())
