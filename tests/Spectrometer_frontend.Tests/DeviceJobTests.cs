@@ -538,12 +538,14 @@ public class DeviceJobTests
 	public void J7J8J9AUnitThatStopsAnsweringLeavesTheWindowUsableAndItsSettingsToBeSentAgain()
 	{
 		const string silentPort = "/dev/ttyUSB8";
-		using (RunningProgram program = Connected())
+		ProcessStartInfo start = new ProcessStartInfo("socat", "PTY,link=" + silentPort + ",raw,echo=0 \"SYSTEM:cat >/dev/null\"");
+		start.UseShellExecute = false;
+		Process silent = Process.Start(start);
+		try
 		{
-			ProcessStartInfo start = new ProcessStartInfo("socat", "PTY,link=" + silentPort + ",raw,echo=0 \"SYSTEM:cat >/dev/null\"");
-			start.UseShellExecute = false;
-			Process silent = Process.Start(start);
-			try
+			// The unit stays until the window has closed: a link that goes away under the polling
+			// of triggered mode throws in the window's thread.
+			using (RunningProgram program = Connected())
 			{
 				WaitFor(() => File.Exists(silentPort));
 				float step = AppConfig.Opacity;
@@ -588,10 +590,10 @@ public class DeviceJobTests
 				});
 				Assert.True(program.On(form => form.Enabled && Field<System.Windows.Forms.Timer>(form, "pollTimer").Enabled && Field<System.Windows.Forms.Timer>(form, "autoTimer").Enabled && !Field<ManualResetEvent>(form, "completionSignal").WaitOne(0)));
 			}
-			finally
-			{
-				Stop(silent, silentPort);
-			}
+		}
+		finally
+		{
+			Stop(silent, silentPort);
 		}
 	}
 
