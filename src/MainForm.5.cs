@@ -184,7 +184,10 @@ public sealed partial class MainForm : Form
 						MessageBox.Show(this, "Data Reading Error.\r\nPlease, disconnect and reconnect the spectrometer.", "Device Error", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
 						isPaused = true;
 					}
-					AppConfig.Opacity = ThresholdTrackBar.Value / 10f;
+					else
+					{
+						AppConfig.Opacity = ThresholdTrackBar.Value / 10f;
+					}
 					if (AppConfig.DebugMode)
 					{
 						SidePanel.AppendOutput(result.Text, true);
@@ -235,7 +238,7 @@ public sealed partial class MainForm : Form
 				{
 					if (!isSorted)
 					{
-						command = "nm " + SpeedTrackBar.Value.ToString("0.000");
+						command = "nm " + SpeedTrackBar.Value.ToString("0.000").Replace(',', '.');
 						if (AppConfig.DebugMode)
 						{
 							SidePanel.AppendOutput(command, false);
@@ -257,7 +260,7 @@ public sealed partial class MainForm : Form
 							// In the nm/min unit the speed is multiplied by 1000 and sent with
 							// three decimals, e.g. 5 becomes "nm 5000.000". Otherwise the integer
 							// is sent, e.g. "nm 5".
-							command = "nm " + (SpeedTrackBar.Value * 1000).ToString("0.000");
+							command = "nm " + (SpeedTrackBar.Value * 1000).ToString("0.000").Replace(',', '.');
 						}
 						else
 						{
@@ -455,6 +458,7 @@ public sealed partial class MainForm : Form
 						{
 							cellValues[rowIndexes["errorRow"], 0] = "errorRow";
 							cellValues[rowIndexes["errorRow"], 1] = "ERROR";
+							status = "ERROR";
 						}
 					}
 					else if (received.ToLower().Contains("lamp"))

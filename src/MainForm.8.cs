@@ -138,7 +138,6 @@ public sealed partial class MainForm : Form
         if (TempEntry.LineColor == Color.Red)
             TempEntry.LineColor = palette[columnSpecs.Count % palette.Count()];
 
-        TempEntry.LineColor = palette[columnSpecs.Count % palette.Count()];
         // Grid columns 0 and 1 hold the row names and the reference values, so series start at
         // column 2. The third series (Count 2) gets Rank 4. RemoveSeries keeps Rank equal to list
         // position plus 2.
@@ -993,19 +992,18 @@ public sealed partial class MainForm : Form
             {
                 AppConfig.Preferences.SendCommand(ResourceStrings.Get(-838975229));
             }
-            // Waits up to 500 ms for the reply. An Elapsed of 500 or more counts as no answer.
+            // Waits up to 500 ms for the reply. An Elapsed of 500 or more counts as no answer. A
+            // failure is reported and the restore at the end still runs.
             PortConnection.ReadResult Result = AppConfig.Preferences.ReadResponse(500, 0, ResourceStrings.Get(-838979039), false);
             if (Result.ElapsedMs >= 500)
             {
                 MessageBox.Show(this, ResourceStrings.Get(-838968020) + Environment.NewLine + ResourceStrings.Get(-838974999), ResourceStrings.Get(-838979145), MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                 KeyPreview = true;
-                return;
             }
-            if (Result.Matched || Result.Text.Length == 0)
+            else if (Result.Matched || Result.Text.Length == 0)
             {
                 MessageBox.Show(this, ResourceStrings.Get(-838975042) + Environment.NewLine + ResourceStrings.Get(-838974999), ResourceStrings.Get(-838979145), MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                 KeyPreview = true;
-                return;
             }
         }
         // The retry count is sent only when it differs from the stored one. It is stored only

@@ -4,6 +4,7 @@ using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Drawing;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -189,6 +190,9 @@ public class DeviceJobTests
 		{
 			using (RunningProgram program = Started())
 			{
+				// Cancelling the choice leaves the window as it was, uncovered.
+				Click(program, "openButton");
+				Assert.True(program.On(form => Field<ToolStripItem>(form, "openButton").Visible && !Field<Panel>(form, "overlayPanel").Visible));
 				List<string> offered = new List<string>();
 				bool aged = false;
 				program.Answer = dialog =>
@@ -219,6 +223,31 @@ public class DeviceJobTests
 		finally
 		{
 			Stop(second, "/dev/ttyUSB8");
+		}
+	}
+
+	[Fact]
+	public void J1AUnitThatAnswersItsIdentityButNotItsInformationIsNotTakenAsConnected()
+	{
+		// A unit that answers the probe and the two start commands, and nothing else.
+		string script = Path.Combine(Path.GetTempPath(), "spectro-" + Guid.NewGuid().ToString("N") + ".sh");
+		File.WriteAllText(script, "while IFS= read -r -d $'\\r' c; do case \"$c\" in 'type?') printf '%s\\r\\n' -838964645;; -838964032) printf '0003\\r\\n';; -838966027|-838966127) printf '%s\\r\\n' \"$c\";; esac; done\n");
+		ProcessStartInfo start = new ProcessStartInfo("socat", "PTY,link=/dev/ttyUSB8,raw,echo=0 \"EXEC:bash " + script + "\"");
+		start.UseShellExecute = false;
+		Process unit = Process.Start(start);
+		try
+		{
+			WaitFor(() => File.Exists("/dev/ttyUSB8"));
+			using (RunningProgram program = new RunningProgram())
+			{
+				Click(program, "openButton");
+				Assert.True(program.On(form => Field<ToolStripItem>(form, "openButton").Visible && !Field<Button>(form, "runButton").Enabled && !Field<Panel>(form, "overlayPanel").Visible));
+			}
+		}
+		finally
+		{
+			Stop(unit, "/dev/ttyUSB8");
+			File.Delete(script);
 		}
 	}
 
@@ -375,6 +404,25 @@ public class DeviceJobTests
 	}
 
 	[Fact]
+	public void J5AnErrorTheUnitReportsInAConfirmedSeriesStaysWithItsSpectrum()
+	{
+		using (RunningProgram program = Connected())
+		{
+			Click(program, "runButton");
+			// The unit's reply, as triggered mode receives it, reports an error.
+			program.On(form =>
+			{
+				Field<CheckBox>(form, "ConfirmCheckBox").Checked = true;
+				typeof(MainForm).GetField("currentFile", Members).SetValue(form, "ERROR\r\n");
+				typeof(MainForm).GetField("isSorted", Members).SetValue(form, true);
+				Field<Button>(form, "runButton").PerformClick();
+				return Field<CheckBox>(form, "ConfirmCheckBox").Checked = false;
+			});
+			Assert.Equal("ERROR", Cell(program, "errorRow"));
+		}
+	}
+
+	[Fact]
 	public void J6SeriesBrowserShowsReplaysAddsAndReducesTheScans()
 	{
 		using (RunningProgram program = Connected())
@@ -481,6 +529,109 @@ public class DeviceJobTests
 	}
 
 	[Fact]
+	public void J8ExposureInThousandthsOrNmPerMinuteReachesTheStandInUnderACommaCulture()
+	{
+		using (RunningProgram program = Connected())
+		{
+			// The window's thread runs the calls in the culture of the caller (BeginInvoke passes it).
+			CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+			string model = AppConfig.CompanyName;
+			try
+			{
+				Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+				program.On(form =>
+				{
+					Field<CheckBox>(form, "LimitCheckBox").Checked = true;
+					Field<ComboBox>(form, "ModeComboBox").SelectedIndex = 0;
+					Field<TrackBar>(form, "SpeedTrackBar").Value = 5000;
+					Raise(Field<TrackBar>(form, "SpeedTrackBar"), "OnScroll");
+					return 0;
+				});
+				Click(program, "runButton");
+				Assert.EndsWith(" 5000", Cell(program, "Integration Time (usec)"));
+				AppConfig.CompanyName = model + "nm/min";
+				program.On(form =>
+				{
+					Field<ComboBox>(form, "ModeComboBox").SelectedIndex = 1;
+					Field<TrackBar>(form, "SpeedTrackBar").Value = 7;
+					Raise(Field<TrackBar>(form, "SpeedTrackBar"), "OnScroll");
+					return 0;
+				});
+				Click(program, "runButton");
+				Assert.EndsWith(" 7000", Cell(program, "Integration Time (usec)"));
+			}
+			finally
+			{
+				AppConfig.CompanyName = model;
+				Thread.CurrentThread.CurrentCulture = culture;
+			}
+		}
+	}
+
+	[Fact]
+	public void J7J8J9AUnitThatStopsAnsweringLeavesTheWindowUsableAndItsSettingsToBeSentAgain()
+	{
+		const string silentPort = "/dev/ttyUSB8";
+		ProcessStartInfo start = new ProcessStartInfo("socat", "PTY,link=" + silentPort + ",raw,echo=0 \"SYSTEM:cat >/dev/null\"");
+		start.UseShellExecute = false;
+		Process silent = Process.Start(start);
+		try
+		{
+			// The unit stays until the window has closed: a link that goes away under the polling
+			// of triggered mode throws in the window's thread.
+			using (RunningProgram program = Connected())
+			{
+				WaitFor(() => File.Exists(silentPort));
+				float step = AppConfig.Opacity;
+				Assert.True(program.On(form => AppConfig.Preferences.Connect(silentPort, 115200)));
+				// J8: the step the unit did not take is sent again with the next run.
+				program.On(form =>
+				{
+					Field<TrackBar>(form, "ThresholdTrackBar").Value = 20;
+					Raise(Field<TrackBar>(form, "ThresholdTrackBar"), "OnScroll");
+					return 0;
+				});
+				Click(program, "runButton");
+				Assert.Equal(step, AppConfig.Opacity);
+				// J9: a calibration the unit does not answer leaves the window uncovered.
+				program.Answer = dialog =>
+				{
+					if (dialog is TimeoutDialog)
+					{
+						Field<RadioButton>(dialog, "radioButtonSpare4").Checked = true;
+						Field<NumericUpDown>(dialog, "numericUpDown1").Value = 50;
+						Field<Button>(dialog, "buttonOk").PerformClick();
+					}
+					return dialog is TimeoutDialog ? DialogResult.OK : DialogResult.Cancel;
+				};
+				Click(program, "ApplyButton");
+				Assert.False(program.On(form => Field<Panel>(form, "overlayPanel").Visible));
+				// J7: triggered mode runs, then the unit stops answering a restart of the mode and
+				// a changed exposure; the mode goes on reading and the window stays usable.
+				program.On(form =>
+				{
+					AppConfig.Preferences.Connect(RunningProgram.StandInPort, 115200);
+					Field<CheckBox>(form, "AutoStartCheckBox").Checked = true;
+					return AppConfig.Preferences.Connect(silentPort, 115200);
+				});
+				program.On(form => typeof(MainForm).GetMethod("StartAcquisition", Members).Invoke(form, null));
+				Assert.True(program.On(form => Field<System.Windows.Forms.Timer>(form, "pollTimer").Enabled && Field<System.Windows.Forms.Timer>(form, "autoTimer").Enabled));
+				program.On(form =>
+				{
+					System.Windows.Forms.Timer autoTimer = Field<System.Windows.Forms.Timer>(form, "autoTimer");
+					Field<CheckBox>(form, "LimitCheckBox").Checked = true;
+					return typeof(MainForm).GetMethod("ApplyConnectionSettings", Members).Invoke(form, new object[] { autoTimer, EventArgs.Empty });
+				});
+				Assert.True(program.On(form => form.Enabled && Field<System.Windows.Forms.Timer>(form, "pollTimer").Enabled && Field<System.Windows.Forms.Timer>(form, "autoTimer").Enabled && !Field<ManualResetEvent>(form, "completionSignal").WaitOne(0)));
+			}
+		}
+		finally
+		{
+			Stop(silent, silentPort);
+		}
+	}
+
+	[Fact]
 	public void J9IdleReminderCalibratesShowsTheCurveAndRestartsItsCountdown()
 	{
 		using (RunningProgram program = Started())
@@ -508,6 +659,45 @@ public class DeviceJobTests
 			Assert.Equal(0.6 / 1.010989, curve[190], 5);
 			Assert.True(program.On(form => Field<CheckBox>(form, "LimitCheckBox").Checked));
 			Assert.Equal(50m, program.On(form => Field<NumericUpDown>(form, "SpeedInput").Value));
+		}
+	}
+
+	[Fact]
+	public void J9CalibrationCurveIsShownFromAReplyWhoseLaterLinesHaveMoreColumns()
+	{
+		// A unit that ends each scan at once and reports three samples, the second with an extra
+		// column.
+		string script = Path.Combine(Path.GetTempPath(), "spectro-" + Guid.NewGuid().ToString("N") + ".sh");
+		File.WriteAllText(script, "while IFS= read -r -d $'\\r' c; do case \"$c\" in 'nm '*) printf 'OVERFLOW\\r\\n';; -838975394) printf '380 1\\r\\n381 2 9\\r\\n382 4\\r\\n-838979039\\r\\n';; esac; done\n");
+		ProcessStartInfo start = new ProcessStartInfo("socat", "PTY,link=/dev/ttyUSB8,raw,echo=0 \"EXEC:bash " + script + "\"");
+		start.UseShellExecute = false;
+		Process unit = Process.Start(start);
+		try
+		{
+			using (RunningProgram program = Connected())
+			{
+				WaitFor(() => File.Exists("/dev/ttyUSB8"));
+				Assert.True(program.On(form => AppConfig.Preferences.Connect("/dev/ttyUSB8", 115200)));
+				double[] curve = null;
+				program.Answer = dialog =>
+				{
+					if (dialog is TimeoutDialog)
+					{
+						Field<RadioButton>(dialog, "radioButtonSpare4").Checked = true;
+						Field<NumericUpDown>(dialog, "numericUpDown1").Value = 50;
+						Field<Button>(dialog, "buttonOk").PerformClick();
+					}
+					curve = dialog is CurveDialog ? Field<double[]>(dialog, "curve") : curve;
+					return dialog is TimeoutDialog || dialog is CurveDialog ? DialogResult.OK : DialogResult.Cancel;
+				};
+				Click(program, "ApplyButton");
+				Assert.Equal(new[] { 0.25, 0.5, 1.0 }, curve.Take(3));
+			}
+		}
+		finally
+		{
+			Stop(unit, "/dev/ttyUSB8");
+			File.Delete(script);
 		}
 	}
 
