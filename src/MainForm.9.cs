@@ -880,14 +880,14 @@ public sealed partial class MainForm : Form
 		if (AppConfig.CurrentView == AppConfig.ViewMode.Chart)
 		{
 			// At least six numbers are expected, or indexing throws. Because ',' is a separator
-			// here, a value cannot contain a decimal comma.
+			// here, a value cannot contain a decimal comma: the dialog writes decimal points.
 			string[] parts = AppConfig.Filter.Split(new char[] { ';', ',' });
-			TerminalPanel.SetRange(Convert.ToSingle(parts[0]), Convert.ToSingle(parts[1]), Convert.ToSingle(parts[2]), Convert.ToSingle(parts[3]), Convert.ToSingle(parts[4]), Convert.ToSingle(parts[5]));
+			TerminalPanel.SetRange(Convert.ToSingle(parts[0], System.Globalization.CultureInfo.InvariantCulture), Convert.ToSingle(parts[1], System.Globalization.CultureInfo.InvariantCulture), Convert.ToSingle(parts[2], System.Globalization.CultureInfo.InvariantCulture), Convert.ToSingle(parts[3], System.Globalization.CultureInfo.InvariantCulture), Convert.ToSingle(parts[4], System.Globalization.CultureInfo.InvariantCulture), Convert.ToSingle(parts[5], System.Globalization.CultureInfo.InvariantCulture));
 			AppConfig.UseCache = true;
 			return;
 		}
 		string[] headerParts = AppConfig.Header.Split(new char[] { ';', ',' });
-		ViewPanel.SetRange(Convert.ToSingle(headerParts[0]), Convert.ToSingle(headerParts[1]), Convert.ToSingle(headerParts[2]), Convert.ToSingle(headerParts[3]), Convert.ToSingle(headerParts[4]), Convert.ToSingle(headerParts[5]));
+		ViewPanel.SetRange(Convert.ToSingle(headerParts[0], System.Globalization.CultureInfo.InvariantCulture), Convert.ToSingle(headerParts[1], System.Globalization.CultureInfo.InvariantCulture), Convert.ToSingle(headerParts[2], System.Globalization.CultureInfo.InvariantCulture), Convert.ToSingle(headerParts[3], System.Globalization.CultureInfo.InvariantCulture), Convert.ToSingle(headerParts[4], System.Globalization.CultureInfo.InvariantCulture), Convert.ToSingle(headerParts[5], System.Globalization.CultureInfo.InvariantCulture));
 		AppConfig.ShowBorder = true;
 	}
 

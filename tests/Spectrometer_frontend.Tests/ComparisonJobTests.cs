@@ -440,7 +440,18 @@ public class ComparisonJobTests : IDisposable
 					}
 					return IsFileDialog(dialog) ? Choose(dialog, outlines) : DialogResult.Cancel;
 				};
-				DiagramMenu(program, "fitPageMenuItem");
+				// The range is entered and taken under a culture with a decimal comma (the call on the
+				// window's thread takes the caller's culture).
+				System.Globalization.CultureInfo culture = System.Threading.Thread.CurrentThread.CurrentCulture;
+				System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+				try
+				{
+					DiagramMenu(program, "fitPageMenuItem");
+				}
+				finally
+				{
+					System.Threading.Thread.CurrentThread.CurrentCulture = culture;
+				}
 				Assert.True(xy.IsCustomRange());
 				Assert.Equal(new[] { new PointF(0.1f, 0.2f), new PointF(0.3f, 0.4f), new PointF(0.5f, 0.6f) }, Diagram<PointF[]>(xy, "customTriangle"));
 				DiagramMenu(program, "actualSizeMenuItem");
