@@ -14,7 +14,8 @@ public sealed partial class MainForm : Form
         int sample;
         DataSeries result;
         List<string> titles = new List<string>();
-        if (ToolPanel.IsSeriesVisible(0))
+        bool baseShown = ToolPanel.IsSeriesVisible(0);
+        if (baseShown)
             titles.Add(ResourceStrings.bpn(-838963059));
         int index;
         if (columnSpecs.Count > 0)
@@ -48,23 +49,24 @@ public sealed partial class MainForm : Form
                 ((IDisposable)dialog).Dispose();
             }
         }
-        // In choice[0] and choice[2], 0 selects baseSeries and n selects columnSpecs[n − 1]. In
-        // choice[1], 0 adds and any other value subtracts.
-        if (choice[0] == 0)
+        // In choice[0] and choice[2], while the base curve is shown, 0 selects baseSeries and n
+        // selects columnSpecs[n − 1]; while it is hidden, n selects columnSpecs[n]. In choice[1],
+        // 0 adds and any other value subtracts.
+        if (baseShown && choice[0] == 0)
         {
             first = baseSeries;
         }
         else
         {
-            first = columnSpecs[checked(choice[0] - 1)];
+            first = columnSpecs[checked(choice[0] - (baseShown ? 1 : 0))];
         }
-        if (choice[2] == 0)
+        if (baseShown && choice[2] == 0)
         {
             second = baseSeries;
         }
         else
         {
-            second = columnSpecs[checked(choice[2] - 1)];
+            second = columnSpecs[checked(choice[2] - (baseShown ? 1 : 0))];
         }
         // The two measurements must agree on IsVisible, Minimum, Maximum and Average before their
         // samples are combined position by position. A differing Name only asks for confirmation.

@@ -241,6 +241,13 @@ public class ComparisonJobTests : IDisposable
 			Assert.Equal(9, set.Count);
 			Assert.Equal(a.Zip(b, (x, y) => Math.Abs(x - y)), Samples(set[7]));
 			Assert.Equal(a.Zip(b, (x, y) => x + y), Samples(set[8]));
+			// The measurement's own curve is hidden since it was added, so the lists hold the set
+			// alone: their second and third entries are the second spectrum and the mean.
+			program.Answer = dialog => dialog is SelectionDialog2 ? Pick(dialog, 1, 2, true) : DialogResult.Cancel;
+			Click(program, "compareMenuItem");
+			set = Spectra(program, "columnSpecs");
+			Assert.Equal(10, set.Count);
+			Assert.Equal(b.Zip(Samples(set[2]), (x, y) => Math.Abs(x + y)), Samples(set[9]));
 
 			// A spectrum measured at another step is refused by MergeScans' own check.
 			program.On(form =>
@@ -258,7 +265,7 @@ public class ComparisonJobTests : IDisposable
 			};
 			Click(program, "compareMenuItem");
 			Assert.Equal(ResourceStrings.Get(-838974885), refused);
-			Assert.Equal(9, Spectra(program, "columnSpecs").Count);
+			Assert.Equal(10, Spectra(program, "columnSpecs").Count);
 		}
 	}
 
