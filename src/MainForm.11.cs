@@ -410,10 +410,11 @@ public sealed partial class MainForm : Form {
 				minimum.Total = minimum.Samples[sample];
 			}
 		}
-		minimum.MinX = 0;
-		minimum.MaxX = 0;
-		minimum.MinY = 0;
-		minimum.MaxY = 0;
+		// The seeds are far above any coordinate, so the smallest active bound replaces them.
+		minimum.MinX = float.MaxValue;
+		minimum.MaxX = float.MaxValue;
+		minimum.MinY = float.MaxValue;
+		minimum.MaxY = float.MaxValue;
 		if(baseSeries.IsActive) {
 			minimum.MinX = Math.Min(baseSeries.MinX, minimum.MinX);
 			minimum.MaxX = Math.Min(baseSeries.MaxX, minimum.MaxX);

@@ -230,6 +230,13 @@ public class ComparisonJobTests : IDisposable
 				Assert.Equal(expected, Samples(Spectra(program, "columnSpecs").Last())[70], 6);
 			}
 			Assert.Equal(7, Spectra(program, "columnSpecs").Count);
+			// The minimum's colour bounds are the smallest of the spectra it was taken from, the
+			// two measured ones and their mean.
+			List<object> taken = Spectra(program, "columnSpecs");
+			foreach (string name in new[] { "MinX", "MaxX", "MinY", "MaxY" })
+			{
+				Assert.Equal(taken.Take(3).Min(spectrum => Field<float>(spectrum, name)), Field<float>(taken[3], name));
+			}
 
 			// The merged spectra hold SampleCount samples, fewer than the statistics read from
 			// each spectrum (the measured array's length), so they come after them.
