@@ -135,18 +135,18 @@ public sealed partial class MainForm : Form {
 			return false;
 		}
 		string reply = string.Empty;
-		// The query reply becomes the build label and the recent-list entry, so a recent item
-		// holds this reply rather than the port string typed in.
+		// The query reply becomes the build label. The recent-list entry holds the port string
+		// typed in, which a recent item passes back here to reconnect.
 		if(!AppConfig.SendCommand(ref AppConfig.Preferences, ResourceStrings.Get(-838964032), ref reply, 150)) {
 			MessageBox.Show(this, ResourceStrings.Get(-838942847) + reply + ResourceStrings.Get(-838943154) + Environment.NewLine + ResourceStrings.Get(-838942721) + AppConfig.CurrentIndex + ResourceStrings.Get(-838942803), ResourceStrings.Get(-838966231), MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
 			AppConfig.ClosePort(ref AppConfig.Preferences);
 			return false;
 		}
 		AppConfig.BuildLabel = reply;
-		// An entry is added only when it is new, so reconnecting to the same reply never
+		// An entry is added only when it is new, so reconnecting to the same port never
 		// duplicates it in the menu.
-		if(!recentFiles.Contains(reply)) {
-			recentFiles.Add(reply);
+		if(!recentFiles.Contains(port)) {
+			recentFiles.Add(port);
 			this.RebuildRecentMenu();
 		}
 		return true;
@@ -172,8 +172,8 @@ public sealed partial class MainForm : Form {
 			// survives a rebuild.
 			item.Name = ResourceStrings.Get(-838943162) + recentFiles[index];
 			item.Click += RecentItemClick;
-			// Only the entry equal to the current build label gets the marker image.
-			if(recentFiles[index] == AppConfig.BuildLabel) {
+			// Only the entry of the port connected now gets the marker image.
+			if(recentFiles[index] == AppConfig.Note) {
 				item.ImageScaling = ToolStripItemImageScaling.None;
 				item.ImageAlign = ContentAlignment.MiddleCenter;
 				item.Image = (Image)ResourceStrings2.BitmapResource18();
