@@ -137,8 +137,8 @@ public sealed partial class MainForm : Form
     }
     /// <summary>
     /// Returns the whole text when fullText is true. Otherwise it returns the 15th non-empty line,
-    /// or the last one when there are fewer; three lines give the third. Null or empty text gives
-    /// an empty string.
+    /// or the last one when there are fewer; three lines give the third. Null or empty text, and
+    /// text of line breaks alone, give an empty string.
     /// </summary>
     private string SelectSummaryLine(string text, bool fullText)
     {
@@ -148,6 +148,7 @@ public sealed partial class MainForm : Form
         char[] separators = new char[2] { '\r', '\n' };
         string[] lines = text.Split(separators, StringSplitOptions.RemoveEmptyEntries);
         if (lines.Length >= 15) return lines[14];
+        if (lines.Length == 0) return string.Empty;
         return lines[checked(lines.Length - 1)];
     }
     /// <summary>

@@ -341,6 +341,14 @@ public class DeviceJobTests
 	}
 
 	[Fact]
+	public void J5FilterReplyOfLineBreaksAloneGivesAnEmptySummaryLine()
+	{
+		// The line the run shows of the filter reply (its line feeds, once the carriage returns are removed).
+		object form = System.Runtime.Serialization.FormatterServices.GetUninitializedObject(typeof(MainForm));
+		Assert.Equal(string.Empty, typeof(MainForm).GetMethod("SelectSummaryLine", Members).Invoke(form, new object[] { "\n\n", false }));
+	}
+
+	[Fact]
 	public void J6SeriesBrowserShowsReplaysAddsAndReducesTheScans()
 	{
 		using (RunningProgram program = Connected())
