@@ -569,7 +569,9 @@ using FTD2XX_NET;
                 }
                 else
                 {
-                    left = top = right = bottom = -1f;
+                    // The seeds are passed by the first point or column, whatever its sign.
+                    left = top = float.MaxValue;
+                    right = bottom = float.MinValue;
                 }
 
                 for (int i = 0; i < ViewPanel.SeriesCount(); i += 1)
@@ -629,7 +631,8 @@ using FTD2XX_NET;
             }
             else
             {
-                minimumX = minimumY = maximumX = maximumY = -1f;
+                minimumX = minimumY = float.MaxValue;
+                maximumX = maximumY = float.MinValue;
             }
 
             for (int i = 0; i < TerminalPanel.SeriesCount(); i += 1)

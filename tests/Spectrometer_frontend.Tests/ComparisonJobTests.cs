@@ -487,6 +487,19 @@ public class ComparisonJobTests : IDisposable
 					Assert.Equal(33f, Field<TableLayoutPanel>(form, "layoutPanel").ColumnStyles[1].Width);
 					return 0;
 				});
+
+				// Once the measurement is in the set (its own point inactive), the fit takes its
+				// point there alike, in both diagrams.
+				program.Answer = dialog => InputBox(dialog) != null ? DialogResult.OK : DialogResult.Cancel;
+				Click(program, "ResetMenuItem");
+				DiagramMenu(program, "fontBoldItem");
+				Assert.Equal(fitted, Diagram<RectangleF>(xy, "targetView"));
+				Click(program, "chartViewItem");
+				DiagramMenu(program, "fontBoldItem");
+				RectangleF fittedUv = Diagram<RectangleF>(uv, "targetView");
+				Assert.Equal(Field<float>(measured, "MinY") - 0.023f, fittedUv.X, 4);
+				Assert.Equal(Field<float>(measured, "MaxY") - 0.023f, fittedUv.Y, 4);
+				Assert.Equal(0.046f, fittedUv.Width, 4);
 			}
 		}
 		finally
