@@ -856,10 +856,12 @@ using FTD2XX_NET;
         private void NormalizeNumericUnit(object sender, CancelEventArgs e)
         {
             // A mode-0 value above the maximum is treated as entered in the smaller unit. For
-            // example, 60000 becomes 60 and the mode switches to 1.
-            if (ModeComboBox.SelectedIndex == 0 && SpeedInput.Value > SpeedInput.Maximum)
+            // example, 60000 becomes 60 and the mode switches to 1. The typed text is read, as
+            // the control keeps Value within its Maximum.
+            decimal entered;
+            if (ModeComboBox.SelectedIndex == 0 && decimal.TryParse(((TextBox)sender).Text, out entered) && entered > SpeedInput.Maximum)
             {
-                SpeedInput.Value = SpeedInput.Value / 1000m;
+                SpeedInput.Value = Math.Min(entered / 1000m, SpeedInput.Maximum);
                 ModeComboBox.SelectedIndex = 1;
             }
         }
