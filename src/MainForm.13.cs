@@ -137,8 +137,10 @@ public sealed partial class MainForm : Form
                                       ResourceStrings.bpn(-838943833),
                                 ResourceStrings.bpn(-838944195), MessageBoxButtons.OK, MessageBoxIcon.Warning);
         }
-        catch
+        catch (Exception ex)
         {
+            MessageBox.Show(this, ResourceStrings.bpn(-838944604) + ex.Message, ResourceStrings.bpn(-838979145),
+                            MessageBoxButtons.OK, MessageBoxIcon.Error);
         }
     }
 
