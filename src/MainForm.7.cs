@@ -369,7 +369,7 @@ public sealed partial class MainForm : Form
 			using (StreamReader reader = new StreamReader(path))
 			{
 				String line = reader.ReadLine();
-				while (!reader.EndOfStream)
+				while (line != null)
 				{
 					String key;
 					line = line.Trim();
