@@ -304,11 +304,12 @@ public sealed partial class MainForm : Form
 				}
 			}
 		}
-		// In ReadOnly mode, with no results yet, the measurement is added as the first result
-		// automatically.
+		// In ReadOnly mode, with no results yet, the add button picks the scale for the
+		// measurement, so baseSeries holds it before the click.
 		bool flag12 = AppConfig.ReadOnly && columnSpecs.Count == 0;
 		if (flag12)
 		{
+			baseSeries = series;
 			addButton.PerformClick();
 		}
 		bool flag13 = !ReadToolButton.Visible;
@@ -484,7 +485,7 @@ public sealed partial class MainForm : Form
 										bool flag18 = key == ResourceStrings.Get(-838973999);
 										if (flag18)
 										{
-											series.Minimum = Convert.ToDouble(value);
+											series.Minimum = Convert.ToDouble(AppConfig.NormalizeDecimal(value));
 										}
 										else
 										{
@@ -538,7 +539,7 @@ public sealed partial class MainForm : Form
 											series.Total = (double)series.Samples[series.SampleCount];
 										}
 										series.SampleCount++;
-										float wavelength = (float)Convert.ToDouble(fields[0]);
+										float wavelength = (float)Convert.ToDouble(AppConfig.NormalizeDecimal(fields[0]));
 										// Maximum collects the smallest wavelength and Average the
 										// largest.
 										bool flag25 = (double)wavelength < series.Maximum;
@@ -562,14 +563,14 @@ public sealed partial class MainForm : Form
 											bool flag28 = key == ResourceStrings.Get(-838962242);
 											if (flag28)
 											{
-												series.MinX = (float)Convert.ToDouble(value);
+												series.MinX = (float)Convert.ToDouble(AppConfig.NormalizeDecimal(value));
 											}
 											else
 											{
 												bool flag29 = key == ResourceStrings.Get(-838962250);
 												if (flag29)
 												{
-													series.MaxX = (float)Convert.ToDouble(value);
+													series.MaxX = (float)Convert.ToDouble(AppConfig.NormalizeDecimal(value));
 												}
 												else
 												{
@@ -590,14 +591,14 @@ public sealed partial class MainForm : Form
 														bool flag31 = key == ResourceStrings.Get(-838974062);
 														if (flag31)
 														{
-															series.MinY = (float)Convert.ToDouble(value);
+															series.MinY = (float)Convert.ToDouble(AppConfig.NormalizeDecimal(value));
 														}
 														else
 														{
 															bool flag32 = key == ResourceStrings.Get(-838974071);
 															if (flag32)
 															{
-																series.MaxY = (float)Convert.ToDouble(value);
+																series.MaxY = (float)Convert.ToDouble(AppConfig.NormalizeDecimal(value));
 															}
 															else
 															{
@@ -1061,12 +1062,13 @@ public sealed partial class MainForm : Form
 				bool flag6 = IsFormOpen(ResourceStrings.Get(-838988538));
 				if (flag6)
 				{
-					// The first space-separated word of Author must convert to an integer here.
+					// The whole number in the first space-separated word of Author, or 0 when it
+					// holds none.
 					String[] words = series.Author.Split(new Char[]
 					{
 						' '
 					});
-					detailsForm.SetTitleAndPage(Convert.ToInt32(words[0]), series.Title);
+					detailsForm.SetTitleAndPage(AppConfig.ParseInt(words[0]), series.Title);
 				}
 				bool flag7 = IsFormOpen(ResourceStrings.Get(-838966309));
 				if (flag7)

@@ -127,6 +127,51 @@ public class FileJobTests : IDisposable
 		}
 	}
 
+	[Fact]
+	public void J13DotDecimalFileOpensUnderACommaCultureOnItsOwnScaleAndIsAddedFirstBesideTheDetailsWindow()
+	{
+		// Written where the decimal separator is a dot, without the colour temperature line.
+		string path = Path.Combine(folder, "dots" + ResourceStrings.Get(-838964216));
+		File.WriteAllLines(path, new[]
+		{
+			ResourceStrings.Get(-838987974), ResourceStrings.Get(-838973974) + "=True", ResourceStrings.Get(-838973999) + "=0.5", ResourceStrings.Get(-838979268),
+			ResourceStrings.Get(-838971684),
+		}.Concat(Enumerable.Range(1, 40).Select(i => (380 + 0.5 * i).ToString(System.Globalization.CultureInfo.InvariantCulture) + (i == 2 ? ";3.5" : ";1.25"))).Concat(new[]
+		{
+			ResourceStrings.Get(-838979268),
+			ResourceStrings.Get(-838971443), ResourceStrings.Get(-838962242) + "=0.3127", ResourceStrings.Get(-838962250) + "=0.329", ResourceStrings.Get(-838979268),
+		}));
+		using (RunningProgram program = DeviceJobTests.Connected())
+		{
+			// Absolute display, opened where the decimal separator is a comma (the culture holds
+			// within the call on the window's thread).
+			program.Answer = dialog => Choose(dialog, path);
+			program.On(form =>
+			{
+				DeviceJobTests.Field<CheckBox>(form, "normalizeCheck").Checked = true;
+				System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+				DeviceJobTests.Field<ToolStripItem>(form, "openItem").PerformClick();
+				return 0;
+			});
+			object opened = Series(program);
+			Assert.Equal(new[] { 380.5, 400, 0.5 }, new[] { "Maximum", "Average", "Minimum" }.Select(name => DeviceJobTests.Field<double>(opened, name)));
+			// The second pair is computed from the first.
+			Assert.Equal(new[] { 0.3127f, 0.329f }, new[] { "MinX", "MaxX" }.Select(name => DeviceJobTests.Field<float>(opened, name)));
+			// The scale chosen for it is the smallest that holds its peak of 3.5: 5 of the unit.
+			Assert.Equal(new object[] { "5", 3 }, program.On(form => new object[] { DeviceJobTests.Field<ComboBox>(form, "countCombo").SelectedItem, DeviceJobTests.Field<ComboBox>(form, "orientationCombo").SelectedIndex }));
+
+			// The details window open, the opened measurement is added as the first result.
+			PreviewForm preview = program.On(form =>
+			{
+				typeof(DataGridView).GetMethod("OnCellClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(DeviceJobTests.Field<DataGridView>(form, "resultsGrid"), new object[] { new DataGridViewCellEventArgs(1, DeviceJobTests.Field<Dictionary<string, int>>(form, "rowIndexes")[ResourceStrings.Get(-838988303)]) });
+				return Application.OpenForms.OfType<PreviewForm>().Single();
+			});
+			DeviceJobTests.Click(program, "ResetMenuItem");
+			object added = Assert.Single(program.On(form => DeviceJobTests.Field<IList>(form, "columnSpecs")).Cast<object>());
+			Assert.Equal(ResourceStrings.Get(-838988480) + DeviceJobTests.Field<string>(added, "Title"), program.On(form => preview.Text));
+		}
+	}
+
 	/// <summary>A measurement taken from the stand-in, added to the comparison set if asked.</summary>
 	private static RunningProgram Measured(bool compared)
 	{
