@@ -20,6 +20,8 @@ public sealed partial class MainForm : Form
     private Color[] palette = new Color[] { Color.Green, Color.Blue, Color.Orange, Color.Cyan, Color.Purple, Color.Olive, Color.Magenta, Color.Lime, Color.Plum, Color.Yellow, Color.DarkGreen, Color.Salmon, Color.Maroon, Color.Turquoise, Color.Violet, Color.LightBlue, Color.Fuchsia };
     private PrintDocument printDocument = new PrintDocument();
     private PrinterSettings printerSettings;
+    // The first value column of the table on the page being printed; 1 on the first page.
+    private int printColumn = 1;
     private bool isPrinting;
     private System.Windows.Forms.Timer progressTimer = new System.Windows.Forms.Timer();
     private bool PendingAutoStart;
@@ -363,10 +365,10 @@ public sealed partial class MainForm : Form
         bounds = e.PageBounds;
         int pageWidth = bounds.Width;
         bounds = e.MarginBounds;
-        // The wider of the two side margins is scaled by 25.4/600 and taken off the page's right
-        // edge, together with the 10 mm left inset. For example, a 216 mm page with 100-unit
-        // margins gives 216 - 4 - 10 = 202.
-        right = checked(pageRight - System.Convert.ToInt32(Math.Max(marginLeft, pageWidth - bounds.Right) * 25.4f / 600f) - left);
+        // The wider of the two side margins is scaled by 25.4/100 into millimetres and taken off
+        // the page's right edge, together with the 10 mm left inset. For example, a 216 mm page
+        // with 100-unit margins gives 216 - 25 - 10 = 181.
+        right = checked(pageRight - System.Convert.ToInt32(Math.Max(marginLeft, pageWidth - bounds.Right) * 25.4f / 100f) - left);
         float logoHeight;
         string dateText;
         float imageWidth;
@@ -404,6 +406,7 @@ public sealed partial class MainForm : Form
                 e.Graphics.DrawImage(image, (float)left, y, 170f, (float)image.Height / (float)image.Width * 170f);
                 headerImageHeight = 25.4f * scaledHeight / image.VerticalResolution;
             }
+            image.Dispose();
         }
         image = ResourceStrings2.BitmapResource12();
         logoHeight = 25.4f * image.Height / image.VerticalResolution;
@@ -424,7 +427,7 @@ public sealed partial class MainForm : Form
         y += 8f;
         // The note prompt appears each time this page is rendered. The note is drawn and y
         // advances only when the dialog returns OK, so a cancel leaves no blank line.
-        if (AppConfig.RememberLogin)
+        if (AppConfig.RememberLogin && printColumn == 1)
         {
             string note = string.Empty;
             if (AppConfig.ShowInputBox(this, ResourceStrings.GetString(-838962567), ResourceStrings.GetString(-838962577), ref note, false) == DialogResult.OK)
@@ -435,7 +438,7 @@ public sealed partial class MainForm : Form
         }
         // The panel is switched to white only while it is captured, so the snapshot prints on
         // white. Its own colour is restored before the bitmap is placed.
-        if (AppConfig.CheckUpdates)
+        if (AppConfig.CheckUpdates && printColumn == 1)
         {
             Color toolBackColor = ToolPanel.BackColor;
             ToolPanel.BackColor = Color.White;
@@ -461,7 +464,7 @@ public sealed partial class MainForm : Form
                 panelBitmap.Dispose();
             }
         }
-        if (AppConfig.ShowTooltips)
+        if (AppConfig.ShowTooltips && printColumn == 1)
         {
             float chartHeight;
             // The chart view mode decides which chart is captured. RenderChart runs after the
@@ -503,7 +506,7 @@ public sealed partial class MainForm : Form
         // This is true so that the first visible value column always opens a block and draws the
         // label column.
         newBlock = true;
-        if (AppConfig.AutoRefresh)
+        if (AppConfig.AutoRefresh && resultsGrid.Rows.Count > 0)
         {
             // Rows and columns that are hidden keep the array default of 0 width and height, so
             // they take no space.
@@ -563,14 +566,14 @@ public sealed partial class MainForm : Form
             {
                 tableHeight += rowHeights[heightRow];
             }
-            // Row 0's height is added once more for the heading line, which reuses that height. At
-            // least one grid row is needed, because rowHeights[0] is read here.
+            // Row 0's height is added once more for the heading line, which reuses that height. A
+            // grid without rows prints no table, because rowHeights[0] is read here.
             tableHeight += rowHeights[0];
             x = left;
             rowY = y;
             // Column 0 holds the row labels and is drawn again at the start of every block, so the
-            // value columns start at index 1.
-            for (col = 1; col < resultsGrid.Columns.Count; col = checked(col + 1))
+            // value columns start at index 1, or where the previous page stopped.
+            for (col = printColumn; col < resultsGrid.Columns.Count; col = checked(col + 1))
             {
                 if (resultsGrid.Columns[col].Visible)
                 {
@@ -599,10 +602,13 @@ public sealed partial class MainForm : Form
                         y = rowY;
                         float blockBottom = y + tableHeight;
                         bounds = e.PageBounds;
-                        if (blockBottom >= checked(bounds.Bottom - 10))
+                        // A block that would reach the footer rule (see below) goes to the next
+                        // page, unless it is the page's first, which would fit no better there.
+                        if (blockBottom >= checked(System.Convert.ToInt32(bounds.Bottom * 0.254) - 22) && col > printColumn)
                         {
-                            y = top;
+                            printColumn = col;
                             e.HasMorePages = true;
+                            break;
                         }
                         e.Graphics.DrawString(ResourceStrings.GetString(-838963034), boldFont, Brushes.Black, x, y);
                         rowY = y + rowHeights[0];
@@ -672,7 +678,10 @@ public sealed partial class MainForm : Form
         dateText = string.Format(ResourceStrings.GetString(-838962456), DateTime.Now) + ResourceStrings.GetString(-838976149) + string.Format(ResourceStrings.GetString(-838962478), DateTime.Now);
         dateWidth = e.Graphics.MeasureString(dateText, smallFont).Width;
         e.Graphics.DrawString(dateText, smallFont, Brushes.Gray, right - dateWidth, y);
-        // Printing always stops after this page, whatever was set above.
-        e.HasMorePages = false;
+        // After the last page, the next print starts again with the first column.
+        if (!e.HasMorePages)
+        {
+            printColumn = 1;
+        }
     }
 }

@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Drawing;
+using System.Drawing.Printing;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -365,6 +366,25 @@ public class FileJobTests : IDisposable
 			};
 			DeviceJobTests.Click(program, "clearToolButton");
 			Assert.True(asked);
+
+			// With a set too wide for one page's table, the blocks that do not fit above the
+			// footer are printed on further pages.
+			program.Answer = dialog => DialogResult.OK;
+			DeviceJobTests.Click(program, "ResetMenuItem");
+			DeviceJobTests.Click(program, "runButton");
+			DeviceJobTests.Click(program, "ResetMenuItem");
+			DeviceJobTests.Click(program, "iconListItem");
+			DeviceJobTests.Click(program, "iconListItem");
+			int columns = program.On(form => DeviceJobTests.Field<DataGridView>(form, "resultsGrid").Columns.Count - 1);
+			int pages = program.On(form =>
+			{
+				PreviewPrintController preview = new PreviewPrintController();
+				PrintDocument document = DeviceJobTests.Field<PrintDocument>(form, "printDocument");
+				document.PrintController = preview;
+				document.Print();
+				return preview.GetPreviewPageInfo().Length;
+			});
+			Assert.InRange(pages, 2, columns);
 		}
 		// cups-pdf writes the page (chart, diagram, table and footer) as a PDF of some 45 kB.
 		DeviceJobTests.WaitFor(() => new DirectoryInfo(printed).GetFiles("*.pdf").Any(file => file.LastWriteTime >= start && file.Length > 20000));
