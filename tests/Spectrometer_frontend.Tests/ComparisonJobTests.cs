@@ -500,6 +500,9 @@ public class ComparisonJobTests : IDisposable
 				Assert.Equal(Field<float>(measured, "MinY") - 0.023f, fittedUv.X, 4);
 				Assert.Equal(Field<float>(measured, "MaxY") - 0.023f, fittedUv.Y, 4);
 				Assert.Equal(0.046f, fittedUv.Width, 4);
+				// Back to the xy diagram, in which the next test starts.
+				DiagramMenu(program, "fontStrikeItem");
+				Assert.Equal(AppConfig.ViewMode.Table, AppConfig.CurrentView);
 			}
 		}
 		finally

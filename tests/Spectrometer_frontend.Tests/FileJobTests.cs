@@ -142,34 +142,42 @@ public class FileJobTests : IDisposable
 			ResourceStrings.Get(-838979268),
 			ResourceStrings.Get(-838971443), ResourceStrings.Get(-838962242) + "=0.3127", ResourceStrings.Get(-838962250) + "=0.329", ResourceStrings.Get(-838979268),
 		}));
-		using (RunningProgram program = DeviceJobTests.Connected())
+		try
 		{
-			// Absolute display, opened where the decimal separator is a comma (the culture holds
-			// within the call on the window's thread).
-			program.Answer = dialog => Choose(dialog, path);
-			program.On(form =>
+			using (RunningProgram program = DeviceJobTests.Connected())
 			{
-				DeviceJobTests.Field<CheckBox>(form, "normalizeCheck").Checked = true;
-				System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
-				DeviceJobTests.Field<ToolStripItem>(form, "openItem").PerformClick();
-				return 0;
-			});
-			object opened = Series(program);
-			Assert.Equal(new[] { 380.5, 400, 0.5 }, new[] { "Maximum", "Average", "Minimum" }.Select(name => DeviceJobTests.Field<double>(opened, name)));
-			// The second pair is computed from the first.
-			Assert.Equal(new[] { 0.3127f, 0.329f }, new[] { "MinX", "MaxX" }.Select(name => DeviceJobTests.Field<float>(opened, name)));
-			// The scale chosen for it is the smallest that holds its peak of 3.5: 5 of the unit.
-			Assert.Equal(new object[] { "5", 3 }, program.On(form => new object[] { DeviceJobTests.Field<ComboBox>(form, "countCombo").SelectedItem, DeviceJobTests.Field<ComboBox>(form, "orientationCombo").SelectedIndex }));
+				// Absolute display, opened where the decimal separator is a comma (the culture holds
+				// within the call on the window's thread).
+				program.Answer = dialog => Choose(dialog, path);
+				program.On(form =>
+				{
+					DeviceJobTests.Field<CheckBox>(form, "normalizeCheck").Checked = true;
+					System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+					DeviceJobTests.Field<ToolStripItem>(form, "openItem").PerformClick();
+					return 0;
+				});
+				object opened = Series(program);
+				Assert.Equal(new[] { 380.5, 400, 0.5 }, new[] { "Maximum", "Average", "Minimum" }.Select(name => DeviceJobTests.Field<double>(opened, name)));
+				// The second pair is computed from the first.
+				Assert.Equal(new[] { 0.3127f, 0.329f }, new[] { "MinX", "MaxX" }.Select(name => DeviceJobTests.Field<float>(opened, name)));
+				// The scale chosen for it is the smallest that holds its peak of 3.5: 5 of the unit.
+				Assert.Equal(new object[] { "5", 3 }, program.On(form => new object[] { DeviceJobTests.Field<ComboBox>(form, "countCombo").SelectedItem, DeviceJobTests.Field<ComboBox>(form, "orientationCombo").SelectedIndex }));
 
-			// The details window open, the opened measurement is added as the first result.
-			PreviewForm preview = program.On(form =>
-			{
-				typeof(DataGridView).GetMethod("OnCellClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(DeviceJobTests.Field<DataGridView>(form, "resultsGrid"), new object[] { new DataGridViewCellEventArgs(1, DeviceJobTests.Field<Dictionary<string, int>>(form, "rowIndexes")[ResourceStrings.Get(-838988303)]) });
-				return Application.OpenForms.OfType<PreviewForm>().Single();
-			});
-			DeviceJobTests.Click(program, "ResetMenuItem");
-			object added = Assert.Single(program.On(form => DeviceJobTests.Field<IList>(form, "columnSpecs")).Cast<object>());
-			Assert.Equal(ResourceStrings.Get(-838988480) + DeviceJobTests.Field<string>(added, "Title"), program.On(form => preview.Text));
+				// The details window open, the opened measurement is added as the first result.
+				PreviewForm preview = program.On(form =>
+				{
+					typeof(DataGridView).GetMethod("OnCellClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(DeviceJobTests.Field<DataGridView>(form, "resultsGrid"), new object[] { new DataGridViewCellEventArgs(1, DeviceJobTests.Field<Dictionary<string, int>>(form, "rowIndexes")[ResourceStrings.Get(-838988303)]) });
+					return Application.OpenForms.OfType<PreviewForm>().Single();
+				});
+				DeviceJobTests.Click(program, "ResetMenuItem");
+				object added = Assert.Single(program.On(form => DeviceJobTests.Field<IList>(form, "columnSpecs")).Cast<object>());
+				Assert.Equal(ResourceStrings.Get(-838988480) + DeviceJobTests.Field<string>(added, "Title"), program.On(form => preview.Text));
+			}
+		}
+		finally
+		{
+			// The absolute display's flag outlives the window: the next test starts without it.
+			AppConfig.ReadOnly = false;
 		}
 	}
 
