@@ -425,8 +425,9 @@ public sealed partial class MainForm : Form
         }
         e.Graphics.DrawLine(new Pen(Color.Gray, 0.4f), (float)left, y, (float)right, y);
         y += 8f;
-        // The note prompt appears each time this page is rendered. The note is drawn and y
-        // advances only when the dialog returns OK, so a cancel leaves no blank line.
+        // The note prompt appears each time the first page is rendered; the note, panel and
+        // chart are on the first page only. The note is drawn and y advances only when the dialog
+        // returns OK, so a cancel leaves no blank line.
         if (AppConfig.RememberLogin && printColumn == 1)
         {
             string note = string.Empty;
