@@ -14,7 +14,8 @@ public sealed partial class MainForm : Form
         int sample;
         DataSeries result;
         List<string> titles = new List<string>();
-        if (ToolPanel.IsSeriesVisible(0))
+        bool baseShown = ToolPanel.IsSeriesVisible(0);
+        if (baseShown)
             titles.Add(ResourceStrings.bpn(-838963059));
         int index;
         if (columnSpecs.Count > 0)
@@ -48,23 +49,24 @@ public sealed partial class MainForm : Form
                 ((IDisposable)dialog).Dispose();
             }
         }
-        // In choice[0] and choice[2], 0 selects baseSeries and n selects columnSpecs[n − 1]. In
-        // choice[1], 0 adds and any other value subtracts.
-        if (choice[0] == 0)
+        // In choice[0] and choice[2], while the base curve is shown, 0 selects baseSeries and n
+        // selects columnSpecs[n − 1]; while it is hidden, n selects columnSpecs[n]. In choice[1],
+        // 0 adds and any other value subtracts.
+        if (baseShown && choice[0] == 0)
         {
             first = baseSeries;
         }
         else
         {
-            first = columnSpecs[checked(choice[0] - 1)];
+            first = columnSpecs[checked(choice[0] - (baseShown ? 1 : 0))];
         }
-        if (choice[2] == 0)
+        if (baseShown && choice[2] == 0)
         {
             second = baseSeries;
         }
         else
         {
-            second = columnSpecs[checked(choice[2] - 1)];
+            second = columnSpecs[checked(choice[2] - (baseShown ? 1 : 0))];
         }
         // The two measurements must agree on IsVisible, Minimum, Maximum and Average before their
         // samples are combined position by position. A differing Name only asks for confirmation.
@@ -135,8 +137,8 @@ public sealed partial class MainForm : Form
     }
     /// <summary>
     /// Returns the whole text when fullText is true. Otherwise it returns the 15th non-empty line,
-    /// or the last one when there are fewer; three lines give the third. Null or empty text gives
-    /// an empty string.
+    /// or the last one when there are fewer; three lines give the third. Null or empty text, and
+    /// text of line breaks alone, give an empty string.
     /// </summary>
     private string SelectSummaryLine(string text, bool fullText)
     {
@@ -146,6 +148,7 @@ public sealed partial class MainForm : Form
         char[] separators = new char[2] { '\r', '\n' };
         string[] lines = text.Split(separators, StringSplitOptions.RemoveEmptyEntries);
         if (lines.Length >= 15) return lines[14];
+        if (lines.Length == 0) return string.Empty;
         return lines[checked(lines.Length - 1)];
     }
     /// <summary>

@@ -569,7 +569,9 @@ using FTD2XX_NET;
                 }
                 else
                 {
-                    left = top = right = bottom = -1f;
+                    // The seeds are passed by the first point or column, whatever its sign.
+                    left = top = float.MaxValue;
+                    right = bottom = float.MinValue;
                 }
 
                 for (int i = 0; i < ViewPanel.SeriesCount(); i += 1)
@@ -629,7 +631,8 @@ using FTD2XX_NET;
             }
             else
             {
-                minimumX = minimumY = maximumX = maximumY = -1f;
+                minimumX = minimumY = float.MaxValue;
+                maximumX = maximumY = float.MinValue;
             }
 
             for (int i = 0; i < TerminalPanel.SeriesCount(); i += 1)
@@ -853,10 +856,12 @@ using FTD2XX_NET;
         private void NormalizeNumericUnit(object sender, CancelEventArgs e)
         {
             // A mode-0 value above the maximum is treated as entered in the smaller unit. For
-            // example, 60000 becomes 60 and the mode switches to 1.
-            if (ModeComboBox.SelectedIndex == 0 && SpeedInput.Value > SpeedInput.Maximum)
+            // example, 60000 becomes 60 and the mode switches to 1. The typed text is read, as
+            // the control keeps Value within its Maximum.
+            decimal entered;
+            if (ModeComboBox.SelectedIndex == 0 && decimal.TryParse(((TextBox)sender).Text, out entered) && entered > SpeedInput.Maximum)
             {
-                SpeedInput.Value = SpeedInput.Value / 1000m;
+                SpeedInput.Value = Math.Min(entered / 1000m, SpeedInput.Maximum);
                 ModeComboBox.SelectedIndex = 1;
             }
         }

@@ -86,7 +86,7 @@ public class ComparisonJobTests : IDisposable
 
 	/// <summary>
 	/// The smallest spectrum file LoadFile (MainForm.7.cs:347) reads: the sample block (wavelength;value)
-	/// and the colour block with the chromaticity and dominant wavelength; the reader skips its last line.
+	/// and the colour block with the chromaticity and dominant wavelength.
 	/// </summary>
 	private static string SpectrumFile(double x, double y, string wavelength, params double[] samples)
 	{
@@ -258,6 +258,13 @@ public class ComparisonJobTests : IDisposable
 				Assert.Equal(expected, Samples(Spectra(program, "columnSpecs").Last())[70], 6);
 			}
 			Assert.Equal(7, Spectra(program, "columnSpecs").Count);
+			// The minimum's colour bounds are the smallest of the spectra it was taken from, the
+			// two measured ones and their mean.
+			List<object> taken = Spectra(program, "columnSpecs");
+			foreach (string name in new[] { "MinX", "MaxX", "MinY", "MaxY" })
+			{
+				Assert.Equal(taken.Take(3).Min(spectrum => Field<float>(spectrum, name)), Field<float>(taken[3], name));
+			}
 
 			// The merged spectra hold SampleCount samples, fewer than the statistics read from
 			// each spectrum (the measured array's length), so they come after them.
@@ -269,6 +276,13 @@ public class ComparisonJobTests : IDisposable
 			Assert.Equal(9, set.Count);
 			Assert.Equal(a.Zip(b, (x, y) => Math.Abs(x - y)), Samples(set[7]));
 			Assert.Equal(a.Zip(b, (x, y) => x + y), Samples(set[8]));
+			// The measurement's own curve is hidden since it was added, so the lists hold the set
+			// alone: their second and third entries are the second spectrum and the mean.
+			program.Answer = dialog => dialog is SelectionDialog2 ? Pick(dialog, 1, 2, true) : DialogResult.Cancel;
+			Click(program, "compareMenuItem");
+			set = Spectra(program, "columnSpecs");
+			Assert.Equal(10, set.Count);
+			Assert.Equal(b.Zip(Samples(set[2]), (x, y) => Math.Abs(x + y)), Samples(set[9]));
 
 			// A spectrum measured at another step is refused by MergeScans' own check.
 			program.On(form =>
@@ -286,7 +300,7 @@ public class ComparisonJobTests : IDisposable
 			};
 			Click(program, "compareMenuItem");
 			Assert.Equal(ResourceStrings.Get(-838974885), refused);
-			Assert.Equal(9, Spectra(program, "columnSpecs").Count);
+			Assert.Equal(10, Spectra(program, "columnSpecs").Count);
 		}
 	}
 
@@ -512,6 +526,22 @@ public class ComparisonJobTests : IDisposable
 					Assert.Equal(33f, Field<TableLayoutPanel>(form, "layoutPanel").ColumnStyles[1].Width);
 					return 0;
 				});
+
+				// Once the measurement is in the set (its own point inactive), the fit takes its
+				// point there alike, in both diagrams.
+				program.Answer = dialog => InputBox(dialog) != null ? DialogResult.OK : DialogResult.Cancel;
+				Click(program, "ResetMenuItem");
+				DiagramMenu(program, "fontBoldItem");
+				Assert.Equal(fitted, Diagram<RectangleF>(xy, "targetView"));
+				Click(program, "chartViewItem");
+				DiagramMenu(program, "fontBoldItem");
+				RectangleF fittedUv = Diagram<RectangleF>(uv, "targetView");
+				Assert.Equal(Field<float>(measured, "MinY") - 0.023f, fittedUv.X, 4);
+				Assert.Equal(Field<float>(measured, "MaxY") - 0.023f, fittedUv.Y, 4);
+				Assert.Equal(0.046f, fittedUv.Width, 4);
+				// Back to the xy diagram, in which the next test starts.
+				DiagramMenu(program, "fontStrikeItem");
+				Assert.Equal(AppConfig.ViewMode.Table, AppConfig.CurrentView);
 			}
 		}
 		finally

@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Drawing;
+using System.Drawing.Printing;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -124,6 +125,59 @@ public class FileJobTests : IDisposable
 			}
 			Assert.Equal(new[] { ResourceStrings.Get(-838972770) + other + ResourceStrings.Get(-838974090), ResourceStrings.Get(-838972770) + Path.Combine(folder, "missing" + ResourceStrings.Get(-838964216)) + ResourceStrings.Get(-838972787) }, refused);
 			Assert.Empty(program.On(form => DeviceJobTests.Field<IList>(form, "columnSpecs")));
+		}
+	}
+
+	[Fact]
+	public void J13DotDecimalFileOpensUnderACommaCultureOnItsOwnScaleAndIsAddedFirstBesideTheDetailsWindow()
+	{
+		// Written where the decimal separator is a dot, without the colour temperature line.
+		string path = Path.Combine(folder, "dots" + ResourceStrings.Get(-838964216));
+		File.WriteAllLines(path, new[]
+		{
+			ResourceStrings.Get(-838987974), ResourceStrings.Get(-838973974) + "=True", ResourceStrings.Get(-838973999) + "=0.5", ResourceStrings.Get(-838979268),
+			ResourceStrings.Get(-838971684),
+		}.Concat(Enumerable.Range(1, 40).Select(i => (380 + 0.5 * i).ToString(System.Globalization.CultureInfo.InvariantCulture) + (i == 2 ? ";3.5" : ";1.25"))).Concat(new[]
+		{
+			ResourceStrings.Get(-838979268),
+			ResourceStrings.Get(-838971443), ResourceStrings.Get(-838962242) + "=0.3127", ResourceStrings.Get(-838962250) + "=0.329", ResourceStrings.Get(-838979268),
+		}));
+		try
+		{
+			using (RunningProgram program = DeviceJobTests.Connected())
+			{
+				// Absolute display, opened where the decimal separator is a comma (the culture holds
+				// within the call on the window's thread).
+				program.Answer = dialog => Choose(dialog, path);
+				program.On(form =>
+				{
+					DeviceJobTests.Field<CheckBox>(form, "normalizeCheck").Checked = true;
+					System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+					DeviceJobTests.Field<ToolStripItem>(form, "openItem").PerformClick();
+					return 0;
+				});
+				object opened = Series(program);
+				Assert.Equal(new[] { 380.5, 400, 0.5 }, new[] { "Maximum", "Average", "Minimum" }.Select(name => DeviceJobTests.Field<double>(opened, name)));
+				// The second pair is computed from the first.
+				Assert.Equal(new[] { 0.3127f, 0.329f }, new[] { "MinX", "MaxX" }.Select(name => DeviceJobTests.Field<float>(opened, name)));
+				// The scale chosen for it is the smallest that holds its peak of 3.5: 5 of the unit.
+				Assert.Equal(new object[] { "5", 3 }, program.On(form => new object[] { DeviceJobTests.Field<ComboBox>(form, "countCombo").SelectedItem, DeviceJobTests.Field<ComboBox>(form, "orientationCombo").SelectedIndex }));
+
+				// The details window open, the opened measurement is added as the first result.
+				PreviewForm preview = program.On(form =>
+				{
+					typeof(DataGridView).GetMethod("OnCellClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(DeviceJobTests.Field<DataGridView>(form, "resultsGrid"), new object[] { new DataGridViewCellEventArgs(1, DeviceJobTests.Field<Dictionary<string, int>>(form, "rowIndexes")[ResourceStrings.Get(-838988303)]) });
+					return Application.OpenForms.OfType<PreviewForm>().Single();
+				});
+				DeviceJobTests.Click(program, "ResetMenuItem");
+				object added = Assert.Single(program.On(form => DeviceJobTests.Field<IList>(form, "columnSpecs")).Cast<object>());
+				Assert.Equal(ResourceStrings.Get(-838988480) + DeviceJobTests.Field<string>(added, "Title"), program.On(form => preview.Text));
+			}
+		}
+		finally
+		{
+			// The absolute display's flag outlives the window: the next test starts without it.
+			AppConfig.ReadOnly = false;
 		}
 	}
 
@@ -320,6 +374,25 @@ public class FileJobTests : IDisposable
 			};
 			DeviceJobTests.Click(program, "clearToolButton");
 			Assert.True(asked);
+
+			// With a set too wide for one page's table, the blocks that do not fit above the
+			// footer are printed on further pages.
+			program.Answer = dialog => DialogResult.OK;
+			DeviceJobTests.Click(program, "ResetMenuItem");
+			DeviceJobTests.Click(program, "runButton");
+			DeviceJobTests.Click(program, "ResetMenuItem");
+			DeviceJobTests.Click(program, "iconListItem");
+			DeviceJobTests.Click(program, "iconListItem");
+			int columns = program.On(form => DeviceJobTests.Field<DataGridView>(form, "resultsGrid").Columns.Count - 1);
+			int pages = program.On(form =>
+			{
+				PreviewPrintController preview = new PreviewPrintController();
+				PrintDocument document = DeviceJobTests.Field<PrintDocument>(form, "printDocument");
+				document.PrintController = preview;
+				document.Print();
+				return preview.GetPreviewPageInfo().Length;
+			});
+			Assert.InRange(pages, 2, columns);
 		}
 		// cups-pdf writes the page (chart, diagram, table and footer) as a PDF of some 45 kB.
 		DeviceJobTests.WaitFor(() => new DirectoryInfo(printed).GetFiles("*.pdf").Any(file => file.LastWriteTime >= start && file.Length > 20000));
