@@ -671,11 +671,10 @@ public sealed partial class MainForm : Form
 				}
 				else
 				{
-					// The first space-separated token of Author is taken as a page number. A
-					// non-numeric token makes Convert.ToInt32 throw FormatException. A null or
-					// empty Author uses page 0.
+					// The whole number in the first space-separated token of Author is taken as a
+					// page number, 0 when it holds none. A null or empty Author uses page 0.
 					string[] parts = author.Split(new char[] { ' ' });
-					detailsForm.SetTitleAndPage(Convert.ToInt32(parts[0]), title);
+					detailsForm.SetTitleAndPage(AppConfig.ParseInt(parts[0]), title);
 				}
 			}
 			else

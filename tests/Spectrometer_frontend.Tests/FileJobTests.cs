@@ -172,6 +172,15 @@ public class FileJobTests : IDisposable
 				DeviceJobTests.Click(program, "ResetMenuItem");
 				object added = Assert.Single(program.On(form => DeviceJobTests.Field<IList>(form, "columnSpecs")).Cast<object>());
 				Assert.Equal(ResourceStrings.Get(-838988480) + DeviceJobTests.Field<string>(added, "Title"), program.On(form => preview.Text));
+				// A click on the result's column, its colour temperature no number, shows it there too.
+				Assert.Equal(ResourceStrings.Get(-838988480) + DeviceJobTests.Field<string>(added, "Title"), program.On(form =>
+				{
+					object unnumbered = DeviceJobTests.Field<IList>(form, "columnSpecs")[0];
+					unnumbered.GetType().GetField("Author").SetValue(unnumbered, "n/a");
+					DeviceJobTests.Field<IList>(form, "columnSpecs")[0] = unnumbered;
+					typeof(DataGridView).GetMethod("OnCellClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(DeviceJobTests.Field<DataGridView>(form, "resultsGrid"), new object[] { new DataGridViewCellEventArgs(2, DeviceJobTests.Field<Dictionary<string, int>>(form, "rowIndexes")[ResourceStrings.Get(-838988303)]) });
+					return preview.Text;
+				}));
 			}
 		}
 		finally
