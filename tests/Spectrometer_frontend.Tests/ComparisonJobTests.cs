@@ -85,7 +85,7 @@ public class ComparisonJobTests : IDisposable
 	}
 
 	/// <summary>
-	/// The smallest spectrum file LoadFile (MainForm.7.cs:347) reads: the sample block (wavelength;value)
+	/// The smallest spectrum file LoadFile (MainForm.MeasurementFiles.cs:347) reads: the sample block (wavelength;value)
 	/// and the colour block with the chromaticity and dominant wavelength.
 	/// </summary>
 	private static string SpectrumFile(double x, double y, string wavelength, params double[] samples)
