@@ -14,14 +14,14 @@ public sealed class PreviewForm : Form
 	}
 
 	/// <summary>
-	/// The window text is a fixed prefix followed by title. ack is called before page is passed to
-	/// acj.
+	/// The window text is a fixed prefix followed by title. ClearMarker is called before page is
+	/// passed to ShowValue.
 	/// </summary>
 	public void SetTitleAndPage(int page, string title)
 	{
 		Text = string.Concat(ResourceStrings.bpn(-838988480), title);
-		previewPanel.ack();
-		previewPanel.acj(page);
+		previewPanel.ClearMarker();
+		previewPanel.ShowValue(page);
 	}
 
 	protected override void Dispose(bool disposing)
@@ -45,7 +45,7 @@ public sealed class PreviewForm : Form
 		previewPanel.Name = ResourceStrings.bpn(-838988527);
 		previewPanel.Size = new Size(102, 234);
 		previewPanel.TabIndex = 0;
-		previewPanel.acj(new Font(ResourceStrings.bpn(-838976129), 8f));
+		previewPanel.SetTextFont(new Font(ResourceStrings.bpn(-838976129), 8f));
 		AutoScaleDimensions = new SizeF(6f, 13f);
 		AutoScaleMode = AutoScaleMode.Font;
 		ClientSize = new Size(120, 262);

@@ -6,7 +6,7 @@ using System.Windows.Forms;
 
 /// <summary>
 /// PreviewForm's panel: a vertical colour-temperature scale with a marker at the value it was
-/// given (acj(int)), drawn into BackgroundImage.
+/// given (ShowValue(int)), drawn into BackgroundImage.
 /// </summary>
 public sealed class TextPreviewPanel : UserControl
 {
@@ -24,21 +24,21 @@ public sealed class TextPreviewPanel : UserControl
 	}
 
 	/// <summary>Shows the value on the scale.</summary>
-	public void acj(int value)
+	public void ShowValue(int value)
 	{
 		this.value = value;
 		Render();
 	}
 
 	/// <summary>Font of the scale's numbers.</summary>
-	public void acj(Font font)
+	public void SetTextFont(Font font)
 	{
 		textFont = font;
 		Render();
 	}
 
 	/// <summary>Clears the marker.</summary>
-	public void ack()
+	public void ClearMarker()
 	{
 		value = -1;
 		Render();
