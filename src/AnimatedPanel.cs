@@ -109,7 +109,7 @@ public sealed partial class AnimatedPanel : UserControl
     {
         // Runs before the paintEnabled check, so it happens on every paint even while drawing is
         // off.
-        UpdateTransparency();
+        RebuildIfBoundsChanged();
         if (!paintEnabled)
         {
             return;
@@ -237,7 +237,7 @@ public sealed partial class AnimatedPanel : UserControl
     }
 
     /// <summary>Rebuilds the frame when the panel has moved or changed size since the last one.</summary>
-    private void UpdateTransparency()
+    private void RebuildIfBoundsChanged()
     {
         if (Location != lastPosition || ClientRectangle != clientBounds)
         {
@@ -248,7 +248,7 @@ public sealed partial class AnimatedPanel : UserControl
     }
 
     /// <summary>Sets the tip text.</summary>
-    public void cbs(string text)
+    public void SetTipText(string text)
     {
         SetLabelText(text);
         if (Visible)
@@ -261,7 +261,7 @@ public sealed partial class AnimatedPanel : UserControl
     /// Points at the rectangle at location (form coordinates) of the given size: the ring of dots
     /// runs around it and the tip text stands below it. The panel comes to the front, shows and runs.
     /// </summary>
-    public void cbs(Point location, int width, int height)
+    public void PointAt(Point location, int width, int height)
     {
         int margin = DotSize() + 4;
         indicatorWidth = width + 2 * margin;
@@ -278,7 +278,7 @@ public sealed partial class AnimatedPanel : UserControl
     }
 
     /// <summary>Stops the animation and hides the pointer.</summary>
-    public void cbv()
+    public void HidePointer()
     {
         EnableAnimation(false);
         Visible = false;

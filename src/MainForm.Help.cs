@@ -327,7 +327,7 @@ public sealed partial class MainForm : Form
             {
                 // The tip is hidden only when the topic changes, so asking again for the same
                 // control leaves it showing.
-                dataSource.cbv(); // Hide results of last query.
+                dataSource.HidePointer(); // Hide results of last query.
                 // Repaint now so that child windows do not keep an image of the hidden tip.
                 Refresh(); // Must be done when Child windows are about.
             }
@@ -336,14 +336,14 @@ public sealed partial class MainForm : Form
 
         // The tip text is set before the keyword test, so the hide branch below also replaces the
         // text.
-        dataSource.cbs(s_temp); // Set text for the tip.
+        dataSource.SetTipText(s_temp); // Set text for the tip.
 
         // The name is trimmed and upper-cased before comparing, so this only matches if that
         // resource string is itself upper-case with no padding.
         if (control_name.Trim().ToUpper() == ResourceStrings.bpn(-838944049))
         {
             // Turn off help display and leave.
-            dataSource.cbv();
+            dataSource.HidePointer();
             return;
         }
         // Try to find the control on the main form.
@@ -355,7 +355,7 @@ public sealed partial class MainForm : Form
             // Get controls position onto the main form.
             var p = GetOffsetInForm(o_temp);
             // Show help message.
-            dataSource.cbs(p, o_temp.Width, o_temp.Height);
+            dataSource.PointAt(p, o_temp.Width, o_temp.Height);
             // If no control, status item or tool item has this name, nothing is shown, but the
             // text and lastTopic have already been updated.
             return;
@@ -366,7 +366,7 @@ public sealed partial class MainForm : Form
             // Get control from status strip with right name.
             var osm_temp = StatusBar.Items[control_name];
             // Show help message.
-            dataSource.cbs(
+            dataSource.PointAt(
                 new Point(osm_temp.Bounds.Location.X + StatusBar.Left,
                           osm_temp.Bounds.Location.Y + StatusBar.Top), osm_temp.Bounds.Width,
                 osm_temp.Bounds.Height);
@@ -382,7 +382,7 @@ public sealed partial class MainForm : Form
             // Get control from tool strip with right name.
             var osm_temp = toolStrip.Items[control_name];
             // Show help message.
-            dataSource.cbs(
+            dataSource.PointAt(
                 new Point(osm_temp.Bounds.Location.X + toolStrip.Left, osm_temp.Bounds.Location.Y + toolStrip.Top),
                 osm_temp.Bounds.Width, osm_temp.Bounds.Height);
         }
