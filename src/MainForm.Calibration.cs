@@ -757,8 +757,8 @@ public sealed partial class MainForm : Form
 			if (openFileDialog.ShowDialog(this) != DialogResult.Cancel)
 			{
 				AppConfig.BasePath = Path.GetDirectoryName(openFileDialog.FileName);
-				ViewPanel.ClearPoints();
-				TerminalPanel.ClearPoints();
+				ViewPanel.ClearSeries();
+				TerminalPanel.ClearSeries();
 				if (!LoadDataFile(openFileDialog.FileName))
 				{
 					ExportToolButton.Checked = false;
@@ -881,12 +881,12 @@ public sealed partial class MainForm : Form
 			// At least six numbers are expected, or indexing throws. Because ',' is a separator
 			// here, a value cannot contain a decimal comma: the dialog writes decimal points.
 			string[] parts = AppConfig.Filter.Split(new char[] { ';', ',' });
-			TerminalPanel.SetRange(Convert.ToSingle(parts[0], System.Globalization.CultureInfo.InvariantCulture), Convert.ToSingle(parts[1], System.Globalization.CultureInfo.InvariantCulture), Convert.ToSingle(parts[2], System.Globalization.CultureInfo.InvariantCulture), Convert.ToSingle(parts[3], System.Globalization.CultureInfo.InvariantCulture), Convert.ToSingle(parts[4], System.Globalization.CultureInfo.InvariantCulture), Convert.ToSingle(parts[5], System.Globalization.CultureInfo.InvariantCulture));
+			TerminalPanel.SetCustomTriangle(Convert.ToSingle(parts[0], System.Globalization.CultureInfo.InvariantCulture), Convert.ToSingle(parts[1], System.Globalization.CultureInfo.InvariantCulture), Convert.ToSingle(parts[2], System.Globalization.CultureInfo.InvariantCulture), Convert.ToSingle(parts[3], System.Globalization.CultureInfo.InvariantCulture), Convert.ToSingle(parts[4], System.Globalization.CultureInfo.InvariantCulture), Convert.ToSingle(parts[5], System.Globalization.CultureInfo.InvariantCulture));
 			AppConfig.UseCache = true;
 			return;
 		}
 		string[] headerParts = AppConfig.Header.Split(new char[] { ';', ',' });
-		ViewPanel.SetRange(Convert.ToSingle(headerParts[0], System.Globalization.CultureInfo.InvariantCulture), Convert.ToSingle(headerParts[1], System.Globalization.CultureInfo.InvariantCulture), Convert.ToSingle(headerParts[2], System.Globalization.CultureInfo.InvariantCulture), Convert.ToSingle(headerParts[3], System.Globalization.CultureInfo.InvariantCulture), Convert.ToSingle(headerParts[4], System.Globalization.CultureInfo.InvariantCulture), Convert.ToSingle(headerParts[5], System.Globalization.CultureInfo.InvariantCulture));
+		ViewPanel.SetCustomTriangle(Convert.ToSingle(headerParts[0], System.Globalization.CultureInfo.InvariantCulture), Convert.ToSingle(headerParts[1], System.Globalization.CultureInfo.InvariantCulture), Convert.ToSingle(headerParts[2], System.Globalization.CultureInfo.InvariantCulture), Convert.ToSingle(headerParts[3], System.Globalization.CultureInfo.InvariantCulture), Convert.ToSingle(headerParts[4], System.Globalization.CultureInfo.InvariantCulture), Convert.ToSingle(headerParts[5], System.Globalization.CultureInfo.InvariantCulture));
 		AppConfig.ShowBorder = true;
 	}
 

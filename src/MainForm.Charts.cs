@@ -628,11 +628,11 @@ public sealed partial class MainForm : Form
 			// curves read up to that point.
 			if (AppConfig.CurrentView == AppConfig.ViewMode.Spectrum)
 			{
-				this.TerminalPanel.ClearPoints();
+				this.TerminalPanel.ClearSeries();
 			}
 			else
 			{
-				this.ViewPanel.ClearPoints();
+				this.ViewPanel.ClearSeries();
 			}
 			StreamReader streamReader = new StreamReader(path);
 			try
@@ -755,11 +755,11 @@ public sealed partial class MainForm : Form
 	{
 		if (AppConfig.CurrentView == AppConfig.ViewMode.Spectrum)
 		{
-			this.TerminalPanel.ClearPoints();
+			this.TerminalPanel.ClearSeries();
 			AppConfig.Footer = string.Empty;
 			return;
 		}
-		this.ViewPanel.ClearPoints();
+		this.ViewPanel.ClearSeries();
 		AppConfig.Separator = string.Empty;
 	}
 

@@ -1123,11 +1123,11 @@ public sealed partial class MainForm : Form
 					if (AppConfig.CurrentView == AppConfig.ViewMode.nm)
 					{
 						// The peak label is looked up with the pair that matches the current view.
-						peakLabel = TerminalPanel.FindPeakLabel(baseSeries.MinY, baseSeries.MaxY);
+						peakLabel = TerminalPanel.FindSeriesNameAt(baseSeries.MinY, baseSeries.MaxY);
 					}
 					else
 					{
-						peakLabel = ViewPanel.FindPeakLabel(baseSeries.MinX, baseSeries.MaxX);
+						peakLabel = ViewPanel.FindSeriesNameAt(baseSeries.MinX, baseSeries.MaxX);
 					}
 					if (peakLabel.Length > 0)
 					{

@@ -91,8 +91,8 @@ public sealed partial class MainForm : Form
         TempEntry.Title = Name;
         columnSpecs[Index] = TempEntry;
         ToolPanel.AppendNameOfLine(Index + 1, Name);
-        ViewPanel.AppendNameOfLine(Index + 1, Name);
-        TerminalPanel.AppendNameOfLine(Index + 1, Name);
+        ViewPanel.SetPointLabel(Index + 1, Name);
+        TerminalPanel.SetPointLabel(Index + 1, Name);
     }
     /// <summary>
     /// Set color for spectrum
@@ -105,7 +105,7 @@ public sealed partial class MainForm : Form
         TempEntry.LineColor = NewColor;
         columnSpecs[Index] = TempEntry;
         ToolPanel.SetSeriesColor(Index + 1, NewColor);
-        ViewPanel.ChangeColor(Index + 1, NewColor);
+        ViewPanel.SetPointColor(Index + 1, NewColor);
     }
     /// <summary>
     /// Open a spectrum file and add it to charts and tables

@@ -373,11 +373,11 @@ public sealed partial class MainForm : Form
             summary = string.Empty;
             if (AppConfig.CurrentView == AppConfig.ViewMode.Absolute)
             {
-                summary = TerminalPanel.FindPeakLabel(scan.MinY, scan.MaxY);
+                summary = TerminalPanel.FindSeriesNameAt(scan.MinY, scan.MaxY);
             }
             else
             {
-                summary = ViewPanel.FindPeakLabel(scan.MinX, scan.MaxX);
+                summary = ViewPanel.FindSeriesNameAt(scan.MinX, scan.MaxX);
             }
             if (summary.Length > 0)
             {

@@ -30,9 +30,9 @@ public class ColourDiagramTests
 			chart.AddSeries("B", new[] { 0.50f, 0.60f, 0.60f, 0.50f }, new[] { 0.30f, 0.30f, 0.40f, 0.40f }, 4, true);
 			chart.ShowSeries(true);
 			chart.SetReferenceMode(true);
-			Assert.Equal("A", chart.FindPeakLabel(0.35f, 0.33f));
-			Assert.Equal("B", chart.FindPeakLabel(0.55f, 0.38f));
-			Assert.Equal(string.Empty, chart.FindPeakLabel(0.45f, 0.33f));
+			Assert.Equal("A", chart.FindSeriesNameAt(0.35f, 0.33f));
+			Assert.Equal("B", chart.FindSeriesNameAt(0.55f, 0.38f));
+			Assert.Equal(string.Empty, chart.FindSeriesNameAt(0.45f, 0.33f));
 		}
 	}
 

@@ -473,7 +473,7 @@ public class ComparisonJobTests : IDisposable
 
 				DiagramMenu(program, "dataSaveItem");
 				Assert.Equal(2, program.On(form => xy.SeriesCount()));
-				Assert.Equal("zone", program.On(form => xy.FindPeakLabel(0.35f, 0.33f)));
+				Assert.Equal("zone", program.On(form => xy.FindSeriesNameAt(0.35f, 0.33f)));
 				Assert.Equal(outlines, AppConfig.Separator);
 				DiagramMenu(program, "dataImportItem");
 				Assert.Equal(0, program.On(form => xy.SeriesCount()));
