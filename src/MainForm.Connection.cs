@@ -730,7 +730,7 @@ public sealed partial class MainForm : Form
                 if (AppConfig.IsOffline)
                 {
                     LogToConsole(ResourceStrings.GetString(-838967061), ResourceStrings.GetString(-838985109));
-                    ChoiceDialog2 choiceDialog = new ChoiceDialog2(ResourceStrings.GetString(-838967068), channelItems);
+                    ChannelChoiceDialog choiceDialog = new ChannelChoiceDialog(ResourceStrings.GetString(-838967068), channelItems);
                     choiceDialog.AddHeaderItem();
                     // Choices are added from 1, after the header, so the chosen index is used
                     // directly as the channel number.

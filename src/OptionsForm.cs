@@ -576,7 +576,7 @@ public sealed class OptionsForm : Form
                     available[number] = true;
                 }
 
-                ChoiceDialog2 choiceDialog = new ChoiceDialog2("" + ResourceStrings.GetString(-838967068), channels);
+                ChannelChoiceDialog choiceDialog = new ChannelChoiceDialog("" + ResourceStrings.GetString(-838967068), channels);
                 choiceDialog.AddHeaderItem();
                 for (int index = 1; index < channels.Length; index++)
                 {

@@ -203,7 +203,7 @@ public sealed class SelectionList : UserControl
 		_Selected = LabelToNumber(ref lbl);
 		lbl.ForeColor = _ItemForeColorSelected;
 		lbl.BackColor = _ItemColorSelected;
-		// Raises the list's Click, which ChoiceDialog2 handles to react to a new selection.
+		// Raises the list's Click, which ChannelChoiceDialog handles to react to a new selection.
 		base.OnClick(e);
 	}
 

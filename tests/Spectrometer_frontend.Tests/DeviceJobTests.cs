@@ -301,7 +301,7 @@ public class DeviceJobTests
 			bool help = false;
 			program.Answer = dialog =>
 			{
-				ChoiceDialog2 choice = dialog as ChoiceDialog2;
+				ChannelChoiceDialog choice = dialog as ChannelChoiceDialog;
 				if (choice != null)
 				{
 					choice.selectedIndex = chosen;
@@ -323,7 +323,7 @@ public class DeviceJobTests
 	public void J3ChannelWithAParameterSuffixShowsItsPicture()
 	{
 		string[] channels = { string.Empty, "1 A1 _10ms" };
-		using (ChoiceDialog2 choice = new ChoiceDialog2("channels", channels))
+		using (ChannelChoiceDialog choice = new ChannelChoiceDialog("channels", channels))
 		{
 			choice.AddHeaderItem();
 			choice.AddChoice(channels[1]);

@@ -277,7 +277,7 @@ public class WindowJobTests
 				program.On(form => { Field<Button>(tour(form), "nextButton").PerformClick(); return 0; });
 			}
 			Assert.True(program.On(form => Field<AnimatedPanel>(form, "dataSource").Bounds.Contains(Field<ToolStripStatusLabel>(form, "ChannelStatusLabel").Bounds.Location + (System.Drawing.Size)Field<StatusStrip>(form, "StatusBar").Location)));
-			program.Answer = dialog => dialog is ChoiceDialog2 ? (((ChoiceDialog2)dialog).selectedIndex = 1) * 0 + DialogResult.OK : DialogResult.Cancel;
+			program.Answer = dialog => dialog is ChannelChoiceDialog ? (((ChannelChoiceDialog)dialog).selectedIndex = 1) * 0 + DialogResult.OK : DialogResult.Cancel;
 			program.On(form => { Field<ToolStripStatusLabel>(form, "ChannelStatusLabel").PerformClick(); return 0; });
 			Assert.Equal(6, program.On(form => Field<int>(tour(form), "currentPage")));
 		}

@@ -8,7 +8,7 @@ using System.Windows.Forms;
 /// Parameter-set picker. selectedIndex is the accepted list row, or -1, and OK closes the dialog
 /// only when it is not -1.
 /// </summary>
-public sealed class ChoiceDialog2 : Form
+public sealed class ChannelChoiceDialog : Form
 {
 	public string[] choices;
 	private bool WasCB;
@@ -22,7 +22,7 @@ public sealed class ChoiceDialog2 : Form
 	private Label lblHint;
 	public int selectedIndex = -1;
 
-	public ChoiceDialog2(string t, string[] p)
+	public ChannelChoiceDialog(string title, string[] items)
 	{
 		InitializeComponent();
 
@@ -38,8 +38,8 @@ public sealed class ChoiceDialog2 : Form
 		}
 
 		// ''Add any initialization after the InitializeComponent() call.
-		Text = t;
-		choices = p;
+		Text = title;
+		choices = items;
 	}
 
 	private void FormLoadHandler(object sender, EventArgs e)
@@ -244,7 +244,7 @@ public sealed class ChoiceDialog2 : Form
 		SelectionList1.TabIndex = 0;
 		SelectionList1.Click += SelectionList1_Click;
 		SelectionList1.DoubleClick += SelectionList1DoubleClick;
-		// ChoiceDialog2
+		// ChannelChoiceDialog
 		AutoScaleDimensions = new SizeF(6f, 13f);
 		AutoScaleMode = AutoScaleMode.Font;
 		ClientSize = new Size(757, 233);
@@ -258,7 +258,7 @@ public sealed class ChoiceDialog2 : Form
 		KeyPreview = true;
 		MaximizeBox = false;
 		MinimizeBox = false;
-		Name = "ChoiceDialog2";
+		Name = "ChannelChoiceDialog";
 		StartPosition = FormStartPosition.CenterParent;
 		Text = string.Empty;
 		Load += FormLoadHandler;
