@@ -11,7 +11,7 @@ using System.Windows.Forms;
 public sealed class ChannelChoiceDialog : Form
 {
 	public string[] choices;
-	private bool WasCB;
+	private bool hasHeaderItem;
 	private bool _AllowUnavailable;
 	private IContainer components;
 	private Panel Panel1;
@@ -71,7 +71,7 @@ public sealed class ChannelChoiceDialog : Form
 		if (SelectionList1.GetSelectedIndex() == -1) return;
 		if (SelectionList1.GetSelectedIndex() > 0)
 		{
-			PicName = (WasCB ? choices[SelectionList1.GetSelectedIndex()] : choices[SelectionList1.GetSelectedIndex() + 1]).ToUpper();
+			PicName = (hasHeaderItem ? choices[SelectionList1.GetSelectedIndex()] : choices[SelectionList1.GetSelectedIndex() + 1]).ToUpper();
 			if (PicName.Contains("INSTRUMENT") == false)
 			{
 				string[] Items = PicName.Split(new char[] { ' ' });
@@ -85,7 +85,7 @@ public sealed class ChannelChoiceDialog : Form
 			}
 		}
 		// With a header row, row 0 is the header. It is always accepted and shows its own picture.
-		if (SelectionList1.GetSelectedIndex() == 0 && WasCB)
+		if (SelectionList1.GetSelectedIndex() == 0 && hasHeaderItem)
 		{
 			selectedIndex = 0;
 			PicBx1.Image = (Image)ResourceStrings2.BitmapResource04();
@@ -93,7 +93,7 @@ public sealed class ChannelChoiceDialog : Form
 			return;
 		}
 		// Without a header, row i maps to choices[i + 1]. With a header, rows and choices line up.
-		PicName = WasCB ? choices[SelectionList1.GetSelectedIndex()] : choices[SelectionList1.GetSelectedIndex() + 1];
+		PicName = hasHeaderItem ? choices[SelectionList1.GetSelectedIndex()] : choices[SelectionList1.GetSelectedIndex() + 1];
 		// Entries containing "INSTRUMENT" in any case are refused unless SetAllowUnavailable(true)
 		// was called.
 		if (PicName.ToUpper().Contains("INSTRUMENT") && _AllowUnavailable == false)
@@ -155,8 +155,8 @@ public sealed class ChannelChoiceDialog : Form
 	{
 		SelectionList1.AddItem("Instrument Default Parameters");
 		// Call this before AddChoice so the header becomes row 0, as SelectionList1_Click assumes
-		// when WasCB is set.
-		WasCB = true;
+		// when hasHeaderItem is set.
+		hasHeaderItem = true;
 	}
 
 	private void btnOK_Click(object sender, EventArgs e)
