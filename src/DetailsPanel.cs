@@ -3,7 +3,7 @@ using System.Drawing;
 using System.Windows.Forms;
 
 /// <summary>
-/// The processing window that OptionsDialog2 opens: a table of the status values of the last
+/// The processing window that ProcessDataDialog opens: a table of the status values of the last
 /// measurements, one row per measurement (at most the chosen number of points), with a column for
 /// each value of the groups that were chosen. While it is open, MainForm queries those statuses
 /// on every run.

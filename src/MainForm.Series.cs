@@ -693,7 +693,7 @@ public sealed partial class MainForm : Form
         if (!ShowHeaders)
         {
             SuspendRefresh();
-            using (OptionsDialog2 Dialog = new OptionsDialog2(this))
+            using (ProcessDataDialog Dialog = new ProcessDataDialog(this))
             {
                 if (Dialog.ShowDialog(this) == DialogResult.Cancel)
                 {

@@ -98,7 +98,7 @@ public class WindowJobTests
 				program.Answer = dialog =>
 				{
 					captions.Add(dialog.Text);
-					if (dialog is OptionsDialog2 && Field<NumericUpDown>(dialog, "smoothingPointsUpDown").Value == 0)
+					if (dialog is ProcessDataDialog && Field<NumericUpDown>(dialog, "smoothingPointsUpDown").Value == 0)
 					{
 						Field<CheckBox>(dialog, "taskCheckBox1").Checked = true;
 						Field<RadioButton>(dialog, "intensityRadioButton").Checked = true;
@@ -128,7 +128,7 @@ public class WindowJobTests
 	[Fact]
 	public void J25ProcessingTasksKeepTheirOwnLabels()
 	{
-		using (OptionsDialog2 dialog = new OptionsDialog2(null))
+		using (ProcessDataDialog dialog = new ProcessDataDialog(null))
 		{
 			Assert.Equal("Scan", Field<CheckBox>(dialog, "taskCheckBox3").Text);
 			Assert.Equal("Apply modified data to all files", Field<CheckBox>(dialog, "taskCheckBox5").Text);

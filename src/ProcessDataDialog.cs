@@ -2,11 +2,11 @@ using System;
 using System.Windows.Forms;
 using System.Drawing;
 
-public sealed class OptionsDialog2 : System.Windows.Forms.Form
+public sealed class ProcessDataDialog : System.Windows.Forms.Form
 {
 	#region Constructors
 
-	public OptionsDialog2(MainForm opticalEmissionSpectrometerForm)
+	public ProcessDataDialog(MainForm opticalEmissionSpectrometerForm)
 	{
 		this.InitializeComponent();
 
@@ -117,7 +117,7 @@ public sealed class OptionsDialog2 : System.Windows.Forms.Form
 
 	private void InitializeComponent()
 	{
-		System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(OptionsDialog2));
+		System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(ProcessDataDialog));
 		this.taskCheckBox1 = new System.Windows.Forms.CheckBox();
 		this.taskCheckBox4 = new System.Windows.Forms.CheckBox();
 		this.taskCheckBox3 = new System.Windows.Forms.CheckBox();
@@ -272,7 +272,7 @@ public sealed class OptionsDialog2 : System.Windows.Forms.Form
 		this.intensityRadioButton.Text = "Intensity";
 		this.intensityRadioButton.UseVisualStyleBackColor = true;
 		// 
-		// OptionsDialog2
+		// ProcessDataDialog
 		// 
 		this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
 		this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
@@ -293,7 +293,7 @@ public sealed class OptionsDialog2 : System.Windows.Forms.Form
 		this.Controls.Add(this.taskCheckBox5);
 		this.Icon = ((System.Drawing.Icon)(resources.GetObject("$this.Icon")));
 		this.KeyPreview = true;
-		this.Name = "OptionsDialog2";
+		this.Name = "ProcessDataDialog";
 		this.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
 		this.Text = "Process Data";
 		this.KeyDown += new System.Windows.Forms.KeyEventHandler(this.Form_KeyDown);
