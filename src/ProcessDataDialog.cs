@@ -6,7 +6,7 @@ public sealed class ProcessDataDialog : System.Windows.Forms.Form
 {
 	#region Constructors
 
-	public ProcessDataDialog(MainForm opticalEmissionSpectrometerForm)
+	public ProcessDataDialog(MainForm owner)
 	{
 		this.InitializeComponent();
 
@@ -18,7 +18,7 @@ public sealed class ProcessDataDialog : System.Windows.Forms.Form
 			this.smoothingPointsUpDown.BackColor = System.Drawing.Color.White;
 		}
 
-		this.mainForm = opticalEmissionSpectrometerForm;
+		this.mainForm = owner;
 
 		taskCheckBox5.Text = AppConfig.GetFieldCaption("Apply modified data to all files", AppConfig.TempDirectory);
 		taskCheckBox4.Text = AppConfig.GetFieldCaption("Calibrate Y energy counts after processing", AppConfig.TempDirectory);
