@@ -111,7 +111,7 @@ internal static partial class AppConfig
 	}
 
 	/// <summary>
-	/// Has the device measure at the integration time from TimeoutDialog (0 = automatic) and waits
+	/// Has the device measure at the integration time from IntegrationTimeDialog (0 = automatic) and waits
 	/// for the end of the scan, as OnRunClicked does; reports a failure to the owner. A success
 	/// restarts the idle reminder's countdown (ByteCount).
 	/// </summary>

@@ -278,7 +278,7 @@ public sealed partial class MainForm : Form
 		decimal selectedValue;
 		bool retry;
 		string text = string.Empty;
-		TimeoutDialog valueDialog;
+		IntegrationTimeDialog valueDialog;
 		PortConnection.ReadResult response;
 		bool noCurve = true;
 		bool aborted = false;
@@ -312,7 +312,7 @@ public sealed partial class MainForm : Form
 			autoTimer.Enabled = false;
 		LogToConsole(ResourceStrings.Get(-838963380), ResourceStrings.Get(-838986281));
 		selectedValue = default(decimal);
-		valueDialog = new TimeoutDialog((int)SpeedInput.Minimum, (int)SpeedInput.Maximum, SpeedInput.Value, ModeComboBox.SelectedIndex, LimitCheckBox.Checked);
+		valueDialog = new IntegrationTimeDialog((int)SpeedInput.Minimum, (int)SpeedInput.Maximum, SpeedInput.Value, ModeComboBox.SelectedIndex, LimitCheckBox.Checked);
 		using (valueDialog)
 		{
 			if (valueDialog.ShowDialog(this) == DialogResult.Cancel)

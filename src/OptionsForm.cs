@@ -709,14 +709,14 @@ public sealed class OptionsForm : Form
         string response = "";
         int currentRetries = 0;
         decimal value = default(decimal);
-        using (TimeoutDialog timeoutDialog = new TimeoutDialog(dialogParamA, dialogParamB, dialogValue, dialogParamC, dialogFlag))
+        using (IntegrationTimeDialog integrationTimeDialog = new IntegrationTimeDialog(dialogParamA, dialogParamB, dialogValue, dialogParamC, dialogFlag))
         {
-            DialogResult result = timeoutDialog.ShowDialog(this);
+            DialogResult result = integrationTimeDialog.ShowDialog(this);
             if (result == DialogResult.Cancel)
             {
                 return;
             }
-            value = timeoutDialog.ResultValue;
+            value = integrationTimeDialog.ResultValue;
         }
         KeyPreview = false;
         Enabled = false;

@@ -604,13 +604,13 @@ public class DeviceJobTests
 				// J9: a calibration the unit does not answer leaves the window uncovered.
 				program.Answer = dialog =>
 				{
-					if (dialog is TimeoutDialog)
+					if (dialog is IntegrationTimeDialog)
 					{
 						Field<RadioButton>(dialog, "radioButtonSpare4").Checked = true;
 						Field<NumericUpDown>(dialog, "numericUpDown1").Value = 50;
 						Field<Button>(dialog, "buttonOk").PerformClick();
 					}
-					return dialog is TimeoutDialog ? DialogResult.OK : DialogResult.Cancel;
+					return dialog is IntegrationTimeDialog ? DialogResult.OK : DialogResult.Cancel;
 				};
 				Click(program, "ApplyButton");
 				Assert.False(program.On(form => Field<Panel>(form, "overlayPanel").Visible));
@@ -649,7 +649,7 @@ public class DeviceJobTests
 			program.Answer = dialog =>
 			{
 				reminders += dialog.Text == ResourceStrings.Get(-838964340) ? 1 : 0;
-				if (dialog is TimeoutDialog)
+				if (dialog is IntegrationTimeDialog)
 				{
 					Field<RadioButton>(dialog, "radioButtonSpare4").Checked = true;
 					Field<NumericUpDown>(dialog, "numericUpDown1").Value = 50;
@@ -689,14 +689,14 @@ public class DeviceJobTests
 				double[] curve = null;
 				program.Answer = dialog =>
 				{
-					if (dialog is TimeoutDialog)
+					if (dialog is IntegrationTimeDialog)
 					{
 						Field<RadioButton>(dialog, "radioButtonSpare4").Checked = true;
 						Field<NumericUpDown>(dialog, "numericUpDown1").Value = 50;
 						Field<Button>(dialog, "buttonOk").PerformClick();
 					}
 					curve = dialog is CurveDialog ? Field<double[]>(dialog, "curve") : curve;
-					return dialog is TimeoutDialog || dialog is CurveDialog ? DialogResult.OK : DialogResult.Cancel;
+					return dialog is IntegrationTimeDialog || dialog is CurveDialog ? DialogResult.OK : DialogResult.Cancel;
 				};
 				Click(program, "ApplyButton");
 				Assert.Equal(new[] { 0.25, 0.5, 1.0 }, curve.Take(3));

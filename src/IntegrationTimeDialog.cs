@@ -4,9 +4,10 @@ using System.Drawing;
 using System.Windows.Forms;
 
 /// <summary>
+/// Asks for the integration time of a calibration: automatic (ResultValue 0) or the time entered.
 /// ResultValue is assigned only when OK is pressed. Cancel and Escape leave it unchanged.
 /// </summary>
-public sealed class TimeoutDialog : Form
+public sealed class IntegrationTimeDialog : Form
 {
 	public decimal ResultValue;
 
@@ -32,7 +33,7 @@ public sealed class TimeoutDialog : Form
 
 	private RadioButton radioButtonSpare6;
 
-	public TimeoutDialog(int minimum, int maximum, decimal value, int unitIndex, bool enabled)
+	public IntegrationTimeDialog(int minimum, int maximum, decimal value, int unitIndex, bool enabled)
 	{
 		InitializeComponent();
 		if (!AppConfig.IsDesignMode)
