@@ -66,7 +66,7 @@ public sealed class IntegrationTimeDialog : Form
 		OnAutoCheck(this, EventArgs.Empty);
 	}
 
-	private void Form27_Load(object sender, EventArgs e)
+	private void IntegrationTimeDialog_Load(object sender, EventArgs e)
 	{
 		try
 		{
@@ -87,7 +87,7 @@ public sealed class IntegrationTimeDialog : Form
 		}
 	}
 
-	private void KeyDownEvent(object sender, KeyEventArgs e)
+	private void IntegrationTimeDialog_KeyUp(object sender, KeyEventArgs e)
 	{
 		if (!Enabled || !KeyPreview)
 		{
@@ -99,7 +99,7 @@ public sealed class IntegrationTimeDialog : Form
 		}
 	}
 
-	private void button3_Click(object sender, EventArgs e)
+	private void buttonOk_Click(object sender, EventArgs e)
 	{
 		if (radioButtonSpare6.Checked)
 		{
@@ -217,7 +217,7 @@ public sealed class IntegrationTimeDialog : Form
 		buttonOk.Size = new Size(82, 28);
 		buttonOk.TabIndex = 52;
 		buttonOk.UseVisualStyleBackColor = true;
-		buttonOk.Click += new EventHandler(button3_Click);
+		buttonOk.Click += new EventHandler(buttonOk_Click);
 		pictureBox1.Image = ResourceStrings2.BitmapResource08();
 		pictureBox1.Location = new Point(0, 0);
 		pictureBox1.Name = ResourceStrings.bpn(-838962939);
@@ -292,8 +292,8 @@ public sealed class IntegrationTimeDialog : Form
 		ShowInTaskbar = false;
 		StartPosition = FormStartPosition.CenterParent;
 		Text = ResourceStrings.bpn(-838961464);
-		Load += new EventHandler(Form27_Load);
-		KeyUp += new KeyEventHandler(KeyDownEvent);
+		Load += new EventHandler(IntegrationTimeDialog_Load);
+		KeyUp += new KeyEventHandler(IntegrationTimeDialog_KeyUp);
 		((ISupportInitialize)pictureBox1).EndInit();
 		((ISupportInitialize)numericUpDown1).EndInit();
 		ResumeLayout(false);
