@@ -29,9 +29,9 @@ public sealed class IntegrationTimeDialog : Form
 
 	private Label labelMode;
 
-	private RadioButton radioButtonSpare4;
+	private RadioButton radioButtonFixed;
 
-	private RadioButton radioButtonSpare6;
+	private RadioButton radioButtonAutomatic;
 
 	public IntegrationTimeDialog(int minimum, int maximum, decimal value, int unitIndex, bool enabled)
 	{
@@ -54,15 +54,15 @@ public sealed class IntegrationTimeDialog : Form
 		numericUpDown1.Value = value;
 		if (!AppConfig.ShowSplash)
 		{
-			radioButtonSpare4.Enabled = false;
+			radioButtonFixed.Enabled = false;
 		}
 		else
 		{
-			radioButtonSpare4.Enabled = true;
+			radioButtonFixed.Enabled = true;
 		}
 		// OnAutoCheck sets the enabled state of both inputs; it is called also when the check does
 		// not change and so raises no event.
-		radioButtonSpare4.Checked = enabled;
+		radioButtonFixed.Checked = enabled;
 		OnAutoCheck(this, EventArgs.Empty);
 	}
 
@@ -101,7 +101,7 @@ public sealed class IntegrationTimeDialog : Form
 
 	private void buttonOk_Click(object sender, EventArgs e)
 	{
-		if (radioButtonSpare6.Checked)
+		if (radioButtonAutomatic.Checked)
 		{
 			ResultValue = new decimal(0);
 		}
@@ -115,8 +115,8 @@ public sealed class IntegrationTimeDialog : Form
 
 	private void OnAutoCheck(object sender, EventArgs e)
 	{
-		numericUpDown1.Enabled = radioButtonSpare4.Checked;
-		comboBox1.Enabled = radioButtonSpare4.Checked && AppConfig.CompanyName.Contains(ResourceStrings.bpn(-838984495));
+		numericUpDown1.Enabled = radioButtonFixed.Checked;
+		comboBox1.Enabled = radioButtonFixed.Checked && AppConfig.CompanyName.Contains(ResourceStrings.bpn(-838984495));
 	}
 
 	private void OnUnitChange(object sender, EventArgs e)
@@ -186,8 +186,8 @@ public sealed class IntegrationTimeDialog : Form
 		comboBox1 = new ComboBox();
 		numericUpDown1 = new NumericUpDown();
 		labelMode = new Label();
-		radioButtonSpare4 = new RadioButton();
-		radioButtonSpare6 = new RadioButton();
+		radioButtonFixed = new RadioButton();
+		radioButtonAutomatic = new RadioButton();
 		((ISupportInitialize)pictureBox1).BeginInit();
 		((ISupportInitialize)numericUpDown1).BeginInit();
 		SuspendLayout();
@@ -250,26 +250,26 @@ public sealed class IntegrationTimeDialog : Form
 		labelMode.Size = new Size(195, 15);
 		labelMode.TabIndex = 54;
 		labelMode.Text = ResourceStrings.bpn(-838962751);
-		radioButtonSpare4.AutoSize = true;
-		radioButtonSpare4.Font = new Font(ResourceStrings.bpn(-838976947), 9f, FontStyle.Regular, GraphicsUnit.Point, 0);
-		radioButtonSpare4.Location = new Point(194, 220);
-		radioButtonSpare4.Name = ResourceStrings.bpn(-838962791);
-		radioButtonSpare4.Size = new Size(67, 19);
-		radioButtonSpare4.TabIndex = 56;
-		radioButtonSpare4.Text = ResourceStrings.bpn(-838962816);
-		radioButtonSpare4.UseVisualStyleBackColor = true;
-		radioButtonSpare4.CheckedChanged += new EventHandler(OnAutoCheck);
-		radioButtonSpare6.AutoSize = true;
-		radioButtonSpare6.Checked = true;
-		radioButtonSpare6.Font = new Font(ResourceStrings.bpn(-838976947), 9f, FontStyle.Regular, GraphicsUnit.Point, 0);
-		radioButtonSpare6.Location = new Point(194, 197);
-		radioButtonSpare6.Name = ResourceStrings.bpn(-838963085);
-		radioButtonSpare6.Size = new Size(79, 19);
-		radioButtonSpare6.TabIndex = 55;
-		radioButtonSpare6.TabStop = true;
-		radioButtonSpare6.Text = ResourceStrings.bpn(-838963100);
-		radioButtonSpare6.UseVisualStyleBackColor = true;
-		radioButtonSpare6.CheckedChanged += new EventHandler(OnAutoCheck);
+		radioButtonFixed.AutoSize = true;
+		radioButtonFixed.Font = new Font(ResourceStrings.bpn(-838976947), 9f, FontStyle.Regular, GraphicsUnit.Point, 0);
+		radioButtonFixed.Location = new Point(194, 220);
+		radioButtonFixed.Name = ResourceStrings.bpn(-838962791);
+		radioButtonFixed.Size = new Size(67, 19);
+		radioButtonFixed.TabIndex = 56;
+		radioButtonFixed.Text = ResourceStrings.bpn(-838962816);
+		radioButtonFixed.UseVisualStyleBackColor = true;
+		radioButtonFixed.CheckedChanged += new EventHandler(OnAutoCheck);
+		radioButtonAutomatic.AutoSize = true;
+		radioButtonAutomatic.Checked = true;
+		radioButtonAutomatic.Font = new Font(ResourceStrings.bpn(-838976947), 9f, FontStyle.Regular, GraphicsUnit.Point, 0);
+		radioButtonAutomatic.Location = new Point(194, 197);
+		radioButtonAutomatic.Name = ResourceStrings.bpn(-838963085);
+		radioButtonAutomatic.Size = new Size(79, 19);
+		radioButtonAutomatic.TabIndex = 55;
+		radioButtonAutomatic.TabStop = true;
+		radioButtonAutomatic.Text = ResourceStrings.bpn(-838963100);
+		radioButtonAutomatic.UseVisualStyleBackColor = true;
+		radioButtonAutomatic.CheckedChanged += new EventHandler(OnAutoCheck);
 		AutoScaleDimensions = new SizeF(6f, 13f);
 		AutoScaleMode = AutoScaleMode.Font;
 		CancelButton = buttonCancel;
@@ -277,8 +277,8 @@ public sealed class IntegrationTimeDialog : Form
 		Controls.Add(comboBox1);
 		Controls.Add(numericUpDown1);
 		Controls.Add(labelMode);
-		Controls.Add(radioButtonSpare4);
-		Controls.Add(radioButtonSpare6);
+		Controls.Add(radioButtonFixed);
+		Controls.Add(radioButtonAutomatic);
 		Controls.Add(buttonCancel);
 		Controls.Add(buttonOk);
 		Controls.Add(labelDescription);

@@ -606,7 +606,7 @@ public class DeviceJobTests
 				{
 					if (dialog is IntegrationTimeDialog)
 					{
-						Field<RadioButton>(dialog, "radioButtonSpare4").Checked = true;
+						Field<RadioButton>(dialog, "radioButtonFixed").Checked = true;
 						Field<NumericUpDown>(dialog, "numericUpDown1").Value = 50;
 						Field<Button>(dialog, "buttonOk").PerformClick();
 					}
@@ -651,7 +651,7 @@ public class DeviceJobTests
 				reminders += dialog.Text == ResourceStrings.Get(-838964340) ? 1 : 0;
 				if (dialog is IntegrationTimeDialog)
 				{
-					Field<RadioButton>(dialog, "radioButtonSpare4").Checked = true;
+					Field<RadioButton>(dialog, "radioButtonFixed").Checked = true;
 					Field<NumericUpDown>(dialog, "numericUpDown1").Value = 50;
 					Field<Button>(dialog, "buttonOk").PerformClick();
 				}
@@ -691,7 +691,7 @@ public class DeviceJobTests
 				{
 					if (dialog is IntegrationTimeDialog)
 					{
-						Field<RadioButton>(dialog, "radioButtonSpare4").Checked = true;
+						Field<RadioButton>(dialog, "radioButtonFixed").Checked = true;
 						Field<NumericUpDown>(dialog, "numericUpDown1").Value = 50;
 						Field<Button>(dialog, "buttonOk").PerformClick();
 					}
