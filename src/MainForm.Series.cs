@@ -90,7 +90,7 @@ public sealed partial class MainForm : Form
         DataSeries TempEntry = columnSpecs[Index];
         TempEntry.Title = Name;
         columnSpecs[Index] = TempEntry;
-        ToolPanel.AppendNameOfLine(Index + 1, Name);
+        ToolPanel.SetSeriesName(Index + 1, Name);
         ViewPanel.SetPointLabel(Index + 1, Name);
         TerminalPanel.SetPointLabel(Index + 1, Name);
     }

@@ -146,7 +146,7 @@ public sealed partial class SpectrumChart : UserControl
         RenderPlot();
     }
 
-    public void AppendNameOfLine(int index, string name)
+    public void SetSeriesName(int index, string name)
     {
         SeriesData series = seriesList[index];
         series.Name = name;
@@ -477,23 +477,23 @@ public sealed partial class SpectrumChart : UserControl
             fwhmLeft = first;
             fwhmRight = second;
             fwhmLevel = level;
-            if (dataEventHandler != null)
-                dataEventHandler(this, new RangeChangedEventArgs(first, second));
+            if (cursorDifferenceHandler != null)
+                cursorDifferenceHandler(this, new RangeChangedEventArgs(first, second));
         }
     }
     #endregion
 
     #region Events
-    public void AddCursorDifferenceHandler(ServerEventHandler handler) => dataEventHandler += handler;
+    public void AddCursorDifferenceHandler(ServerEventHandler handler) => cursorDifferenceHandler += handler;
 
-    public void AddCursorRangeHandler(ServerEventHandler handler) => statusEventHandler += handler;
+    public void AddCursorRangeHandler(ServerEventHandler handler) => cursorRangeHandler += handler;
 
-    public void AddCurveListMouseHandler(MouseEventHandler handler) => mouseHandler += handler;
+    public void AddCurveListMouseHandler(MouseEventHandler handler) => curveListMouseHandler += handler;
 
     private void CurveListClick(object sender, MouseEventArgs ev)
     {
-        if (mouseHandler != null)
-            mouseHandler(this, ev);
+        if (curveListMouseHandler != null)
+            curveListMouseHandler(this, ev);
     }
 
     private void ChartMouseDown(object sender, MouseEventArgs ev)
@@ -513,8 +513,8 @@ public sealed partial class SpectrumChart : UserControl
         else
             rightCursor = wavelength;
         RenderPlot();
-        if (statusEventHandler != null)
-            statusEventHandler(this, new RangeChangedEventArgs(GetLeftCursor(), GetRightCursor()));
+        if (cursorRangeHandler != null)
+            cursorRangeHandler(this, new RangeChangedEventArgs(GetLeftCursor(), GetRightCursor()));
     }
 
     private void ResizeChart(object sender, EventArgs ev)

@@ -147,9 +147,9 @@ public sealed partial class SpectrumChart : UserControl
     #endregion
 
     #region Event handlers
-    private ServerEventHandler dataEventHandler;
-    private ServerEventHandler statusEventHandler;
-    private MouseEventHandler mouseHandler;
+    private ServerEventHandler cursorDifferenceHandler;
+    private ServerEventHandler cursorRangeHandler;
+    private MouseEventHandler curveListMouseHandler;
     #endregion
 
     #region Original data
