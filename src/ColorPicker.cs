@@ -19,17 +19,17 @@ internal sealed class ColorPicker : IDisposable  {
     }
 
     private Form frm;
-    private PictureBox panelLine = null;
-    private Label labSaw = null;
-    private Button btSer = null;
-    private Timer ser = null;
-    private int nSer;
+    private PictureBox paletteBox = null;
+    private Label previewLabel = null;
+    private Button listButton = null;
+    private Timer closeTimer = null;
+    private int ticksToClose;
 
     /// <summary>
     /// Создаёт объект Bitmap
     /// </summary>
-    private Bitmap b = new Bitmap(360, 100);
-    private int w = 200;
+    private Bitmap palette = new Bitmap(360, 100);
+    private int popupWidth = 200;
     public Color SelectedColor = Color.Red;
 
     /// <summary>
@@ -37,16 +37,16 @@ internal sealed class ColorPicker : IDisposable  {
     /// </summary>
     public ColorPicker(int width)  {
         //Создаёт цветовую палитру
-        Graphics g = Graphics.FromImage(b);
-        // The palette covers w - 20 columns, the same width ShowPopup gives the PictureBox. The
+        Graphics g = Graphics.FromImage(palette);
+        // The palette covers popupWidth - 20 columns, the same width ShowPopup gives the PictureBox. The
         // Bitmap itself stays 360 by 100.
-        w = width;
+        popupWidth = width;
         //360 - тон
-        float max = w - 20;
+        float max = popupWidth - 20;
         for (int i = 0; i < max; i++)  {
             //100 - яркость
             for (int j = 0; j < 100; j++)  {
-                // Column i maps to hue i / (w - 20) * 360, and row j maps to brightness 255 * (100
+                // Column i maps to hue i / (popupWidth - 20) * 360, and row j maps to brightness 255 * (100
                 // - j) / 100, already on the 0..255 scale Color.FromArgb expects. For width 200,
                 // column 90 gives hue 180 and row 50 gives 127.5.
                 RgbColor c = HsbToRgb(i / max * 360, 1, 255f * (100 - j) / 100);
@@ -57,12 +57,12 @@ internal sealed class ColorPicker : IDisposable  {
         }
         g.Dispose();
 
-        // With Interval 100 each tick is about 0.1 s. nSer holds the ticks left before the popup
+        // With Interval 100 each tick is about 0.1 s. ticksToClose holds the ticks left before the popup
         // closes.
-        ser = new Timer();
-        ser.Enabled = false;
-        ser.Interval = 100;
-        ser.Tick += new EventHandler(Ser_Tick);
+        closeTimer = new Timer();
+        closeTimer.Enabled = false;
+        closeTimer.Interval = 100;
+        closeTimer.Tick += new EventHandler(CloseTimer_Tick);
     }
 
 
@@ -125,7 +125,7 @@ internal sealed class ColorPicker : IDisposable  {
             frm.ControlBox = frm.MinimizeBox = frm.MaximizeBox = false;
             frm.StartPosition = FormStartPosition.Manual;
             frm.ShowInTaskbar = false;
-            frm.Size = new Size(w, 145);
+            frm.Size = new Size(popupWidth, 145);
             frm.Location = new Point(wndLeft, wndTop);
             frm.KeyUp += new KeyEventHandler(Frm_KeyUp);
             frm.FormClosed += new FormClosedEventHandler(Frm_FormClosed);
@@ -136,45 +136,45 @@ internal sealed class ColorPicker : IDisposable  {
             //Фиксировать клавиатуру при открытии для фиксации ESC
             frm.KeyPreview = true;
 
-            panelLine = new PictureBox();
-            panelLine.Image = b;
-            panelLine.Size = new Size(w - 20, 100);
-            panelLine.Location = new Point(10, 10);
-            panelLine.MouseDown += new MouseEventHandler(PanelLine_MouseDown);
-            panelLine.MouseMove += new MouseEventHandler(PanelLine_MouseMove);
-            panelLine.MouseLeave += new EventHandler(PanelLine_MouseLeave);
-            panelLine.Visible = true;
+            paletteBox = new PictureBox();
+            paletteBox.Image = palette;
+            paletteBox.Size = new Size(popupWidth - 20, 100);
+            paletteBox.Location = new Point(10, 10);
+            paletteBox.MouseDown += new MouseEventHandler(PaletteBox_MouseDown);
+            paletteBox.MouseMove += new MouseEventHandler(PaletteBox_MouseMove);
+            paletteBox.MouseLeave += new EventHandler(PaletteBox_MouseLeave);
+            paletteBox.Visible = true;
 
-            labSaw = new Label();
-            labSaw.AutoSize = false;
-            labSaw.Size = new Size(w - 20 - 50 - 10, 22);
-            labSaw.Location = new Point(10, 115);
-            labSaw.BorderStyle = BorderStyle.FixedSingle;
-            labSaw.BackColor = SelectedColor;
-            labSaw.Visible = true;
+            previewLabel = new Label();
+            previewLabel.AutoSize = false;
+            previewLabel.Size = new Size(popupWidth - 20 - 50 - 10, 22);
+            previewLabel.Location = new Point(10, 115);
+            previewLabel.BorderStyle = BorderStyle.FixedSingle;
+            previewLabel.BackColor = SelectedColor;
+            previewLabel.Visible = true;
 
-            btSer = new Button();
-            btSer.Location = new Point(w - 5 - 50, 115);
-            btSer.Size = new Size(50, 22);
-            btSer.Text = @"Список";
-            btSer.Click += new EventHandler(BtSer_Click);
-            btSer.Visible = true;
+            listButton = new Button();
+            listButton.Location = new Point(popupWidth - 5 - 50, 115);
+            listButton.Size = new Size(50, 22);
+            listButton.Text = @"Список";
+            listButton.Click += new EventHandler(ListButton_Click);
+            listButton.Visible = true;
             if (!AppConfig.IsDesignMode)  {
                 // The height becomes 115 + 22 + 20 = 157, so the button row fits below the
                 // palette.
-                frm.Height = btSer.Top + btSer.Height + 20;
+                frm.Height = listButton.Top + listButton.Height + 20;
             }
         }
         else  {
-            panelLine.Location = new Point(10, 10);
+            paletteBox.Location = new Point(10, 10);
         }
 
         // This is 20 ticks of 100 ms, so the popup closes after about 2 s unless the mouse enters
         // it.
-        nSer = 20;
-        ser.Enabled = true;
+        ticksToClose = 20;
+        closeTimer.Enabled = true;
 
-        frm.Controls.AddRange(new Control[] { panelLine, labSaw, btSer });
+        frm.Controls.AddRange(new Control[] { paletteBox, previewLabel, listButton });
 
         if (!flagWndNew)  {
             frm.Show(ownR);
@@ -185,10 +185,10 @@ internal sealed class ColorPicker : IDisposable  {
     /// <summary>
     /// Обработчик события - таймер
     /// </summary>
-    private void Ser_Tick(object sender, EventArgs e)  {
-        --nSer;
-        if (nSer <= 0)  {
-            ser.Enabled = false;
+    private void CloseTimer_Tick(object sender, EventArgs e)  {
+        --ticksToClose;
+        if (ticksToClose <= 0)  {
+            closeTimer.Enabled = false;
             // Closing the non-modal form raises FormClosed, which clears frm.
             frm.Close();
         }
@@ -198,7 +198,7 @@ internal sealed class ColorPicker : IDisposable  {
     /// <summary>
     /// Обработчик события - нажали на кнопку <Список>
     /// </summary>
-    private void BtSer_Click(object sender, EventArgs e)  {
+    private void ListButton_Click(object sender, EventArgs e)  {
         frm.Close();
     }
 
@@ -217,7 +217,7 @@ internal sealed class ColorPicker : IDisposable  {
     /// Обработчик события - закрыли окно палитры цвета
     /// </summary>
     private void Frm_FormClosed(object sender, EventArgs e)  {
-        ser.Enabled = false;
+        closeTimer.Enabled = false;
         // Clearing frm makes the next ShowPopup build a new form and new controls.
         frm = null;
     }
@@ -227,7 +227,7 @@ internal sealed class ColorPicker : IDisposable  {
     /// Обработчик события - наведение мыши "на область окна"
     /// </summary>
     private void Frm_MouseEnter(object sender, EventArgs e)  {
-        ser.Enabled = false;
+        closeTimer.Enabled = false;
     }
 
 
@@ -236,18 +236,18 @@ internal sealed class ColorPicker : IDisposable  {
     /// </summary>
     private void Frm_MouseLeave(object sender, EventArgs e)  {
         // After the mouse leaves, the popup closes in about 1 s.
-        nSer = 10;
-        ser.Enabled = true;
+        ticksToClose = 10;
+        closeTimer.Enabled = true;
     }
 
 
     /// <summary>
     /// Обработчик события - выбор цвета в палитре
     /// </summary>
-    private void PanelLine_MouseDown(object sender, MouseEventArgs e)  {
+    private void PaletteBox_MouseDown(object sender, MouseEventArgs e)  {
         // This uses the same mapping as the palette drawing, so the picked colour matches the
         // pixel under the pointer. Handlers run before the form closes and read SelectedColor.
-        RgbColor rgb = HsbToRgb(e.X * 360f / (w - 20), 1, 255f * (100 - e.Y) / 100);
+        RgbColor rgb = HsbToRgb(e.X * 360f / (popupWidth - 20), 1, 255f * (100 - e.Y) / 100);
         SelectedColor = Color.FromArgb((int)rgb.Red, (int)rgb.Green, (int)rgb.Blue);
         if (ColorChangeHandler != null) { ColorChangeHandler(this, new System.EventArgs()); }
         frm.Close();
@@ -257,21 +257,21 @@ internal sealed class ColorPicker : IDisposable  {
     /// <summary>
     /// Обработчик события - наведение указателя при нажатой кнопке над цветной палитрой
     /// </summary>
-    private void PanelLine_MouseMove(object sender, MouseEventArgs e)  {
+    private void PaletteBox_MouseMove(object sender, MouseEventArgs e)  {
         // The countdown stops while the pointer moves over the palette. Only the preview label
         // changes; SelectedColor is kept.
-        ser.Enabled = false;
-        RgbColor rgb = HsbToRgb(e.X * 360f / (w - 20), 1, 255f * (100 - e.Y) / 100);
-        labSaw.BackColor = Color.FromArgb((int)rgb.Red, (int)rgb.Green, (int)rgb.Blue);
+        closeTimer.Enabled = false;
+        RgbColor rgb = HsbToRgb(e.X * 360f / (popupWidth - 20), 1, 255f * (100 - e.Y) / 100);
+        previewLabel.BackColor = Color.FromArgb((int)rgb.Red, (int)rgb.Green, (int)rgb.Blue);
     }
 
 
     /// <summary>
     /// Обработчик события - выход указателя мыши за область Control
     /// </summary>
-    private void PanelLine_MouseLeave(object sender, EventArgs e)  {
+    private void PaletteBox_MouseLeave(object sender, EventArgs e)  {
         // The preview goes back to the committed colour.
-        labSaw.BackColor = SelectedColor;
+        previewLabel.BackColor = SelectedColor;
     }
 
 
@@ -362,19 +362,19 @@ internal sealed class ColorPicker : IDisposable  {
             frm.Dispose();
         } catch { }
         try  {
-            panelLine.Dispose();
+            paletteBox.Dispose();
         } catch { }
         try  {
-            labSaw.Dispose();
+            previewLabel.Dispose();
         } catch { }
         try  {
-            btSer.Dispose();
+            listButton.Dispose();
         } catch { }
         try  {
-            ser.Dispose();
+            closeTimer.Dispose();
         } catch { }
         try  {
-            b.Dispose();
+            palette.Dispose();
         } catch { }
     }
 }

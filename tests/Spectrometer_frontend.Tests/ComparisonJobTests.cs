@@ -157,7 +157,7 @@ public class ComparisonJobTests : IDisposable
 				{
 					PictureBox thumbnail = Field<List<PictureBox>>(list, "pictureBoxes")[1];
 					typeof(PictureBox).GetMethod("OnMouseDown", Members).Invoke(thumbnail, new object[] { new MouseEventArgs(MouseButtons.Left, 1, 1, 1, 0) });
-					PictureBox palette = Field<PictureBox>(Field<ColorPicker>(list, "colorPicker"), "panelLine");
+					PictureBox palette = Field<PictureBox>(Field<ColorPicker>(list, "colorPicker"), "paletteBox");
 					typeof(PictureBox).GetMethod("OnMouseDown", Members).Invoke(palette, new object[] { new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0) });
 					Field<ToolStripMenuItem>(list, "renameMenuItem").PerformClick();
 					Field<List<ToggleSwitch>>(list, "toggles")[0].Checked(false);
