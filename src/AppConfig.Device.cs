@@ -113,7 +113,7 @@ internal static partial class AppConfig
 	/// <summary>
 	/// Has the device measure at the integration time from IntegrationTimeDialog (0 = automatic) and waits
 	/// for the end of the scan, as OnRunClicked does; reports a failure to the owner. A success
-	/// restarts the idle reminder's countdown (ByteCount).
+	/// restarts the idle reminder's countdown (LastActivityTime).
 	/// </summary>
 	public static bool RunCalibration(Form owner, decimal integrationTime)
 	{
@@ -130,7 +130,7 @@ internal static partial class AppConfig
 			MessageBox.Show(owner, ResourceStrings.Get(-838975042) + Environment.NewLine + ResourceStrings.Get(-838974999), ResourceStrings.Get(-838979145), MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
 			return false;
 		}
-		ByteCount = GetTimeStamp();
+		LastActivityTime = GetTimeStamp();
 		return true;
 	}
 }

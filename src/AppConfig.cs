@@ -28,7 +28,7 @@ internal static partial class AppConfig
 	/// <summary>
 	/// The only readonly field; every other field is public, mutable and shared program-wide.
 	/// </summary>
-	public static readonly double ScaleFactor = 0.67;
+	public static readonly double PurityThreshold = 0.67;
 
 	public static string Caption = string.Empty;
 
@@ -179,7 +179,7 @@ internal static partial class AppConfig
 	/// Unsigned, so subtracting past zero wraps to a huge value in unchecked code instead of going
 	/// negative.
 	/// </summary>
-	public static ulong ByteCount = 0uL;
+	public static ulong LastActivityTime = 0uL;
 
 	public static string OutputDirectory = string.Empty;
 
@@ -202,19 +202,19 @@ internal static partial class AppConfig
 
 	public static bool UseProxy = false;
 
-	public static int ThreadCount = 1;
+	public static int RepetitionCount = 1;
 
-	public static int ErrorCount = 0;
+	public static int PauseSeconds = 0;
 
 	public static int RetryAttempts = 0;
 
-	public static bool IsCompressed = false;
+	public static bool StopOnError = false;
 
-	public static long StartTicks = 0L;
+	public static long SeriesEndTicks = 0L;
 
-	public static long ElapsedTicks = 0L;
+	public static long SeriesStartTicks = 0L;
 
-	public static bool ValidateInput = true;
+	public static bool KeepSeriesSpectra = true;
 
 	public static int SelectionCount = 0;
 

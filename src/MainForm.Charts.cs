@@ -16,7 +16,7 @@ public sealed partial class MainForm : Form
 	private void OnProgressTick2(object sender, EventArgs e)
 	{
 		AppConfig.RetryAttempts = AppConfig.RetryAttempts + 1;
-		// Every ten ticks count as one unit. With ErrorCount 30 and 125 ticks, elapsed is 12 and
+		// Every ten ticks count as one unit. With PauseSeconds 30 and 125 ticks, elapsed is 12 and
 		// remaining is 18.
 		int elapsed = AppConfig.RetryAttempts / 10;
 		// A marquee bar shows no position, so stepping it is skipped.
@@ -24,12 +24,12 @@ public sealed partial class MainForm : Form
 		{
 			this.progressBar.PerformStep();
 		}
-		int remaining = AppConfig.ErrorCount - elapsed;
+		int remaining = AppConfig.PauseSeconds - elapsed;
 		// The suffix depends on whether remaining is exactly 1.
 		this.progressLabel.Text = ((remaining == 1) ? (remaining.ToString() + ResourceStrings.bpn(-838970447)) : (remaining.ToString() + ResourceStrings.bpn(-838970575)));
-		// Once elapsed reaches ErrorCount the event is set, and it is set again on every later
+		// Once elapsed reaches PauseSeconds the event is set, and it is set again on every later
 		// tick.
-		if (elapsed >= AppConfig.ErrorCount)
+		if (elapsed >= AppConfig.PauseSeconds)
 		{
 			this.completionEvent.Set();
 		}

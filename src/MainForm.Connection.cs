@@ -579,7 +579,7 @@ public sealed partial class MainForm : Form
             InfoStatusLabel.Text = ResourceStrings.GetString(-838966833);
         }
 
-        AppConfig.ByteCount = 0;
+        AppConfig.LastActivityTime = 0;
         // The && chain sends the command only for fast models, and a reply containing the marker
         // means there is no usable value.
         if (AppConfig.CompanyName.Contains(ResourceStrings.GetString(-838984495))
@@ -591,10 +591,10 @@ public sealed partial class MainForm : Form
             {
                 // The reading is in minutes and is turned into seconds before it is subtracted
                 // from the time stamp, so 5 minutes moves the stamp back by 300. The subtraction
-                // is checked and throws if the result would fall below zero. ByteCount stays 0
+                // is checked and throws if the result would fall below zero. LastActivityTime stays 0
                 // when the model does not match, the command fails, the reply holds the marker or
                 // the value is not below TimeoutSeconds.
-                AppConfig.ByteCount = checked(AppConfig.GetTimeStamp() - (ulong)(minutes * 60));
+                AppConfig.LastActivityTime = checked(AppConfig.GetTimeStamp() - (ulong)(minutes * 60));
             }
         }
 

@@ -112,15 +112,15 @@ public sealed partial class MainForm : Form
 					{
 						if (dialog.ShowDialog(this) == DialogResult.OK)
 						{
-							// ThreadCount is the number of repetitions; zero means repeat until
+							// RepetitionCount is the number of repetitions; zero means repeat until
 							// stopped.
-							remaining = AppConfig.ThreadCount;
+							remaining = AppConfig.RepetitionCount;
 							if (remaining == 0)
 							{
 								continuous = true;
 							}
 							// Measure until a point in time
-							if (AppConfig.StartTicks > 0L)
+							if (AppConfig.SeriesEndTicks > 0L)
 							{
 								// An end time overrides the count and makes the series continuous;
 								// it is checked after each pass.
@@ -137,7 +137,7 @@ public sealed partial class MainForm : Form
 								countdownBar.Visible = false;
 							}
 							// Pause between repetitions
-							pauseSeconds = AppConfig.ErrorCount;
+							pauseSeconds = AppConfig.PauseSeconds;
 							// Spectra kept from an earlier series are dropped.
 							pendingColumns.Clear();
 						}
@@ -194,12 +194,12 @@ public sealed partial class MainForm : Form
 					}
 				}
 			}
-			// The & evaluates both sides. The start of a timed series is kept in ElapsedTicks.
-			if (AppConfig.StartTicks > 0L & continuous)
+			// The & evaluates both sides. The start of a timed series is kept in SeriesStartTicks.
+			if (AppConfig.SeriesEndTicks > 0L & continuous)
 			{
 				// Start time of the measurement series
 				now = DateTime.Now;
-				AppConfig.ElapsedTicks = now.Ticks;
+				AppConfig.SeriesStartTicks = now.Ticks;
 			}
 			// Main repetition
 			while (!isPaused)
@@ -293,7 +293,7 @@ public sealed partial class MainForm : Form
 				}
 				// Reads in 100 ms slices and sums the reported time against timeout. The loop ends
 				// on an end keyword, on timeout or on a matched read. In continuous mode without
-				// IsCompressed, the last two only end this pass instead of stopping the run.
+				// StopOnError, the last two only end this pass instead of stopping the run.
 				do
 				{
 					try
@@ -316,7 +316,7 @@ public sealed partial class MainForm : Form
 					}
 					else if (elapsed >= timeout)
 					{
-						if (!continuous || AppConfig.IsCompressed)
+						if (!continuous || AppConfig.StopOnError)
 						{
 							MessageBox.Show(this, "Measuring time exceeded.\r\nPlease verify the device and retry.", "Device Error", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
 							// Stop spectrometer
@@ -328,7 +328,7 @@ public sealed partial class MainForm : Form
 					}
 					else if (result.Matched)
 					{
-						if (!continuous || AppConfig.IsCompressed)
+						if (!continuous || AppConfig.StopOnError)
 						{
 							if (received.ToLower().Contains("lamp"))
 							{
@@ -409,10 +409,10 @@ public sealed partial class MainForm : Form
 					else if (received.ToUpper().Contains("TIMEOUT"))
 					{
 						finished = true;
-						// Without ConfirmCheckBox, or with IsCompressed, the error stops the run
+						// Without ConfirmCheckBox, or with StopOnError, the error stops the run
 						// with a message. In a confirmed series it is written to the error row and
 						// the series goes on.
-						if (!ConfirmCheckBox.Checked || AppConfig.IsCompressed)
+						if (!ConfirmCheckBox.Checked || AppConfig.StopOnError)
 						{
 							MessageBox.Show(this, "Lamp problem with the spectrometer." + Environment.NewLine + "After switching on the lamp" + Environment.NewLine + "may need up to 30 seconds to stabilise." + Environment.NewLine + "If this problem occurs again after switching on the lamp," + Environment.NewLine + "please contact us.", "Device Error", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
 							isPaused = true;
@@ -427,7 +427,7 @@ public sealed partial class MainForm : Form
 					else if (received.ToUpper().Contains("ERROR"))
 					{
 						finished = true;
-						if (!ConfirmCheckBox.Checked || AppConfig.IsCompressed)
+						if (!ConfirmCheckBox.Checked || AppConfig.StopOnError)
 						{
 							if (AppConfig.LogFile.Contains('?'))
 							{
@@ -473,7 +473,7 @@ public sealed partial class MainForm : Form
 					else
 					{
 						finished = true;
-						if (!ConfirmCheckBox.Checked || AppConfig.IsCompressed)
+						if (!ConfirmCheckBox.Checked || AppConfig.StopOnError)
 						{
 							MessageBox.Show(this, "Data Reading Error.\r\nPlease, disconnect and reconnect the spectrometer.", "Device Error", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
 							isPaused = true;
@@ -1403,7 +1403,7 @@ public sealed partial class MainForm : Form
 					});
 				}
 				// Keep the spectrum of a measurement series
-				if (ConfirmCheckBox.Checked && AppConfig.ValidateInput && (!continuous))
+				if (ConfirmCheckBox.Checked && AppConfig.KeepSeriesSpectra && (!continuous))
 				{
 					// The number comes from remaining before it is decremented, so a run of 5
 					// gives Single6, Single5 and so on. It is followed by the time since the first
@@ -1468,12 +1468,12 @@ public sealed partial class MainForm : Form
 					waitTimer.Stop();
 					waitTimer.Dispose();
 				}
-				if (AppConfig.StartTicks > 0L & continuous)
+				if (AppConfig.SeriesEndTicks > 0L & continuous)
 				{
 					now = DateTime.Now;
 					// Checked only after a full pass and its pause, so the series can run past the
 					// end time by that long.
-					if (now.Ticks >= AppConfig.StartTicks)
+					if (now.Ticks >= AppConfig.SeriesEndTicks)
 					{
 						break;
 					}

@@ -832,13 +832,13 @@ public sealed partial class MainForm : Form
 	}
 
 	/// <summary>
-	/// Results with purity at or above AppConfig.ScaleFactor are named by the dominant wavelength
+	/// Results with purity at or above AppConfig.PurityThreshold are named by the dominant wavelength
 	/// in SourceName. The rest are named by the colour temperature in Author, or by MinX and MaxX
 	/// when Author gives 0. Bands must stay identical to ClassifyColor.
 	/// </summary>
 	private String ClassifyLabel(MainForm.DataSeries series)
 	{
-		bool flag = Geometry.ComputePurity((double)series.MinX, (double)series.MaxX) >= (double)AppConfig.ScaleFactor;
+		bool flag = Geometry.ComputePurity((double)series.MinX, (double)series.MaxX) >= (double)AppConfig.PurityThreshold;
 		if (flag)
 		{
 			Double wavelength = AppConfig.ParseSuffixedValue(series.SourceName);
@@ -933,7 +933,7 @@ public sealed partial class MainForm : Form
 	/// </summary>
 	private Color ClassifyColor(MainForm.DataSeries series)
 	{
-		bool flag = Geometry.ComputePurity((double)series.MinX, (double)series.MaxX) >= (double)AppConfig.ScaleFactor;
+		bool flag = Geometry.ComputePurity((double)series.MinX, (double)series.MaxX) >= (double)AppConfig.PurityThreshold;
 		if (flag)
 		{
 			Double wavelength = AppConfig.ParseSuffixedValue(series.SourceName);
@@ -1110,7 +1110,7 @@ public sealed partial class MainForm : Form
 			series.Title = ResourceStrings.Get(-838973830) + (highest + 1);
 		}
 		series.Rank = rank;
-		bool flag3 = Geometry.ComputePurity((double)series.MinX, (double)series.MaxX) >= (double)AppConfig.ScaleFactor;
+		bool flag3 = Geometry.ComputePurity((double)series.MinX, (double)series.MaxX) >= (double)AppConfig.PurityThreshold;
 		if (flag3)
 		{
 			Color color = ClassifyColor(series);

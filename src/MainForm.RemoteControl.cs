@@ -341,9 +341,9 @@ public sealed partial class MainForm : Form
     {
         if (!Enabled)
             return;
-        // Idle seconds are measured from the last activity time stored in ByteCount.
+        // Idle seconds are measured from the last activity time stored in LastActivityTime.
         // TimeoutSeconds is multiplied by 60, so a value of 5 means 300 seconds.
-        if (Convert.ToInt32(AppConfig.GetTimeStamp() - AppConfig.ByteCount) > AppConfig.TimeoutSeconds * 60)
+        if (Convert.ToInt32(AppConfig.GetTimeStamp() - AppConfig.LastActivityTime) > AppConfig.TimeoutSeconds * 60)
         {
             // Stop the timer before pumping messages, so that DoEvents cannot deliver another tick
             // and re-enter this handler while the prompt is pending.
@@ -373,7 +373,7 @@ public sealed partial class MainForm : Form
             {
                 // On Cancel, the idle reference is reset to now, which restarts the countdown. On
                 // OK it is left unchanged.
-                AppConfig.ByteCount = AppConfig.GetTimeStamp();
+                AppConfig.LastActivityTime = AppConfig.GetTimeStamp();
             }
             // Polling and the auto timer resume only when auto-start is checked. Otherwise they
             // stay off after the prompt.

@@ -200,18 +200,18 @@ public sealed partial class MainForm : Form
     private void UpdateCountdown(object sender, EventArgs e)
     {
         DateTime now = DateTime.Now;
-        // Once the current time passes StartTicks, the timer stops and the label and bar keep
+        // Once the current time passes SeriesEndTicks, the timer stops and the label and bar keep
         // their last values.
-        if (now.Ticks > AppConfig.StartTicks)
+        if (now.Ticks > AppConfig.SeriesEndTicks)
         {
             clockTimer.Stop();
             return;
         }
-        TimeSpan remaining = new DateTime(AppConfig.StartTicks) - now;
+        TimeSpan remaining = new DateTime(AppConfig.SeriesEndTicks) - now;
         // Hours is only the hours component of the TimeSpan, so a remaining time of a day or more
         // does not show its days.
         countdownLabel.Text = ResourceStrings.bpn(-838943416) + remaining.Hours.ToString(ResourceStrings.bpn(-838979244)) + ResourceStrings.bpn(-838971011) + remaining.Minutes.ToString(ResourceStrings.bpn(-838979244)) + ResourceStrings.bpn(-838971011) + remaining.Seconds.ToString(ResourceStrings.bpn(-838979244));
-        float total = System.Convert.ToSingle(checked(AppConfig.StartTicks - AppConfig.ElapsedTicks));
+        float total = System.Convert.ToSingle(checked(AppConfig.SeriesEndTicks - AppConfig.SeriesStartTicks));
         // Progress is scaled to 1000. With a total span of 100 s and 25 s remaining, this gives
         // 1000 / 100 × 75 = 750.
         countdownBar.Value = System.Convert.ToInt32(1000f / total * System.Convert.ToSingle(total - remaining.Ticks));

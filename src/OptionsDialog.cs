@@ -4,9 +4,9 @@ using System.Windows.Forms;
 
 /// <summary>
 /// Settings of a measurement series, asked before a run. OK writes the number of repetitions to
-/// AppConfig.ThreadCount (0 repeats until stopped), the end time to AppConfig.StartTicks (0 when
-/// unchecked; a time of day already past means the next day) with the start in ElapsedTicks, and
-/// the pause between repetitions in seconds to AppConfig.ErrorCount. Cancel and Escape change
+/// AppConfig.RepetitionCount (0 repeats until stopped), the end time to AppConfig.SeriesEndTicks (0 when
+/// unchecked; a time of day already past means the next day) with the start in SeriesStartTicks, and
+/// the pause between repetitions in seconds to AppConfig.PauseSeconds. Cancel and Escape change
 /// nothing.
 /// </summary>
 public sealed class OptionsDialog : Form
@@ -31,11 +31,11 @@ public sealed class OptionsDialog : Form
 			BackColor = Color.FromArgb(240, 240, 240);
 			AppConfig.ApplyControlStyles(Controls);
 		}
-		repetitionsInput.Value = Math.Min(Math.Max(AppConfig.ThreadCount, 0), (int)repetitionsInput.Maximum);
-		endTimeCheckBox.Checked = AppConfig.StartTicks > DateTime.Now.Ticks;
-		endTimePicker.Value = endTimeCheckBox.Checked ? new DateTime(AppConfig.StartTicks) : DateTime.Now;
+		repetitionsInput.Value = Math.Min(Math.Max(AppConfig.RepetitionCount, 0), (int)repetitionsInput.Maximum);
+		endTimeCheckBox.Checked = AppConfig.SeriesEndTicks > DateTime.Now.Ticks;
+		endTimePicker.Value = endTimeCheckBox.Checked ? new DateTime(AppConfig.SeriesEndTicks) : DateTime.Now;
 		endTimePicker.Enabled = endTimeCheckBox.Checked;
-		pauseInput.Value = Math.Min(Math.Max(AppConfig.ErrorCount, 0), (int)pauseInput.Maximum);
+		pauseInput.Value = Math.Min(Math.Max(AppConfig.PauseSeconds, 0), (int)pauseInput.Maximum);
 	}
 
 	private void endTimeCheckBox_CheckedChanged(object sender, EventArgs e)
@@ -47,10 +47,10 @@ public sealed class OptionsDialog : Form
 	{
 		DateTime now = DateTime.Now;
 		DateTime end = now.Date + endTimePicker.Value.TimeOfDay;
-		AppConfig.ThreadCount = (int)repetitionsInput.Value;
-		AppConfig.StartTicks = endTimeCheckBox.Checked ? (end > now ? end : end.AddDays(1)).Ticks : 0L;
-		AppConfig.ElapsedTicks = now.Ticks;
-		AppConfig.ErrorCount = (int)pauseInput.Value;
+		AppConfig.RepetitionCount = (int)repetitionsInput.Value;
+		AppConfig.SeriesEndTicks = endTimeCheckBox.Checked ? (end > now ? end : end.AddDays(1)).Ticks : 0L;
+		AppConfig.SeriesStartTicks = now.Ticks;
+		AppConfig.PauseSeconds = (int)pauseInput.Value;
 		DialogResult = DialogResult.OK;
 	}
 

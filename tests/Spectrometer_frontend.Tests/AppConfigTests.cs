@@ -104,13 +104,13 @@ public class AppConfigTests
 			};
 			Assert.Equal(DialogResult.OK, dialog.ShowDialog());
 		}
-		Assert.Equal(3, AppConfig.ThreadCount);
-		long ticks = AppConfig.StartTicks;
+		Assert.Equal(3, AppConfig.RepetitionCount);
+		long ticks = AppConfig.SeriesEndTicks;
 		// The series settings go back to a single run, as the next tests' runs expect.
-		AppConfig.StartTicks = 0;
-		AppConfig.ThreadCount = 1;
-		Assert.Equal(20, AppConfig.ErrorCount);
-		AppConfig.ErrorCount = 0;
+		AppConfig.SeriesEndTicks = 0;
+		AppConfig.RepetitionCount = 1;
+		Assert.Equal(20, AppConfig.PauseSeconds);
+		AppConfig.PauseSeconds = 0;
 		Assert.Equal(end.Ticks / TimeSpan.TicksPerSecond, ticks / TimeSpan.TicksPerSecond);
 	}
 }

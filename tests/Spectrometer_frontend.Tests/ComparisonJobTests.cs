@@ -119,7 +119,7 @@ public class ComparisonJobTests : IDisposable
 				ChannelListForm list = program.On(form => Application.OpenForms.OfType<ChannelListForm>().Single());
 				Assert.Equal(Samples(program.On(form => Field<object>(form, "baseSeries"))), Samples(Assert.Single(set)));
 				// White light lies below the purity bound: drawn black.
-				Assert.InRange(Geometry.ComputePurity(0.346, 0.348), 0.0, AppConfig.ScaleFactor);
+				Assert.InRange(Geometry.ComputePurity(0.346, 0.348), 0.0, AppConfig.PurityThreshold);
 				Assert.Equal(Color.Black, Field<Color>(set[0], "LineColor"));
 				Assert.Equal(Field<float>(set[0], "MinX").ToString("F3") + ResourceStrings.Get(-838968361) + Field<float>(set[0], "MaxX").ToString("F3"), program.On(form => Field<object[,]>(form, "cellValues")[0, 2]));
 

@@ -91,7 +91,7 @@ public class DeviceJobTests
 			Raise(form, "OnActivated");
 			return 0;
 		});
-		WaitFor(() => AppConfig.ByteCount != 0);
+		WaitFor(() => AppConfig.LastActivityTime != 0);
 	}
 
 	/// <summary>
@@ -396,8 +396,8 @@ public class DeviceJobTests
 			{
 				AppConfig.IsBusy = AppConfig.IsPaused = false;
 				AppConfig.Culture = string.Empty;
-				AppConfig.ThreadCount = 1;
-				AppConfig.ErrorCount = 0;
+				AppConfig.RepetitionCount = 1;
+				AppConfig.PauseSeconds = 0;
 				File.Delete(log);
 			}
 		}
@@ -446,7 +446,7 @@ public class DeviceJobTests
 			};
 			program.On(form => Field<CheckBox>(form, "ConfirmCheckBox").Checked = true);
 			Click(program, "runButton");
-			AppConfig.ThreadCount = 1;
+			AppConfig.RepetitionCount = 1;
 			Assert.True(program.On(form => Field<GroupBox>(form, "advancedGroup").Visible));
 			Assert.Equal(3, Spectra(program, "pendingColumns").Count);
 			program.On(form => Field<TrackBar>(form, "indexBar").Value = 2);

@@ -40,10 +40,10 @@ public class WindowJobTests
 		if (active)
 		{
 			// The idle reminder that is due comes once the window is active, and is answered.
-			ulong since = AppConfig.ByteCount;
+			ulong since = AppConfig.LastActivityTime;
 			bool due = Convert.ToInt32(AppConfig.GetTimeStamp() - since) > AppConfig.TimeoutSeconds * 60;
 			program.On(form => { Raise(form, "OnActivated"); return 0; });
-			DeviceJobTests.WaitFor(() => !due || AppConfig.ByteCount != since);
+			DeviceJobTests.WaitFor(() => !due || AppConfig.LastActivityTime != since);
 		}
 		return program;
 	}
