@@ -215,7 +215,7 @@ internal static partial class AppConfig
 	/// <summary>
 	/// Turns a decimal comma into a point, so that numbers can be joined with commas.
 	/// </summary>
-	public static string ConvertPointZpt(string text)
+	public static string ToDecimalPoint(string text)
 	{
 		return text.Replace(',', '.');
 	}
@@ -225,7 +225,7 @@ internal static partial class AppConfig
 	/// </summary>
 	public static string FormatValue(string text)
 	{
-		return ConvertPointZpt(NumberPattern.Match(text).Value);
+		return ToDecimalPoint(NumberPattern.Match(text).Value);
 	}
 
 	/// <summary>

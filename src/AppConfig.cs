@@ -86,17 +86,17 @@ internal static partial class AppConfig
 
 	public static bool SortItems = true;
 
-	public static string Separator = string.Empty;
+	public static string XyDataFile = string.Empty;
 
-	public static string Footer = string.Empty;
+	public static string UvDataFile = string.Empty;
 
-	public static string Header = string.Empty;
+	public static string XyRange = string.Empty;
 
-	public static bool ShowBorder = false;
+	public static bool XyCustomRange = false;
 
-	public static string Filter = string.Empty;
+	public static string UvRange = string.Empty;
 
-	public static bool UseCache = false;
+	public static bool UvCustomRange = false;
 
 	public static bool ConfirmDelete = true;
 

@@ -880,14 +880,14 @@ public sealed partial class MainForm : Form
 		{
 			// At least six numbers are expected, or indexing throws. Because ',' is a separator
 			// here, a value cannot contain a decimal comma: the dialog writes decimal points.
-			string[] parts = AppConfig.Filter.Split(new char[] { ';', ',' });
+			string[] parts = AppConfig.UvRange.Split(new char[] { ';', ',' });
 			TerminalPanel.SetCustomTriangle(Convert.ToSingle(parts[0], System.Globalization.CultureInfo.InvariantCulture), Convert.ToSingle(parts[1], System.Globalization.CultureInfo.InvariantCulture), Convert.ToSingle(parts[2], System.Globalization.CultureInfo.InvariantCulture), Convert.ToSingle(parts[3], System.Globalization.CultureInfo.InvariantCulture), Convert.ToSingle(parts[4], System.Globalization.CultureInfo.InvariantCulture), Convert.ToSingle(parts[5], System.Globalization.CultureInfo.InvariantCulture));
-			AppConfig.UseCache = true;
+			AppConfig.UvCustomRange = true;
 			return;
 		}
-		string[] headerParts = AppConfig.Header.Split(new char[] { ';', ',' });
+		string[] headerParts = AppConfig.XyRange.Split(new char[] { ';', ',' });
 		ViewPanel.SetCustomTriangle(Convert.ToSingle(headerParts[0], System.Globalization.CultureInfo.InvariantCulture), Convert.ToSingle(headerParts[1], System.Globalization.CultureInfo.InvariantCulture), Convert.ToSingle(headerParts[2], System.Globalization.CultureInfo.InvariantCulture), Convert.ToSingle(headerParts[3], System.Globalization.CultureInfo.InvariantCulture), Convert.ToSingle(headerParts[4], System.Globalization.CultureInfo.InvariantCulture), Convert.ToSingle(headerParts[5], System.Globalization.CultureInfo.InvariantCulture));
-		AppConfig.ShowBorder = true;
+		AppConfig.XyCustomRange = true;
 	}
 
 	private void ResetImportFlags(object obj, EventArgs eventargs)
@@ -895,10 +895,10 @@ public sealed partial class MainForm : Form
 		if (AppConfig.CurrentView == AppConfig.ViewMode.Chart)
 		{
 			// The assignment clears the flag and passes false to the panel in one step.
-			TerminalPanel.SetCustomRange(AppConfig.UseCache = false);
+			TerminalPanel.SetCustomRange(AppConfig.UvCustomRange = false);
 			return;
 		}
-		ViewPanel.SetCustomRange(AppConfig.ShowBorder = false);
+		ViewPanel.SetCustomRange(AppConfig.XyCustomRange = false);
 	}
 
 	private void OnPersistChanged(object obj, EventArgs eventargs)

@@ -540,10 +540,10 @@ public sealed partial class MainForm : Form
 		{
 			// Import is offered only when a file path is stored for the current view. OpenDataFile
 			// sets it on a successful load and ClearLoadedData empties it.
-			this.dataImportItem.Enabled = (AppConfig.Footer.Length > 0);
+			this.dataImportItem.Enabled = (AppConfig.UvDataFile.Length > 0);
 			return;
 		}
-		this.dataImportItem.Enabled = (AppConfig.Separator.Length > 0);
+		this.dataImportItem.Enabled = (AppConfig.XyDataFile.Length > 0);
 	}
 
 	private void SaveCurveFile(object sender, EventArgs e)
@@ -611,10 +611,10 @@ public sealed partial class MainForm : Form
 			{
 				if (AppConfig.CurrentView == AppConfig.ViewMode.Spectrum)
 				{
-					AppConfig.Footer = openFileDialog.FileName;
+					AppConfig.UvDataFile = openFileDialog.FileName;
 					return;
 				}
-				AppConfig.Separator = openFileDialog.FileName;
+				AppConfig.XyDataFile = openFileDialog.FileName;
 			}
 		}
 	}
@@ -756,11 +756,11 @@ public sealed partial class MainForm : Form
 		if (AppConfig.CurrentView == AppConfig.ViewMode.Spectrum)
 		{
 			this.TerminalPanel.ClearSeries();
-			AppConfig.Footer = string.Empty;
+			AppConfig.UvDataFile = string.Empty;
 			return;
 		}
 		this.ViewPanel.ClearSeries();
-		AppConfig.Separator = string.Empty;
+		AppConfig.XyDataFile = string.Empty;
 	}
 
 	private void ResetZoom(object sender, EventArgs e)

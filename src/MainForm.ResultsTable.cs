@@ -378,8 +378,8 @@ using FTD2XX_NET;
             if (resultsGrid.SelectedCells.Count == 0) return;
 
             // Only the first selected cell is used. It is parsed to a number and reformatted by
-            // ConvertPointZpt, while CopyCellText copies the raw text.
-            Clipboard.SetText(AppConfig.ConvertPointZpt(AppConfig.ParseSuffixedValue(resultsGrid.SelectedCells[0].Value.ToString()).ToString()));
+            // ToDecimalPoint, while CopyCellText copies the raw text.
+            Clipboard.SetText(AppConfig.ToDecimalPoint(AppConfig.ParseSuffixedValue(resultsGrid.SelectedCells[0].Value.ToString()).ToString()));
         }
 
         private void CopyCellText(object sender, EventArgs e)

@@ -22,7 +22,7 @@ public sealed partial class ParameterDialog : Form  {
             AppConfig.ApplyControlStyles(Controls);
         }
 
-        // ax is cast without a range check. Any value other than A1 edits Header.
+        // ax is cast without a range check. Any value other than A1 edits XyRange.
         Ax = (AppConfig.ViewMode)ax;
     }
 
@@ -33,12 +33,12 @@ public sealed partial class ParameterDialog : Form  {
     private void FormVectorParametrs_Load(object sender, EventArgs e)  {
         if (Ax == AppConfig.ViewMode.A1)  {
             // An empty setting leaves every field at its default.
-            if (AppConfig.Filter.Length > 0)  {
+            if (AppConfig.UvRange.Length > 0)  {
                 // The stored string must hold at least six numbers separated by comma or
                 // semicolon, in the order time 1, time 2, start 1, start 2, stop 1, stop 2. Fewer
                 // parts throw IndexOutOfRangeException. The numbers have a decimal point, as Ok_Click
                 // writes them; other text throws, and so does a value above 0.9999.
-                string[] array = AppConfig.Filter.Split(new char[] { ',', ';' });
+                string[] array = AppConfig.UvRange.Split(new char[] { ',', ';' });
                 p11.Value = System.Convert.ToDecimal(array[0], System.Globalization.CultureInfo.InvariantCulture);
                 p12.Value = System.Convert.ToDecimal(array[1], System.Globalization.CultureInfo.InvariantCulture);
                 p21.Value = System.Convert.ToDecimal(array[2], System.Globalization.CultureInfo.InvariantCulture);
@@ -47,8 +47,8 @@ public sealed partial class ParameterDialog : Form  {
                 p32.Value = System.Convert.ToDecimal(array[5], System.Globalization.CultureInfo.InvariantCulture);
             }
         } else { 
-            if (AppConfig.Header.Length > 0)  {
-                string[] array = AppConfig.Header.Split(new char[] { ',', ';' });
+            if (AppConfig.XyRange.Length > 0)  {
+                string[] array = AppConfig.XyRange.Split(new char[] { ',', ';' });
                 p11.Value = System.Convert.ToDecimal(array[0], System.Globalization.CultureInfo.InvariantCulture);
                 p12.Value = System.Convert.ToDecimal(array[1], System.Globalization.CultureInfo.InvariantCulture);
                 p21.Value = System.Convert.ToDecimal(array[2], System.Globalization.CultureInfo.InvariantCulture);
@@ -67,13 +67,13 @@ public sealed partial class ParameterDialog : Form  {
         if (Ax == AppConfig.ViewMode.A1)  {
             // This is written in the same order Load reads it, separated by commas. Changing only
             // one side shifts the fields.
-            AppConfig.Filter = AppConfig.ConvertPointZpt(p11.Value.ToString()) + @"," + AppConfig.ConvertPointZpt(p12.Value.ToString()) + "," +
-                            AppConfig.ConvertPointZpt(p21.Value.ToString()) + @"," + AppConfig.ConvertPointZpt(p22.Value.ToString()) + "," +
-                            AppConfig.ConvertPointZpt(p31.Value.ToString()) + @"," + AppConfig.ConvertPointZpt(p32.Value.ToString());
+            AppConfig.UvRange = AppConfig.ToDecimalPoint(p11.Value.ToString()) + @"," + AppConfig.ToDecimalPoint(p12.Value.ToString()) + "," +
+                            AppConfig.ToDecimalPoint(p21.Value.ToString()) + @"," + AppConfig.ToDecimalPoint(p22.Value.ToString()) + "," +
+                            AppConfig.ToDecimalPoint(p31.Value.ToString()) + @"," + AppConfig.ToDecimalPoint(p32.Value.ToString());
         } else  {
-            AppConfig.Header = AppConfig.ConvertPointZpt(p11.Value.ToString()) + @"," + AppConfig.ConvertPointZpt(p12.Value.ToString()) + "," +
-                            AppConfig.ConvertPointZpt(p21.Value.ToString()) + @"," + AppConfig.ConvertPointZpt(p22.Value.ToString()) + "," +
-                            AppConfig.ConvertPointZpt(p31.Value.ToString()) + @"," + AppConfig.ConvertPointZpt(p32.Value.ToString());
+            AppConfig.XyRange = AppConfig.ToDecimalPoint(p11.Value.ToString()) + @"," + AppConfig.ToDecimalPoint(p12.Value.ToString()) + "," +
+                            AppConfig.ToDecimalPoint(p21.Value.ToString()) + @"," + AppConfig.ToDecimalPoint(p22.Value.ToString()) + "," +
+                            AppConfig.ToDecimalPoint(p31.Value.ToString()) + @"," + AppConfig.ToDecimalPoint(p32.Value.ToString());
         }
         // Ok has no DialogResult of its own, so this line is what closes the modal dialog with OK.
         DialogResult = DialogResult.OK;

@@ -474,7 +474,7 @@ public class ComparisonJobTests : IDisposable
 				DiagramMenu(program, "dataSaveItem");
 				Assert.Equal(2, program.On(form => xy.SeriesCount()));
 				Assert.Equal("zone", program.On(form => xy.FindSeriesNameAt(0.35f, 0.33f)));
-				Assert.Equal(outlines, AppConfig.Separator);
+				Assert.Equal(outlines, AppConfig.XyDataFile);
 				DiagramMenu(program, "dataImportItem");
 				Assert.Equal(0, program.On(form => xy.SeriesCount()));
 
@@ -547,7 +547,7 @@ public class ComparisonJobTests : IDisposable
 		finally
 		{
 			File.Delete(outlines);
-			AppConfig.Separator = AppConfig.Header = string.Empty;
+			AppConfig.XyDataFile = AppConfig.XyRange = string.Empty;
 			Settings.GetInstance().SavedOptions = saved;
 			AppConfig.EnableSounds = sounds;
 			AppConfig.ShowRuler = ruler;
@@ -558,7 +558,7 @@ public class ComparisonJobTests : IDisposable
 	public void J21DiagramRangeEnteredUnderACommaCultureOpensAgainWithItsValues()
 	{
 		System.Globalization.CultureInfo culture = System.Threading.Thread.CurrentThread.CurrentCulture;
-		string filter = AppConfig.Filter;
+		string filter = AppConfig.UvRange;
 		System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
 		string[] names = { "p11", "p12", "p21", "p22", "p31", "p32" };
 		try
@@ -577,7 +577,7 @@ public class ComparisonJobTests : IDisposable
 		finally
 		{
 			System.Threading.Thread.CurrentThread.CurrentCulture = culture;
-			AppConfig.Filter = filter;
+			AppConfig.UvRange = filter;
 		}
 	}
 
@@ -626,7 +626,7 @@ public class ComparisonJobTests : IDisposable
 		finally
 		{
 			File.Delete(zones);
-			AppConfig.Separator = string.Empty;
+			AppConfig.XyDataFile = string.Empty;
 		}
 	}
 
