@@ -1118,8 +1118,8 @@ public sealed partial class MainForm : Form
         this.ToolPanel.SetYAxisTitle(ResourceStrings.Get(-838963779));
         this.ToolPanel.SetYMax(1.0);
         this.ToolPanel.SetYMin(0.0);
-        this.ToolPanel.AddCursorDifferenceHandler(new ServerEventHandler(this.OnCursorDifferenceChanged));
-        this.ToolPanel.AddCursorRangeHandler(new ServerEventHandler(this.OnCursorRangeChanged));
+        this.ToolPanel.AddCursorDifferenceHandler(new RangeChangedEventHandler(this.OnCursorDifferenceChanged));
+        this.ToolPanel.AddCursorRangeHandler(new RangeChangedEventHandler(this.OnCursorRangeChanged));
         this.ToolPanel.AddCurveListMouseHandler(new System.Windows.Forms.MouseEventHandler(this.ShowCurveListMenu));
         this.ToolPanel.MouseDown += new System.Windows.Forms.MouseEventHandler(this.ShowGraphContextMenu);
         this.ToolPanel.MouseMove += new System.Windows.Forms.MouseEventHandler(this.ShowCursorReading);

@@ -484,9 +484,9 @@ public sealed partial class SpectrumChart : UserControl
     #endregion
 
     #region Events
-    public void AddCursorDifferenceHandler(ServerEventHandler handler) => cursorDifferenceHandler += handler;
+    public void AddCursorDifferenceHandler(RangeChangedEventHandler handler) => cursorDifferenceHandler += handler;
 
-    public void AddCursorRangeHandler(ServerEventHandler handler) => cursorRangeHandler += handler;
+    public void AddCursorRangeHandler(RangeChangedEventHandler handler) => cursorRangeHandler += handler;
 
     public void AddCurveListMouseHandler(MouseEventHandler handler) => curveListMouseHandler += handler;
 

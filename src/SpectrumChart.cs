@@ -147,8 +147,8 @@ public sealed partial class SpectrumChart : UserControl
     #endregion
 
     #region Event handlers
-    private ServerEventHandler cursorDifferenceHandler;
-    private ServerEventHandler cursorRangeHandler;
+    private RangeChangedEventHandler cursorDifferenceHandler;
+    private RangeChangedEventHandler cursorRangeHandler;
     private MouseEventHandler curveListMouseHandler;
     #endregion
 

@@ -1,0 +1,1 @@
+public delegate void RangeChangedEventHandler(object sender, RangeChangedEventArgs e);

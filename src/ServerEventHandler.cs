@@ -1,1 +1,0 @@
-public delegate void ServerEventHandler(object sender, RangeChangedEventArgs e);
