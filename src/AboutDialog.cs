@@ -34,18 +34,18 @@ public sealed class AboutDialog : Form
 
     void GPLForm_Load(object sender, EventArgs e)
     {
-        lblApplicationVersion.Text = "Application Version: " + AppConfig.InputDirectory;
-        lblHardwareType.Text = "Hardware Type: " + AppConfig.TempDirectory;
-        lblHardwareVersion.Text = "Hardware Version: " + AppConfig.LogFile;
+        lblApplicationVersion.Text = "Application Version: " + AppConfig.ApplicationVersion;
+        lblHardwareType.Text = "Hardware Type: " + AppConfig.HardwareType;
+        lblHardwareVersion.Text = "Hardware Version: " + AppConfig.HardwareVersion;
 
         // Non-client height is added so the client area ends 10 px below the checkbox. Example:
         // 205 + 17 + 30 frame + 10 = 262.
         Height = cbResetSettings.Location.Y + cbResetSettings.Size.Height + (Height - ClientRectangle.Height) + 10;
 
         string[] spectrometerModels = new string[] { "S0", "S1", "S2" };
-        // The first two characters of AppConfig.TempDirectory are matched against the list. With
+        // The first two characters of AppConfig.HardwareType are matched against the list. With
         // no match, pbLogo keeps no image.
-        int spectrometerModelIndex = Array.IndexOf<string>(spectrometerModels, AppConfig.TempDirectory.Substring(0, 2));
+        int spectrometerModelIndex = Array.IndexOf<string>(spectrometerModels, AppConfig.HardwareType.Substring(0, 2));
         if (spectrometerModelIndex != -1)
         {
             // Key example: "spectrometer-S1". If the resource is not an Image, the result is null.

@@ -183,22 +183,22 @@ internal static partial class AppConfig
 
 	public static string OutputDirectory = string.Empty;
 
-	public static string InputDirectory = string.Empty;
+	public static string ApplicationVersion = string.Empty;
 
-	public static string TempDirectory = string.Empty;
+	public static string HardwareType = string.Empty;
 
-	public static string LogFile = string.Empty;
+	public static string HardwareVersion = string.Empty;
 
 	/// <summary>
 	/// Starts at -1, below any valid zero-based index.
 	/// </summary>
-	public static int SelectedIndex = -1;
+	public static int ActiveChannel = -1;
 
 	public static Priority TaskPriority = Priority.FFT;
 
 	public static bool ShowSplash = true;
 
-	public static bool IsOffline = false;
+	public static bool HasChannelList = false;
 
 	public static bool UseProxy = false;
 

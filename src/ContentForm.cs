@@ -257,7 +257,7 @@ public sealed class ContentForm : Form
 		// substituted values become part of the document.
 		markup = markup.Replace(ResourceStrings.Get(-838938320), AppConfig.BuildLabel);
 		markup = markup.Replace(ResourceStrings.Get(-838938323), AppConfig.CurrentIndex.ToString());
-		markup = markup.Replace(ResourceStrings.Get(-838938340), AppConfig.GetValueUnit(AppConfig.TempDirectory));
+		markup = markup.Replace(ResourceStrings.Get(-838938340), AppConfig.GetValueUnit(AppConfig.HardwareType));
 		XmlDocument xmlDocument = new XmlDocument();
 		try
 		{

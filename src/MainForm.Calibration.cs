@@ -128,7 +128,7 @@ public sealed partial class MainForm : Form
 		if (normalizeCheck.Checked && !AppConfig.ReadOnly)
 		{
 			AppConfig.ReadOnly = true;
-			ToolPanel.SetYAxisTitle(AppConfig.GetFieldCaption(ResourceStrings.Get(-838983124), AppConfig.TempDirectory) + ResourceStrings.Get(-838978627) + AppConfig.GetValueUnit(AppConfig.TempDirectory) + ResourceStrings.Get(-838963776));
+			ToolPanel.SetYAxisTitle(AppConfig.GetFieldCaption(ResourceStrings.Get(-838983124), AppConfig.HardwareType) + ResourceStrings.Get(-838978627) + AppConfig.GetValueUnit(AppConfig.HardwareType) + ResourceStrings.Get(-838963776));
 		}
 		else if (!normalizeCheck.Checked && AppConfig.ReadOnly)
 		{
@@ -147,7 +147,7 @@ public sealed partial class MainForm : Form
 			// ReadOnly plots as zeros. A visible series without ReadOnly is divided by its peak,
 			// and a peak of zero or below gives all zeros.
 			if (AppConfig.ReadOnly == baseSeries.IsVisible)
-				ToolPanel.UpdateSeries(baseSeries.Samples, baseSeries.SampleCount, baseSeries.Maximum, baseSeries.Average, 0, AppConfig.GetFieldUnit(ResourceStrings.Get(-838963162), AppConfig.TempDirectory));
+				ToolPanel.UpdateSeries(baseSeries.Samples, baseSeries.SampleCount, baseSeries.Maximum, baseSeries.Average, 0, AppConfig.GetFieldUnit(ResourceStrings.Get(-838963162), AppConfig.HardwareType));
 			else if (AppConfig.ReadOnly && !baseSeries.IsVisible)
 			{
 				double[] zeros = new double[baseSeries.SampleCount];
@@ -210,7 +210,7 @@ public sealed partial class MainForm : Form
 
 	private void RefreshUnitItems()
 	{
-		string pre = AppConfig.GetValueUnit(AppConfig.TempDirectory);
+		string pre = AppConfig.GetValueUnit(AppConfig.HardwareType);
 
 		int selectedIndex = orientationCombo.SelectedIndex;
 

@@ -32,9 +32,9 @@ public sealed partial class MainForm : Form {
 		average.Width = Convert.ToInt32(MaxValueInput.Value);
 		average.SourceName = string.Empty;
 		double sourceSum = 0;
-		average.Description = AppConfig.InputDirectory;
-		average.Name = AppConfig.TempDirectory;
-		average.Category = AppConfig.LogFile;
+		average.Description = AppConfig.ApplicationVersion;
+		average.Name = AppConfig.HardwareType;
+		average.Category = AppConfig.HardwareVersion;
 		// Height carries the track bar value only while the limit box is checked, otherwise 0.
 		average.Height = (LimitCheckBox.Checked) ? SpeedTrackBar.Value : 0;
 		average.TargetName = string.Empty;
@@ -76,8 +76,8 @@ public sealed partial class MainForm : Form {
 		notesSum = notesSum / (Convert.ToSingle(pendingColumns.Count));
 		targetSum = targetSum / (Convert.ToSingle(pendingColumns.Count));
 		sourceSum = sourceSum / (Convert.ToSingle(pendingColumns.Count));
-		average.FilePath = filePathSum.ToString(ResourceStrings.Get(-838943532)) + AppConfig.GetFieldUnit(ResourceStrings.Get(-838983124), AppConfig.TempDirectory);
-		average.Version = versionSum.ToString(ResourceStrings.Get(-838943532)) + AppConfig.GetFieldUnit(ResourceStrings.Get(-838963162), AppConfig.TempDirectory);
+		average.FilePath = filePathSum.ToString(ResourceStrings.Get(-838943532)) + AppConfig.GetFieldUnit(ResourceStrings.Get(-838983124), AppConfig.HardwareType);
+		average.Version = versionSum.ToString(ResourceStrings.Get(-838943532)) + AppConfig.GetFieldUnit(ResourceStrings.Get(-838963162), AppConfig.HardwareType);
 		average.Author = authorSum.ToString(ResourceStrings.Get(-838943558)) + ResourceStrings.Get(-838976196);
 		average.Notes = notesSum.ToString(ResourceStrings.Get(-838943561));
 		average.TargetName = targetSum.ToString(ResourceStrings.Get(-838976070)) + ResourceStrings.Get(-838969878);

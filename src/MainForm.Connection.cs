@@ -615,7 +615,7 @@ public sealed partial class MainForm : Form
             normalizeCheck.Enabled = false;
         }
 
-        PopulateSettingsGrid(AppConfig.TempDirectory, true);
+        PopulateSettingsGrid(AppConfig.HardwareType, true);
         return true;
     }
 
@@ -629,14 +629,14 @@ public sealed partial class MainForm : Form
         string commandResult = string.Empty;
 
         StatusMessageLabel.Text = ResourceStrings.GetString(-838966903);
-        if (!AppConfig.SendCommand(ref AppConfig.Preferences, ResourceStrings.GetString(-838988394), ref AppConfig.InputDirectory, 500))
+        if (!AppConfig.SendCommand(ref AppConfig.Preferences, ResourceStrings.GetString(-838988394), ref AppConfig.ApplicationVersion, 500))
         {
             MessageBox.Show(this, ResourceStrings.GetString(-838967189), ResourceStrings.GetString(-838966231), MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
             return ChannelSelectionFailed();
         }
 
         StatusMessageLabel.Text = ResourceStrings.GetString(-838967235);
-        if (!AppConfig.SendCommand(ref AppConfig.Preferences, ResourceStrings.GetString(-838988741), ref AppConfig.TempDirectory, 500))
+        if (!AppConfig.SendCommand(ref AppConfig.Preferences, ResourceStrings.GetString(-838988741), ref AppConfig.HardwareType, 500))
         {
             MessageBox.Show(this, ResourceStrings.GetString(-838967189), ResourceStrings.GetString(-838966231), MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
             return ChannelSelectionFailed();
@@ -645,26 +645,26 @@ public sealed partial class MainForm : Form
         StatusMessageLabel.Text = ResourceStrings.GetString(-838967272);
         // A failure to read this third setting is ignored, and the value keeps what SendCommand
         // left in it.
-        AppConfig.SendCommand(ref AppConfig.Preferences, ResourceStrings.GetString(-838988753), ref AppConfig.LogFile, 500);
+        AppConfig.SendCommand(ref AppConfig.Preferences, ResourceStrings.GetString(-838988753), ref AppConfig.HardwareVersion, 500);
 
         string channelList = string.Empty;
         // The device counts as offline only if a channel list can be read. The first list command
         // keeps the flag whatever it returns. The fallback list needs at least two lines.
-        AppConfig.IsOffline = true;
+        AppConfig.HasChannelList = true;
         if (AppConfig.SendCommand(ref AppConfig.Preferences, ResourceStrings.GetString(-838967292), ref channelList, 150))
         {
-            AppConfig.SelectedIndex = AppConfig.ParseNumber(channelList);
+            AppConfig.ActiveChannel = AppConfig.ParseNumber(channelList);
         }
         if (!AppConfig.SendCommand(ref AppConfig.Preferences, ResourceStrings.GetString(-838978988), ref channelList, 500))
         {
             if (!AppConfig.SendCommand(ref AppConfig.Preferences, ResourceStrings.GetString(-838979011), ref channelList, 500))
             {
-                AppConfig.IsOffline = false;
+                AppConfig.HasChannelList = false;
             }
             else
             {
                 if (channelList.Split(new char[] { '\r', '\n', '\u0004' }, StringSplitOptions.RemoveEmptyEntries).Length < 2)
-                    AppConfig.IsOffline = false;
+                    AppConfig.HasChannelList = false;
                 // After the fallback list, leftover bytes are drained so they do not mix into the
                 // next reply.
                 Thread.Sleep(30);
@@ -689,7 +689,7 @@ public sealed partial class MainForm : Form
             int chosenChannel = 0;
             bool chooseChannel = false;
 
-            if (AppConfig.IsOffline)
+            if (AppConfig.HasChannelList)
             {
                 string[] lines = channelList.Split(new char[] { '\r', '\n', '\u0004' }, StringSplitOptions.RemoveEmptyEntries);
                 for (int i = 0; i < lines.Length; i++)
@@ -703,7 +703,7 @@ public sealed partial class MainForm : Form
                         string channelName = fields[5].Trim('"', '?');
                         lines[i] = lines[i].Replace(fields[5], channelName);
                     }
-                    if (AppConfig.SelectedIndex == channel)
+                    if (AppConfig.ActiveChannel == channel)
                     {
                         lines[i] += ResourceStrings.GetString(-838989831);
                     }
@@ -727,7 +727,7 @@ public sealed partial class MainForm : Form
             // straight to the help dialog.
             if (chooseChannel | forceSelection)
             {
-                if (AppConfig.IsOffline)
+                if (AppConfig.HasChannelList)
                 {
                     LogToConsole(ResourceStrings.GetString(-838967061), ResourceStrings.GetString(-838985109));
                     ChannelChoiceDialog choiceDialog = new ChannelChoiceDialog(ResourceStrings.GetString(-838967068), channelItems);
@@ -764,10 +764,10 @@ public sealed partial class MainForm : Form
 
                     // If the chosen line already shows the current pair of settings, that channel
                     // is active and no switch command is sent.
-                    if (!channelItems[chosenChannel].Contains(AppConfig.InputDirectory + ResourceStrings.GetString(-838976149) + AppConfig.TempDirectory))
+                    if (!channelItems[chosenChannel].Contains(AppConfig.ApplicationVersion + ResourceStrings.GetString(-838976149) + AppConfig.HardwareType))
                     {
                         // Switching channels gets a longer 3500 ms timeout. Afterwards all three
-                        // settings are read again, and SelectedIndex changes only once the first
+                        // settings are read again, and ActiveChannel changes only once the first
                         // read succeeds.
                         if (!AppConfig.SendCommand(ref AppConfig.Preferences, ResourceStrings.GetString(-838990120) + chosenChannel.ToString(ResourceStrings.GetString(-838979244)), ref commandResult, 3500))
                         {
@@ -776,22 +776,22 @@ public sealed partial class MainForm : Form
                         }
 
                         StatusMessageLabel.Text = ResourceStrings.GetString(-838966903);
-                        if (!AppConfig.SendCommand(ref AppConfig.Preferences, ResourceStrings.GetString(-838988394), ref AppConfig.InputDirectory, 500))
+                        if (!AppConfig.SendCommand(ref AppConfig.Preferences, ResourceStrings.GetString(-838988394), ref AppConfig.ApplicationVersion, 500))
                         {
                             MessageBox.Show(this, ResourceStrings.GetString(-838967189), ResourceStrings.GetString(-838966231), MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                             return ChannelSelectionFailed();
                         }
-                        AppConfig.SelectedIndex = chosenChannel;
+                        AppConfig.ActiveChannel = chosenChannel;
 
                         StatusMessageLabel.Text = ResourceStrings.GetString(-838967235);
-                        if (!AppConfig.SendCommand(ref AppConfig.Preferences, ResourceStrings.GetString(-838988741), ref AppConfig.TempDirectory, 500))
+                        if (!AppConfig.SendCommand(ref AppConfig.Preferences, ResourceStrings.GetString(-838988741), ref AppConfig.HardwareType, 500))
                         {
                             MessageBox.Show(this, ResourceStrings.GetString(-838967189), ResourceStrings.GetString(-838966231), MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                             return ChannelSelectionFailed();
                         }
 
                         StatusMessageLabel.Text = ResourceStrings.GetString(-838967272);
-                        AppConfig.SendCommand(ref AppConfig.Preferences, ResourceStrings.GetString(-838988753), ref AppConfig.LogFile, 500);
+                        AppConfig.SendCommand(ref AppConfig.Preferences, ResourceStrings.GetString(-838988753), ref AppConfig.HardwareVersion, 500);
                     }
                     LogToConsole(ResourceStrings.GetString(-838967061), ResourceStrings.GetString(-838984741));
                 }
@@ -818,10 +818,10 @@ public sealed partial class MainForm : Form
 
     private void UpdateChannelRows()
     {
-        cellValues[rowIndexes[ResourceStrings.GetString(-838983124)], 0] = AppConfig.GetFieldCaption(ResourceStrings.GetString(-838983124), AppConfig.TempDirectory);
-        cellValues[rowIndexes[ResourceStrings.GetString(-838983124)], 1] = ResourceStrings.GetString(-838967148) + AppConfig.GetFieldUnit(ResourceStrings.GetString(-838983124), AppConfig.TempDirectory);
-        cellValues[rowIndexes[ResourceStrings.GetString(-838963162)], 0] = AppConfig.GetFieldCaption(ResourceStrings.GetString(-838963162), AppConfig.TempDirectory);
-        cellValues[rowIndexes[ResourceStrings.GetString(-838963162)], 1] = ResourceStrings.GetString(-838967148) + AppConfig.GetFieldUnit(ResourceStrings.GetString(-838963162), AppConfig.TempDirectory);
+        cellValues[rowIndexes[ResourceStrings.GetString(-838983124)], 0] = AppConfig.GetFieldCaption(ResourceStrings.GetString(-838983124), AppConfig.HardwareType);
+        cellValues[rowIndexes[ResourceStrings.GetString(-838983124)], 1] = ResourceStrings.GetString(-838967148) + AppConfig.GetFieldUnit(ResourceStrings.GetString(-838983124), AppConfig.HardwareType);
+        cellValues[rowIndexes[ResourceStrings.GetString(-838963162)], 0] = AppConfig.GetFieldCaption(ResourceStrings.GetString(-838963162), AppConfig.HardwareType);
+        cellValues[rowIndexes[ResourceStrings.GetString(-838963162)], 1] = ResourceStrings.GetString(-838967148) + AppConfig.GetFieldUnit(ResourceStrings.GetString(-838963162), AppConfig.HardwareType);
     }
 
     /// <summary>
@@ -831,37 +831,37 @@ public sealed partial class MainForm : Form
     {
         // A '?' marks a value the device did not report. When all three are unknown, one message
         // replaces the separate fields.
-        if (AppConfig.InputDirectory.Contains('?') && AppConfig.TempDirectory.Contains('?') && AppConfig.LogFile.Contains('?'))
+        if (AppConfig.ApplicationVersion.Contains('?') && AppConfig.HardwareType.Contains('?') && AppConfig.HardwareVersion.Contains('?'))
         {
             ChannelStatusLabel.Text = ResourceStrings.GetString(-838967165);
         }
         else
         {
             ChannelStatusLabel.Text = ResourceStrings.GetString(-838966424);
-            if (AppConfig.InputDirectory.Contains('?'))
+            if (AppConfig.ApplicationVersion.Contains('?'))
                 ChannelStatusLabel.Text += ResourceStrings.GetString(-838977382);
             else
-                ChannelStatusLabel.Text += AppConfig.InputDirectory;
+                ChannelStatusLabel.Text += AppConfig.ApplicationVersion;
 
             ChannelStatusLabel.Text += ResourceStrings.GetString(-838966439);
-            if (AppConfig.TempDirectory.Contains('?'))
+            if (AppConfig.HardwareType.Contains('?'))
                 ChannelStatusLabel.Text += ResourceStrings.GetString(-838977382);
             else
-                ChannelStatusLabel.Text += AppConfig.TempDirectory;
+                ChannelStatusLabel.Text += AppConfig.HardwareType;
 
             ChannelStatusLabel.Text += ResourceStrings.GetString(-838966452);
-            if (AppConfig.LogFile.Contains('?'))
+            if (AppConfig.HardwareVersion.Contains('?'))
                 ChannelStatusLabel.Text += ResourceStrings.GetString(-838977382);
             else
-                ChannelStatusLabel.Text += AppConfig.LogFile;
+                ChannelStatusLabel.Text += AppConfig.HardwareVersion;
 
             StatusBar.Refresh();
         }
 
         // In offline mode the warning shows the stored channel number.
-        if (AppConfig.IsOffline)
+        if (AppConfig.HasChannelList)
         {
-            WarningLabel.Text = ResourceStrings.GetString(-838966466) + AppConfig.SelectedIndex.ToString();
+            WarningLabel.Text = ResourceStrings.GetString(-838966466) + AppConfig.ActiveChannel.ToString();
             WarningLabel.Visible = true;
             return;
         }

@@ -429,7 +429,7 @@ public sealed partial class MainForm : Form
 						finished = true;
 						if (!ConfirmCheckBox.Checked || AppConfig.StopOnError)
 						{
-							if (AppConfig.LogFile.Contains('?'))
+							if (AppConfig.HardwareVersion.Contains('?'))
 							{
 								if (!LimitCheckBox.Checked)
 								{
@@ -494,7 +494,7 @@ public sealed partial class MainForm : Form
 				}
 				else if (finished)
 				{
-					PopulateSettingsGrid(AppConfig.TempDirectory, true);
+					PopulateSettingsGrid(AppConfig.HardwareType, true);
 					if (continuous)
 					{
 						continue;
@@ -521,15 +521,15 @@ public sealed partial class MainForm : Form
 				baseSeries.Rank = 1;
 				baseSeries.LineColor = Color.Red;
 				baseSeries.Title = "Spectro";
-				baseSeries.Name = AppConfig.TempDirectory;
-				baseSeries.Description = AppConfig.InputDirectory;
-				baseSeries.Category = AppConfig.LogFile;
+				baseSeries.Name = AppConfig.HardwareType;
+				baseSeries.Description = AppConfig.ApplicationVersion;
+				baseSeries.Category = AppConfig.HardwareVersion;
 				if (AppConfig.AutoConnect)
 				{
 					// Read spectral data
 					if (AppConfig.ShowSplash)
 					{
-						command = AppConfig.GetCommand("Slit (A)", AppConfig.TempDirectory);
+						command = AppConfig.GetCommand("Slit (A)", AppConfig.HardwareType);
 					}
 					else
 					{
@@ -680,7 +680,7 @@ public sealed partial class MainForm : Form
 				baseSeries.IsActive = true;
 				resultsGrid.FirstDisplayedScrollingColumnIndex = 0;
 				resultsGrid.HorizontalScrollingOffset = 0;
-				PopulateSettingsGrid(AppConfig.TempDirectory, true);
+				PopulateSettingsGrid(AppConfig.HardwareType, true);
 				cellValues[rowIndexes["errorRow"], 0] = "errorRow";
 				cellValues[rowIndexes["errorRow"], 1] = status;
 				// Position
@@ -834,7 +834,7 @@ public sealed partial class MainForm : Form
 					break;
 				}
 				// Integration time
-				baseSeries.FilePath = "Time: " + AppConfig.GetDefaultValue("Integration Time (usec)", AppConfig.TempDirectory);
+				baseSeries.FilePath = "Time: " + AppConfig.GetDefaultValue("Integration Time (usec)", AppConfig.HardwareType);
 				if (IsFormOpen(ResourceStrings.GetString(-838964109)))
 				{
 					showItem = OptionsControl.ShowIntegrationTime;
@@ -845,7 +845,7 @@ public sealed partial class MainForm : Form
 				}
 				if (showItem || !AppConfig.StartMinimized || (AppConfig.StartMinimized && AppConfig.Flags[ResourceStrings.Get(-838983124)]))
 				{
-					command = AppConfig.GetCommand("Integration Time (usec)", AppConfig.TempDirectory);
+					command = AppConfig.GetCommand("Integration Time (usec)", AppConfig.HardwareType);
 					if (AppConfig.DebugMode)
 					{
 						SidePanel.AppendOutput(command, false);
@@ -861,12 +861,12 @@ public sealed partial class MainForm : Form
 						SidePanel.AppendOutput(response, true);
 					}
 					baseSeries.FilePath = response.Replace("it value", "it   Val:");
-					cellValues[rowIndexes["Integration Time (usec)"], 0] = AppConfig.GetFieldCaption("Integration Time (usec)", AppConfig.TempDirectory);
+					cellValues[rowIndexes["Integration Time (usec)"], 0] = AppConfig.GetFieldCaption("Integration Time (usec)", AppConfig.HardwareType);
 					cellValues[rowIndexes["Integration Time (usec)"], 1] = baseSeries.FilePath;
 				}
 				// Averaging time
 				exportProgressBar.Value = 72;
-				baseSeries.Version = "Time: " + AppConfig.GetDefaultValue("Time Math Avg (usec)", AppConfig.TempDirectory);
+				baseSeries.Version = "Time: " + AppConfig.GetDefaultValue("Time Math Avg (usec)", AppConfig.HardwareType);
 				if (IsFormOpen(ResourceStrings.GetString(-838964109)))
 				{
 					showItem = OptionsControl.ShowAverageTime;
@@ -877,7 +877,7 @@ public sealed partial class MainForm : Form
 				}
 				if (showItem || !AppConfig.StartMinimized || (AppConfig.StartMinimized && AppConfig.Flags[ResourceStrings.Get(-838963162)]))
 				{
-					command = AppConfig.GetCommand("Time Math Avg (usec)", AppConfig.TempDirectory);
+					command = AppConfig.GetCommand("Time Math Avg (usec)", AppConfig.HardwareType);
 					if (AppConfig.DebugMode)
 					{
 						SidePanel.AppendOutput(command, false);
@@ -893,7 +893,7 @@ public sealed partial class MainForm : Form
 						SidePanel.AppendOutput(response, true);
 					}
 					baseSeries.Version = response.Replace("it value", "it   Val:");
-					cellValues[rowIndexes["Time Math Avg (usec)"], 0] = AppConfig.GetFieldCaption("Time Math Avg (usec)", AppConfig.TempDirectory);
+					cellValues[rowIndexes["Time Math Avg (usec)"], 0] = AppConfig.GetFieldCaption("Time Math Avg (usec)", AppConfig.HardwareType);
 					cellValues[rowIndexes["Time Math Avg (usec)"], 1] = baseSeries.Version;
 				}
 				// Interpolation
@@ -1248,7 +1248,7 @@ public sealed partial class MainForm : Form
 					}
 					if (AppConfig.IsModified)
 					{
-						header = header + separator + "'" + AppConfig.GetFieldCaption("Integration Time (usec)", AppConfig.TempDirectory) + " " + AppConfig.GetFieldUnit("Integration Time (usec)", AppConfig.TempDirectory) + "'[µs]";
+						header = header + separator + "'" + AppConfig.GetFieldCaption("Integration Time (usec)", AppConfig.HardwareType) + " " + AppConfig.GetFieldUnit("Integration Time (usec)", AppConfig.HardwareType) + "'[µs]";
 						response = response + separator + AppConfig.ParseNumber(baseSeries.FilePath).ToString().Replace(',', '.');
 					}
 					else if (AppConfig.EnableLogging)
@@ -1258,7 +1258,7 @@ public sealed partial class MainForm : Form
 					}
 					if (AppConfig.IsLoaded)
 					{
-						header = header + separator + "'" + AppConfig.GetFieldCaption("Time Math Avg (usec)", AppConfig.TempDirectory) + " " + AppConfig.GetFieldUnit("Time Math Avg (usec)", AppConfig.TempDirectory) + "'[µs]";
+						header = header + separator + "'" + AppConfig.GetFieldCaption("Time Math Avg (usec)", AppConfig.HardwareType) + " " + AppConfig.GetFieldUnit("Time Math Avg (usec)", AppConfig.HardwareType) + "'[µs]";
 						response = response + separator + AppConfig.ParseNumber(baseSeries.Version).ToString().Replace(',', '.');
 					}
 					else if (AppConfig.EnableLogging)
@@ -1367,9 +1367,9 @@ public sealed partial class MainForm : Form
 							headerText = headerText + "Saved comments: " + AppConfig.ProductName + Environment.NewLine;
 							headerText = headerText + "Saved List: " + AppConfig.CompanyName + Environment.NewLine;
 							headerText = headerText + "Saved filter options: " + AppConfig.Tag + Environment.NewLine;
-							headerText = headerText + "Growth Track data: " + AppConfig.TempDirectory + Environment.NewLine;
-							headerText = headerText + "Graphing device: " + AppConfig.InputDirectory + Environment.NewLine;
-							headerText = headerText + "Graphing type: " + AppConfig.LogFile + Environment.NewLine;
+							headerText = headerText + "Growth Track data: " + AppConfig.HardwareType + Environment.NewLine;
+							headerText = headerText + "Graphing device: " + AppConfig.ApplicationVersion + Environment.NewLine;
+							headerText = headerText + "Graphing type: " + AppConfig.HardwareVersion + Environment.NewLine;
 							headerText = headerText + "Data:" + Environment.NewLine;
 							AppConfig.AppendToFile(headerText, AppConfig.Culture);
 						}

@@ -61,21 +61,21 @@ public sealed partial class MainForm : Form
 					writer.WriteLine(string.Concat(new Object[]
 					{
 						ResourceStrings.Get(-838979564),
-						AppConfig.GetFieldCaption(ResourceStrings.Get(-838983124), AppConfig.TempDirectory),
+						AppConfig.GetFieldCaption(ResourceStrings.Get(-838983124), AppConfig.HardwareType),
 						ResourceStrings.Get(-838972963),
 						AppConfig.FormatValue(series.FilePath),
 						ResourceStrings.Get(-838970689),
-						AppConfig.GetFieldUnit(ResourceStrings.Get(-838983124), AppConfig.TempDirectory),
+						AppConfig.GetFieldUnit(ResourceStrings.Get(-838983124), AppConfig.HardwareType),
 						ResourceStrings.Get(-838979564)
 					}));
 					writer.WriteLine(string.Concat(new Object[]
 					{
 						ResourceStrings.Get(-838979564),
-						AppConfig.GetFieldCaption(ResourceStrings.Get(-838963162), AppConfig.TempDirectory),
+						AppConfig.GetFieldCaption(ResourceStrings.Get(-838963162), AppConfig.HardwareType),
 						ResourceStrings.Get(-838972963),
 						AppConfig.FormatValue(series.Version),
 						ResourceStrings.Get(-838970689),
-						AppConfig.GetFieldUnit(ResourceStrings.Get(-838963162), AppConfig.TempDirectory),
+						AppConfig.GetFieldUnit(ResourceStrings.Get(-838963162), AppConfig.HardwareType),
 						ResourceStrings.Get(-838979564)
 					}));
 					parts = SplitNumericPrefix(series.Author);
@@ -102,7 +102,7 @@ public sealed partial class MainForm : Form
 							// The wavelength for sample i is the start plus TrackBar value × i /
 							// 10, rounded to 0.1. A start of 380, a value of 5 and i = 3 give
 							// 381.5. The unit suffix is written only when IsVisible is set.
-							writer.WriteLine(ResourceStrings.Get(-838973397) + (ToolPanel.GetStartWavelength() + Math.Round((Double)((float)ThresholdTrackBar.Value * (float)i / 10f), 1)).ToString() + ResourceStrings.Get(-838973412) + series.Samples[i].ToString().Replace(',', '.') + ResourceStrings.Get(-838970689) + AppConfig.GetValueUnit(AppConfig.TempDirectory) + ResourceStrings.Get(-838973425));
+							writer.WriteLine(ResourceStrings.Get(-838973397) + (ToolPanel.GetStartWavelength() + Math.Round((Double)((float)ThresholdTrackBar.Value * (float)i / 10f), 1)).ToString() + ResourceStrings.Get(-838973412) + series.Samples[i].ToString().Replace(',', '.') + ResourceStrings.Get(-838970689) + AppConfig.GetValueUnit(AppConfig.HardwareType) + ResourceStrings.Get(-838973425));
 						}
 						else
 						{
@@ -1214,11 +1214,11 @@ public sealed partial class MainForm : Form
 		// cell text, so RefreshGrid and FillHeaderColumn must follow it.
 		cellValues = new Object[resultsGrid.Rows.Count, resultsGrid.Columns.Count + 1];
 		RefreshGrid();
-		FillHeaderColumn(AppConfig.TempDirectory);
+		FillHeaderColumn(AppConfig.HardwareType);
 		bool flag14 = refreshSettings;
 		if (flag14)
 		{
-			PopulateSettingsGrid(AppConfig.TempDirectory, true);
+			PopulateSettingsGrid(AppConfig.HardwareType, true);
 		}
 		// Added after the cells are refilled. The next lines assume the new column's index equals
 		// series.Rank.

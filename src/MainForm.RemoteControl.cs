@@ -272,9 +272,9 @@ public sealed partial class MainForm : Form
                 ControlExtensions.InvokeOnUi(this, new Action<MainForm>(setter.ApplyCheckState));
             }
             else if (upper == ResourceStrings.Get(-838965116)) { response = AppConfig.Tag; }
-            else if (upper == ResourceStrings.Get(-838964373)) { response = AppConfig.InputDirectory; }
-            else if (upper == ResourceStrings.Get(-838964380)) { response = AppConfig.TempDirectory; }
-            else if (upper == ResourceStrings.Get(-838964404)) { response = AppConfig.LogFile; }
+            else if (upper == ResourceStrings.Get(-838964373)) { response = AppConfig.ApplicationVersion; }
+            else if (upper == ResourceStrings.Get(-838964380)) { response = AppConfig.HardwareType; }
+            else if (upper == ResourceStrings.Get(-838964404)) { response = AppConfig.HardwareVersion; }
             else if (upper == ResourceStrings.Get(-838985670))
             {
                 MessageBox.Show(ResourceStrings.Get(-838984846) + argument, ResourceStrings.Get(-838984850));

@@ -272,8 +272,8 @@ using FTD2XX_NET;
                 themeRedItem.Text = ResourceStrings.Get(-838944304);
             }
 
-            themeSepiaItem.Text = AppConfig.GetFieldCaption(ResourceStrings.Get(-838983124), AppConfig.TempDirectory);
-            themeContrastItem.Text = AppConfig.GetFieldCaption(ResourceStrings.Get(-838963162), AppConfig.TempDirectory);
+            themeSepiaItem.Text = AppConfig.GetFieldCaption(ResourceStrings.Get(-838983124), AppConfig.HardwareType);
+            themeContrastItem.Text = AppConfig.GetFieldCaption(ResourceStrings.Get(-838963162), AppConfig.HardwareType);
             // The checked states mirror the stored flags under the same keys the filter handlers
             // write.
             themeRedItem.Checked = AppConfig.Flags[ResourceStrings.Get(-838963151)];
@@ -891,8 +891,8 @@ using FTD2XX_NET;
             // These values are set after the loop, so for these keys the report shows baseSeries
             // minus footerColumn instead of the copied table value.
             previewForm.SetValue(ResourceStrings.Get(-838963151), (baseSeries.MinX - footerColumn.MinX).ToString(ResourceStrings.Get(-838976070)) + ResourceStrings.Get(-838968361) + (baseSeries.MaxX - footerColumn.MaxX).ToString(ResourceStrings.Get(-838976070)));
-            previewForm.SetValue(ResourceStrings.Get(-838983124), (AppConfig.ParseSuffixedValue(baseSeries.FilePath) - AppConfig.ParseSuffixedValue(footerColumn.FilePath)).ToString(ResourceStrings.Get(-838943561)) + ResourceStrings.Get(-838976149) + AppConfig.GetFieldUnit(ResourceStrings.Get(-838983124), AppConfig.TempDirectory));
-            previewForm.SetValue(ResourceStrings.Get(-838963162), (AppConfig.ParseSuffixedValue(baseSeries.Version) - AppConfig.ParseSuffixedValue(footerColumn.Version)).ToString(ResourceStrings.Get(-838943561)) + ResourceStrings.Get(-838976149) + AppConfig.GetFieldUnit(ResourceStrings.Get(-838963162), AppConfig.TempDirectory));
+            previewForm.SetValue(ResourceStrings.Get(-838983124), (AppConfig.ParseSuffixedValue(baseSeries.FilePath) - AppConfig.ParseSuffixedValue(footerColumn.FilePath)).ToString(ResourceStrings.Get(-838943561)) + ResourceStrings.Get(-838976149) + AppConfig.GetFieldUnit(ResourceStrings.Get(-838983124), AppConfig.HardwareType));
+            previewForm.SetValue(ResourceStrings.Get(-838963162), (AppConfig.ParseSuffixedValue(baseSeries.Version) - AppConfig.ParseSuffixedValue(footerColumn.Version)).ToString(ResourceStrings.Get(-838943561)) + ResourceStrings.Get(-838976149) + AppConfig.GetFieldUnit(ResourceStrings.Get(-838963162), AppConfig.HardwareType));
             // This subtraction is checked, so a difference outside the int range throws
             // OverflowException instead of wrapping.
             previewForm.SetValue(ResourceStrings.Get(-838988303), checked(AppConfig.ParseInt(baseSeries.Author) - AppConfig.ParseInt(footerColumn.Author)).ToString() + ResourceStrings.Get(-838976196));

@@ -590,14 +590,14 @@ public sealed partial class MainForm : Form
         {
             Reload = true;
         }
-        else if (cellValues[rowIndexes[ResourceStrings.Get(-838983124)], 0].ToString() != AppConfig.GetFieldCaption(ResourceStrings.Get(-838983124), AppConfig.TempDirectory)
-            || cellValues[rowIndexes[ResourceStrings.Get(-838963162)], 0].ToString() != AppConfig.GetFieldCaption(ResourceStrings.Get(-838963162), AppConfig.TempDirectory))
+        else if (cellValues[rowIndexes[ResourceStrings.Get(-838983124)], 0].ToString() != AppConfig.GetFieldCaption(ResourceStrings.Get(-838983124), AppConfig.HardwareType)
+            || cellValues[rowIndexes[ResourceStrings.Get(-838963162)], 0].ToString() != AppConfig.GetFieldCaption(ResourceStrings.Get(-838963162), AppConfig.HardwareType))
         {
             Reload = true;
         }
         if (Reload)
         {
-            PopulateSettingsGrid(AppConfig.TempDirectory, true);
+            PopulateSettingsGrid(AppConfig.HardwareType, true);
             // After a rebuild, the reference entry at slot 0 of each panel is hidden.
             if (ViewPanel.GetPointCount() > 0)
             {

@@ -343,9 +343,9 @@ public sealed partial class MainForm : Form
                 notes.LoadValues(scan.Code, ResourceStrings.bpn(-838963059));
             }
         }
-        cellValues[rowIndexes[ResourceStrings.bpn(-838983124)], 0] = AppConfig.GetFieldCaption(ResourceStrings.bpn(-838983124), AppConfig.TempDirectory);
+        cellValues[rowIndexes[ResourceStrings.bpn(-838983124)], 0] = AppConfig.GetFieldCaption(ResourceStrings.bpn(-838983124), AppConfig.HardwareType);
         cellValues[rowIndexes[ResourceStrings.bpn(-838983124)], 1] = scan.FilePath;
-        cellValues[rowIndexes[ResourceStrings.bpn(-838963162)], 0] = AppConfig.GetFieldCaption(ResourceStrings.bpn(-838963162), AppConfig.TempDirectory);
+        cellValues[rowIndexes[ResourceStrings.bpn(-838963162)], 0] = AppConfig.GetFieldCaption(ResourceStrings.bpn(-838963162), AppConfig.HardwareType);
         cellValues[rowIndexes[ResourceStrings.bpn(-838963162)], 1] = scan.Version;
         cellValues[rowIndexes[ResourceStrings.bpn(-838988303)], 0] = ResourceStrings.bpn(-838988303);
         cellValues[rowIndexes[ResourceStrings.bpn(-838988303)], 1] = scan.Author;
@@ -669,9 +669,9 @@ public sealed partial class MainForm : Form
         result.Width = System.Convert.ToInt32(MaxValueInput.Value);
         result.SourceName = string.Empty;
         sourceVar = sourceMean = 0;
-        result.Description = AppConfig.InputDirectory;
-        result.Name = AppConfig.TempDirectory;
-        result.Category = AppConfig.LogFile;
+        result.Description = AppConfig.ApplicationVersion;
+        result.Name = AppConfig.HardwareType;
+        result.Category = AppConfig.HardwareVersion;
         // Height comes from SpeedTrackBar only while LimitCheckBox is checked, and is 0 otherwise.
         result.Height = LimitCheckBox.Checked ? SpeedTrackBar.Value : 0;
         result.TargetName = string.Empty;
@@ -747,9 +747,9 @@ public sealed partial class MainForm : Form
         result.MinY = System.Convert.ToSingle(System.Math.Sqrt(result.MinY / System.Convert.ToSingle(pendingColumns.Count)));
         result.MaxY = System.Convert.ToSingle(System.Math.Sqrt(result.MaxY / System.Convert.ToSingle(pendingColumns.Count)));
         filePathVar = System.Convert.ToSingle(System.Math.Sqrt(filePathVar / System.Convert.ToSingle(pendingColumns.Count)));
-        result.FilePath = filePathVar.ToString(ResourceStrings.bpn(-838943532)) + AppConfig.GetFieldUnit(ResourceStrings.bpn(-838983124), AppConfig.TempDirectory);
+        result.FilePath = filePathVar.ToString(ResourceStrings.bpn(-838943532)) + AppConfig.GetFieldUnit(ResourceStrings.bpn(-838983124), AppConfig.HardwareType);
         versionVar = System.Convert.ToSingle(System.Math.Sqrt(versionVar / System.Convert.ToSingle(pendingColumns.Count)));
-        result.Version = versionVar.ToString(ResourceStrings.bpn(-838943532)) + AppConfig.GetFieldUnit(ResourceStrings.bpn(-838963162), AppConfig.TempDirectory);
+        result.Version = versionVar.ToString(ResourceStrings.bpn(-838943532)) + AppConfig.GetFieldUnit(ResourceStrings.bpn(-838963162), AppConfig.HardwareType);
         authorVar = System.Convert.ToSingle(System.Math.Sqrt(authorVar / System.Convert.ToSingle(pendingColumns.Count)));
         result.Author = authorVar.ToString(ResourceStrings.bpn(-838943558)) + ResourceStrings.bpn(-838976196);
         notesVar = System.Convert.ToSingle(System.Math.Sqrt(notesVar / System.Convert.ToSingle(pendingColumns.Count)));

@@ -225,9 +225,9 @@ public sealed class OptionsForm : Form
         isSelectedCheckBox.Checked = AppConfig.IsSelected;
         isVisibleCheckBox.Checked = AppConfig.IsVisible;
         isModifiedCheckBox.Checked = AppConfig.IsModified;
-        isModifiedCheckBox.Text = AppConfig.GetFieldCaption(ResourceStrings.GetString(-838983124), AppConfig.TempDirectory);
+        isModifiedCheckBox.Text = AppConfig.GetFieldCaption(ResourceStrings.GetString(-838983124), AppConfig.HardwareType);
         isLoadedCheckBox.Checked = AppConfig.IsLoaded;
-        isLoadedCheckBox.Text = AppConfig.GetFieldCaption(ResourceStrings.GetString(-838963162), AppConfig.TempDirectory);
+        isLoadedCheckBox.Text = AppConfig.GetFieldCaption(ResourceStrings.GetString(-838963162), AppConfig.HardwareType);
         isRunningCheckBox.Checked = AppConfig.IsRunning;
         isConnectedCheckBox.Checked = AppConfig.IsConnected;
         isClosingCheckBox.Checked = AppConfig.IsClosing;
@@ -268,36 +268,36 @@ public sealed class OptionsForm : Form
             taskPriorityCheckBox.Checked = true;
         }
 
-        if (AppConfig.IsOffline)
+        if (AppConfig.HasChannelList)
         {
             selectedIndexLabel.Text = ResourceStrings.GetString(-838931163);
         }
         else
         {
-            selectedIndexLabel.Text = ResourceStrings.GetString(-838930949) + AppConfig.SelectedIndex;
+            selectedIndexLabel.Text = ResourceStrings.GetString(-838930949) + AppConfig.ActiveChannel;
         }
 
-        if (AppConfig.InputDirectory.Length > 0)
+        if (AppConfig.ApplicationVersion.Length > 0)
         {
-            inputDirectoryLabel.Text = ResourceStrings.GetString(-838960669) + AppConfig.InputDirectory;
+            inputDirectoryLabel.Text = ResourceStrings.GetString(-838960669) + AppConfig.ApplicationVersion;
         }
         else
         {
             inputDirectoryLabel.Text = ResourceStrings.GetString(-838930982);
         }
 
-        if (AppConfig.TempDirectory.Length > 0)
+        if (AppConfig.HardwareType.Length > 0)
         {
-            tempDirectoryLabel.Text = ResourceStrings.GetString(-838960675) + AppConfig.TempDirectory;
+            tempDirectoryLabel.Text = ResourceStrings.GetString(-838960675) + AppConfig.HardwareType;
         }
         else
         {
             tempDirectoryLabel.Text = ResourceStrings.GetString(-838931005);
         }
 
-        if (AppConfig.LogFile.Length > 0)
+        if (AppConfig.HardwareVersion.Length > 0)
         {
-            logFileLabel.Text = ResourceStrings.GetString(-838960699) + AppConfig.LogFile;
+            logFileLabel.Text = ResourceStrings.GetString(-838960699) + AppConfig.HardwareVersion;
         }
         else
         {
@@ -485,8 +485,8 @@ public sealed class OptionsForm : Form
 
         AppConfig.SortItems = sortItemsCheckBox.Checked;
         AppConfig.SaveSettings(this);
-        isModifiedCheckBox.Text = AppConfig.GetFieldCaption(ResourceStrings.GetString(-838983124), AppConfig.TempDirectory);
-        isLoadedCheckBox.Text = AppConfig.GetFieldCaption(ResourceStrings.GetString(-838963162), AppConfig.TempDirectory);
+        isModifiedCheckBox.Text = AppConfig.GetFieldCaption(ResourceStrings.GetString(-838983124), AppConfig.HardwareType);
+        isLoadedCheckBox.Text = AppConfig.GetFieldCaption(ResourceStrings.GetString(-838963162), AppConfig.HardwareType);
         Cursor = Cursors.Default;
         Enabled = true;
         DialogResult = DialogResult.OK;
@@ -527,7 +527,7 @@ public sealed class OptionsForm : Form
         int selected = 0;
         try
         {
-            if (AppConfig.IsOffline)
+            if (AppConfig.HasChannelList)
             {
                 string listing = "";
                 string[] channels = new string[21];
@@ -543,7 +543,7 @@ public sealed class OptionsForm : Form
                     MessageBox.Show(this, ResourceStrings.GetString(-838930498), ResourceStrings.GetString(-838966231), MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                     return;
                 }
-                AppConfig.SelectedIndex = AppConfig.ParseNumber(response);
+                AppConfig.ActiveChannel = AppConfig.ParseNumber(response);
                 if (!AppConfig.SendCommand(ref AppConfig.Preferences, ResourceStrings.GetString(-838978988), ref listing, 500) && !AppConfig.SendCommand(ref AppConfig.Preferences, ResourceStrings.GetString(-838979011), ref listing, 500))
                 {
                     MessageBox.Show(this, ResourceStrings.GetString(-838930545), ResourceStrings.GetString(-838979145), MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
@@ -568,7 +568,7 @@ public sealed class OptionsForm : Form
                         });
                         lines[line] = lines[line].Replace(fields[5], trimmed);
                     }
-                    if (AppConfig.SelectedIndex == number)
+                    if (AppConfig.ActiveChannel == number)
                     {
                         lines[line] += ResourceStrings.GetString(-838989831);
                     }
@@ -594,25 +594,25 @@ public sealed class OptionsForm : Form
                         MessageBox.Show(this, ResourceStrings.GetString(-838967098), ResourceStrings.GetString(-838979145), MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                         return;
                     }
-                    if (!channels[selected].Contains(AppConfig.InputDirectory + ResourceStrings.GetString(-838976149) + AppConfig.TempDirectory))
+                    if (!channels[selected].Contains(AppConfig.ApplicationVersion + ResourceStrings.GetString(-838976149) + AppConfig.HardwareType))
                     {
                         if (!AppConfig.SendCommand(ref AppConfig.Preferences, ResourceStrings.GetString(-838990120) + selected.ToString(ResourceStrings.GetString(-838979244)), ref response, 3500))
                         {
                             MessageBox.Show(this, ResourceStrings.GetString(-838990129), ResourceStrings.GetString(-838979145), MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                             return;
                         }
-                        AppConfig.SelectedIndex = selected;
-                        if (!AppConfig.SendCommand(ref AppConfig.Preferences, ResourceStrings.GetString(-838988394), ref AppConfig.InputDirectory, 500))
+                        AppConfig.ActiveChannel = selected;
+                        if (!AppConfig.SendCommand(ref AppConfig.Preferences, ResourceStrings.GetString(-838988394), ref AppConfig.ApplicationVersion, 500))
                         {
                             MessageBox.Show(this, ResourceStrings.GetString(-838967189), ResourceStrings.GetString(-838966231), MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                             return;
                         }
-                        if (!AppConfig.SendCommand(ref AppConfig.Preferences, ResourceStrings.GetString(-838988741), ref AppConfig.TempDirectory, 500))
+                        if (!AppConfig.SendCommand(ref AppConfig.Preferences, ResourceStrings.GetString(-838988741), ref AppConfig.HardwareType, 500))
                         {
                             MessageBox.Show(this, ResourceStrings.GetString(-838967189), ResourceStrings.GetString(-838966231), MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                             return;
                         }
-                        AppConfig.SendCommand(ref AppConfig.Preferences, ResourceStrings.GetString(-838988753), ref AppConfig.LogFile, 500);
+                        AppConfig.SendCommand(ref AppConfig.Preferences, ResourceStrings.GetString(-838988753), ref AppConfig.HardwareVersion, 500);
                     }
                 }
             }
@@ -624,9 +624,9 @@ public sealed class OptionsForm : Form
                 }
             }
 
-            if (AppConfig.InputDirectory.Length > 0)
+            if (AppConfig.ApplicationVersion.Length > 0)
             {
-                inputDirectoryLabel.Text = ResourceStrings.GetString(-838960669) + AppConfig.InputDirectory;
+                inputDirectoryLabel.Text = ResourceStrings.GetString(-838960669) + AppConfig.ApplicationVersion;
             }
 
             else
@@ -634,9 +634,9 @@ public sealed class OptionsForm : Form
                 inputDirectoryLabel.Text = ResourceStrings.GetString(-838930982);
             }
 
-            if (AppConfig.TempDirectory.Length > 0)
+            if (AppConfig.HardwareType.Length > 0)
             {
-                tempDirectoryLabel.Text = ResourceStrings.GetString(-838960675) + AppConfig.TempDirectory;
+                tempDirectoryLabel.Text = ResourceStrings.GetString(-838960675) + AppConfig.HardwareType;
             }
 
             else
@@ -644,9 +644,9 @@ public sealed class OptionsForm : Form
                 tempDirectoryLabel.Text = ResourceStrings.GetString(-838931005);
             }
 
-            if (AppConfig.LogFile.Length > 0)
+            if (AppConfig.HardwareVersion.Length > 0)
             {
-                logFileLabel.Text = ResourceStrings.GetString(-838960699) + AppConfig.LogFile;
+                logFileLabel.Text = ResourceStrings.GetString(-838960699) + AppConfig.HardwareVersion;
             }
 
             else
@@ -654,9 +654,9 @@ public sealed class OptionsForm : Form
                 logFileLabel.Text = ResourceStrings.GetString(-838931038);
             }
 
-            if (AppConfig.IsOffline)
+            if (AppConfig.HasChannelList)
             {
-                selectedIndexLabel.Text = ResourceStrings.GetString(-838930949) + AppConfig.SelectedIndex;
+                selectedIndexLabel.Text = ResourceStrings.GetString(-838930949) + AppConfig.ActiveChannel;
             }
         }
         finally

@@ -20,8 +20,8 @@ public sealed class ProcessDataDialog : System.Windows.Forms.Form
 
 		this.mainForm = owner;
 
-		taskCheckBox5.Text = AppConfig.GetFieldCaption("Apply modified data to all files", AppConfig.TempDirectory);
-		taskCheckBox4.Text = AppConfig.GetFieldCaption("Calibrate Y energy counts after processing", AppConfig.TempDirectory);
+		taskCheckBox5.Text = AppConfig.GetFieldCaption("Apply modified data to all files", AppConfig.HardwareType);
+		taskCheckBox4.Text = AppConfig.GetFieldCaption("Calibrate Y energy counts after processing", AppConfig.HardwareType);
 	}
 
 	#endregion
