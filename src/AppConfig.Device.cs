@@ -70,13 +70,13 @@ internal static partial class AppConfig
 	}
 
 	/// <summary>
-	/// Opens the current entry's port at CurrentIndex and addresses the unit with this 4-character
+	/// Opens the current entry's port at BaudRate and addresses the unit with this 4-character
 	/// code; 1 when that unit answers with its code.
 	/// </summary>
 	public static int Transfer(ref PortConnection port, string code)
 	{
 		string reply = string.Empty;
-		if (!port.OpenPort(Entries[LastIndex].Key, CurrentIndex))
+		if (!port.OpenPort(Entries[ConnectedEntry].Key, BaudRate))
 		{
 			return 0;
 		}

@@ -30,11 +30,11 @@ internal static partial class AppConfig
 	/// </summary>
 	public static readonly double PurityThreshold = 0.67;
 
-	public static string Caption = string.Empty;
+	public static string RequestedPort = string.Empty;
 
-	public static bool ShowToolbar = true;
+	public static bool ProbePorts = true;
 
-	public static bool ShowHints = false;
+	public static bool DriversMissing = false;
 
 	public static string Prefix = string.Empty;
 
@@ -98,9 +98,9 @@ internal static partial class AppConfig
 
 	public static bool UvCustomRange = false;
 
-	public static bool ConfirmDelete = true;
+	public static bool AskBaudRateChange = true;
 
-	public static string Template = string.Empty;
+	public static string CalibrationWarnedUnit = string.Empty;
 
 	public static bool IsBusy = false;
 
@@ -164,9 +164,9 @@ internal static partial class AppConfig
 
 	public static bool RememberLogin = false;
 
-	public static bool ExitOnClose = false;
+	public static bool CodeEntryMode = false;
 
-	public static string Note = string.Empty;
+	public static string ConnectedCode = string.Empty;
 
 	/// <summary>
 	/// Created at type initialization, so it starts empty rather than null.
@@ -181,7 +181,7 @@ internal static partial class AppConfig
 	/// </summary>
 	public static ulong LastActivityTime = 0uL;
 
-	public static string OutputDirectory = string.Empty;
+	public static string IdleReminderUnit = string.Empty;
 
 	public static string ApplicationVersion = string.Empty;
 
@@ -196,7 +196,7 @@ internal static partial class AppConfig
 
 	public static Priority TaskPriority = Priority.FFT;
 
-	public static bool ShowSplash = true;
+	public static bool IsRecentFirmware = true;
 
 	public static bool HasChannelList = false;
 
@@ -226,19 +226,19 @@ internal static partial class AppConfig
 
 	public static PortConnection Preferences = new PortConnection();
 
-	public static string BuildLabel = string.Empty;
+	public static string UnitCode = string.Empty;
 
-	public static string ProductName = string.Empty;
+	public static string FirmwareVersion = string.Empty;
 
-	public static string CompanyName = string.Empty;
+	public static string DeviceModel = string.Empty;
 
 	public static string AppDataPath = string.Empty;
 
-	public static int LastIndex = -1;
+	public static int ConnectedEntry = -1;
 
-	public static int CurrentIndex = -1;
+	public static int BaudRate = -1;
 
-	public static string Tag = string.Empty;
+	public static string CalibrationDate = string.Empty;
 
 	/// <summary>
 	/// Both forms check this after InitializeComponent and skip their runtime styling when it is

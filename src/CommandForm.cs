@@ -81,9 +81,9 @@ using System.Threading;
                         int num2;
                         // This needs the input to match the prefix plus one of the listed suffixes
                         // and to have a number from character 7 on. That number must differ from
-                        // AppConfig.CurrentIndex, and the user must confirm. int.TryParse accepts
+                        // AppConfig.BaudRate, and the user must confirm. int.TryParse accepts
                         // surrounding whitespace.
-                        if (flag && this.inputTextBox.Text.Length > 7 && int.TryParse(this.inputTextBox.Text.Substring(7), out num2) && num2 != AppConfig.CurrentIndex && MessageBox.Show(this, ResourceStrings.Get(-838934359), ResourceStrings.Get(-838933703), MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
+                        if (flag && this.inputTextBox.Text.Length > 7 && int.TryParse(this.inputTextBox.Text.Substring(7), out num2) && num2 != AppConfig.BaudRate && MessageBox.Show(this, ResourceStrings.Get(-838934359), ResourceStrings.Get(-838933703), MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
                         {
                             reconnect = true;
                         }
@@ -97,7 +97,7 @@ using System.Threading;
                     {
                         // This cannot fail, because the same text already passed int.TryParse
                         // above.
-                        AppConfig.CurrentIndex = int.Parse(this.inputTextBox.Text.Substring(7));
+                        AppConfig.BaudRate = int.Parse(this.inputTextBox.Text.Substring(7));
                         Enabled = false;
                         // Pumps the message loop for about 300 ms (10 × 30 ms) while the form
                         // stays disabled.
@@ -112,14 +112,14 @@ using System.Threading;
                         AppConfig.Preferences.Disconnect();
                         // The entry is read, changed and written back, so the stored entry keeps
                         // the new index.
-                        AppConfig.ConfigEntry value = AppConfig.Entries[AppConfig.LastIndex];
-                        value.Index = AppConfig.CurrentIndex;
-                        AppConfig.Entries[AppConfig.LastIndex] = value;
+                        AppConfig.ConfigEntry value = AppConfig.Entries[AppConfig.ConnectedEntry];
+                        value.Index = AppConfig.BaudRate;
+                        AppConfig.Entries[AppConfig.ConnectedEntry] = value;
                         // Pause between Disconnect and Connect.
                         Thread.Sleep(200);
                         // On failure, the cursor and form are restored and the method returns
                         // early. The input text is kept, because only the success path clears it.
-                        if (!AppConfig.Preferences.Connect(AppConfig.Entries[AppConfig.LastIndex].Key, AppConfig.CurrentIndex))
+                        if (!AppConfig.Preferences.Connect(AppConfig.Entries[AppConfig.ConnectedEntry].Key, AppConfig.BaudRate))
                         {
                             MessageBox.Show(this, ResourceStrings.Get(-838933724), ResourceStrings.Get(-838979145), MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                             ((MainForm)base.Owner).TriggerReadClick();

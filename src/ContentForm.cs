@@ -255,8 +255,8 @@ public sealed class ContentForm : Form
 		this.renderer.AddClasses(this.classes);
 		// Placeholders are replaced before the XML is parsed, so any markup characters in the
 		// substituted values become part of the document.
-		markup = markup.Replace(ResourceStrings.Get(-838938320), AppConfig.BuildLabel);
-		markup = markup.Replace(ResourceStrings.Get(-838938323), AppConfig.CurrentIndex.ToString());
+		markup = markup.Replace(ResourceStrings.Get(-838938320), AppConfig.UnitCode);
+		markup = markup.Replace(ResourceStrings.Get(-838938323), AppConfig.BaudRate.ToString());
 		markup = markup.Replace(ResourceStrings.Get(-838938340), AppConfig.GetValueUnit(AppConfig.HardwareType));
 		XmlDocument xmlDocument = new XmlDocument();
 		try

@@ -50,9 +50,9 @@ public sealed class IntegrationTimeDialog : Form
 		// the current value. The value assigned next must fit the range OnUnitChange leaves,
 		// because NumericUpDown throws for an out-of-range Value.
 		comboBox1.SelectedIndex = unitIndex;
-		comboBox1.Enabled = AppConfig.CompanyName.Contains(ResourceStrings.bpn(-838984495));
+		comboBox1.Enabled = AppConfig.DeviceModel.Contains(ResourceStrings.bpn(-838984495));
 		numericUpDown1.Value = value;
-		if (!AppConfig.ShowSplash)
+		if (!AppConfig.IsRecentFirmware)
 		{
 			radioButtonFixed.Enabled = false;
 		}
@@ -116,14 +116,14 @@ public sealed class IntegrationTimeDialog : Form
 	private void OnAutoCheck(object sender, EventArgs e)
 	{
 		numericUpDown1.Enabled = radioButtonFixed.Checked;
-		comboBox1.Enabled = radioButtonFixed.Checked && AppConfig.CompanyName.Contains(ResourceStrings.bpn(-838984495));
+		comboBox1.Enabled = radioButtonFixed.Checked && AppConfig.DeviceModel.Contains(ResourceStrings.bpn(-838984495));
 	}
 
 	private void OnUnitChange(object sender, EventArgs e)
 	{
 		int maximum;
 		int minimum;
-		if (!AppConfig.CompanyName.Contains(ResourceStrings.bpn(-838984495)))
+		if (!AppConfig.DeviceModel.Contains(ResourceStrings.bpn(-838984495)))
 		{
 			maximum = 15000;
 			minimum = 2;

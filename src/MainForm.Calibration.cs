@@ -514,7 +514,7 @@ public sealed partial class MainForm : Form
 				currentValue = (ModeComboBox.SelectedIndex == 1 ? (decimal)SpeedTrackBar.Value : (decimal)SpeedTrackBar.Value / 1000);
 				if (selectedValue != currentValue)
 				{
-					if (AppConfig.CompanyName.Contains(ResourceStrings.Get(-838984495)))
+					if (AppConfig.DeviceModel.Contains(ResourceStrings.Get(-838984495)))
 					{
 						// Values up to 4 are stored in thousandths under mode 0, so 2.5 becomes
 						// 2500. Larger values use mode 1 unscaled.

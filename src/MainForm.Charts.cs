@@ -54,7 +54,7 @@ public sealed partial class MainForm : Form
 	{
 		this.SpeedTrackBar.Enabled = this.LimitCheckBox.Checked;
 		this.SpeedInput.Enabled = this.LimitCheckBox.Checked;
-		this.ModeComboBox.Enabled = (AppConfig.CompanyName.Contains(ResourceStrings.bpn(-838984495)) && this.LimitCheckBox.Checked);
+		this.ModeComboBox.Enabled = (AppConfig.DeviceModel.Contains(ResourceStrings.bpn(-838984495)) && this.LimitCheckBox.Checked);
 		AppConfig.CompactView = this.LimitCheckBox.Checked;
 		this.completionSignal.Set();
 	}
@@ -818,8 +818,8 @@ public sealed partial class MainForm : Form
 				try
 				{
 					streamWriter.WriteLine(ResourceStrings.bpn(-838979216));
-					streamWriter.WriteLine(ResourceStrings.bpn(-838972194) + AppConfig.BuildLabel);
-					streamWriter.WriteLine(ResourceStrings.bpn(-838972223) + AppConfig.ProductName);
+					streamWriter.WriteLine(ResourceStrings.bpn(-838972194) + AppConfig.UnitCode);
+					streamWriter.WriteLine(ResourceStrings.bpn(-838972223) + AppConfig.FirmwareVersion);
 					streamWriter.WriteLine(ResourceStrings.bpn(-838972247) + series.Name);
 					streamWriter.WriteLine(ResourceStrings.bpn(-838972270) + series.Description);
 					streamWriter.WriteLine(ResourceStrings.bpn(-838972287) + series.Category);

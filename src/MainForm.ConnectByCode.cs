@@ -108,7 +108,7 @@ public sealed partial class MainForm : Form {
 			// connection succeeds.
 			this.SuspendRefresh();
 			if(this.LoadFile(code)) {
-				AppConfig.Note = code;
+				AppConfig.ConnectedCode = code;
 				PortLabel.Text = code;
 				RebuildRecentMenu();
 				this.LoadDeviceInfo();
@@ -130,19 +130,19 @@ public sealed partial class MainForm : Form {
 		// A return value of 1 is the only success. On any other value the port is closed again so
 		// no half-opened port is left.
 		if(AppConfig.Transfer(ref AppConfig.Preferences, port) != 1) {
-			MessageBox.Show(this, ResourceStrings.Get(-838942918) + port + Environment.NewLine + ResourceStrings.Get(-838942721) + AppConfig.CurrentIndex + ResourceStrings.Get(-838942803), ResourceStrings.Get(-838942823), MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+			MessageBox.Show(this, ResourceStrings.Get(-838942918) + port + Environment.NewLine + ResourceStrings.Get(-838942721) + AppConfig.BaudRate + ResourceStrings.Get(-838942803), ResourceStrings.Get(-838942823), MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
 			AppConfig.ClosePort(ref AppConfig.Preferences);
 			return false;
 		}
 		string reply = string.Empty;
-		// The query reply becomes the build label. The recent-list entry holds the port string
+		// The query reply becomes the unit code. The recent-list entry holds the port string
 		// typed in, which a recent item passes back here to reconnect.
 		if(!AppConfig.SendCommand(ref AppConfig.Preferences, ResourceStrings.Get(-838964032), ref reply, 150)) {
-			MessageBox.Show(this, ResourceStrings.Get(-838942847) + reply + ResourceStrings.Get(-838943154) + Environment.NewLine + ResourceStrings.Get(-838942721) + AppConfig.CurrentIndex + ResourceStrings.Get(-838942803), ResourceStrings.Get(-838966231), MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+			MessageBox.Show(this, ResourceStrings.Get(-838942847) + reply + ResourceStrings.Get(-838943154) + Environment.NewLine + ResourceStrings.Get(-838942721) + AppConfig.BaudRate + ResourceStrings.Get(-838942803), ResourceStrings.Get(-838966231), MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
 			AppConfig.ClosePort(ref AppConfig.Preferences);
 			return false;
 		}
-		AppConfig.BuildLabel = reply;
+		AppConfig.UnitCode = reply;
 		// An entry is added only when it is new, so reconnecting to the same port never
 		// duplicates it in the menu.
 		if(!recentFiles.Contains(port)) {
@@ -173,7 +173,7 @@ public sealed partial class MainForm : Form {
 			item.Name = ResourceStrings.Get(-838943162) + recentFiles[index];
 			item.Click += RecentItemClick;
 			// Only the entry of the port connected now gets the marker image.
-			if(recentFiles[index] == AppConfig.Note) {
+			if(recentFiles[index] == AppConfig.ConnectedCode) {
 				item.ImageScaling = ToolStripItemImageScaling.None;
 				item.ImageAlign = ContentAlignment.MiddleCenter;
 				item.Image = (Image)ResourceStrings2.BitmapResource18();
@@ -191,7 +191,7 @@ public sealed partial class MainForm : Form {
 		ToolStripMenuItem item = sender as ToolStripMenuItem;
 		this.SuspendRefresh();
 		if(this.LoadFile(item.Text)) {
-			AppConfig.Note = item.Text;
+			AppConfig.ConnectedCode = item.Text;
 			PortLabel.Text = item.Text;
 			RebuildRecentMenu();
 			this.LoadDeviceInfo();

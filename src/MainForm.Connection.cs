@@ -32,8 +32,8 @@ public sealed partial class MainForm : Form
             ShowOverlay(false, string.Empty);
             this.Cursor = Cursors.Default;
             this.Enabled = true;
-            // With a non-empty Caption the application closes when no port is available.
-            if (AppConfig.Caption.Length > 0)
+            // With a non-empty RequestedPort the application closes when no port is available.
+            if (AppConfig.RequestedPort.Length > 0)
                 Application.Exit();
             return;
         }
@@ -76,10 +76,10 @@ public sealed partial class MainForm : Form
 
             deviceNotFound = false;
             bool recordFound = true;
-            // When the toolbar is hidden, the stored record is read first, and an empty Comment
+            // Without probing, the stored record is read first, and an empty Comment
             // means no record exists. That case clears deviceNotFound, so no second message
             // appears, but the port is still closed below.
-            if (!AppConfig.ShowToolbar)
+            if (!AppConfig.ProbePorts)
             {
                 ReadPageRecord(index);
                 if (AppConfig.Entries[index].Comment == string.Empty)
@@ -114,7 +114,7 @@ public sealed partial class MainForm : Form
             this.Cursor = Cursors.Default;
             this.Enabled = true;
             MessageBox.Show(this, ResourceStrings.GetString(-838964727), ResourceStrings.GetString(-838964490), MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
-            if (AppConfig.Caption.Length > 0)
+            if (AppConfig.RequestedPort.Length > 0)
                 Application.Exit();
         }
 
@@ -158,18 +158,18 @@ public sealed partial class MainForm : Form
         // later by LoadDeviceInfo.
         selectedIndex = index;
         PendingStatusText = AppConfig.Entries[index].Key;
-        AppConfig.BuildLabel = portName;
-        AppConfig.CompanyName = model;
+        AppConfig.UnitCode = portName;
+        AppConfig.DeviceModel = model;
         recentFiles.Clear();
-        AppConfig.LastIndex = index;
-        AppConfig.CurrentIndex = AppConfig.Entries[index].Index;
+        AppConfig.ConnectedEntry = index;
+        AppConfig.BaudRate = AppConfig.Entries[index].Index;
 
         int baudRate;
         if (AppConfig.Preferences.useFtdi)
         {
             // FTDI links run at 921600 for models whose name holds the fast-model marker and at
             // 460800 for the rest. Other links always use 115200.
-            baudRate = AppConfig.CompanyName.Contains(ResourceStrings.GetString(-838984495)) ? 921600 : 460800;
+            baudRate = AppConfig.DeviceModel.Contains(ResourceStrings.GetString(-838984495)) ? 921600 : 460800;
         }
         else
         {
@@ -179,7 +179,7 @@ public sealed partial class MainForm : Form
         ShowOverlay(true, ResourceStrings.GetString(-838964595));
 
         // Under this mode the user must confirm and enter a code, and the file it names must load.
-        // ExitOnClose marks this mode for the menu changes at the end.
+        // CodeEntryMode marks this mode for the menu changes at the end.
         if ((string)ModeDropDown.Tag == ResourceStrings.GetString(-838965906))
         {
             if (MessageBox.Show(this, ResourceStrings.GetString(-838965915), ResourceStrings.GetString(-838965993), MessageBoxButtons.OKCancel, MessageBoxIcon.Asterisk) == DialogResult.Cancel)
@@ -189,22 +189,22 @@ public sealed partial class MainForm : Form
             {
                 if (codeEntry.ShowDialog(this) == DialogResult.Cancel)
                     return false;
-                AppConfig.Note = codeEntry.EnteredCode;
+                AppConfig.ConnectedCode = codeEntry.EnteredCode;
             }
 
-            AppConfig.ExitOnClose = true;
-            if (!LoadFile(AppConfig.Note))
+            AppConfig.CodeEntryMode = true;
+            if (!LoadFile(AppConfig.ConnectedCode))
                 return false;
         }
         else
         {
-            AppConfig.ExitOnClose = false;
-            AppConfig.Note = string.Empty;
-            if (AppConfig.ConfirmDelete)
+            AppConfig.CodeEntryMode = false;
+            AppConfig.ConnectedCode = string.Empty;
+            if (AppConfig.AskBaudRateChange)
             {
-                // ProductName is only refreshed later by LoadDeviceInfo, so this test sees
+                // FirmwareVersion is only refreshed later by LoadDeviceInfo, so this test sees
                 // whatever value was stored before this call.
-                if (!AppConfig.ProductName.Contains(ResourceStrings.GetString(-838965765)) || AppConfig.ParseNumber(AppConfig.ProductName) >= 37)
+                if (!AppConfig.FirmwareVersion.Contains(ResourceStrings.GetString(-838965765)) || AppConfig.ParseNumber(AppConfig.FirmwareVersion) >= 37)
                 {
                     // The stored speed of the entry is compared with the target rate, and the
                     // offer to raise it is made only when the stored speed is lower.
@@ -225,16 +225,16 @@ public sealed partial class MainForm : Form
                             {
                                 // The device is told the new rate first, then the host port
                                 // follows. The pause gives the link time to settle before the next
-                                // command. CurrentIndex then holds the new rate, which the status
+                                // command. BaudRate then holds the new rate, which the status
                                 // bar shows.
                                 AppConfig.Preferences.SetBaudRate(baudRate);
                                 Thread.Sleep(300);
-                                AppConfig.CurrentIndex = baudRate;
+                                AppConfig.BaudRate = baudRate;
                             }
                         }
                         // dontAskAgain starts as true and is passed by reference, so prompting
                         // stops for later connections unless the dialog clears it.
-                        AppConfig.ConfirmDelete = !dontAskAgain;
+                        AppConfig.AskBaudRateChange = !dontAskAgain;
                     }
                 }
             }
@@ -335,7 +335,7 @@ public sealed partial class MainForm : Form
         ReadToolButton.Visible = true;
 
         // Only the code-entry mode keeps ModeDropDown usable and hides the boot and update items.
-        if (AppConfig.ExitOnClose)
+        if (AppConfig.CodeEntryMode)
         {
             ModeDropDown.Enabled = true;
             BootMenuItem.Visible = false;
@@ -367,7 +367,7 @@ public sealed partial class MainForm : Form
             MessageBox.Show(this, ResourceStrings.GetString(-838965253), ResourceStrings.GetString(-838966231), MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
             return false;
         }
-        AppConfig.ProductName = response;
+        AppConfig.FirmwareVersion = response;
 
         StatusMessageLabel.Text = ResourceStrings.GetString(-838965304);
         if (!AppConfig.SendCommand(ref AppConfig.Preferences, ResourceStrings.GetString(-838978972), ref response, 80))
@@ -376,7 +376,7 @@ public sealed partial class MainForm : Form
             return false;
         }
 
-        AppConfig.Tag = string.Empty;
+        AppConfig.CalibrationDate = string.Empty;
         string[] lines = response.Split(new char[] { '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries);
         for (int i = 0; i < lines.Length; i++)
         {
@@ -384,26 +384,26 @@ public sealed partial class MainForm : Form
             if (lines[i].Length > 0 && lines[i].ToLower().Contains(ResourceStrings.GetString(-838965328)))
             {
                 // Only the text between the first and the second colon is taken. A value holding
-                // '?' counts as unset and leaves Tag empty.
+                // '?' counts as unset and leaves CalibrationDate empty.
                 string[] parts = lines[i].Split(':');
                 if (!parts[1].Contains('?'))
-                    AppConfig.Tag = parts[1].Trim();
+                    AppConfig.CalibrationDate = parts[1].Trim();
                 break;
             }
         }
 
         // && binds tighter than ||, so each line is one rule: a two-letter prefix with its own
-        // number limit (30, 36 or 25). Substring(0, 2) needs ProductName to hold at least two
-        // characters. ShowSplash later decides whether normalizeCheck can be used.
-        if (AppConfig.ParseNumber(AppConfig.ProductName) < 30 && AppConfig.ProductName.Substring(0, 2).ToUpper() == ResourceStrings.GetString(-838965765)
-            || AppConfig.ParseNumber(AppConfig.ProductName) < 36 && AppConfig.ProductName.Substring(0, 2).ToUpper() == ResourceStrings.GetString(-838965351)
-            || AppConfig.ParseNumber(AppConfig.ProductName) < 25 && AppConfig.ProductName.Substring(0, 2).ToUpper() == ResourceStrings.GetString(-838965360))
+        // number limit (30, 36 or 25). Substring(0, 2) needs FirmwareVersion to hold at least two
+        // characters. IsRecentFirmware later decides whether normalizeCheck can be used.
+        if (AppConfig.ParseNumber(AppConfig.FirmwareVersion) < 30 && AppConfig.FirmwareVersion.Substring(0, 2).ToUpper() == ResourceStrings.GetString(-838965765)
+            || AppConfig.ParseNumber(AppConfig.FirmwareVersion) < 36 && AppConfig.FirmwareVersion.Substring(0, 2).ToUpper() == ResourceStrings.GetString(-838965351)
+            || AppConfig.ParseNumber(AppConfig.FirmwareVersion) < 25 && AppConfig.FirmwareVersion.Substring(0, 2).ToUpper() == ResourceStrings.GetString(-838965360))
         {
-            AppConfig.ShowSplash = false;
+            AppConfig.IsRecentFirmware = false;
         }
         else
         {
-            AppConfig.ShowSplash = true;
+            AppConfig.IsRecentFirmware = true;
         }
 
         StatusMessageLabel.Text = ResourceStrings.GetString(-838965361);
@@ -428,7 +428,7 @@ public sealed partial class MainForm : Form
         }
         if (!int.TryParse(response, out AppConfig.RetryCount))
             AppConfig.RetryCount = 1;
-        MaxValueInput.Maximum = AppConfig.CompanyName.Contains(ResourceStrings.GetString(-838984495)) ? 450 : 60;
+        MaxValueInput.Maximum = AppConfig.DeviceModel.Contains(ResourceStrings.GetString(-838984495)) ? 450 : 60;
         // NumericUpDown throws if Value lies outside Minimum to Maximum, so the count read from
         // the device must fit the limit of 450 or 60 set above.
         MaxValueInput.Value = AppConfig.RetryCount;
@@ -458,7 +458,7 @@ public sealed partial class MainForm : Form
             PendingAutoStart = response == ResourceStrings.GetString(-838966981);
         }
 
-        bool isFastModel = AppConfig.CompanyName.Contains(ResourceStrings.GetString(-838984495));
+        bool isFastModel = AppConfig.DeviceModel.Contains(ResourceStrings.GetString(-838984495));
         if (isFastModel)
         {
             SpeedInput.Maximum = new Decimal(50000);
@@ -512,18 +512,18 @@ public sealed partial class MainForm : Form
 
         StatusMessageLabel.Text = PendingStatusText;
         StatusMessageLabel.Text += AppConfig.Preferences.useFtdi ? ResourceStrings.GetString(-838966986) : string.Empty;
-        StatusMessageLabel.Text = StatusMessageLabel.Text + ResourceStrings.GetString(-838978627) + AppConfig.CurrentIndex + ResourceStrings.GetString(-838967005);
-        DeviceLabel.Text = ResourceStrings.GetString(-838967010) + AppConfig.CompanyName;
-        PortLabel.Text = ResourceStrings.GetString(-838967032) + AppConfig.BuildLabel;
-        VersionLabel.Text = ResourceStrings.GetString(-838967035) + AppConfig.ProductName;
+        StatusMessageLabel.Text = StatusMessageLabel.Text + ResourceStrings.GetString(-838978627) + AppConfig.BaudRate + ResourceStrings.GetString(-838967005);
+        DeviceLabel.Text = ResourceStrings.GetString(-838967010) + AppConfig.DeviceModel;
+        PortLabel.Text = ResourceStrings.GetString(-838967032) + AppConfig.UnitCode;
+        VersionLabel.Text = ResourceStrings.GetString(-838967035) + AppConfig.FirmwareVersion;
 
-        if (AppConfig.Tag.Length > 0)
+        if (AppConfig.CalibrationDate.Length > 0)
         {
             try
             {
                 // A date that does not match the format throws here and is shown the same way as a
                 // missing date.
-                DateTime calibrationDate = DateTime.ParseExact(AppConfig.Tag, ResourceStrings.GetString(-838987853), CultureInfo.InvariantCulture);
+                DateTime calibrationDate = DateTime.ParseExact(AppConfig.CalibrationDate, ResourceStrings.GetString(-838987853), CultureInfo.InvariantCulture);
                 TimeSpan dateDifference = DateTime.Now.Subtract(calibrationDate);
                 // Years count 360-day blocks and months count 30-day blocks of what is left. For
                 // example, 800 days gives 2 years and 80 / 30 = 2 months. The colour limits below
@@ -542,14 +542,14 @@ public sealed partial class MainForm : Form
                     {
                         ageText = ageText + ResourceStrings.GetString(-838976149) + months.ToString() + ResourceStrings.GetString(-838966807);
                     }
-                    InfoStatusLabel.Text = ResourceStrings.GetString(-838966815) + AppConfig.Tag + ResourceStrings.GetString(-838978627) + ageText + ResourceStrings.GetString(-838978636);
+                    InfoStatusLabel.Text = ResourceStrings.GetString(-838966815) + AppConfig.CalibrationDate + ResourceStrings.GetString(-838978627) + ageText + ResourceStrings.GetString(-838978636);
 
-                    // Template remembers the port for which the aged-calibration dialog was last
-                    // shown, so the dialog appears once until another port is connected.
-                    if (AppConfig.Template != AppConfig.BuildLabel)
+                    // CalibrationWarnedUnit remembers the unit for which the aged-calibration dialog
+                    // was last shown, so the dialog appears once until another unit is connected.
+                    if (AppConfig.CalibrationWarnedUnit != AppConfig.UnitCode)
                     {
-                        AppConfig.Template = AppConfig.BuildLabel;
-                        MessageDialog messageDialog = new MessageDialog(AppConfig.BuildLabel, AppConfig.Tag);
+                        AppConfig.CalibrationWarnedUnit = AppConfig.UnitCode;
+                        MessageDialog messageDialog = new MessageDialog(AppConfig.UnitCode, AppConfig.CalibrationDate);
                         messageDialog.ShowDialog(this);
                         messageDialog.Dispose();
                     }
@@ -562,7 +562,7 @@ public sealed partial class MainForm : Form
                     {
                         monthString = ResourceStrings.GetString(-838978627) + months.ToString() + ResourceStrings.GetString(-838966832);
                     }
-                    InfoStatusLabel.Text = ResourceStrings.GetString(-838966815) + AppConfig.Tag + monthString;
+                    InfoStatusLabel.Text = ResourceStrings.GetString(-838966815) + AppConfig.CalibrationDate + monthString;
                 }
             }
             catch
@@ -582,7 +582,7 @@ public sealed partial class MainForm : Form
         AppConfig.LastActivityTime = 0;
         // The && chain sends the command only for fast models, and a reply containing the marker
         // means there is no usable value.
-        if (AppConfig.CompanyName.Contains(ResourceStrings.GetString(-838984495))
+        if (AppConfig.DeviceModel.Contains(ResourceStrings.GetString(-838984495))
             && AppConfig.SendCommand(ref AppConfig.Preferences, ResourceStrings.GetString(-838966869), ref response, 500)
             && !response.Contains(ResourceStrings.GetString(-838966888)))
         {
@@ -600,12 +600,12 @@ public sealed partial class MainForm : Form
 
         if (AppConfig.HighlightSelection)
         {
-            if (AppConfig.OutputDirectory != AppConfig.BuildLabel)
-                AppConfig.OutputDirectory = AppConfig.BuildLabel;
+            if (AppConfig.IdleReminderUnit != AppConfig.UnitCode)
+                AppConfig.IdleReminderUnit = AppConfig.UnitCode;
             PollTimer.Start();
         }
 
-        if (AppConfig.ShowSplash)
+        if (AppConfig.IsRecentFirmware)
         {
             normalizeCheck.Enabled = true;
         }

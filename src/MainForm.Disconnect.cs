@@ -148,7 +148,7 @@ sealed partial class MainForm : Form
             ReadToolButton.Visible = false;
             openButton.Enabled = true;
             openButton.Visible = true;
-            if (AppConfig.ExitOnClose)
+            if (AppConfig.CodeEntryMode)
             {
                 BootMenuItem.Visible = true;
                 UpdateMenuItem.Visible = true;

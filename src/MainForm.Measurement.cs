@@ -64,10 +64,10 @@ public sealed partial class MainForm : Form
 			PollTimer.Stop();
 		}
 		// The run goes ahead unless logging is active to a path longer than three characters and
-		// Language is set and differs from BuildLabel. Only then is the question asked, and only a
+		// Language is set and differs from UnitCode. Only then is the question asked, and only a
 		// No answer (the default button) skips the measurement. The restore code after this block
 		// runs either way.
-		if (!AppConfig.IsBusy || AppConfig.Culture.Length <= 3 || AppConfig.Language.Length <= 0 || AppConfig.Language == AppConfig.BuildLabel || MessageBox.Show(this, "Is the configuration '" + AppConfig.Language + "' currently being used.\r" + Environment.NewLine + "Would you like to save the changes?", "Save", MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button2) != DialogResult.No)
+		if (!AppConfig.IsBusy || AppConfig.Culture.Length <= 3 || AppConfig.Language.Length <= 0 || AppConfig.Language == AppConfig.UnitCode || MessageBox.Show(this, "Is the configuration '" + AppConfig.Language + "' currently being used.\r" + Environment.NewLine + "Would you like to save the changes?", "Save", MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button2) != DialogResult.No)
 		{
 			// Disable controls during measurement
 			toolStrip.Enabled = false;
@@ -255,7 +255,7 @@ public sealed partial class MainForm : Form
 				{
 					if (!isSorted)
 					{
-						if (AppConfig.CompanyName.Contains("nm/min"))
+						if (AppConfig.DeviceModel.Contains("nm/min"))
 						{
 							// In the nm/min unit the speed is multiplied by 1000 and sent with
 							// three decimals, e.g. 5 becomes "nm 5000.000". Otherwise the integer
@@ -527,7 +527,7 @@ public sealed partial class MainForm : Form
 				if (AppConfig.AutoConnect)
 				{
 					// Read spectral data
-					if (AppConfig.ShowSplash)
+					if (AppConfig.IsRecentFirmware)
 					{
 						command = AppConfig.GetCommand("Slit (A)", AppConfig.HardwareType);
 					}
@@ -1363,10 +1363,10 @@ public sealed partial class MainForm : Form
 							headerText = string.Empty;
 							headerText = headerText + "Welcome" + Environment.NewLine;
 							headerText = headerText + "Date: " + DateTime.Now.Day.ToString() + "/" + DateTime.Now.Month.ToString() + "/" + DateTime.Now.Year.ToString() + separator + DateTime.Now.Hour.ToString() + ":" + DateTime.Now.Minute.ToString() + ":" + DateTime.Now.Second.ToString() + Environment.NewLine;
-							headerText = headerText + "Saved Options: " + AppConfig.BuildLabel + Environment.NewLine;
-							headerText = headerText + "Saved comments: " + AppConfig.ProductName + Environment.NewLine;
-							headerText = headerText + "Saved List: " + AppConfig.CompanyName + Environment.NewLine;
-							headerText = headerText + "Saved filter options: " + AppConfig.Tag + Environment.NewLine;
+							headerText = headerText + "Saved Options: " + AppConfig.UnitCode + Environment.NewLine;
+							headerText = headerText + "Saved comments: " + AppConfig.FirmwareVersion + Environment.NewLine;
+							headerText = headerText + "Saved List: " + AppConfig.DeviceModel + Environment.NewLine;
+							headerText = headerText + "Saved filter options: " + AppConfig.CalibrationDate + Environment.NewLine;
 							headerText = headerText + "Growth Track data: " + AppConfig.HardwareType + Environment.NewLine;
 							headerText = headerText + "Graphing device: " + AppConfig.ApplicationVersion + Environment.NewLine;
 							headerText = headerText + "Graphing type: " + AppConfig.HardwareVersion + Environment.NewLine;
@@ -1376,9 +1376,9 @@ public sealed partial class MainForm : Form
 						AppConfig.AppendToFile(header.Trim(), AppConfig.Culture);
 					}
 					AppConfig.AppendToFile(response.Trim(), AppConfig.Culture);
-					// Once a row is written, Language equals BuildLabel, so the question before a
+					// Once a row is written, Language equals UnitCode, so the question before a
 					// run is not asked again until Language changes.
-					AppConfig.Language = AppConfig.BuildLabel;
+					AppConfig.Language = AppConfig.UnitCode;
 				}
 				// Details are updated only when the sender's type name contains "Form" and Abort
 				// was not chosen. The grid cells read here must hold values.

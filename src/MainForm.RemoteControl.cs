@@ -28,9 +28,9 @@ public sealed partial class MainForm : Form
             else if (upper == ResourceStrings.Get(-838963808)) { ControlExtensions.InvokeOnUi(this, new Action<MainForm>((frmMain) => { frmMain.openButton.PerformClick(); })); if (openButton.Visible) { response = ResourceStrings.Get(-838964004); return false; } }
             else if (upper == ResourceStrings.Get(-838963822)) { if (ReadToolButton.Visible) { ControlExtensions.InvokeOnUi(this, new Action<MainForm>((frmMain) => { frmMain.ReadToolButton.PerformClick(); })); } }
             else if (openButton.Visible) { response = ResourceStrings.Get(-838964004); return false; }
-            else if (upper == ResourceStrings.Get(-838964032)) { response = AppConfig.BuildLabel; }
-            else if (upper == ResourceStrings.Get(-838964048)) { response = AppConfig.Entries[AppConfig.LastIndex].Key; }
-            else if (upper == ResourceStrings.Get(-838964062)) { AppConfig.ConfigEntry entry = AppConfig.Entries[AppConfig.LastIndex]; response = entry.Index.ToString(); }
+            else if (upper == ResourceStrings.Get(-838964032)) { response = AppConfig.UnitCode; }
+            else if (upper == ResourceStrings.Get(-838964048)) { response = AppConfig.Entries[AppConfig.ConnectedEntry].Key; }
+            else if (upper == ResourceStrings.Get(-838964062)) { AppConfig.ConfigEntry entry = AppConfig.Entries[AppConfig.ConnectedEntry]; response = entry.Index.ToString(); }
             else if (upper == ResourceStrings.Get(-838964080)) { if (!AppConfig.SendCommand(ref AppConfig.Preferences, argument, ref response, 12000)) { response = ResourceStrings.Get(-838964083); return false; } }
             else if (upper == ResourceStrings.Get(-838963839)) { ControlExtensions.InvokeOnUi(this, new Action<MainForm>((frmMain) => { frmMain.ApplyButton.PerformClick(); })); response = currentPath; }
             else if (upper == ResourceStrings.Get(-838963345))
@@ -271,7 +271,7 @@ public sealed partial class MainForm : Form
                 if (!AppConfig.TryParseBool(argument.Trim().ToUpper(), out setter.IsChecked)) { response = ResourceStrings.Get(-838963497); return false; }
                 ControlExtensions.InvokeOnUi(this, new Action<MainForm>(setter.ApplyCheckState));
             }
-            else if (upper == ResourceStrings.Get(-838965116)) { response = AppConfig.Tag; }
+            else if (upper == ResourceStrings.Get(-838965116)) { response = AppConfig.CalibrationDate; }
             else if (upper == ResourceStrings.Get(-838964373)) { response = AppConfig.ApplicationVersion; }
             else if (upper == ResourceStrings.Get(-838964380)) { response = AppConfig.HardwareType; }
             else if (upper == ResourceStrings.Get(-838964404)) { response = AppConfig.HardwareVersion; }
@@ -442,8 +442,8 @@ public sealed partial class MainForm : Form
     private void LoadPages()
     {
         if (AppConfig.IsDesignMode) AppConfig.Preferences.LoadFtdiDeviceList();
-        // One entry per serial port is created, each with an empty Comment. When ShowToolbar is
-        // off, no probing happens and the entries stay unfiltered, except by Caption.
+        // One entry per serial port is created, each with an empty Comment. When ProbePorts is
+        // off, no probing happens and the entries stay unfiltered, except by RequestedPort.
         AppConfig.Entries = new List<AppConfig.ConfigEntry>();
 
         for (int i = 0; i < AppConfig.Preferences.ports.Count(); i++)
@@ -454,13 +454,13 @@ public sealed partial class MainForm : Form
             entry.Index = 0;
             AppConfig.Entries.Add(entry);
         }
-        if (AppConfig.ShowToolbar)
+        if (AppConfig.ProbePorts)
         {
             Thread[] threads = new Thread[AppConfig.Entries.Count()];
 
             for (int i = 0; i < AppConfig.Entries.Count(); i++)
             {
-                if ((AppConfig.Caption.Length == 0) || ((AppConfig.Caption.Length > 0) && (AppConfig.Caption == AppConfig.Entries[i].Key)))
+                if ((AppConfig.RequestedPort.Length == 0) || ((AppConfig.RequestedPort.Length > 0) && (AppConfig.RequestedPort == AppConfig.Entries[i].Key)))
                 {
                     IndexInvoker invoker = new IndexInvoker();
 
@@ -473,7 +473,7 @@ public sealed partial class MainForm : Form
             }
             for (int i = 0; i < AppConfig.Entries.Count(); i++)
             {
-                // Threads are created only for entries that pass the Caption filter, so other
+                // Threads are created only for entries that pass the RequestedPort filter, so other
                 // slots are null and must not be joined.
                 if ((threads[i] != null) && (threads[i].ThreadState != System.Threading.ThreadState.Unstarted))
                     threads[i].Join();
@@ -491,12 +491,12 @@ public sealed partial class MainForm : Form
                 }
             }
         }
-        // A non-empty Caption limits the result to the single port with that name.
-        if (AppConfig.Caption.Length > 0)
+        // A non-empty RequestedPort limits the result to the single port with that name.
+        if (AppConfig.RequestedPort.Length > 0)
         {
             for (int i = 0; i < AppConfig.Entries.Count(); i++)
             {
-                if (AppConfig.Entries[i].Key != AppConfig.Caption)
+                if (AppConfig.Entries[i].Key != AppConfig.RequestedPort)
                 {
                     AppConfig.Entries.RemoveAt(i);
                     i--;

@@ -790,14 +790,14 @@ using FTD2XX_NET;
 
         private void ConfigureValueSlider(object sender, EventArgs e)
         {
-            // An empty ProductName leaves the slider and input unchanged.
-            if (AppConfig.ProductName.Length == 0) return;
+            // An empty FirmwareVersion leaves the slider and input unchanged.
+            if (AppConfig.FirmwareVersion.Length == 0) return;
 
             int maximum, minimum;
 
-            // The range depends on CompanyName and the selected mode. The first range applies in
+            // The range depends on DeviceModel and the selected mode. The first range applies in
             // either mode.
-            if (!AppConfig.CompanyName.Contains(ResourceStrings.Get(-838984495)))
+            if (!AppConfig.DeviceModel.Contains(ResourceStrings.Get(-838984495)))
             {
                 maximum = 15000;
                 minimum = 2;

@@ -480,7 +480,7 @@ public sealed partial class MainForm : Form
     /// </summary>
     public void UpdateTitle()
     {
-        StatusMessageLabel.Text = string.Concat(new object[] { "Status: Server: ", PendingStatusText, ". Case ID: ", AppConfig.CurrentIndex, ResourceStrings.Get(-838967005) });
+        StatusMessageLabel.Text = string.Concat(new object[] { "Status: Server: ", PendingStatusText, ". Case ID: ", AppConfig.BaudRate, ResourceStrings.Get(-838967005) });
     }
     #endregion
 
@@ -742,7 +742,7 @@ public sealed partial class MainForm : Form
             // Disposed in finally, also when the user cancels.
             DialogBox.Dispose();
         }
-        printerSettings.PrintFileName = ResourceStrings.Get(-838973807) + AppConfig.BuildLabel;
+        printerSettings.PrintFileName = ResourceStrings.Get(-838973807) + AppConfig.UnitCode;
         printDocument.PrinterSettings = printerSettings;
         printDocument.Print();
     }
@@ -983,7 +983,7 @@ public sealed partial class MainForm : Form
             hasSelection = AppConfig.CompactView;
             if (AppConfig.CompactView)
             {
-                if (AppConfig.CompanyName.Contains(ResourceStrings.Get(-838984495)))
+                if (AppConfig.DeviceModel.Contains(ResourceStrings.Get(-838984495)))
                     AppConfig.Preferences.SendCommand(ResourceStrings.Get(-838975208) + (SpeedInput.Value * 1000m).ToString(ResourceStrings.Get(-838984497)));
                 else
                     AppConfig.Preferences.SendCommand(ResourceStrings.Get(-838975208) + SpeedInput.Value.ToString(ResourceStrings.Get(-838984519)));

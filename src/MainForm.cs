@@ -673,7 +673,7 @@ public sealed partial class MainForm : Form
         footerY = checked(System.Convert.ToInt32(bounds.Bottom * 0.254) - 22);
         e.Graphics.DrawLine(new Pen(Color.Gray, 0.4f), left, footerY, right, footerY);
         y = checked(footerY + 1);
-        e.Graphics.DrawString(ResourceStrings.GetString(-838962644) + AppConfig.BuildLabel + ResourceStrings.GetString(-838962678) + AppConfig.ApplicationVersion + ResourceStrings.GetString(-838962678) + AppConfig.HardwareType + ResourceStrings.GetString(-838962688) + AppConfig.Tag + ResourceStrings.GetString(-838978636), smallFont, Brushes.Gray, (float)checked(left + 1), y);
+        e.Graphics.DrawString(ResourceStrings.GetString(-838962644) + AppConfig.UnitCode + ResourceStrings.GetString(-838962678) + AppConfig.ApplicationVersion + ResourceStrings.GetString(-838962678) + AppConfig.HardwareType + ResourceStrings.GetString(-838962688) + AppConfig.CalibrationDate + ResourceStrings.GetString(-838978636), smallFont, Brushes.Gray, (float)checked(left + 1), y);
         // The date and time are read at each render. The text is measured so it can be
         // right-aligned to the same edge as the logo.
         dateText = string.Format(ResourceStrings.GetString(-838962456), DateTime.Now) + ResourceStrings.GetString(-838976149) + string.Format(ResourceStrings.GetString(-838962478), DateTime.Now);

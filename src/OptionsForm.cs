@@ -442,7 +442,7 @@ public sealed class OptionsForm : Form
         {
             if (cultureTextBox.Text.Trim() != AppConfig.Culture.Trim())
             {
-                AppConfig.Language = AppConfig.BuildLabel;
+                AppConfig.Language = AppConfig.UnitCode;
             }
             AppConfig.IsDirty = isDirtyCheckBox.Checked;
             AppConfig.Culture = cultureTextBox.Text;

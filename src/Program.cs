@@ -34,7 +34,7 @@ static class Launcher
         else
             AppConfig.IsDesignMode = false;
 
-        AppConfig.ShowHints = false;
+        AppConfig.DriversMissing = false;
         // The same subfolder is checked under SystemX86, then under System, then next to the
         // executable. The first one missing turns hints on, and the later checks are skipped.
         if (AppConfig.IsDesignMode)
@@ -42,17 +42,17 @@ static class Launcher
             // Test if SystemX86 actually does have the required information
             if (!System.IO.Directory.Exists(System.IO.Path.GetFullPath(System.IO.Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.SystemX86), ResourceStrings.Get(-838985613)))))
             {
-                AppConfig.ShowHints = true;
+                AppConfig.DriversMissing = true;
             }
             // Test if System actually does have the required information
             else if (!System.IO.Directory.Exists(System.IO.Path.GetFullPath(System.IO.Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.System), ResourceStrings.Get(-838985613)))))
             {
-                AppConfig.ShowHints = true;
+                AppConfig.DriversMissing = true;
             }
             // Test for local drivers
             else if (!System.IO.Directory.Exists(System.IO.Path.GetFullPath(System.IO.Path.Combine(System.IO.Path.GetDirectoryName(Application.ExecutablePath), ResourceStrings.Get(-838985613)))))
             {
-                AppConfig.ShowHints = true;
+                AppConfig.DriversMissing = true;
             }
         }
 
@@ -72,15 +72,15 @@ static class Launcher
                 {
                     if (nextarg.Length > 0)
                     {
-                        AppConfig.Caption = nextarg;
+                        AppConfig.RequestedPort = nextarg;
                     }
                     // The argument after this option is always skipped, whether or not it was
-                    // taken as the caption.
+                    // taken as the requested port.
                     i = i + 1;
                 }
                 else if (thisarg == ResourceStrings.Get(-838985646))
                 {
-                    AppConfig.ShowToolbar = false;
+                    AppConfig.ProbePorts = false;
                 }
             }
         }

@@ -28,9 +28,9 @@ public sealed class SelectionDialog : Form
 		{
 			for (int i = 0; i < AppConfig.Entries.Count<AppConfig.ConfigEntry>(); i++)
 			{
-				if (AppConfig.ShowToolbar)
+				if (AppConfig.ProbePorts)
 				{
-					// With ShowToolbar the entry value is shown in brackets before its key.
+					// With ProbePorts the entry value is shown in brackets before its key.
 					this.itemList.AddItem("[" + AppConfig.Entries[i].Value + "] " + AppConfig.Entries[i].Key);
 				}
 				else

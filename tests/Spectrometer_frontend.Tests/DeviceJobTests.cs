@@ -277,11 +277,11 @@ public class DeviceJobTests
 			Click(program, "openButton");
 			Activate(program);
 			Assert.Equal(2, refused);
-			Assert.Equal("0001", AppConfig.Note);
+			Assert.Equal("0001", AppConfig.ConnectedCode);
 			ToolStripItem recent = program.On(form => Field<ToolStripDropDownButton>(form, "ModeDropDown").DropDownItems.Cast<ToolStripItem>().Single(item => item.Available && item.Text == "0001"));
 			program.On(form =>
 			{
-				AppConfig.BuildLabel = string.Empty;
+				AppConfig.UnitCode = string.Empty;
 				recent.PerformClick();
 				return 0;
 			});
@@ -543,7 +543,7 @@ public class DeviceJobTests
 		{
 			// The window's thread runs the calls in the culture of the caller (BeginInvoke passes it).
 			CultureInfo culture = Thread.CurrentThread.CurrentCulture;
-			string model = AppConfig.CompanyName;
+			string model = AppConfig.DeviceModel;
 			try
 			{
 				Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
@@ -557,7 +557,7 @@ public class DeviceJobTests
 				});
 				Click(program, "runButton");
 				Assert.EndsWith(" 5000", Cell(program, "Integration Time (usec)"));
-				AppConfig.CompanyName = model + "nm/min";
+				AppConfig.DeviceModel = model + "nm/min";
 				program.On(form =>
 				{
 					Field<ComboBox>(form, "ModeComboBox").SelectedIndex = 1;
@@ -570,7 +570,7 @@ public class DeviceJobTests
 			}
 			finally
 			{
-				AppConfig.CompanyName = model;
+				AppConfig.DeviceModel = model;
 				Thread.CurrentThread.CurrentCulture = culture;
 			}
 		}
@@ -827,7 +827,7 @@ public class DeviceJobTests
 			Assert.Null(StartAndConnect(new[] { ResourceStrings.Get(-838985626), "/dev/ttyUSB7" }, dialog => DialogResult.Cancel));
 			// Application.Exit raises no FormClosed under Mono; the process's end frees the server port.
 			AppConfig.Host.Dispose();
-			AppConfig.Caption = string.Empty;
+			AppConfig.RequestedPort = string.Empty;
 			List<string> offered = new List<string>();
 			form = StartAndConnect(new[] { ResourceStrings.Get(-838985646) }, dialog =>
 			{
@@ -849,8 +849,8 @@ public class DeviceJobTests
 		{
 			mainCalls.Add(new string[0]);
 			Assert.True(thread.Join(30000));
-			AppConfig.Caption = string.Empty;
-			AppConfig.ShowToolbar = true;
+			AppConfig.RequestedPort = string.Empty;
+			AppConfig.ProbePorts = true;
 			Stop(first, RunningProgram.StandInPort);
 			Stop(second, "/dev/ttyUSB8");
 		}

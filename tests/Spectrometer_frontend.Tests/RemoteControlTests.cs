@@ -52,7 +52,7 @@ public class RemoteControlTests : IDisposable
 		Assert.Equal(ResourceStrings.Get(-838964004), Send(-838964032));
 		Connect();
 		Assert.Equal(ResourceStrings.Get(-838963989), Send(-838964219));
-		Assert.Equal(AppConfig.BuildLabel, Send(-838964032));
+		Assert.Equal(AppConfig.UnitCode, Send(-838964032));
 		Assert.Equal(RunningProgram.StandInPort, Send(-838964048));
 		Assert.Equal(ResourceStrings.Get(-838964460), Send("-1"));
 	}

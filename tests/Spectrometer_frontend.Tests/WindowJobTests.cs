@@ -63,7 +63,7 @@ public class WindowJobTests
 			program.On(form => { Key(input(form), 0x100, Keys.Up); return 0; });
 			Assert.Equal(ResourceStrings.Get(-838964032), program.On(form => input(form).Text));
 			type(ResourceStrings.Get(-838966172) + ResourceStrings.Get(-838934508));
-			Assert.Equal(9600, AppConfig.CurrentIndex);
+			Assert.Equal(9600, AppConfig.BaudRate);
 			type(ResourceStrings.Get(-838964032));
 			Assert.True(Until(() => output().Split(new[] { "0001" }, StringSplitOptions.None).Length == 3));
 		}
