@@ -31,7 +31,7 @@ public sealed partial class MainForm : Form
             MessageBox.Show(this, ResourceStrings.bpn(-838974655), ResourceStrings.bpn(-838974681), MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
             return;
         }
-        SelectionDialog2 dialog = new SelectionDialog2(titles);
+        SpectrumArithmeticDialog dialog = new SpectrumArithmeticDialog(titles);
         try
         {
             if (dialog.ShowDialog(this) != DialogResult.OK)

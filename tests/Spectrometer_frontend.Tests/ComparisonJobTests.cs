@@ -195,7 +195,7 @@ public class ComparisonJobTests : IDisposable
 		}
 	}
 
-	/// <summary>Answers SelectionDialog2: the two spectra clicked in its lists and add or subtract.</summary>
+	/// <summary>Answers SpectrumArithmeticDialog: the two spectra clicked in its lists and add or subtract.</summary>
 	private static DialogResult Pick(Form dialog, int first, int second, bool add)
 	{
 		Raise(Field<List<Label>>(Field<SelectionList>(dialog, "firstList"), "ListItems")[first], "OnClick");
@@ -268,9 +268,9 @@ public class ComparisonJobTests : IDisposable
 
 			// The merged spectra hold SampleCount samples, fewer than the statistics read from
 			// each spectrum (the measured array's length), so they come after them.
-			program.Answer = dialog => dialog is SelectionDialog2 ? Pick(dialog, 0, 1, false) : DialogResult.Cancel;
+			program.Answer = dialog => dialog is SpectrumArithmeticDialog ? Pick(dialog, 0, 1, false) : DialogResult.Cancel;
 			Click(program, "compareMenuItem");
-			program.Answer = dialog => dialog is SelectionDialog2 ? Pick(dialog, 0, 1, true) : DialogResult.Cancel;
+			program.Answer = dialog => dialog is SpectrumArithmeticDialog ? Pick(dialog, 0, 1, true) : DialogResult.Cancel;
 			Click(program, "compareMenuItem");
 			List<object> set = Spectra(program, "columnSpecs");
 			Assert.Equal(9, set.Count);
@@ -278,7 +278,7 @@ public class ComparisonJobTests : IDisposable
 			Assert.Equal(a.Zip(b, (x, y) => x + y), Samples(set[8]));
 			// The measurement's own curve is hidden since it was added, so the lists hold the set
 			// alone: their second and third entries are the second spectrum and the mean.
-			program.Answer = dialog => dialog is SelectionDialog2 ? Pick(dialog, 1, 2, true) : DialogResult.Cancel;
+			program.Answer = dialog => dialog is SpectrumArithmeticDialog ? Pick(dialog, 1, 2, true) : DialogResult.Cancel;
 			Click(program, "compareMenuItem");
 			set = Spectra(program, "columnSpecs");
 			Assert.Equal(10, set.Count);
@@ -295,8 +295,8 @@ public class ComparisonJobTests : IDisposable
 			string refused = null;
 			program.Answer = dialog =>
 			{
-				refused = refused ?? (dialog is SelectionDialog2 ? null : dialog.Text);
-				return dialog is SelectionDialog2 ? Pick(dialog, 0, 1, false) : DialogResult.OK;
+				refused = refused ?? (dialog is SpectrumArithmeticDialog ? null : dialog.Text);
+				return dialog is SpectrumArithmeticDialog ? Pick(dialog, 0, 1, false) : DialogResult.OK;
 			};
 			Click(program, "compareMenuItem");
 			Assert.Equal(ResourceStrings.Get(-838974885), refused);

@@ -4,7 +4,10 @@ using System.Windows.Forms;
 using System.Drawing;
 using System.ComponentModel;
 
-public sealed class SelectionDialog2 : Form {
+/// <summary>
+/// Picks two spectra, one in each list, and whether they are added (first toggle) or subtracted.
+/// </summary>
+public sealed class SpectrumArithmeticDialog : Form {
     private IContainer components;
     private Label titleLabel;
     private Button cancelButton;
@@ -18,7 +21,7 @@ public sealed class SelectionDialog2 : Form {
     private Label firstLabel;
     private Label secondLabel;
     public int[] Result = new int[] { };
-    public SelectionDialog2(List<string> items) {
+    public SpectrumArithmeticDialog(List<string> items) {
         InitializeComponent();
         if (!AppConfig.IsDesignMode) {
             BackColor = Color.FromArgb(240, 240, 240);
