@@ -1,4 +1,4 @@
-    public sealed class SelectionDialog3 : System.Windows.Forms.Form
+    public sealed class ListChoiceDialog : System.Windows.Forms.Form
     {
         /// <summary>
         /// Required designer variable.
@@ -10,7 +10,7 @@
         private SelectionList listBox1;
         public int SelectedIndex = -1;
 
-        public SelectionDialog3(string caption, string labelText)
+        public ListChoiceDialog(string caption, string labelText)
         {
             InitializeComponent();
             if (!AppConfig.IsDesignMode)
