@@ -4,7 +4,7 @@
         /// Required designer variable.
         /// </summary>
         private System.ComponentModel.IContainer components = null;
-        private System.Windows.Forms.Button butOK;
+        private System.Windows.Forms.Button butCancel;
         private System.Windows.Forms.Label helpLable;
         private System.Windows.Forms.Panel panel1;
         private SelectionList listBox1;
@@ -33,7 +33,7 @@
             DialogResult = System.Windows.Forms.DialogResult.Cancel;
         }
 
-        private void listBox1_SelectedIndexChanged(object sender, System.EventArgs e)
+        private void listBox1_Click(object sender, System.EventArgs e)
         {
             if (listBox1.GetSelectedIndex() != -1)
             {
@@ -50,7 +50,7 @@
             }
         }
 
-        public void SetSearchText(string value)
+        public void AddItem(string value)
         {
             listBox1.AddItem(value);
         }
@@ -68,23 +68,23 @@
 
         private void InitializeComponent()
         {
-            this.butOK = new System.Windows.Forms.Button();
+            this.butCancel = new System.Windows.Forms.Button();
             this.helpLable = new System.Windows.Forms.Label();
             this.panel1 = new System.Windows.Forms.Panel();
             this.listBox1 = new SelectionList();
             this.panel1.SuspendLayout();
             this.SuspendLayout();
             // 
-            // butOK
+            // butCancel
             // 
-            this.butOK.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right)));
-            this.butOK.Image = ((System.Drawing.Image)(ResourceStrings2.BitmapResource17()));
-            this.butOK.Location = new System.Drawing.Point(391, 256);
-            this.butOK.Name = "butOK";
-            this.butOK.Size = new System.Drawing.Size(92, 28);
-            this.butOK.TabIndex = 4;
-            this.butOK.UseVisualStyleBackColor = true;
-            this.butOK.Click += new System.EventHandler(this.butCancel_Click);
+            this.butCancel.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right)));
+            this.butCancel.Image = ((System.Drawing.Image)(ResourceStrings2.BitmapResource17()));
+            this.butCancel.Location = new System.Drawing.Point(391, 256);
+            this.butCancel.Name = "butCancel";
+            this.butCancel.Size = new System.Drawing.Size(92, 28);
+            this.butCancel.TabIndex = 4;
+            this.butCancel.UseVisualStyleBackColor = true;
+            this.butCancel.Click += new System.EventHandler(this.butCancel_Click);
             // 
             // helpLable
             // 
@@ -127,7 +127,7 @@
             this.listBox1.SetSelectedText(string.Empty);
             this.listBox1.Size = new System.Drawing.Size(465, 150);
             this.listBox1.TabIndex = 0;
-            this.listBox1.Click += new System.EventHandler(this.listBox1_SelectedIndexChanged);
+            this.listBox1.Click += new System.EventHandler(this.listBox1_Click);
             // 
             // InputBox
             // 
@@ -136,7 +136,7 @@
             this.ClientSize = new System.Drawing.Size(495, 296);
             this.Controls.Add(this.panel1);
             this.Controls.Add(this.helpLable);
-            this.Controls.Add(this.butOK);
+            this.Controls.Add(this.butCancel);
             this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedSingle;
             this.KeyPreview = true;
             this.MaximizeBox = false;
