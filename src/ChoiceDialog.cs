@@ -36,7 +36,7 @@ public sealed class ChoiceDialog : Form
 	/// <summary>
 	/// This is wired to KeyUp with KeyPreview on, so Escape works whichever control has focus.
 	/// </summary>
-	private void KeyDownEvent(object sender, KeyEventArgs e)
+	private void ChoiceDialog_KeyUp(object sender, KeyEventArgs e)
 	{
 		if (!Enabled || !KeyPreview)
 		{
@@ -127,7 +127,7 @@ public sealed class ChoiceDialog : Form
 		ShowInTaskbar = false;
 		StartPosition = FormStartPosition.CenterParent;
 		Text = ResourceStrings.bpn(-838929393);
-		KeyUp += new KeyEventHandler(KeyDownEvent);
+		KeyUp += new KeyEventHandler(ChoiceDialog_KeyUp);
 		ResumeLayout(false);
 		PerformLayout();
 	}
