@@ -78,10 +78,9 @@ public sealed class ImageChoiceDialog : Form
     }
 
     /// <summary>
-    /// This handler is wired to pbMatrixMode.Click, not to rb1, so clicking that picture selects
-    /// rb1.
+    /// A click on pbMatrixMode selects rb1, and rb1 drives that picture's border.
     /// </summary>
-    void rb1_Click(object sender, EventArgs e)
+    void pbMatrixMode_Click(object sender, EventArgs e)
     {
         rb1.PerformClick();
     }
@@ -163,7 +162,7 @@ public sealed class ImageChoiceDialog : Form
         pbMatrixMode.SizeMode = PictureBoxSizeMode.AutoSize;
         pbMatrixMode.TabIndex = 13;
         pbMatrixMode.TabStop = false;
-        pbMatrixMode.Click += new EventHandler(rb1_Click);
+        pbMatrixMode.Click += new EventHandler(pbMatrixMode_Click);
 
         btnCancel.Anchor = AnchorStyles.Bottom | AnchorStyles.Right;
         btnCancel.DialogResult = System.Windows.Forms.DialogResult.Cancel;
