@@ -42,7 +42,7 @@ public sealed class TipsDialog : Form
     /// <summary> 
     /// Vorbereitung des Fensterinhalts, welches neben der Grundeinstellung die Bilder mit Bildnamen-Liste zusammenstellt
     /// </summary>
-    void AppendContextForm(object sender, EventArgs e)
+    void TipsDialog_Load(object sender, EventArgs e)
     {
         // Fülle Liste mit Beschreibungen und Bild-Keys
         tipTexts.Add(string.Empty);
@@ -87,7 +87,7 @@ public sealed class TipsDialog : Form
         tipImageKeys.Add(@"misc.save.mode12");
         tipIndex = 0;
 
-        DrawingImage(tipIndex);
+        ShowTip(tipIndex);
 
         // Dialog über dem Hauptfenster zentrieren
         MainForm owner = Owner as MainForm;
@@ -104,7 +104,7 @@ public sealed class TipsDialog : Form
     /// <summary>
     /// Zeigt Bild und Beschreibung des angegebenen Eintrags
     /// </summary>
-    void DrawingImage(int index)
+    void ShowTip(int index)
     {
         // A missing key gives an empty picture. A resource that is not a Bitmap makes the cast
         // throw. Each lookup gives a new bitmap, so the one shown before is disposed.
@@ -122,7 +122,7 @@ public sealed class TipsDialog : Form
     /// <summary>
     /// Escape schließt den Dialog
     /// </summary>
-    void SILDialog_KeyUp(object sender, System.Windows.Forms.KeyEventArgs e)
+    void TipsDialog_KeyUp(object sender, System.Windows.Forms.KeyEventArgs e)
     {
         if (!Enabled || !KeyPreview)
         {
@@ -151,7 +151,7 @@ public sealed class TipsDialog : Form
         // With 13 tips, index 12 wraps to 0. Count is never zero here, because the Load handler
         // fills the lists before the button can be clicked.
         tipIndex = (tipIndex + 1) % tipTexts.Count;
-        DrawingImage(tipIndex);
+        ShowTip(tipIndex);
     }
 
     #endregion
@@ -254,8 +254,8 @@ public sealed class TipsDialog : Form
         StartPosition = FormStartPosition.CenterParent;
         Text = "";
         TopMost = true;
-        Load += new EventHandler(AppendContextForm);
-        KeyUp += new KeyEventHandler(SILDialog_KeyUp);
+        Load += new EventHandler(TipsDialog_Load);
+        KeyUp += new KeyEventHandler(TipsDialog_KeyUp);
         ((ISupportInitialize)picBox).EndInit();
         ResumeLayout(false);
         PerformLayout();
