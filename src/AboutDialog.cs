@@ -27,12 +27,12 @@ public sealed class AboutDialog : Form
             AppConfig.ApplyControlStyles(Controls);
         }
 
-        // Hiding the checkbox does not change the window height: GPLForm_Load still sizes the
+        // Hiding the checkbox does not change the window height: AboutDialog_Load still sizes the
         // window to the checkbox's bottom edge.
         cbResetSettings.Visible = showResetSettings;
     }
 
-    void GPLForm_Load(object sender, EventArgs e)
+    void AboutDialog_Load(object sender, EventArgs e)
     {
         lblApplicationVersion.Text = "Application Version: " + AppConfig.ApplicationVersion;
         lblHardwareType.Text = "Hardware Type: " + AppConfig.HardwareType;
@@ -53,12 +53,12 @@ public sealed class AboutDialog : Form
         }
     }
 
-    void Beenden(object sender, EventArgs e)
+    void btnClose_Click(object sender, EventArgs e)
     {
         DialogResult = System.Windows.Forms.DialogResult.Cancel;
     }
 
-    void weiter_click(object sender, EventArgs e)
+    void btnOK_Click(object sender, EventArgs e)
     {
         // The reset runs only through OK. Escape also returns OK but skips this step.
         if (cbResetSettings.Checked)
@@ -69,11 +69,11 @@ public sealed class AboutDialog : Form
         DialogResult = System.Windows.Forms.DialogResult.OK;
     }
 
-    void GPLForm_KeyDown(object sender, KeyEventArgs e)
+    void AboutDialog_KeyDown(object sender, KeyEventArgs e)
     {
     }
 
-    void GPLForm_KeyUp(object sender, KeyEventArgs e)
+    void AboutDialog_KeyUp(object sender, KeyEventArgs e)
     {
         if (!Enabled || !KeyPreview)
         {
@@ -135,7 +135,7 @@ public sealed class AboutDialog : Form
         btnClose.TabIndex = 47;
         btnClose.Text = "";
         btnClose.UseVisualStyleBackColor = true;
-        btnClose.Click += new EventHandler(Beenden);
+        btnClose.Click += new EventHandler(btnClose_Click);
 
         cbResetSettings.AutoSize = true;
         cbResetSettings.Location = new Point(246, 205);
@@ -195,7 +195,7 @@ public sealed class AboutDialog : Form
         btnOK.Size = new Size(94, 28);
         btnOK.TabIndex = 46;
         btnOK.UseVisualStyleBackColor = true;
-        btnOK.Click += new EventHandler(weiter_click);
+        btnOK.Click += new EventHandler(btnOK_Click);
 
         AutoScaleDimensions = new SizeF(6F, 13F);
         AutoScaleMode = AutoScaleMode.Font;
@@ -215,9 +215,9 @@ public sealed class AboutDialog : Form
         ShowInTaskbar = false;
         StartPosition = FormStartPosition.CenterParent;
         Text = "";
-        Load += new EventHandler(GPLForm_Load);
-        KeyDown += new KeyEventHandler(GPLForm_KeyDown);
-        KeyUp += new KeyEventHandler(GPLForm_KeyUp);
+        Load += new EventHandler(AboutDialog_Load);
+        KeyDown += new KeyEventHandler(AboutDialog_KeyDown);
+        KeyUp += new KeyEventHandler(AboutDialog_KeyUp);
         pnlLogo.ResumeLayout(false);
         pnlLogo.PerformLayout();
         ((ISupportInitialize)pbLogo).EndInit();
