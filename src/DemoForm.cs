@@ -16,7 +16,7 @@ using System.Windows.Forms;
 
         private struct Particle
         {
-            public DemoForm.cv Image;
+            public DemoForm.ParticleImage Image;
             public DemoForm.Velocity Velocity;
             public Color Tint;
             public float Life;
@@ -68,7 +68,7 @@ using System.Windows.Forms;
         /// <summary>
         /// The picture a particle shows: an index into bitmaps.
         /// </summary>
-        private enum cv
+        private enum ParticleImage
         {
             Spark = 0
         }
@@ -103,10 +103,10 @@ using System.Windows.Forms;
 
         public DemoForm()
         {
-            this.aoj();
+            this.InitializeComponent();
         }
 
-        private void aoj()
+        private void InitializeComponent()
         {
             this.components = new Container();
             this.infoGroupBox = new GroupBox();
