@@ -28,7 +28,7 @@ public sealed class DataForm : Form
 	/// Always plots exactly 15 values; extra lines are ignored, and missing or unparsable values
 	/// stay 0.
 	/// </summary>
-	public void LoadValues(string spectraPoints, string beginWavelength)
+	public void LoadValues(string spectraPoints, string title)
 	{
 		float[] array = new float[15];
 		for (int i = 0; i < 15; i++)
@@ -54,7 +54,7 @@ public sealed class DataForm : Form
 			}
 		}
 		spectrumViewer.SetValues(array);
-		Text = ResourceStrings.GetString(-838988305) + beginWavelength + ResourceStrings.GetString(-838978636);
+		Text = ResourceStrings.GetString(-838988305) + title + ResourceStrings.GetString(-838978636);
 	}
 
 	protected override void Dispose(bool disposing)
