@@ -9,12 +9,12 @@ public sealed partial class ParameterDialog : Form  {
     /// <summary>
     /// Режим (набор параметров), который редактируется
     /// </summary>
-    private AppConfig.ViewMode Ax;
+    private AppConfig.ViewMode viewMode;
 
     /// <summary>
     /// Конструктор
     /// </summary>
-    public ParameterDialog(int ax)  {
+    public ParameterDialog(int mode)  {
         InitializeComponent();
 
         if (!AppConfig.IsDesignMode)  {
@@ -22,8 +22,8 @@ public sealed partial class ParameterDialog : Form  {
             AppConfig.ApplyControlStyles(Controls);
         }
 
-        // ax is cast without a range check. Any value other than A1 edits XyRange.
-        Ax = (AppConfig.ViewMode)ax;
+        // mode is cast without a range check. Any value other than A1 edits XyRange.
+        viewMode = (AppConfig.ViewMode)mode;
     }
 
     
@@ -31,7 +31,7 @@ public sealed partial class ParameterDialog : Form  {
     /// Обработчик события - загрузка формы
     /// </summary>
     private void FormVectorParametrs_Load(object sender, EventArgs e)  {
-        if (Ax == AppConfig.ViewMode.A1)  {
+        if (viewMode == AppConfig.ViewMode.A1)  {
             // An empty setting leaves every field at its default.
             if (AppConfig.UvRange.Length > 0)  {
                 // The stored string must hold at least six numbers separated by comma or
@@ -64,7 +64,7 @@ public sealed partial class ParameterDialog : Form  {
     /// Обработчик события - Нажали кнопку <OK>
     /// </summary>
     private void Ok_Click(object sender, EventArgs e)  {
-        if (Ax == AppConfig.ViewMode.A1)  {
+        if (viewMode == AppConfig.ViewMode.A1)  {
             // This is written in the same order Load reads it, separated by commas. Changing only
             // one side shifts the fields.
             AppConfig.UvRange = AppConfig.ToDecimalPoint(p11.Value.ToString()) + @"," + AppConfig.ToDecimalPoint(p12.Value.ToString()) + "," +
