@@ -9,15 +9,15 @@ public sealed class OptionsForm : Form
 
     private string imagePath = "";
 
-    private int dialogParamA;
+    private int integrationTimeMinimum;
 
-    private int dialogParamB;
+    private int integrationTimeMaximum;
 
-    private int dialogParamC;
+    private int integrationTimeUnit;
 
-    private decimal dialogValue;
+    private decimal integrationTime;
 
-    private bool dialogFlag;
+    private bool fixedIntegrationTime;
 
     private System.ComponentModel.IContainer components;
 
@@ -169,7 +169,7 @@ public sealed class OptionsForm : Form
 
     private CheckBox sortItemsCheckBox;
 
-    public OptionsForm(MainForm owner, decimal value, int paramA, int paramB, int paramC, bool flag)
+    public OptionsForm(MainForm owner, decimal time, int timeMinimum, int timeMaximum, int timeUnit, bool fixedTime)
     {
         InitializeComponent();
         serverComboBox.Items.Clear();
@@ -177,11 +177,11 @@ public sealed class OptionsForm : Form
         serverComboBox.Items.Add(ResourceStrings.GetString(-838931135));
         serverComboBox.Items.Add(ResourceStrings.GetString(-838931137));
         mainForm = owner;
-        dialogValue = value;
-        dialogParamA = paramA;
-        dialogParamB = paramB;
-        dialogParamC = paramC;
-        dialogFlag = flag;
+        integrationTime = time;
+        integrationTimeMinimum = timeMinimum;
+        integrationTimeMaximum = timeMaximum;
+        integrationTimeUnit = timeUnit;
+        fixedIntegrationTime = fixedTime;
         if (!AppConfig.IsDesignMode)
         {
             BackColor = Color.FromArgb(240, 240, 240);
@@ -709,7 +709,7 @@ public sealed class OptionsForm : Form
         string response = "";
         int currentRetries = 0;
         decimal value = default(decimal);
-        using (IntegrationTimeDialog integrationTimeDialog = new IntegrationTimeDialog(dialogParamA, dialogParamB, dialogValue, dialogParamC, dialogFlag))
+        using (IntegrationTimeDialog integrationTimeDialog = new IntegrationTimeDialog(integrationTimeMinimum, integrationTimeMaximum, integrationTime, integrationTimeUnit, fixedIntegrationTime))
         {
             DialogResult result = integrationTimeDialog.ShowDialog(this);
             if (result == DialogResult.Cancel)
