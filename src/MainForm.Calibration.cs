@@ -118,19 +118,19 @@ public sealed partial class MainForm : Form
 
 	private void UpdateChartState(object obj, EventArgs eventargs)
 	{
-		baseFontLabel.Enabled = normalizeCheck.Checked;
-		countCombo.Enabled = normalizeCheck.Checked;
-		orientationCombo.Enabled = normalizeCheck.Checked;
-		addButton.Enabled = normalizeCheck.Checked;
+		baseFontLabel.Enabled = absoluteCheckBox.Checked;
+		countCombo.Enabled = absoluteCheckBox.Checked;
+		orientationCombo.Enabled = absoluteCheckBox.Checked;
+		addButton.Enabled = absoluteCheckBox.Checked;
 
 		// ReadOnly works as a latch, so the axis title and scale are reset only when the checkbox
 		// actually changes state.
-		if (normalizeCheck.Checked && !AppConfig.ReadOnly)
+		if (absoluteCheckBox.Checked && !AppConfig.ReadOnly)
 		{
 			AppConfig.ReadOnly = true;
 			ToolPanel.SetYAxisTitle(AppConfig.GetFieldCaption(ResourceStrings.Get(-838983124), AppConfig.HardwareType) + ResourceStrings.Get(-838978627) + AppConfig.GetValueUnit(AppConfig.HardwareType) + ResourceStrings.Get(-838963776));
 		}
-		else if (!normalizeCheck.Checked && AppConfig.ReadOnly)
+		else if (!absoluteCheckBox.Checked && AppConfig.ReadOnly)
 		{
 			AppConfig.ReadOnly = false;
 			ToolPanel.SetScale(1);
@@ -204,7 +204,7 @@ public sealed partial class MainForm : Form
 		if (ToolPanel.IsCursorShown())
 			ShowCursorReading(obj, new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0));
 
-		if (normalizeCheck.Checked)
+		if (absoluteCheckBox.Checked)
 			SelectBestScale();
 	}
 
@@ -225,7 +225,7 @@ public sealed partial class MainForm : Form
 
 	private void UpdateDifference()
 	{
-		if (normalizeCheck.Checked && chartReady)
+		if (absoluteCheckBox.Checked && chartReady)
 		{
 			ToolPanel.SetScale(double.Parse(countCombo.Items[countCombo.SelectedIndex].ToString()) * AppConfig.ParseScaled(ResourceStrings.Get(-838975077) + orientationCombo.Items[orientationCombo.SelectedIndex]));
 			if (ToolPanel.GetSecondCursor() > 0 && ToolPanel.GetFirstCursor() > 0 && SaveMenuItem.Checked)
@@ -293,8 +293,8 @@ public sealed partial class MainForm : Form
 		toolStrip.Enabled = false;
 		optionsGroup.Enabled = false;
 		runButton.Enabled = false;
-		ApplyButton.Enabled = false;
-		ConfirmCheckBox.Enabled = false;
+		calibrateButton.Enabled = false;
+		seriesCheckBox.Enabled = false;
 		AutoStartCheckBox.Enabled = false;
 		ToolPanel.Enabled = false;
 		ViewPanel.Enabled = false;
@@ -312,7 +312,7 @@ public sealed partial class MainForm : Form
 			autoTimer.Enabled = false;
 		LogToConsole(ResourceStrings.Get(-838963380), ResourceStrings.Get(-838986281));
 		selectedValue = default(decimal);
-		valueDialog = new IntegrationTimeDialog((int)SpeedInput.Minimum, (int)SpeedInput.Maximum, SpeedInput.Value, ModeComboBox.SelectedIndex, LimitCheckBox.Checked);
+		valueDialog = new IntegrationTimeDialog((int)SpeedInput.Minimum, (int)SpeedInput.Maximum, SpeedInput.Value, ModeComboBox.SelectedIndex, manualExposureCheckBox.Checked);
 		using (valueDialog)
 		{
 			if (valueDialog.ShowDialog(this) == DialogResult.Cancel)
@@ -340,16 +340,16 @@ public sealed partial class MainForm : Form
 			// RetryCount caches the value last accepted by the device, so the command is sent only
 			// when it changes. It is updated only on success, so a failed send is tried again on
 			// the next run.
-			if (AppConfig.RetryCount != (int)MaxValueInput.Value)
+			if (AppConfig.RetryCount != (int)averagesInput.Value)
 			{
-				if (!AppConfig.SendCommand(ref AppConfig.Preferences, ResourceStrings.Get(-838966607) + MaxValueInput.Value.ToString(ResourceStrings.Get(-838979244)), ref text, 1200))
+				if (!AppConfig.SendCommand(ref AppConfig.Preferences, ResourceStrings.Get(-838966607) + averagesInput.Value.ToString(ResourceStrings.Get(-838979244)), ref text, 1200))
 				{
 					MessageBox.Show(this, ResourceStrings.Get(-838966624), ResourceStrings.Get(-838979145), MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
 					isPaused = true;
 					aborted = true;
 				}
 				else
-					AppConfig.RetryCount = (int)MaxValueInput.Value;
+					AppConfig.RetryCount = (int)averagesInput.Value;
 			}
 		}
 
@@ -389,7 +389,7 @@ public sealed partial class MainForm : Form
 							// With the limit box unchecked, the data column is the one with the
 							// largest reading anywhere in the response. Otherwise column 1 is
 							// always used.
-							if (!LimitCheckBox.Checked)
+							if (!manualExposureCheckBox.Checked)
 							{
 								string[] fields = lines[0].Split(new char[] { ' ' });
 								float[] maxima = new float[fields.Length];
@@ -505,10 +505,10 @@ public sealed partial class MainForm : Form
 			// A dialog result of zero turns the limit off. Any other value turns it on, and that
 			// state becomes CompactView below.
 			if (selectedValue == decimal.Zero)
-				LimitCheckBox.Checked = false;
+				manualExposureCheckBox.Checked = false;
 			else
 			{
-				LimitCheckBox.Checked = true;
+				manualExposureCheckBox.Checked = true;
 				// Mode 1 holds the track bar value as is. Other modes hold thousandths, so 2500 on
 				// the bar means 2.5.
 				currentValue = (ModeComboBox.SelectedIndex == 1 ? (decimal)SpeedTrackBar.Value : (decimal)SpeedTrackBar.Value / 1000);
@@ -539,7 +539,7 @@ public sealed partial class MainForm : Form
 					AppConfig.Threshold = selectedValue;
 				}
 			}
-			AppConfig.CompactView = LimitCheckBox.Checked;
+			AppConfig.CompactView = manualExposureCheckBox.Checked;
 			if (AutoStartCheckBox.Checked)
 			{
 				autoTimer.Enabled = true;
@@ -557,8 +557,8 @@ public sealed partial class MainForm : Form
 		toolStrip.Enabled = true;
 		optionsGroup.Enabled = true;
 		runButton.Enabled = true;
-		ApplyButton.Enabled = true;
-		ConfirmCheckBox.Enabled = true;
+		calibrateButton.Enabled = true;
+		seriesCheckBox.Enabled = true;
 		AutoStartCheckBox.Enabled = true;
 		ToolPanel.Enabled = true;
 		ViewPanel.Enabled = true;

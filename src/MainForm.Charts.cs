@@ -38,24 +38,24 @@ public sealed partial class MainForm : Form
 	private void EnforceMinimumInterval(object sender, EventArgs e)
 	{
 		// The floor of 1 keeps the step width at 0.1 or more, never zero.
-		if (this.ThresholdTrackBar.Value < 1)
+		if (this.stepTrackBar.Value < 1)
 		{
-			this.ThresholdTrackBar.Value = 1;
+			this.stepTrackBar.Value = 1;
 		}
 	}
 
 	private void UpdateIntervalDisplay(object sender, EventArgs e)
 	{
 		// The trackbar holds tenths. A value of 25 shows as 2.5.
-		this.VoltageInput.Value = (decimal)Math.Round((double)((float)this.ThresholdTrackBar.Value / 10f), 1);
+		this.stepInput.Value = (decimal)Math.Round((double)((float)this.stepTrackBar.Value / 10f), 1);
 	}
 
 	private void ToggleSpeedControls(object sender, EventArgs e)
 	{
-		this.SpeedTrackBar.Enabled = this.LimitCheckBox.Checked;
-		this.SpeedInput.Enabled = this.LimitCheckBox.Checked;
-		this.ModeComboBox.Enabled = (AppConfig.DeviceModel.Contains(ResourceStrings.bpn(-838984495)) && this.LimitCheckBox.Checked);
-		AppConfig.CompactView = this.LimitCheckBox.Checked;
+		this.SpeedTrackBar.Enabled = this.manualExposureCheckBox.Checked;
+		this.SpeedInput.Enabled = this.manualExposureCheckBox.Checked;
+		this.ModeComboBox.Enabled = (AppConfig.DeviceModel.Contains(ResourceStrings.bpn(-838984495)) && this.manualExposureCheckBox.Checked);
+		AppConfig.CompactView = this.manualExposureCheckBox.Checked;
 		this.completionSignal.Set();
 	}
 
@@ -336,11 +336,11 @@ public sealed partial class MainForm : Form
 			double value = this.baseSeries.Samples[i];
 			// When the box is unchecked, each value is divided by the curve's largest sample, so
 			// the peak becomes 1. A largest sample of zero gives NaN or infinity in the text.
-			if (!this.normalizeCheck.Checked)
+			if (!this.absoluteCheckBox.Checked)
 			{
 				value /= maxValue;
 			}
-			stringWriter.WriteLine(AppConfig.NormalizeDecimal((this.ToolPanel.GetStartWavelength() + Math.Round((double)((float)this.ThresholdTrackBar.Value * (float)i / 10f), 1)).ToString()) + ResourceStrings.bpn(-838977021) + AppConfig.NormalizeDecimal(value.ToString()));
+			stringWriter.WriteLine(AppConfig.NormalizeDecimal((this.ToolPanel.GetStartWavelength() + Math.Round((double)((float)this.stepTrackBar.Value * (float)i / 10f), 1)).ToString()) + ResourceStrings.bpn(-838977021) + AppConfig.NormalizeDecimal(value.ToString()));
 		}
 		Clipboard.SetText(stringWriter.ToString());
 		stringWriter.Dispose();
@@ -367,11 +367,11 @@ public sealed partial class MainForm : Form
 					for (int i = 0; i < this.baseSeries.SampleCount; i++)
 					{
 						double value = this.baseSeries.Samples[i];
-						if (!this.normalizeCheck.Checked)
+						if (!this.absoluteCheckBox.Checked)
 						{
 							value /= maxValue;
 						}
-						streamWriter.WriteLine((this.ToolPanel.GetStartWavelength() + Math.Round((double)((float)this.ThresholdTrackBar.Value * (float)i / 10f), 1)).ToString().Replace(',', '.') + ResourceStrings.bpn(-838977021) + value.ToString().Replace(',', '.'));
+						streamWriter.WriteLine((this.ToolPanel.GetStartWavelength() + Math.Round((double)((float)this.stepTrackBar.Value * (float)i / 10f), 1)).ToString().Replace(',', '.') + ResourceStrings.bpn(-838977021) + value.ToString().Replace(',', '.'));
 					}
 					streamWriter.Close();
 				}
@@ -425,11 +425,11 @@ public sealed partial class MainForm : Form
 						// X for row j is the ToolPanel.GetStartWavelength() offset plus the step width times j,
 						// rounded to one decimal. With the trackbar at 5 the step is 0.5, so row 3
 						// adds 1.5. The comma is replaced so the file always uses a decimal point.
-						line = (this.ToolPanel.GetStartWavelength() + Math.Round((double)((float)this.ThresholdTrackBar.Value * (float)j / 10f), 1)).ToString().Replace(',', '.');
+						line = (this.ToolPanel.GetStartWavelength() + Math.Round((double)((float)this.stepTrackBar.Value * (float)j / 10f), 1)).ToString().Replace(',', '.');
 						if (this.baseSeries.SampleCount > 0)
 						{
 							double baseValue = this.baseSeries.Samples[j];
-							if (!this.normalizeCheck.Checked)
+							if (!this.absoluteCheckBox.Checked)
 							{
 								baseValue /= this.baseSeries.Samples.Max();
 							}
@@ -443,7 +443,7 @@ public sealed partial class MainForm : Form
 								// with samples must hold at least as many as the base series. A
 								// shorter curve throws and ends in the generic error message.
 								double curveValue = this.columnSpecs[k].Samples[j];
-								if (!this.normalizeCheck.Checked)
+								if (!this.absoluteCheckBox.Checked)
 								{
 									curveValue /= this.columnSpecs[k].Samples.Max();
 								}
@@ -855,7 +855,7 @@ public sealed partial class MainForm : Form
 					{
 						// X uses the same step rule as the exports. The separator between x and y
 						// is the same string LoadDataFile requires in each line.
-						streamWriter.WriteLine((this.ToolPanel.GetStartWavelength() + Math.Round((double)((float)this.ThresholdTrackBar.Value * (float)i / 10f), 1)).ToString() + ResourceStrings.bpn(-838977374) + AppConfig.NormalizeDecimal(series.Samples[i].ToString()));
+						streamWriter.WriteLine((this.ToolPanel.GetStartWavelength() + Math.Round((double)((float)this.stepTrackBar.Value * (float)i / 10f), 1)).ToString() + ResourceStrings.bpn(-838977374) + AppConfig.NormalizeDecimal(series.Samples[i].ToString()));
 					}
 					streamWriter.WriteLine(ResourceStrings.bpn(-838979268));
 					streamWriter.Close();

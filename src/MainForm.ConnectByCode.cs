@@ -29,14 +29,14 @@ public sealed partial class MainForm : Form {
 		double notesSum = 0;
 		// NumericUpDown gives a decimal, and Convert.ToInt32 rounds ties to even, so 2.5 becomes 2
 		// and 3.5 becomes 4.
-		average.Width = Convert.ToInt32(MaxValueInput.Value);
+		average.Width = Convert.ToInt32(averagesInput.Value);
 		average.SourceName = string.Empty;
 		double sourceSum = 0;
 		average.Description = AppConfig.ApplicationVersion;
 		average.Name = AppConfig.HardwareType;
 		average.Category = AppConfig.HardwareVersion;
 		// Height carries the track bar value only while the limit box is checked, otherwise 0.
-		average.Height = (LimitCheckBox.Checked) ? SpeedTrackBar.Value : 0;
+		average.Height = (manualExposureCheckBox.Checked) ? SpeedTrackBar.Value : 0;
 		average.TargetName = string.Empty;
 		double targetSum = 0;
 		average.SourceName = string.Empty;

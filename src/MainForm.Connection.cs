@@ -263,8 +263,8 @@ public sealed partial class MainForm : Form
         optionsGroup.Enabled = true;
         resultsGrid.Enabled = true;
         runButton.Enabled = true;
-        ApplyButton.Enabled = true;
-        ConfirmCheckBox.Enabled = true;
+        calibrateButton.Enabled = true;
+        seriesCheckBox.Enabled = true;
         OpenMenuItem.Enabled = false;
         SaveMenuItem.Enabled = false;
         CloseMenuItem.Enabled = false;
@@ -307,7 +307,7 @@ public sealed partial class MainForm : Form
 
         resultsGrid.ScrollBars = ScrollBars.Both;
 
-        if (LimitCheckBox.Checked)
+        if (manualExposureCheckBox.Checked)
         {
             SpeedTrackBar.Enabled = true;
             SpeedInput.Enabled = true;
@@ -332,7 +332,7 @@ public sealed partial class MainForm : Form
         this.Enabled = true;
         runButton.Focus();
         openButton.Visible = false;
-        ReadToolButton.Visible = true;
+        disconnectButton.Visible = true;
 
         // Only the code-entry mode keeps ModeDropDown usable and hides the boot and update items.
         if (AppConfig.CodeEntryMode)
@@ -350,7 +350,7 @@ public sealed partial class MainForm : Form
 
     public void TriggerReadClick()
     {
-        ReadToolButton.PerformClick();
+        disconnectButton.PerformClick();
     }
 
     /// <summary>
@@ -394,7 +394,7 @@ public sealed partial class MainForm : Form
 
         // && binds tighter than ||, so each line is one rule: a two-letter prefix with its own
         // number limit (30, 36 or 25). Substring(0, 2) needs FirmwareVersion to hold at least two
-        // characters. IsRecentFirmware later decides whether normalizeCheck can be used.
+        // characters. IsRecentFirmware later decides whether absoluteCheckBox can be used.
         if (AppConfig.ParseNumber(AppConfig.FirmwareVersion) < 30 && AppConfig.FirmwareVersion.Substring(0, 2).ToUpper() == ResourceStrings.GetString(-838965765)
             || AppConfig.ParseNumber(AppConfig.FirmwareVersion) < 36 && AppConfig.FirmwareVersion.Substring(0, 2).ToUpper() == ResourceStrings.GetString(-838965351)
             || AppConfig.ParseNumber(AppConfig.FirmwareVersion) < 25 && AppConfig.FirmwareVersion.Substring(0, 2).ToUpper() == ResourceStrings.GetString(-838965360))
@@ -428,10 +428,10 @@ public sealed partial class MainForm : Form
         }
         if (!int.TryParse(response, out AppConfig.RetryCount))
             AppConfig.RetryCount = 1;
-        MaxValueInput.Maximum = AppConfig.DeviceModel.Contains(ResourceStrings.GetString(-838984495)) ? 450 : 60;
+        averagesInput.Maximum = AppConfig.DeviceModel.Contains(ResourceStrings.GetString(-838984495)) ? 450 : 60;
         // NumericUpDown throws if Value lies outside Minimum to Maximum, so the count read from
         // the device must fit the limit of 450 or 60 set above.
-        MaxValueInput.Value = AppConfig.RetryCount;
+        averagesInput.Value = AppConfig.RetryCount;
 
         StatusMessageLabel.Text = ResourceStrings.GetString(-838965533);
         if (!AppConfig.SendCommand(ref AppConfig.Preferences, ResourceStrings.GetString(-838964929), ref response, 80))
@@ -443,8 +443,8 @@ public sealed partial class MainForm : Form
         // failed TryParse leaves Opacity at 0. For example, "2.50" gives 2.5, which puts the track
         // bar at 25. The checked cast throws on overflow.
         float.TryParse(AppConfig.NormalizeDecimal(response.Substring(0, 4).Trim()), out AppConfig.Opacity);
-        ThresholdTrackBar.Value = checked((int)(AppConfig.Opacity * 10f));
-        VoltageInput.Value = (decimal)AppConfig.Opacity;
+        stepTrackBar.Value = checked((int)(AppConfig.Opacity * 10f));
+        stepInput.Value = (decimal)AppConfig.Opacity;
 
         StatusMessageLabel.Text = ResourceStrings.GetString(-838966926);
         if (!AppConfig.SendCommand(ref AppConfig.Preferences, ResourceStrings.GetString(-838966958), ref response, 80))
@@ -607,12 +607,12 @@ public sealed partial class MainForm : Form
 
         if (AppConfig.IsRecentFirmware)
         {
-            normalizeCheck.Enabled = true;
+            absoluteCheckBox.Enabled = true;
         }
         else
         {
-            normalizeCheck.Checked = false;
-            normalizeCheck.Enabled = false;
+            absoluteCheckBox.Checked = false;
+            absoluteCheckBox.Enabled = false;
         }
 
         PopulateSettingsGrid(AppConfig.HardwareType, true);

@@ -91,10 +91,10 @@ public sealed partial class MainForm : Form
         this.fontBoldItem = new ToolStripMenuItem();
         this.clearMenuItem = new ToolStripMenuItem();
         this.SpeedInput = new NumericUpDown();
-        this.LimitCheckBox = new CheckBox();
+        this.manualExposureCheckBox = new CheckBox();
         this.SpeedTrackBar = new TrackBar();
         this.zoomValueLabel = new Label();
-        this.ThresholdTrackBar = new TrackBar();
+        this.stepTrackBar = new TrackBar();
         this.qualityValueLabel = new Label();
         this.sizeLabel = new Label();
         this.optionsGroup = new GroupBox();
@@ -102,20 +102,20 @@ public sealed partial class MainForm : Form
         this.addButton = new Button();
         this.orientationCombo = new ComboBox();
         this.countCombo = new ComboBox();
-        this.normalizeCheck = new CheckBox();
-        this.VoltageInput = new NumericUpDown();
-        this.MaxValueInput = new NumericUpDown();
+        this.absoluteCheckBox = new CheckBox();
+        this.stepInput = new NumericUpDown();
+        this.averagesInput = new NumericUpDown();
         this.marginLabel = new Label();
         this.baseFontLabel = new Label();
         this.AutoStartCheckBox = new CheckBox();
-        this.ApplyButton = new Button();
+        this.calibrateButton = new Button();
         this.layoutPanel = new TableLayoutPanel();
         this.ToolPanel = new SpectrumChart();
         this.contentPanel = new System.Windows.Forms.Panel();
         this.sidebarToggleButton = new System.Windows.Forms.Button();
         this.ViewPanel = new CieChartControl();
         this.TerminalPanel = new ChartPanel();
-        this.ConfirmCheckBox = new System.Windows.Forms.CheckBox();
+        this.seriesCheckBox = new System.Windows.Forms.CheckBox();
         this.progressPanel = new System.Windows.Forms.Panel();
         this.statusLabel = new System.Windows.Forms.Label();
         this.progressLabel = new System.Windows.Forms.Label();
@@ -149,7 +149,7 @@ public sealed partial class MainForm : Form
         this.overlayLabel = new System.Windows.Forms.Label();
         this.toolStrip = new System.Windows.Forms.ToolStrip();
         this.openButton = new ToolStripButton();
-        this.ReadToolButton = new ToolStripButton();
+        this.disconnectButton = new ToolStripButton();
         this.ModeDropDown = new System.Windows.Forms.ToolStripDropDownButton();
         this.BootMenuItem = new System.Windows.Forms.ToolStripMenuItem();
         this.UpdateMenuItem = new System.Windows.Forms.ToolStripMenuItem();
@@ -234,10 +234,10 @@ public sealed partial class MainForm : Form
         this.headerContextMenu.SuspendLayout();
         ((ISupportInitialize)(this.SpeedInput)).BeginInit();
         ((ISupportInitialize)(this.SpeedTrackBar)).BeginInit();
-        ((ISupportInitialize)(this.ThresholdTrackBar)).BeginInit();
+        ((ISupportInitialize)(this.stepTrackBar)).BeginInit();
         this.optionsGroup.SuspendLayout();
-        ((ISupportInitialize)(this.VoltageInput)).BeginInit();
-        ((ISupportInitialize)(this.MaxValueInput)).BeginInit();
+        ((ISupportInitialize)(this.stepInput)).BeginInit();
+        ((ISupportInitialize)(this.averagesInput)).BeginInit();
         this.layoutPanel.SuspendLayout();
         this.contentPanel.SuspendLayout();
         this.progressPanel.SuspendLayout();
@@ -834,16 +834,16 @@ public sealed partial class MainForm : Form
         this.SpeedInput.Leave += new System.EventHandler(this.ApplySpeedText);
         this.SpeedInput.Scroll += new System.Windows.Forms.ScrollEventHandler(this.HandleSpeedScroll);
         // 
-        // LimitCheckBox
+        // manualExposureCheckBox
         // 
-        this.LimitCheckBox.AutoSize = true;
-        this.LimitCheckBox.Location = new System.Drawing.Point(17, 132);
-        this.LimitCheckBox.Name = ResourceStrings.Get(-838947299);
-        this.LimitCheckBox.Size = new System.Drawing.Size(142, 17);
-        this.LimitCheckBox.TabIndex = 16;
-        this.LimitCheckBox.Text = ResourceStrings.Get(-838947323);
-        this.LimitCheckBox.UseVisualStyleBackColor = false;
-        this.LimitCheckBox.CheckedChanged += new System.EventHandler(this.ToggleSpeedControls);
+        this.manualExposureCheckBox.AutoSize = true;
+        this.manualExposureCheckBox.Location = new System.Drawing.Point(17, 132);
+        this.manualExposureCheckBox.Name = ResourceStrings.Get(-838947299);
+        this.manualExposureCheckBox.Size = new System.Drawing.Size(142, 17);
+        this.manualExposureCheckBox.TabIndex = 16;
+        this.manualExposureCheckBox.Text = ResourceStrings.Get(-838947323);
+        this.manualExposureCheckBox.UseVisualStyleBackColor = false;
+        this.manualExposureCheckBox.CheckedChanged += new System.EventHandler(this.ToggleSpeedControls);
         // 
         // SpeedTrackBar
         // 
@@ -871,18 +871,18 @@ public sealed partial class MainForm : Form
         this.zoomValueLabel.TabIndex = 14;
         this.zoomValueLabel.Text = ResourceStrings.Get(-838969869);
         // 
-        // ThresholdTrackBar
+        // stepTrackBar
         // 
-        this.ThresholdTrackBar.Location = new System.Drawing.Point(39, 88);
-        this.ThresholdTrackBar.Maximum = 100;
-        this.ThresholdTrackBar.Minimum = 1;
-        this.ThresholdTrackBar.Name = ResourceStrings.Get(-838947114);
-        this.ThresholdTrackBar.Size = new System.Drawing.Size(202, 45);
-        this.ThresholdTrackBar.TabIndex = 13;
-        this.ThresholdTrackBar.TickFrequency = 5;
-        this.ThresholdTrackBar.TickStyle = TickStyle.TopLeft;
-        this.ThresholdTrackBar.Value = 10;
-        this.ThresholdTrackBar.Scroll += new System.EventHandler(this.UpdateIntervalDisplay);
+        this.stepTrackBar.Location = new System.Drawing.Point(39, 88);
+        this.stepTrackBar.Maximum = 100;
+        this.stepTrackBar.Minimum = 1;
+        this.stepTrackBar.Name = ResourceStrings.Get(-838947114);
+        this.stepTrackBar.Size = new System.Drawing.Size(202, 45);
+        this.stepTrackBar.TabIndex = 13;
+        this.stepTrackBar.TickFrequency = 5;
+        this.stepTrackBar.TickStyle = TickStyle.TopLeft;
+        this.stepTrackBar.Value = 10;
+        this.stepTrackBar.Scroll += new System.EventHandler(this.UpdateIntervalDisplay);
         // 
         // qualityValueLabel
         // 
@@ -911,17 +911,17 @@ public sealed partial class MainForm : Form
         this.optionsGroup.Controls.Add(this.addButton);
         this.optionsGroup.Controls.Add(this.orientationCombo);
         this.optionsGroup.Controls.Add(this.countCombo);
-        this.optionsGroup.Controls.Add(this.normalizeCheck);
-        this.optionsGroup.Controls.Add(this.VoltageInput);
-        this.optionsGroup.Controls.Add(this.MaxValueInput);
+        this.optionsGroup.Controls.Add(this.absoluteCheckBox);
+        this.optionsGroup.Controls.Add(this.stepInput);
+        this.optionsGroup.Controls.Add(this.averagesInput);
         this.optionsGroup.Controls.Add(this.marginLabel);
         this.optionsGroup.Controls.Add(this.qualityValueLabel);
         this.optionsGroup.Controls.Add(this.SpeedInput);
-        this.optionsGroup.Controls.Add(this.LimitCheckBox);
+        this.optionsGroup.Controls.Add(this.manualExposureCheckBox);
         this.optionsGroup.Controls.Add(this.zoomValueLabel);
         this.optionsGroup.Controls.Add(this.SpeedTrackBar);
         this.optionsGroup.Controls.Add(this.baseFontLabel);
-        this.optionsGroup.Controls.Add(this.ThresholdTrackBar);
+        this.optionsGroup.Controls.Add(this.stepTrackBar);
         this.optionsGroup.Location = new System.Drawing.Point(12, 379);
         this.optionsGroup.Name = ResourceStrings.Get(-838948486);
         this.optionsGroup.Size = new System.Drawing.Size(350, 236);
@@ -985,44 +985,44 @@ public sealed partial class MainForm : Form
         this.countCombo.KeyDown += new KeyEventHandler(this.IgnoreCtrlKeyOnList);
         this.countCombo.KeyUp += new KeyEventHandler(this.IgnoreCtrlKeyOnGrid);
         // 
-        // normalizeCheck
+        // absoluteCheckBox
         // 
-        this.normalizeCheck.AutoSize = true;
-        this.normalizeCheck.Location = new System.Drawing.Point(17, 34);
-        this.normalizeCheck.Name = ResourceStrings.Get(-838948370);
-        this.normalizeCheck.Size = new System.Drawing.Size(140, 17);
-        this.normalizeCheck.TabIndex = 24;
-        this.normalizeCheck.Text = ResourceStrings.Get(-838948387);
-        this.normalizeCheck.UseVisualStyleBackColor = false;
-        this.normalizeCheck.CheckedChanged += new System.EventHandler(this.UpdateChartState);
+        this.absoluteCheckBox.AutoSize = true;
+        this.absoluteCheckBox.Location = new System.Drawing.Point(17, 34);
+        this.absoluteCheckBox.Name = ResourceStrings.Get(-838948370);
+        this.absoluteCheckBox.Size = new System.Drawing.Size(140, 17);
+        this.absoluteCheckBox.TabIndex = 24;
+        this.absoluteCheckBox.Text = ResourceStrings.Get(-838948387);
+        this.absoluteCheckBox.UseVisualStyleBackColor = false;
+        this.absoluteCheckBox.CheckedChanged += new System.EventHandler(this.UpdateChartState);
         // 
-        // VoltageInput
+        // stepInput
         // 
-        this.VoltageInput.BackColor = SystemColors.Window;
-        this.VoltageInput.DecimalPlaces = 1;
-        this.VoltageInput.Increment = new decimal(new int[] { 5, 0, 0, 65536 });
-        this.VoltageInput.Location = new System.Drawing.Point(243, 98);
-        this.VoltageInput.Maximum = new decimal(new int[] { 10, 0, 0, 0 });
-        this.VoltageInput.Minimum = new decimal(new int[] { 1, 0, 0, 65536 });
-        this.VoltageInput.Name = ResourceStrings.Get(-838948424);
-        this.VoltageInput.Size = new System.Drawing.Size(59, 20);
-        this.VoltageInput.TabIndex = 22;
-        this.VoltageInput.Value = new decimal(new int[] { 10, 0, 0, 0 });
-        this.VoltageInput.ValueChanged += new System.EventHandler(this.SyncSpeedFromTrackBar);
-        this.VoltageInput.Leave += new System.EventHandler(this.OnTrackBarValueChanged);
-        this.VoltageInput.Scroll += new System.Windows.Forms.ScrollEventHandler(this.OnTrackBarScrolled);
+        this.stepInput.BackColor = SystemColors.Window;
+        this.stepInput.DecimalPlaces = 1;
+        this.stepInput.Increment = new decimal(new int[] { 5, 0, 0, 65536 });
+        this.stepInput.Location = new System.Drawing.Point(243, 98);
+        this.stepInput.Maximum = new decimal(new int[] { 10, 0, 0, 0 });
+        this.stepInput.Minimum = new decimal(new int[] { 1, 0, 0, 65536 });
+        this.stepInput.Name = ResourceStrings.Get(-838948424);
+        this.stepInput.Size = new System.Drawing.Size(59, 20);
+        this.stepInput.TabIndex = 22;
+        this.stepInput.Value = new decimal(new int[] { 10, 0, 0, 0 });
+        this.stepInput.ValueChanged += new System.EventHandler(this.SyncSpeedFromTrackBar);
+        this.stepInput.Leave += new System.EventHandler(this.OnTrackBarValueChanged);
+        this.stepInput.Scroll += new System.Windows.Forms.ScrollEventHandler(this.OnTrackBarScrolled);
         // 
-        // MaxValueInput
+        // averagesInput
         // 
-        this.MaxValueInput.BackColor = SystemColors.Window;
-        this.MaxValueInput.Location = new System.Drawing.Point(188, 207);
-        this.MaxValueInput.Maximum = new decimal(new int[] { 60, 0, 0, 0 });
-        this.MaxValueInput.Minimum = new decimal(new int[] { 1, 0, 0, 0 });
-        this.MaxValueInput.Name = ResourceStrings.Get(-838948454);
-        this.MaxValueInput.Size = new System.Drawing.Size(56, 20);
-        this.MaxValueInput.TabIndex = 21;
-        this.MaxValueInput.Value = new decimal(new int[] { 4, 0, 0, 0 });
-        this.MaxValueInput.ValueChanged += new System.EventHandler(this.ReleaseWaiterSecondary);
+        this.averagesInput.BackColor = SystemColors.Window;
+        this.averagesInput.Location = new System.Drawing.Point(188, 207);
+        this.averagesInput.Maximum = new decimal(new int[] { 60, 0, 0, 0 });
+        this.averagesInput.Minimum = new decimal(new int[] { 1, 0, 0, 0 });
+        this.averagesInput.Name = ResourceStrings.Get(-838948454);
+        this.averagesInput.Size = new System.Drawing.Size(56, 20);
+        this.averagesInput.TabIndex = 21;
+        this.averagesInput.Value = new decimal(new int[] { 4, 0, 0, 0 });
+        this.averagesInput.ValueChanged += new System.EventHandler(this.ReleaseWaiterSecondary);
         // 
         // marginLabel
         // 
@@ -1058,18 +1058,18 @@ public sealed partial class MainForm : Form
         this.AutoStartCheckBox.UseVisualStyleBackColor = false;
         this.AutoStartCheckBox.CheckedChanged += new System.EventHandler(this.OnModeCheckedChanged);
         // 
-        // ApplyButton
+        // calibrateButton
         // 
-        this.ApplyButton.Anchor = AnchorStyles.Bottom | AnchorStyles.Left;
-        this.ApplyButton.Enabled = false;
-        this.ApplyButton.Location = new System.Drawing.Point(392, 591);
-        this.ApplyButton.Name = ResourceStrings.Get(-838948854);
-        this.ApplyButton.Size = new System.Drawing.Size(149, 24);
-        this.ApplyButton.TabIndex = 37;
-        this.ApplyButton.Text = ResourceStrings.Get(-838961464);
-        this.ApplyButton.TextImageRelation = TextImageRelation.TextBeforeImage;
-        this.ApplyButton.UseVisualStyleBackColor = true;
-        this.ApplyButton.Click += new System.EventHandler(this.RunMeasurement);
+        this.calibrateButton.Anchor = AnchorStyles.Bottom | AnchorStyles.Left;
+        this.calibrateButton.Enabled = false;
+        this.calibrateButton.Location = new System.Drawing.Point(392, 591);
+        this.calibrateButton.Name = ResourceStrings.Get(-838948854);
+        this.calibrateButton.Size = new System.Drawing.Size(149, 24);
+        this.calibrateButton.TabIndex = 37;
+        this.calibrateButton.Text = ResourceStrings.Get(-838961464);
+        this.calibrateButton.TextImageRelation = TextImageRelation.TextBeforeImage;
+        this.calibrateButton.UseVisualStyleBackColor = true;
+        this.calibrateButton.Click += new System.EventHandler(this.RunMeasurement);
         // 
         // layoutPanel
         // 
@@ -1209,17 +1209,17 @@ public sealed partial class MainForm : Form
         this.TerminalPanel.Visible = false;
         this.TerminalPanel.MouseDown += new System.Windows.Forms.MouseEventHandler(this.ShowPanelContextMenu);
         // 
-        // ConfirmCheckBox
+        // seriesCheckBox
         // 
-        this.ConfirmCheckBox.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left)));
-        this.ConfirmCheckBox.AutoSize = true;
-        this.ConfirmCheckBox.Enabled = false;
-        this.ConfirmCheckBox.Location = new System.Drawing.Point(392, 448);
-        this.ConfirmCheckBox.Name = ResourceStrings.Get(-838947898);
-        this.ConfirmCheckBox.Size = new System.Drawing.Size(85, 17);
-        this.ConfirmCheckBox.TabIndex = 40;
-        this.ConfirmCheckBox.Text = ResourceStrings.Get(-838947926);
-        this.ConfirmCheckBox.UseVisualStyleBackColor = true;
+        this.seriesCheckBox.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left)));
+        this.seriesCheckBox.AutoSize = true;
+        this.seriesCheckBox.Enabled = false;
+        this.seriesCheckBox.Location = new System.Drawing.Point(392, 448);
+        this.seriesCheckBox.Name = ResourceStrings.Get(-838947898);
+        this.seriesCheckBox.Size = new System.Drawing.Size(85, 17);
+        this.seriesCheckBox.TabIndex = 40;
+        this.seriesCheckBox.Text = ResourceStrings.Get(-838947926);
+        this.seriesCheckBox.UseVisualStyleBackColor = true;
         // 
         // progressPanel
         // 
@@ -1551,7 +1551,7 @@ public sealed partial class MainForm : Form
         this.toolStrip.BackgroundImageLayout = ImageLayout.Stretch;
         this.toolStrip.GripStyle = ToolStripGripStyle.Hidden;
         this.toolStrip.ImageScalingSize = new System.Drawing.Size(32, 32);
-        this.toolStrip.Items.AddRange(new ToolStripItem[] { this.openButton, this.ReadToolButton, this.ModeDropDown, this.separatorFive, this.SaveToolButton, this.separatorOne, this.exportDropDown, this.openItem, this.clearToolButton, this.separatorFour, this.sortDropDown, this.separatorTwo, this.tableDropDown, this.separatorThree, this.MenuDropDown, this.separatorNine, this.ViewToolButton, this.separatorSeven, this.RefreshToolButton, this.separatorEight, this.ExportToolButton, this.separatorFifteen, this.filterDropDown });
+        this.toolStrip.Items.AddRange(new ToolStripItem[] { this.openButton, this.disconnectButton, this.ModeDropDown, this.separatorFive, this.SaveToolButton, this.separatorOne, this.exportDropDown, this.openItem, this.clearToolButton, this.separatorFour, this.sortDropDown, this.separatorTwo, this.tableDropDown, this.separatorThree, this.MenuDropDown, this.separatorNine, this.ViewToolButton, this.separatorSeven, this.RefreshToolButton, this.separatorEight, this.ExportToolButton, this.separatorFifteen, this.filterDropDown });
         this.toolStrip.Location = new System.Drawing.Point(0, 63);
         this.toolStrip.Name = ResourceStrings.Get(-838949270);
         this.toolStrip.Padding = new System.Windows.Forms.Padding(5, 0, 1, 0);
@@ -1571,18 +1571,18 @@ public sealed partial class MainForm : Form
         this.openButton.Text = ResourceStrings.Get(-838949317);
         this.openButton.Click += new System.EventHandler(this.HandleConnectClick);
         // 
-        // ReadToolButton
+        // disconnectButton
         // 
-        this.ReadToolButton.BackColor = Color.FromArgb(((int)(((byte)(255)))), ((int)(((byte)(128)))), ((int)(((byte)(128)))));
-        this.ReadToolButton.DisplayStyle = ToolStripItemDisplayStyle.Text;
-        this.ReadToolButton.Font = new System.Drawing.Font(ResourceStrings.Get(-838949287), 10F, System.Drawing.FontStyle.Bold);
-        this.ReadToolButton.ImageTransparentColor = Color.Magenta;
-        this.ReadToolButton.Name = ResourceStrings.Get(-838949323);
-        this.ReadToolButton.Padding = new System.Windows.Forms.Padding(1, 0, 2, 0);
-        this.ReadToolButton.Size = new System.Drawing.Size(90, 33);
-        this.ReadToolButton.Text = ResourceStrings.Get(-838949351);
-        this.ReadToolButton.Visible = false;
-        this.ReadToolButton.Click += new System.EventHandler(this.ResetSession);
+        this.disconnectButton.BackColor = Color.FromArgb(((int)(((byte)(255)))), ((int)(((byte)(128)))), ((int)(((byte)(128)))));
+        this.disconnectButton.DisplayStyle = ToolStripItemDisplayStyle.Text;
+        this.disconnectButton.Font = new System.Drawing.Font(ResourceStrings.Get(-838949287), 10F, System.Drawing.FontStyle.Bold);
+        this.disconnectButton.ImageTransparentColor = Color.Magenta;
+        this.disconnectButton.Name = ResourceStrings.Get(-838949323);
+        this.disconnectButton.Padding = new System.Windows.Forms.Padding(1, 0, 2, 0);
+        this.disconnectButton.Size = new System.Drawing.Size(90, 33);
+        this.disconnectButton.Text = ResourceStrings.Get(-838949351);
+        this.disconnectButton.Visible = false;
+        this.disconnectButton.Click += new System.EventHandler(this.ResetSession);
         // 
         // ModeDropDown
         // 
@@ -2232,8 +2232,8 @@ public sealed partial class MainForm : Form
         this.Controls.Add(this.overlayPanel);
         this.Controls.Add(this.progressPanel2);
         this.Controls.Add(this.progressPanel);
-        this.Controls.Add(this.ConfirmCheckBox);
-        this.Controls.Add(this.ApplyButton);
+        this.Controls.Add(this.seriesCheckBox);
+        this.Controls.Add(this.calibrateButton);
         this.Controls.Add(this.differenceLabel);
         this.Controls.Add(this.AutoStartCheckBox);
         this.Controls.Add(this.toolStrip);
@@ -2274,11 +2274,11 @@ public sealed partial class MainForm : Form
         this.headerContextMenu.ResumeLayout(false);
         ((ISupportInitialize)(this.SpeedInput)).EndInit();
         ((ISupportInitialize)(this.SpeedTrackBar)).EndInit();
-        ((ISupportInitialize)(this.ThresholdTrackBar)).EndInit();
+        ((ISupportInitialize)(this.stepTrackBar)).EndInit();
         this.optionsGroup.ResumeLayout(false);
         this.optionsGroup.PerformLayout();
-        ((ISupportInitialize)(this.VoltageInput)).EndInit();
-        ((ISupportInitialize)(this.MaxValueInput)).EndInit();
+        ((ISupportInitialize)(this.stepInput)).EndInit();
+        ((ISupportInitialize)(this.averagesInput)).EndInit();
         this.layoutPanel.ResumeLayout(false);
         this.contentPanel.ResumeLayout(false);
         this.progressPanel.ResumeLayout(false);

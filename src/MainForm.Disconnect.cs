@@ -26,7 +26,7 @@ sealed partial class MainForm : Form
             this.Cursor = Cursors.WaitCursor;
             this.Enabled = false;
             AppConfig.SaveSettings(this);
-            ReadToolButton.Enabled = false;
+            disconnectButton.Enabled = false;
             if (AutoStartCheckBox.Checked || SidePanel.Visible)
             {
                 autoTimer.Enabled = false;
@@ -103,8 +103,8 @@ sealed partial class MainForm : Form
             advancedGroup.Visible = false;
             resultsGrid.Enabled = false;
             runButton.Enabled = false;
-            ApplyButton.Enabled = false;
-            ConfirmCheckBox.Enabled = false;
+            calibrateButton.Enabled = false;
+            seriesCheckBox.Enabled = false;
             AutoStartCheckBox.Enabled = false;
             if (OpenMenuItem.Checked)
             {
@@ -142,10 +142,10 @@ sealed partial class MainForm : Form
             ViewPanel.Enabled = false;
             TerminalPanel.Enabled = false;
             ConfigMenuItem.Enabled = false;
-            // ReadToolButton was disabled at the start of the reset. It is re-enabled here but
+            // disconnectButton was disabled at the start of the reset. It is re-enabled here but
             // hidden, and openButton is shown in its place.
-            ReadToolButton.Enabled = true;
-            ReadToolButton.Visible = false;
+            disconnectButton.Enabled = true;
+            disconnectButton.Visible = false;
             openButton.Enabled = true;
             openButton.Visible = true;
             if (AppConfig.CodeEntryMode)

@@ -434,7 +434,7 @@ public sealed partial class MainForm : Form
     {
         optionsGroup.Enabled = is_on;
         AutoStartCheckBox.Enabled = is_on;
-        ConfirmCheckBox.Enabled = is_on;
+        seriesCheckBox.Enabled = is_on;
     }
 
     /// <summary>

@@ -11,7 +11,7 @@ public sealed partial class MainForm : Form
 	public void OnRunClicked(object sender, EventArgs e)
 	{
 		// Runs one measurement or a series on the UI thread. It locks the controls and may set
-		// grating and wavelength first. Each pass then triggers a scan, evaluates the reply,
+		// averages and step first. Each pass then triggers a scan, evaluates the reply,
 		// plots, reads status values into the grid, logs a row and pauses. Setting isPaused stops
 		// the series. rowIndexes must hold every row key used in this method.
 		string response, separator, header;
@@ -74,8 +74,8 @@ public sealed partial class MainForm : Form
 			optionsGroup.Enabled = false;
 			runButton.Enabled = false;
 			runButton.Visible = false;
-			ApplyButton.Enabled = false;
-			ConfirmCheckBox.Enabled = false;
+			calibrateButton.Enabled = false;
+			seriesCheckBox.Enabled = false;
 			AutoStartCheckBox.Enabled = false;
 			ToolPanel.Enabled = false;
 			ViewPanel.Enabled = false;
@@ -106,7 +106,7 @@ public sealed partial class MainForm : Form
 			if (!isSorted)
 			{
 				advancedGroup.Visible = false;
-				if (ConfirmCheckBox.Checked)
+				if (seriesCheckBox.Checked)
 				{
 					using (OptionsDialog dialog = new OptionsDialog())
 					{
@@ -143,35 +143,35 @@ public sealed partial class MainForm : Form
 						}
 						else
 						{
-							// Cancelling keeps the main loop from running; the grating and
-							// wavelength steps below still run.
+							// Cancelling keeps the main loop from running; the averages and
+							// step settings below still run.
 							isPaused = true;
 						}
 					}
 				}
-				// Only perform when grating is changed
-				if (AppConfig.RetryCount != (int)MaxValueInput.Value)
+				// Only perform when the averages have changed
+				if (AppConfig.RetryCount != (int)averagesInput.Value)
 				{
-					// The grating number is sent as two digits, e.g. 3 gives "g03". RetryCount is
+					// The number of averages is sent as two digits, e.g. 3 gives "g03". RetryCount is
 					// updated only on success, so a failed set is tried again on the next run.
-					if (!AppConfig.SendCommand(ref AppConfig.Preferences, "g" + MaxValueInput.Value.ToString("00"), ref response, 1200))
+					if (!AppConfig.SendCommand(ref AppConfig.Preferences, "g" + averagesInput.Value.ToString("00"), ref response, 1200))
 					{
 						MessageBox.Show(this, "Grating couldn't be set.\r\nPlease verify your connection to the spectrometer.", "Device Error", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
 						isPaused = true;
 					}
 					else
 					{
-						AppConfig.RetryCount = (int)MaxValueInput.Value;
+						AppConfig.RetryCount = (int)averagesInput.Value;
 					}
 				}
-				// Only perform if wavelength has been changed
-				if (ThresholdTrackBar.Value != (int)(AppConfig.Opacity * 10f))
+				// Only perform if the step has been changed
+				if (stepTrackBar.Value != (int)(AppConfig.Opacity * 10f))
 				{
 					if (AppConfig.DebugMode)
 					{
-						SidePanel.AppendOutput("nm " + (ThresholdTrackBar.Value / 10f).ToString("0.0").Replace(',', '.'), false);
+						SidePanel.AppendOutput("nm " + (stepTrackBar.Value / 10f).ToString("0.0").Replace(',', '.'), false);
 					}
-					AppConfig.Preferences.SendCommand("nm " + (ThresholdTrackBar.Value / 10f).ToString("0.0").Replace(',', '.'));
+					AppConfig.Preferences.SendCommand("nm " + (stepTrackBar.Value / 10f).ToString("0.0").Replace(',', '.'));
 					result = AppConfig.Preferences.ReadResponse(500, 0, "\r", false);
 					// Verify response time
 					if (result.ElapsedMs >= 500)
@@ -186,7 +186,7 @@ public sealed partial class MainForm : Form
 					}
 					else
 					{
-						AppConfig.Opacity = ThresholdTrackBar.Value / 10f;
+						AppConfig.Opacity = stepTrackBar.Value / 10f;
 					}
 					if (AppConfig.DebugMode)
 					{
@@ -215,12 +215,12 @@ public sealed partial class MainForm : Form
 				}
 				DateTime startTime = DateTime.Now;
 				finished = false;
-				statusLabel.Visible = ConfirmCheckBox.Checked;
+				statusLabel.Visible = seriesCheckBox.Checked;
 				if (statusLabel.Visible)
 				{
 					statusLabel.Text = "#" + (scanIndex + 1).ToString();
 				}
-				if (!LimitCheckBox.Checked)
+				if (!manualExposureCheckBox.Checked)
 				{
 					ShowProgress(true, 100);
 					if (AppConfig.DebugMode)
@@ -245,11 +245,11 @@ public sealed partial class MainForm : Form
 						}
 						AppConfig.Preferences.SendCommand(command);
 					}
-					// SpeedTrackBar.Value / 1000 is integer division. Example: 20000 with grating
-					// 3 gives (20 + 150) * 3 + 1000 = 1510 ms timeout. The progress bar gets 510
+					// SpeedTrackBar.Value / 1000 is integer division. Example: 20000 with 3
+					// averages gives (20 + 150) * 3 + 1000 = 1510 ms timeout. The progress bar gets 510
 					// ms, without the 1000 ms margin.
-					timeout = (SpeedTrackBar.Value / 1000 + 150) * (int)MaxValueInput.Value + 1000;
-					ShowProgress(false, (SpeedTrackBar.Value / 1000 + 150) * (int)MaxValueInput.Value);
+					timeout = (SpeedTrackBar.Value / 1000 + 150) * (int)averagesInput.Value + 1000;
+					ShowProgress(false, (SpeedTrackBar.Value / 1000 + 150) * (int)averagesInput.Value);
 				}
 				else
 				{
@@ -272,10 +272,10 @@ public sealed partial class MainForm : Form
 						}
 						AppConfig.Preferences.SendCommand(command);
 					}
-					// Example: 100 with grating 2 gives (100 + 300) * 2 + 1000 = 1800 ms timeout.
+					// Example: 100 with 2 averages gives (100 + 300) * 2 + 1000 = 1800 ms timeout.
 					// The progress bar uses (100 + 150) * 2 = 500 ms.
-					timeout = (SpeedTrackBar.Value + 300) * (int)MaxValueInput.Value + 1000;
-					ShowProgress(false, (SpeedTrackBar.Value + 150) * (int)MaxValueInput.Value);
+					timeout = (SpeedTrackBar.Value + 300) * (int)averagesInput.Value + 1000;
+					ShowProgress(false, (SpeedTrackBar.Value + 150) * (int)averagesInput.Value);
 				}
 				// Read spectrum data
 				elapsed = 0;
@@ -409,10 +409,10 @@ public sealed partial class MainForm : Form
 					else if (received.ToUpper().Contains("TIMEOUT"))
 					{
 						finished = true;
-						// Without ConfirmCheckBox, or with StopOnError, the error stops the run
+						// Without seriesCheckBox, or with StopOnError, the error stops the run
 						// with a message. In a confirmed series it is written to the error row and
 						// the series goes on.
-						if (!ConfirmCheckBox.Checked || AppConfig.StopOnError)
+						if (!seriesCheckBox.Checked || AppConfig.StopOnError)
 						{
 							MessageBox.Show(this, "Lamp problem with the spectrometer." + Environment.NewLine + "After switching on the lamp" + Environment.NewLine + "may need up to 30 seconds to stabilise." + Environment.NewLine + "If this problem occurs again after switching on the lamp," + Environment.NewLine + "please contact us.", "Device Error", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
 							isPaused = true;
@@ -427,11 +427,11 @@ public sealed partial class MainForm : Form
 					else if (received.ToUpper().Contains("ERROR"))
 					{
 						finished = true;
-						if (!ConfirmCheckBox.Checked || AppConfig.StopOnError)
+						if (!seriesCheckBox.Checked || AppConfig.StopOnError)
 						{
 							if (AppConfig.HardwareVersion.Contains('?'))
 							{
-								if (!LimitCheckBox.Checked)
+								if (!manualExposureCheckBox.Checked)
 								{
 									MessageBox.Show(this, "Device returned an error message." + Environment.NewLine + "The repetition data may not be correct.", "Device Error", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
 								}
@@ -442,7 +442,7 @@ public sealed partial class MainForm : Form
 							}
 							else
 							{
-								if (!LimitCheckBox.Checked)
+								if (!manualExposureCheckBox.Checked)
 								{
 									MessageBox.Show(this, "Device returned an error message." + Environment.NewLine + "The data may not be correct.", "Device Error", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
 								}
@@ -473,7 +473,7 @@ public sealed partial class MainForm : Form
 					else
 					{
 						finished = true;
-						if (!ConfirmCheckBox.Checked || AppConfig.StopOnError)
+						if (!seriesCheckBox.Checked || AppConfig.StopOnError)
 						{
 							MessageBox.Show(this, "Data Reading Error.\r\nPlease, disconnect and reconnect the spectrometer.", "Device Error", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
 							isPaused = true;
@@ -505,18 +505,18 @@ public sealed partial class MainForm : Form
 				baseSeries = default(DataSeries);
 				// There is one slot per step over 400 units plus two, e.g. step 0.5 gives 802
 				// slots. The parse below stores one value per data line without a bound check, so
-				// the reply must not have more data lines than this. VoltageInput must be above
+				// the reply must not have more data lines than this. stepInput must be above
 				// zero here and for the empty-graph size.
-				baseSeries.Samples = new double[(int)(400f / (float)VoltageInput.Value) + 2];
+				baseSeries.Samples = new double[(int)(400f / (float)stepInput.Value) + 2];
 				// Starts far below any reading so the first sample becomes the peak. Total ends as
 				// the largest intensity and is the divisor for normalisation.
 				baseSeries.Total = -9.9E+100;
 				baseSeries.Created = startTime;
 				baseSeries.Status = status;
 				baseSeries.IsActive = false;
-				baseSeries.Minimum = (double)VoltageInput.Value;
-				baseSeries.Width = (int)MaxValueInput.Value;
-				baseSeries.Height = (LimitCheckBox.Checked) ? ((int)SpeedInput.Value) : 0;
+				baseSeries.Minimum = (double)stepInput.Value;
+				baseSeries.Width = (int)averagesInput.Value;
+				baseSeries.Height = (manualExposureCheckBox.Checked) ? ((int)SpeedInput.Value) : 0;
 				baseSeries.IsVisible = true;
 				baseSeries.Rank = 1;
 				baseSeries.LineColor = Color.Red;
@@ -1336,7 +1336,7 @@ public sealed partial class MainForm : Form
 						for (columnIndex = 0; columnIndex < baseSeries.SampleCount; columnIndex++)
 						{
 							response = response + separator + baseSeries.Samples[columnIndex].ToString().Replace(',', '.');
-							header = header + separator + "'" + Math.Round((decimal)ToolPanel.GetStartWavelength() + VoltageInput.Value * columnIndex, 1).ToString() + "'";
+							header = header + separator + "'" + Math.Round((decimal)ToolPanel.GetStartWavelength() + stepInput.Value * columnIndex, 1).ToString() + "'";
 						}
 					}
 					if (!AppConfig.EnableLogging)
@@ -1403,7 +1403,7 @@ public sealed partial class MainForm : Form
 					});
 				}
 				// Keep the spectrum of a measurement series
-				if (ConfirmCheckBox.Checked && AppConfig.KeepSeriesSpectra && (!continuous))
+				if (seriesCheckBox.Checked && AppConfig.KeepSeriesSpectra && (!continuous))
 				{
 					// The number comes from remaining before it is decremented, so a run of 5
 					// gives Single6, Single5 and so on. It is followed by the time since the first
@@ -1486,7 +1486,7 @@ public sealed partial class MainForm : Form
 			resultsGrid.Invalidate();
 			// After a confirmed series that was not stopped, the kept spectra are offered for
 			// browsing with the first one selected.
-			if (ConfirmCheckBox.Checked && pendingColumns.Count > 0 && !isPaused)
+			if (seriesCheckBox.Checked && pendingColumns.Count > 0 && !isPaused)
 			{
 				advancedGroup.Visible = true;
 				advancedGroup.Enabled = true;
@@ -1516,11 +1516,11 @@ public sealed partial class MainForm : Form
 		if (!IsFormOpen(ResourceStrings.GetString(-838964109)))
 		{
 			optionsGroup.Enabled = true;
-			ConfirmCheckBox.Enabled = true;
+			seriesCheckBox.Enabled = true;
 			AutoStartCheckBox.Enabled = true;
 		}
 		runButton.Enabled = true;
-		ApplyButton.Enabled = true;
+		calibrateButton.Enabled = true;
 		ToolPanel.Enabled = true;
 		// Only the panel for the current view is re-enabled.
 		if (AppConfig.CurrentView == AppConfig.ViewMode.nm)

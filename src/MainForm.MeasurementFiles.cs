@@ -102,11 +102,11 @@ public sealed partial class MainForm : Form
 							// The wavelength for sample i is the start plus TrackBar value × i /
 							// 10, rounded to 0.1. A start of 380, a value of 5 and i = 3 give
 							// 381.5. The unit suffix is written only when IsVisible is set.
-							writer.WriteLine(ResourceStrings.Get(-838973397) + (ToolPanel.GetStartWavelength() + Math.Round((Double)((float)ThresholdTrackBar.Value * (float)i / 10f), 1)).ToString() + ResourceStrings.Get(-838973412) + series.Samples[i].ToString().Replace(',', '.') + ResourceStrings.Get(-838970689) + AppConfig.GetValueUnit(AppConfig.HardwareType) + ResourceStrings.Get(-838973425));
+							writer.WriteLine(ResourceStrings.Get(-838973397) + (ToolPanel.GetStartWavelength() + Math.Round((Double)((float)stepTrackBar.Value * (float)i / 10f), 1)).ToString() + ResourceStrings.Get(-838973412) + series.Samples[i].ToString().Replace(',', '.') + ResourceStrings.Get(-838970689) + AppConfig.GetValueUnit(AppConfig.HardwareType) + ResourceStrings.Get(-838973425));
 						}
 						else
 						{
-							writer.WriteLine(ResourceStrings.Get(-838973397) + (ToolPanel.GetStartWavelength() + Math.Round((Double)((float)ThresholdTrackBar.Value * (float)i / 10f), 1)).ToString() + ResourceStrings.Get(-838973412) + series.Samples[i].ToString().Replace(',', '.'));
+							writer.WriteLine(ResourceStrings.Get(-838973397) + (ToolPanel.GetStartWavelength() + Math.Round((Double)((float)stepTrackBar.Value * (float)i / 10f), 1)).ToString() + ResourceStrings.Get(-838973412) + series.Samples[i].ToString().Replace(',', '.'));
 						}
 						i++;
 					}
@@ -312,7 +312,7 @@ public sealed partial class MainForm : Form
 			baseSeries = series;
 			addButton.PerformClick();
 		}
-		bool flag13 = !ReadToolButton.Visible;
+		bool flag13 = !disconnectButton.Visible;
 		if (flag13)
 		{
 			PopulateSettingsGrid(series.Name, true);

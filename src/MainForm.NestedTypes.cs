@@ -110,7 +110,7 @@ public sealed partial class MainForm : Form
 
 		internal void ApplyChecked(MainForm form)
 		{
-			form.normalizeCheck.Checked = this.IsChecked;
+			form.absoluteCheckBox.Checked = this.IsChecked;
 		}
 	}
 
@@ -178,7 +178,7 @@ public sealed partial class MainForm : Form
 
 		internal void ApplyAmount(MainForm form)
 		{
-			form.MaxValueInput.Value = this.Amount;
+			form.averagesInput.Value = this.Amount;
 		}
 	}
 
@@ -203,7 +203,7 @@ public sealed partial class MainForm : Form
 
 		internal void ApplyEnabled(MainForm form)
 		{
-			form.ConfirmCheckBox.Checked = this.IsEnabled;
+			form.seriesCheckBox.Checked = this.IsEnabled;
 		}
 	}
 
@@ -232,7 +232,7 @@ public sealed partial class MainForm : Form
 
 		internal void CaptureSelection(MainForm form)
 		{
-			this.IsSelected = form.LimitCheckBox.Checked;
+			this.IsSelected = form.manualExposureCheckBox.Checked;
 		}
 	}
 
@@ -252,7 +252,7 @@ public sealed partial class MainForm : Form
 
 		internal void ApplyLock(MainForm form)
 		{
-			form.LimitCheckBox.Checked = this.IsLocked;
+			form.manualExposureCheckBox.Checked = this.IsLocked;
 		}
 	}
 

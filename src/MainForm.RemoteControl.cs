@@ -26,13 +26,13 @@ public sealed partial class MainForm : Form
             response = ResourceStrings.Get(-838979067);
             if (upper == ResourceStrings.Get(-838964219)) { response = openButton.Visible ? ResourceStrings.Get(-838964000) : ResourceStrings.Get(-838963989); }
             else if (upper == ResourceStrings.Get(-838963808)) { ControlExtensions.InvokeOnUi(this, new Action<MainForm>((frmMain) => { frmMain.openButton.PerformClick(); })); if (openButton.Visible) { response = ResourceStrings.Get(-838964004); return false; } }
-            else if (upper == ResourceStrings.Get(-838963822)) { if (ReadToolButton.Visible) { ControlExtensions.InvokeOnUi(this, new Action<MainForm>((frmMain) => { frmMain.ReadToolButton.PerformClick(); })); } }
+            else if (upper == ResourceStrings.Get(-838963822)) { if (disconnectButton.Visible) { ControlExtensions.InvokeOnUi(this, new Action<MainForm>((frmMain) => { frmMain.disconnectButton.PerformClick(); })); } }
             else if (openButton.Visible) { response = ResourceStrings.Get(-838964004); return false; }
             else if (upper == ResourceStrings.Get(-838964032)) { response = AppConfig.UnitCode; }
             else if (upper == ResourceStrings.Get(-838964048)) { response = AppConfig.Entries[AppConfig.ConnectedEntry].Key; }
             else if (upper == ResourceStrings.Get(-838964062)) { AppConfig.ConfigEntry entry = AppConfig.Entries[AppConfig.ConnectedEntry]; response = entry.Index.ToString(); }
             else if (upper == ResourceStrings.Get(-838964080)) { if (!AppConfig.SendCommand(ref AppConfig.Preferences, argument, ref response, 12000)) { response = ResourceStrings.Get(-838964083); return false; } }
-            else if (upper == ResourceStrings.Get(-838963839)) { ControlExtensions.InvokeOnUi(this, new Action<MainForm>((frmMain) => { frmMain.ApplyButton.PerformClick(); })); response = currentPath; }
+            else if (upper == ResourceStrings.Get(-838963839)) { ControlExtensions.InvokeOnUi(this, new Action<MainForm>((frmMain) => { frmMain.calibrateButton.PerformClick(); })); response = currentPath; }
             else if (upper == ResourceStrings.Get(-838963345))
             {
                 bool signaled = false;
@@ -65,7 +65,7 @@ public sealed partial class MainForm : Form
                 }
                 else return false;
             }
-            else if (upper == ResourceStrings.Get(-838963380)) { ControlExtensions.InvokeOnUi(this, new Action<MainForm>((frmMain) => { frmMain.ApplyButton.PerformClick(); })); }
+            else if (upper == ResourceStrings.Get(-838963380)) { ControlExtensions.InvokeOnUi(this, new Action<MainForm>((frmMain) => { frmMain.calibrateButton.PerformClick(); })); }
             else if (upper.Contains(ResourceStrings.Get(-838963399)) && command.Length == 11)
             {
                 if (command[10] == 'x') { response = baseSeries.MinX.ToString(); }
@@ -88,7 +88,7 @@ public sealed partial class MainForm : Form
             else if (upper == ResourceStrings.Get(-838963221) || upper == ResourceStrings.Get(-838963237)) { response = baseSeries.MaxY.ToString(); }
             else if (upper == ResourceStrings.Get(-838963241) || upper == ResourceStrings.Get(-838963257)) { response = baseSeries.Version; }
             else if (upper == ResourceStrings.Get(-838983144)) { response = baseSeries.FilePath; }
-            else if (upper == ResourceStrings.Get(-838963276)) { response = MaxValueInput.Value.ToString(); }
+            else if (upper == ResourceStrings.Get(-838963276)) { response = averagesInput.Value.ToString(); }
             else if (upper == ResourceStrings.Get(-838963302)) { response = baseSeries.Author; }
             else if (upper == ResourceStrings.Get(-838963307)) { response = baseSeries.Notes; }
             else if (upper == ResourceStrings.Get(-838978967)) { response = baseSeries.Code; }
@@ -109,7 +109,7 @@ public sealed partial class MainForm : Form
                     // Values are divided by the largest sample only when the checkbox is
                     // unchecked. For example, {2, 4, 8} becomes {0.25, 0.5, 1}. An empty sample
                     // array makes Max() throw, which is reported through the catch below.
-                    if (!normalizeCheck.Checked) normalized /= maxValue;
+                    if (!absoluteCheckBox.Checked) normalized /= maxValue;
                     result[i] = normalized;
                 }
                 response = string.Join(ResourceStrings.Get(-838977374), result.ToArray());
@@ -155,7 +155,7 @@ public sealed partial class MainForm : Form
                 
                 if (int.TryParse(argument, out setter.Amount))
                 {
-                    if ((MaxValueInput.Minimum <= setter.Amount) && (MaxValueInput.Maximum >= setter.Amount))
+                    if ((averagesInput.Minimum <= setter.Amount) && (averagesInput.Maximum >= setter.Amount))
                     {
                         ControlExtensions.InvokeOnUi(this, new Action<MainForm>(setter.ApplyAmount));
                     }
@@ -171,13 +171,13 @@ public sealed partial class MainForm : Form
                     return false;
                 }
             }
-            else if (upper == ResourceStrings.Get(-838964929)) { response = VoltageInput.Value.ToString(); }
+            else if (upper == ResourceStrings.Get(-838964929)) { response = stepInput.Value.ToString(); }
             else if (upper == ResourceStrings.Get(-838964953)) { CheckboxBinder binder = new CheckboxBinder(); if (!AppConfig.TryParseBool(argument.Trim().ToUpper(), out binder.IsChecked)) { response = ResourceStrings.Get(-838963497); return false; } ControlExtensions.InvokeOnUi(this, new Action<MainForm>(binder.ApplyChecked)); AppConfig.ReadOnly = binder.IsChecked; }
             else if (upper == ResourceStrings.Get(-838964981)) { response = AppConfig.ReadOnly.ToString(); }
             else if (upper == ResourceStrings.Get(-838964737)) { FlagSetter setter = new FlagSetter(); if (!AppConfig.TryParseBool(argument.Trim().ToUpper(), out setter.IsVisible)) { response = ResourceStrings.Get(-838963497); return false; } ControlExtensions.InvokeOnUi(this, new Action<MainForm>(setter.ApplyVisible)); }
             else if (upper == ResourceStrings.Get(-838964762)) { bool isChecked = AutoStartCheckBox.Checked; response = isChecked.ToString(); }
             else if (upper == ResourceStrings.Get(-838964787)) { CheckedSetter setter = new CheckedSetter(); if (!AppConfig.TryParseBool(argument.Trim().ToUpper(), out setter.IsEnabled)) { response = ResourceStrings.Get(-838963497); return false; } ControlExtensions.InvokeOnUi(this, new Action<MainForm>(setter.ApplyEnabled)); }
-            else if (upper == ResourceStrings.Get(-838964815)) { bool isChecked = ConfirmCheckBox.Checked; response = isChecked.ToString(); }
+            else if (upper == ResourceStrings.Get(-838964815)) { bool isChecked = seriesCheckBox.Checked; response = isChecked.ToString(); }
             else if (upper == ResourceStrings.Get(-838964827))
             {
                 // The button is clicked only when the requested view differs from the current one;
@@ -312,9 +312,9 @@ public sealed partial class MainForm : Form
     private bool ClickSkip(string command, out string response)
     {
         response = string.Empty;
-        if (ReadToolButton.Visible)
+        if (disconnectButton.Visible)
         {
-            ReadToolButton.PerformClick();
+            disconnectButton.PerformClick();
         }
         response = ResourceStrings.Get(-838979067);
         return true;
@@ -367,7 +367,7 @@ public sealed partial class MainForm : Form
 
             if (MessageBox.Show(this, ResourceStrings.Get(-838964226) + Environment.NewLine + ResourceStrings.Get(-838964276), ResourceStrings.Get(-838964340), MessageBoxButtons.OKCancel, MessageBoxIcon.Asterisk) == DialogResult.OK)
             {
-                ApplyButton.PerformClick();
+                calibrateButton.PerformClick();
             }
             else
             {

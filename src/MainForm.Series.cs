@@ -247,14 +247,14 @@ public sealed partial class MainForm : Form
         for (int i = 0; i < TempEntry.SampleCount; i++)
         {
             double Data = TempEntry.Samples[i];
-            if (!normalizeCheck.Checked)
+            if (!absoluteCheckBox.Checked)
             {
                 Data /= Max;
             }
-            // The track bar holds the voltage input times 10, so dividing by 10 gives the step.
+            // The track bar holds the step input times 10, so dividing by 10 gives the step.
             // With value 5, sample 3 sits at start + 1.5. Commas become dots so the output has a
             // dot decimal separator in any culture, with a semicolon between the two columns.
-            Writer.WriteLine((ToolPanel.GetStartWavelength() + Math.Round(ThresholdTrackBar.Value * (float)i / 10f, 1)).ToString().Replace(',', '.') + ";" + Data.ToString().Replace(',', '.'));
+            Writer.WriteLine((ToolPanel.GetStartWavelength() + Math.Round(stepTrackBar.Value * (float)i / 10f, 1)).ToString().Replace(',', '.') + ";" + Data.ToString().Replace(',', '.'));
         }
         Clipboard.SetText(Writer.ToString());
         Writer.Dispose();
@@ -552,7 +552,7 @@ public sealed partial class MainForm : Form
     /// <param name="e">Event args</param>
     private void ShowValueDialog(object sender, EventArgs e)
     {
-        using (OptionsForm Dialog = outputWriter = new OptionsForm(this, SpeedInput.Value, (int)SpeedInput.Minimum, (int)SpeedInput.Maximum, ModeComboBox.SelectedIndex, LimitCheckBox.Checked))
+        using (OptionsForm Dialog = outputWriter = new OptionsForm(this, SpeedInput.Value, (int)SpeedInput.Minimum, (int)SpeedInput.Maximum, ModeComboBox.SelectedIndex, manualExposureCheckBox.Checked))
         {
             // The main form stays disabled with refresh suspended until ReloadDisplay runs from
             // the dialog's FormClosed event.
@@ -859,43 +859,43 @@ public sealed partial class MainForm : Form
 
     #region Speed controls
     /// <summary>
-    /// Copy voltage value to track bar
+    /// Copy step value to track bar
     /// </summary>
     /// <param name="sender">Object</param>
     /// <param name="e">Event args</param>
     private void SyncSpeedFromTrackBar(object sender, EventArgs e)
     {
-        if (VoltageInput.Focused)
+        if (stepInput.Focused)
         {
             // The track bar stores tenths, so 12.3 becomes 123. Only a focused input is copied, so
             // the sync follows user edits.
-            ThresholdTrackBar.Value = (int)(VoltageInput.Value * 10m);
+            stepTrackBar.Value = (int)(stepInput.Value * 10m);
         }
         // Setting the signal lets the next ApplyConnectionSettings call get past its WaitOne.
         completionSignal.Set();
     }
     /// <summary>
-    /// Copy voltage value to track bar on scroll
+    /// Copy step value to track bar on scroll
     /// </summary>
     /// <param name="sender">Object</param>
     /// <param name="e">Event args</param>
     private void OnTrackBarScrolled(object sender, ScrollEventArgs e)
     {
-        if (VoltageInput.Value >= VoltageInput.Minimum && VoltageInput.Value <= VoltageInput.Maximum && VoltageInput.Focused)
+        if (stepInput.Value >= stepInput.Minimum && stepInput.Value <= stepInput.Maximum && stepInput.Focused)
         {
-            ThresholdTrackBar.Value = (int)(VoltageInput.Value * 10m);
+            stepTrackBar.Value = (int)(stepInput.Value * 10m);
         }
     }
     /// <summary>
-    /// Copy voltage value to track bar on change
+    /// Copy step value to track bar on change
     /// </summary>
     /// <param name="sender">Object</param>
     /// <param name="e">Event args</param>
     private void OnTrackBarValueChanged(object sender, EventArgs e)
     {
-        if (VoltageInput.Value >= VoltageInput.Minimum && VoltageInput.Value <= VoltageInput.Maximum)
+        if (stepInput.Value >= stepInput.Minimum && stepInput.Value <= stepInput.Maximum)
         {
-            ThresholdTrackBar.Value = (int)(VoltageInput.Value * 10m);
+            stepTrackBar.Value = (int)(stepInput.Value * 10m);
         }
     }
     #endregion
@@ -1008,7 +1008,7 @@ public sealed partial class MainForm : Form
         }
         // The retry count is sent only when it differs from the stored one. It is stored only
         // after the device confirmed it within 1200 ms.
-        if (AppConfig.RetryCount != (int)MaxValueInput.Value)
+        if (AppConfig.RetryCount != (int)averagesInput.Value)
         {
             string Response = string.Empty;
             if (sender.GetType().ToString().Contains(ResourceStrings.Get(-838975188)))
@@ -1021,10 +1021,10 @@ public sealed partial class MainForm : Form
                 AppConfig.Preferences.SetDataReceivedEnabled(false);
             else
                 pollTimer.Enabled = false;
-            if (!AppConfig.SendCommand(ref AppConfig.Preferences, ResourceStrings.Get(-838966607) + MaxValueInput.Value.ToString(ResourceStrings.Get(-838979244)), ref Response, 1200))
+            if (!AppConfig.SendCommand(ref AppConfig.Preferences, ResourceStrings.Get(-838966607) + averagesInput.Value.ToString(ResourceStrings.Get(-838979244)), ref Response, 1200))
                 MessageBox.Show(this, ResourceStrings.Get(-838966624), ResourceStrings.Get(-838979145), MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
             else
-                AppConfig.RetryCount = (int)MaxValueInput.Value;
+                AppConfig.RetryCount = (int)averagesInput.Value;
         }
         // The form is re-enabled only if one of the blocks above disabled it.
         if (!this.Enabled)

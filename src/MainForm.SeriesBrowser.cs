@@ -666,14 +666,14 @@ public sealed partial class MainForm : Form
         authorVar = authorMean = 0;
         result.Notes = string.Empty;
         notesVar = notesMean = 0;
-        result.Width = System.Convert.ToInt32(MaxValueInput.Value);
+        result.Width = System.Convert.ToInt32(averagesInput.Value);
         result.SourceName = string.Empty;
         sourceVar = sourceMean = 0;
         result.Description = AppConfig.ApplicationVersion;
         result.Name = AppConfig.HardwareType;
         result.Category = AppConfig.HardwareVersion;
-        // Height comes from SpeedTrackBar only while LimitCheckBox is checked, and is 0 otherwise.
-        result.Height = LimitCheckBox.Checked ? SpeedTrackBar.Value : 0;
+        // Height comes from SpeedTrackBar only while manualExposureCheckBox is checked, and is 0 otherwise.
+        result.Height = manualExposureCheckBox.Checked ? SpeedTrackBar.Value : 0;
         result.TargetName = string.Empty;
         targetVar = targetMean = 0;
         result.SourceName = string.Empty;

@@ -88,7 +88,7 @@ public sealed partial class MainForm : Form
             return;
         }
         SuspendRefresh();
-        if (ReadToolButton.Visible)
+        if (disconnectButton.Visible)
         {
             AppConfig.StopDevice(ref AppConfig.Preferences);
             AppConfig.Preferences.ClosePort();

@@ -43,7 +43,7 @@ public class ComparisonJobTests : IDisposable
 	/// <summary>Runs a measurement with this many averages (the J8 input).</summary>
 	private static void Measure(RunningProgram program, int averages)
 	{
-		program.On(form => Field<NumericUpDown>(form, "MaxValueInput").Value = averages);
+		program.On(form => Field<NumericUpDown>(form, "averagesInput").Value = averages);
 		Click(program, "runButton");
 	}
 
@@ -287,8 +287,8 @@ public class ComparisonJobTests : IDisposable
 			// A spectrum measured at another step is refused by MergeScans' own check.
 			program.On(form =>
 			{
-				Field<TrackBar>(form, "ThresholdTrackBar").Value = 20;
-				Raise(Field<TrackBar>(form, "ThresholdTrackBar"), "OnScroll");
+				Field<TrackBar>(form, "stepTrackBar").Value = 20;
+				Raise(Field<TrackBar>(form, "stepTrackBar"), "OnScroll");
 				return 0;
 			});
 			Measure(program, 4);

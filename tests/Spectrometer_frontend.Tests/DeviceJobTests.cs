@@ -120,7 +120,7 @@ public class DeviceJobTests
 		RunningProgram program = Started();
 		Click(program, "openButton");
 		Activate(program);
-		if (!program.On(form => Field<ToolStripItem>(form, "ReadToolButton").Visible))
+		if (!program.On(form => Field<ToolStripItem>(form, "disconnectButton").Visible))
 		{
 			program.Dispose();
 			Assert.Fail("not connected");
@@ -342,13 +342,13 @@ public class DeviceJobTests
 		using (RunningProgram program = Connected())
 		{
 			Click(program, "runButton");
-			Click(program, "ReadToolButton");
+			Click(program, "disconnectButton");
 			Assert.True(program.On(form => Field<ToolStripItem>(form, "openButton").Visible && !Field<Button>(form, "runButton").Enabled));
 			Assert.Empty(AppConfig.Preferences.LoadExcludedPorts());
 			Assert.Equal(0, program.On(form => Field<SpectrumChart>(form, "ToolPanel").GetSeriesCount()));
 			Assert.Equal(string.Empty, Cell(program, "errorRow"));
 			Click(program, "openButton");
-			Assert.True(program.On(form => Field<ToolStripItem>(form, "ReadToolButton").Visible));
+			Assert.True(program.On(form => Field<ToolStripItem>(form, "disconnectButton").Visible));
 		}
 	}
 
@@ -379,7 +379,7 @@ public class DeviceJobTests
 					}
 					return dialog is OptionsDialog ? DialogResult.OK : DialogResult.Cancel;
 				};
-				program.On(form => Field<CheckBox>(form, "ConfirmCheckBox").Checked = true);
+				program.On(form => Field<CheckBox>(form, "seriesCheckBox").Checked = true);
 				Stopwatch series = Stopwatch.StartNew();
 				Click(program, "runButton");
 				Assert.True(series.ElapsedMilliseconds >= 2000);
@@ -412,11 +412,11 @@ public class DeviceJobTests
 			// The unit's reply, as triggered mode receives it, reports an error.
 			program.On(form =>
 			{
-				Field<CheckBox>(form, "ConfirmCheckBox").Checked = true;
+				Field<CheckBox>(form, "seriesCheckBox").Checked = true;
 				typeof(MainForm).GetField("currentFile", Members).SetValue(form, "ERROR\r\n");
 				typeof(MainForm).GetField("isSorted", Members).SetValue(form, true);
 				Field<Button>(form, "runButton").PerformClick();
-				return Field<CheckBox>(form, "ConfirmCheckBox").Checked = false;
+				return Field<CheckBox>(form, "seriesCheckBox").Checked = false;
 			});
 			Assert.Equal("ERROR", Cell(program, "errorRow"));
 		}
@@ -444,7 +444,7 @@ public class DeviceJobTests
 				}
 				return dialog is OptionsDialog ? DialogResult.OK : DialogResult.Cancel;
 			};
-			program.On(form => Field<CheckBox>(form, "ConfirmCheckBox").Checked = true);
+			program.On(form => Field<CheckBox>(form, "seriesCheckBox").Checked = true);
 			Click(program, "runButton");
 			AppConfig.RepetitionCount = 1;
 			Assert.True(program.On(form => Field<GroupBox>(form, "advancedGroup").Visible));
@@ -500,8 +500,8 @@ public class DeviceJobTests
 			// starts the next scan before the program holds the unit for the spectrum's request.
 			program.On(form =>
 			{
-				Field<NumericUpDown>(form, "MaxValueInput").Value = 8;
-				Field<CheckBox>(form, "LimitCheckBox").Checked = true;
+				Field<NumericUpDown>(form, "averagesInput").Value = 8;
+				Field<CheckBox>(form, "manualExposureCheckBox").Checked = true;
 				Field<TrackBar>(form, "SpeedTrackBar").Value = 249;
 				Raise(Field<TrackBar>(form, "SpeedTrackBar"), "OnScroll");
 				return Field<CheckBox>(form, "AutoStartCheckBox").Checked = true;
@@ -521,10 +521,10 @@ public class DeviceJobTests
 		{
 			program.On(form =>
 			{
-				Field<NumericUpDown>(form, "MaxValueInput").Value = 8;
-				Field<TrackBar>(form, "ThresholdTrackBar").Value = 20;
-				Raise(Field<TrackBar>(form, "ThresholdTrackBar"), "OnScroll");
-				Field<CheckBox>(form, "LimitCheckBox").Checked = true;
+				Field<NumericUpDown>(form, "averagesInput").Value = 8;
+				Field<TrackBar>(form, "stepTrackBar").Value = 20;
+				Raise(Field<TrackBar>(form, "stepTrackBar"), "OnScroll");
+				Field<CheckBox>(form, "manualExposureCheckBox").Checked = true;
 				Field<TrackBar>(form, "SpeedTrackBar").Value = 50;
 				Raise(Field<TrackBar>(form, "SpeedTrackBar"), "OnScroll");
 				return 0;
@@ -549,7 +549,7 @@ public class DeviceJobTests
 				Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
 				program.On(form =>
 				{
-					Field<CheckBox>(form, "LimitCheckBox").Checked = true;
+					Field<CheckBox>(form, "manualExposureCheckBox").Checked = true;
 					Field<ComboBox>(form, "ModeComboBox").SelectedIndex = 0;
 					Field<TrackBar>(form, "SpeedTrackBar").Value = 5000;
 					Raise(Field<TrackBar>(form, "SpeedTrackBar"), "OnScroll");
@@ -595,8 +595,8 @@ public class DeviceJobTests
 				// J8: the step the unit did not take is sent again with the next run.
 				program.On(form =>
 				{
-					Field<TrackBar>(form, "ThresholdTrackBar").Value = 20;
-					Raise(Field<TrackBar>(form, "ThresholdTrackBar"), "OnScroll");
+					Field<TrackBar>(form, "stepTrackBar").Value = 20;
+					Raise(Field<TrackBar>(form, "stepTrackBar"), "OnScroll");
 					return 0;
 				});
 				Click(program, "runButton");
@@ -612,7 +612,7 @@ public class DeviceJobTests
 					}
 					return dialog is IntegrationTimeDialog ? DialogResult.OK : DialogResult.Cancel;
 				};
-				Click(program, "ApplyButton");
+				Click(program, "calibrateButton");
 				Assert.False(program.On(form => Field<Panel>(form, "overlayPanel").Visible));
 				// J7: triggered mode runs, then the unit stops answering a restart of the mode and
 				// a changed exposure; the mode goes on reading and the window stays usable.
@@ -627,7 +627,7 @@ public class DeviceJobTests
 				program.On(form =>
 				{
 					System.Windows.Forms.Timer autoTimer = Field<System.Windows.Forms.Timer>(form, "autoTimer");
-					Field<CheckBox>(form, "LimitCheckBox").Checked = true;
+					Field<CheckBox>(form, "manualExposureCheckBox").Checked = true;
 					return typeof(MainForm).GetMethod("ApplyConnectionSettings", Members).Invoke(form, new object[] { autoTimer, EventArgs.Empty });
 				});
 				Assert.True(program.On(form => form.Enabled && Field<System.Windows.Forms.Timer>(form, "pollTimer").Enabled && Field<System.Windows.Forms.Timer>(form, "autoTimer").Enabled && !Field<ManualResetEvent>(form, "completionSignal").WaitOne(0)));
@@ -665,7 +665,7 @@ public class DeviceJobTests
 			Assert.Equal(1, reminders);
 			Assert.Equal(1.0, curve[70], 6);
 			Assert.Equal(0.6 / 1.010989, curve[190], 5);
-			Assert.True(program.On(form => Field<CheckBox>(form, "LimitCheckBox").Checked));
+			Assert.True(program.On(form => Field<CheckBox>(form, "manualExposureCheckBox").Checked));
 			Assert.Equal(50m, program.On(form => Field<NumericUpDown>(form, "SpeedInput").Value));
 		}
 	}
@@ -698,7 +698,7 @@ public class DeviceJobTests
 					curve = dialog is CurveDialog ? Field<double[]>(dialog, "curve") : curve;
 					return dialog is IntegrationTimeDialog || dialog is CurveDialog ? DialogResult.OK : DialogResult.Cancel;
 				};
-				Click(program, "ApplyButton");
+				Click(program, "calibrateButton");
 				Assert.Equal(new[] { 0.25, 0.5, 1.0 }, curve.Take(3));
 			}
 		}
@@ -715,7 +715,7 @@ public class DeviceJobTests
 		using (RunningProgram program = Connected())
 		{
 			Click(program, "runButton");
-			program.On(form => Field<CheckBox>(form, "normalizeCheck").Checked = true);
+			program.On(form => Field<CheckBox>(form, "absoluteCheckBox").Checked = true);
 			Assert.Equal(0.012 * 1.010989, Plotted(program)[70], 6);
 			Assert.Equal(new[] { "nS1", "uS1", "mS1", "S1" }, program.On(form => Field<ComboBox>(form, "orientationCombo").Items.Cast<string>().ToArray()));
 			program.On(form =>
@@ -734,7 +734,7 @@ public class DeviceJobTests
 			program.On(form => Field<ComboBox>(form, "countCombo").SelectedIndex = 0);
 			Click(program, "runButton");
 			Assert.Equal(0.02, program.On(form => Field<double>(Field<SpectrumChart>(form, "ToolPanel"), "maxValue")), 9);
-			program.On(form => Field<CheckBox>(form, "normalizeCheck").Checked = false);
+			program.On(form => Field<CheckBox>(form, "absoluteCheckBox").Checked = false);
 			Assert.Equal(1.0, Plotted(program)[70], 6);
 		}
 	}
@@ -771,7 +771,7 @@ public class DeviceJobTests
 			}
 			Thread.Sleep(50);
 			List<Form> dialogs = Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList();
-			if (dialogs.Count == 0 && (form.IsDisposed || RunningProgram.Call(form, () => Field<ToolStripItem>(form, "ReadToolButton").Visible)))
+			if (dialogs.Count == 0 && (form.IsDisposed || RunningProgram.Call(form, () => Field<ToolStripItem>(form, "disconnectButton").Visible)))
 			{
 				break;
 			}
@@ -842,7 +842,7 @@ public class DeviceJobTests
 			});
 			Assert.Subset(new HashSet<string>(offered), new HashSet<string> { RunningProgram.StandInPort, "/dev/ttyUSB8" });
 			Assert.Equal(new[] { RunningProgram.StandInPort }, AppConfig.Entries.Where(entry => entry.Comment.Length > 0).Select(entry => entry.Key));
-			Assert.True(RunningProgram.Call(form, () => Field<ToolStripItem>(form, "ReadToolButton").Visible));
+			Assert.True(RunningProgram.Call(form, () => Field<ToolStripItem>(form, "disconnectButton").Visible));
 			Close(form);
 		}
 		finally

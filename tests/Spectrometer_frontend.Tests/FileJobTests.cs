@@ -81,7 +81,7 @@ public class FileJobTests : IDisposable
 			program.Answer = dialog => Choose(dialog, saved);
 			DeviceJobTests.Click(program, "exportCsvItem");
 			Assert.Contains(File.ReadAllLines(saved), line => line.StartsWith(ResourceStrings.Get(-838971547) + DeviceJobTests.Field<DateTime>(measured, "Created").Year));
-			DeviceJobTests.Click(program, "ReadToolButton");
+			DeviceJobTests.Click(program, "disconnectButton");
 			DeviceJobTests.Click(program, "openItem");
 			object opened = Series(program);
 			int count = DeviceJobTests.Field<int>(measured, "SampleCount");
@@ -151,7 +151,7 @@ public class FileJobTests : IDisposable
 				program.Answer = dialog => Choose(dialog, path);
 				program.On(form =>
 				{
-					DeviceJobTests.Field<CheckBox>(form, "normalizeCheck").Checked = true;
+					DeviceJobTests.Field<CheckBox>(form, "absoluteCheckBox").Checked = true;
 					System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
 					DeviceJobTests.Field<ToolStripItem>(form, "openItem").PerformClick();
 					return 0;

@@ -36,7 +36,7 @@ public class WindowJobTests
 		RunningProgram program = new RunningProgram(withStandIn: true);
 		program.Answer = dialog => dialog is AboutDialog ? DialogResult.OK : DialogResult.Cancel;
 		Click(program, "openButton");
-		Assert.True(program.On(form => Field<ToolStripButton>(form, "ReadToolButton").Visible));
+		Assert.True(program.On(form => Field<ToolStripButton>(form, "disconnectButton").Visible));
 		if (active)
 		{
 			// The idle reminder that is due comes once the window is active, and is answered.
@@ -92,7 +92,7 @@ public class WindowJobTests
 			// at 10 ms.
 			AppConfig.StartMinimized = true;
 			AppConfig.Flags[ResourceStrings.Get(-838963151)] = false;
-			program.On(form => { Field<CheckBox>(form, "LimitCheckBox").Checked = true; Field<TrackBar>(form, "SpeedTrackBar").Value = 10; return 0; });
+			program.On(form => { Field<CheckBox>(form, "manualExposureCheckBox").Checked = true; Field<TrackBar>(form, "SpeedTrackBar").Value = 10; return 0; });
 			try
 			{
 				program.Answer = dialog =>
@@ -113,9 +113,9 @@ public class WindowJobTests
 				string x = program.On(form => (string)Field<DataGridView>(form.OptionsControl, "historyGrid").Rows[0].Cells[0].Value);
 				Assert.InRange(double.Parse(x), 0.2, 0.5);
 				Assert.Contains("Communication Error: Exposure time", captions);
-				Click(program, "ReadToolButton");
+				Click(program, "disconnectButton");
 				Assert.Contains(ResourceStrings.Get(-838966276), captions);
-				Assert.True(program.On(form => Field<ToolStripButton>(form, "ReadToolButton").Visible));
+				Assert.True(program.On(form => Field<ToolStripButton>(form, "disconnectButton").Visible));
 			}
 			finally
 			{
@@ -175,7 +175,7 @@ public class WindowJobTests
 				Assert.StartsWith("Date,Time,Frequency,DURATION", lines[0]);
 				Assert.Equal(4, lines[1].Split(',').Length - lines[1].Split(',').Count(field => field.Length == 0));
 				// The device keeps the priority; the next connection reads it back.
-				Click(program, "ReadToolButton");
+				Click(program, "disconnectButton");
 				AppConfig.TaskPriority = AppConfig.Priority.Normal;
 				Click(program, "openButton");
 				Assert.Equal(AppConfig.Priority.High, AppConfig.TaskPriority);
@@ -266,8 +266,8 @@ public class WindowJobTests
 			}
 			// The pages shown leave the user's clipboard as it was.
 			Assert.Equal("kept", program.On(form => Clipboard.GetText()));
-			Assert.True(program.On(form => Field<AnimatedPanel>(form, "dataSource").Visible && Field<AnimatedPanel>(form, "dataSource").Bounds.Contains(Field<Button>(form, "ApplyButton").Bounds)));
-			Click(program, "ApplyButton");
+			Assert.True(program.On(form => Field<AnimatedPanel>(form, "dataSource").Visible && Field<AnimatedPanel>(form, "dataSource").Bounds.Contains(Field<Button>(form, "calibrateButton").Bounds)));
+			Click(program, "calibrateButton");
 			Assert.Equal(7, program.On(form => Field<int>(tour(form), "currentPage")));
 			// The channel tour: its third page points at the channel label, and the channel choice
 			// reports to the tour.
@@ -322,7 +322,7 @@ public class WindowJobTests
 			program.On(form => { form.Width += 100; return 0; });
 			Assert.True(program.On(form => Math.Abs(Field<Panel>(form, "overlayPanel").Left + Field<Panel>(form, "overlayPanel").Width / 2 - form.Width / 2) <= 1));
 			// Escape stops the replay of a recorded series.
-			program.On(form => { Field<CheckBox>(form, "ConfirmCheckBox").Checked = true; return 0; });
+			program.On(form => { Field<CheckBox>(form, "seriesCheckBox").Checked = true; return 0; });
 			Click(program, "runButton");
 			Stopwatch replay = Stopwatch.StartNew();
 			program.Form.BeginInvoke(new Action(() => Field<Button>(program.Form, "applyButton").PerformClick()));
