@@ -87,11 +87,11 @@ public sealed class OptionsForm : Form
 
     private Button selectChannelButton;
 
-    private Label tempDirectoryLabel;
+    private Label hardwareTypeLabel;
 
     private CheckBox isLockedCheckBox;
 
-    private Label logFileLabel;
+    private Label hardwareVersionLabel;
 
     private CheckBox rememberLoginCheckBox;
 
@@ -129,7 +129,7 @@ public sealed class OptionsForm : Form
 
     private ProgressBar calibrateProgressBar;
 
-    private Label inputDirectoryLabel;
+    private Label applicationVersionLabel;
 
     private Label timeoutUnitLabel;
 
@@ -163,7 +163,7 @@ public sealed class OptionsForm : Form
 
     private CheckBox startMinimizedCheckBox;
 
-    private Label selectedIndexLabel;
+    private Label activeChannelLabel;
 
     private CheckBox useDarkThemeCheckBox;
 
@@ -270,38 +270,38 @@ public sealed class OptionsForm : Form
 
         if (AppConfig.HasChannelList)
         {
-            selectedIndexLabel.Text = ResourceStrings.GetString(-838931163);
+            activeChannelLabel.Text = ResourceStrings.GetString(-838931163);
         }
         else
         {
-            selectedIndexLabel.Text = ResourceStrings.GetString(-838930949) + AppConfig.ActiveChannel;
+            activeChannelLabel.Text = ResourceStrings.GetString(-838930949) + AppConfig.ActiveChannel;
         }
 
         if (AppConfig.ApplicationVersion.Length > 0)
         {
-            inputDirectoryLabel.Text = ResourceStrings.GetString(-838960669) + AppConfig.ApplicationVersion;
+            applicationVersionLabel.Text = ResourceStrings.GetString(-838960669) + AppConfig.ApplicationVersion;
         }
         else
         {
-            inputDirectoryLabel.Text = ResourceStrings.GetString(-838930982);
+            applicationVersionLabel.Text = ResourceStrings.GetString(-838930982);
         }
 
         if (AppConfig.HardwareType.Length > 0)
         {
-            tempDirectoryLabel.Text = ResourceStrings.GetString(-838960675) + AppConfig.HardwareType;
+            hardwareTypeLabel.Text = ResourceStrings.GetString(-838960675) + AppConfig.HardwareType;
         }
         else
         {
-            tempDirectoryLabel.Text = ResourceStrings.GetString(-838931005);
+            hardwareTypeLabel.Text = ResourceStrings.GetString(-838931005);
         }
 
         if (AppConfig.HardwareVersion.Length > 0)
         {
-            logFileLabel.Text = ResourceStrings.GetString(-838960699) + AppConfig.HardwareVersion;
+            hardwareVersionLabel.Text = ResourceStrings.GetString(-838960699) + AppConfig.HardwareVersion;
         }
         else
         {
-            logFileLabel.Text = ResourceStrings.GetString(-838931038);
+            hardwareVersionLabel.Text = ResourceStrings.GetString(-838931038);
         }
     }
 
@@ -626,37 +626,37 @@ public sealed class OptionsForm : Form
 
             if (AppConfig.ApplicationVersion.Length > 0)
             {
-                inputDirectoryLabel.Text = ResourceStrings.GetString(-838960669) + AppConfig.ApplicationVersion;
+                applicationVersionLabel.Text = ResourceStrings.GetString(-838960669) + AppConfig.ApplicationVersion;
             }
 
             else
             {
-                inputDirectoryLabel.Text = ResourceStrings.GetString(-838930982);
+                applicationVersionLabel.Text = ResourceStrings.GetString(-838930982);
             }
 
             if (AppConfig.HardwareType.Length > 0)
             {
-                tempDirectoryLabel.Text = ResourceStrings.GetString(-838960675) + AppConfig.HardwareType;
+                hardwareTypeLabel.Text = ResourceStrings.GetString(-838960675) + AppConfig.HardwareType;
             }
 
             else
             {
-                tempDirectoryLabel.Text = ResourceStrings.GetString(-838931005);
+                hardwareTypeLabel.Text = ResourceStrings.GetString(-838931005);
             }
 
             if (AppConfig.HardwareVersion.Length > 0)
             {
-                logFileLabel.Text = ResourceStrings.GetString(-838960699) + AppConfig.HardwareVersion;
+                hardwareVersionLabel.Text = ResourceStrings.GetString(-838960699) + AppConfig.HardwareVersion;
             }
 
             else
             {
-                logFileLabel.Text = ResourceStrings.GetString(-838931038);
+                hardwareVersionLabel.Text = ResourceStrings.GetString(-838931038);
             }
 
             if (AppConfig.HasChannelList)
             {
-                selectedIndexLabel.Text = ResourceStrings.GetString(-838930949) + AppConfig.ActiveChannel;
+                activeChannelLabel.Text = ResourceStrings.GetString(-838930949) + AppConfig.ActiveChannel;
             }
         }
         finally
@@ -805,8 +805,8 @@ public sealed class OptionsForm : Form
         isBusyCheckBox = new CheckBox();
         cancelButton = new Button();
         okButton = new Button();
-        logFileLabel = new Label();
-        tempDirectoryLabel = new Label();
+        hardwareVersionLabel = new Label();
+        hardwareTypeLabel = new Label();
         selectChannelButton = new Button();
         browseImageButton = new Button();
         imagePictureBox = new PictureBox();
@@ -829,11 +829,11 @@ public sealed class OptionsForm : Form
         updatesLabel = new Label();
         outputTabPage = new TabPage();
         deviceTabPage = new TabPage();
-        selectedIndexLabel = new Label();
+        activeChannelLabel = new Label();
         timeoutUnitLabel = new Label();
         timeoutNumeric = new NumericUpDown();
         highlightSelectionCheckBox = new CheckBox();
-        inputDirectoryLabel = new Label();
+        applicationVersionLabel = new Label();
         calibrateProgressBar = new ProgressBar();
         calibrateButton = new Button();
         calibrationLabel = new Label();
@@ -1178,20 +1178,20 @@ public sealed class OptionsForm : Form
         okButton.TabIndex = 25;
         okButton.UseVisualStyleBackColor = true;
         okButton.Click += new EventHandler(okButton_Click);
-        logFileLabel.AutoSize = true;
-        logFileLabel.BackColor = System.Drawing.Color.Transparent;
-        logFileLabel.Location = new System.Drawing.Point(32, 72);
-        logFileLabel.Name = ResourceStrings.GetString(-838933063);
-        logFileLabel.Size = new System.Drawing.Size(65, 13);
-        logFileLabel.TabIndex = 33;
-        logFileLabel.Text = ResourceStrings.GetString(-838960946);
-        tempDirectoryLabel.AutoSize = true;
-        tempDirectoryLabel.BackColor = System.Drawing.Color.Transparent;
-        tempDirectoryLabel.Location = new System.Drawing.Point(32, 89);
-        tempDirectoryLabel.Name = ResourceStrings.GetString(-838933086);
-        tempDirectoryLabel.Size = new System.Drawing.Size(88, 13);
-        tempDirectoryLabel.TabIndex = 32;
-        tempDirectoryLabel.Text = ResourceStrings.GetString(-838960899);
+        hardwareVersionLabel.AutoSize = true;
+        hardwareVersionLabel.BackColor = System.Drawing.Color.Transparent;
+        hardwareVersionLabel.Location = new System.Drawing.Point(32, 72);
+        hardwareVersionLabel.Name = ResourceStrings.GetString(-838933063);
+        hardwareVersionLabel.Size = new System.Drawing.Size(65, 13);
+        hardwareVersionLabel.TabIndex = 33;
+        hardwareVersionLabel.Text = ResourceStrings.GetString(-838960946);
+        hardwareTypeLabel.AutoSize = true;
+        hardwareTypeLabel.BackColor = System.Drawing.Color.Transparent;
+        hardwareTypeLabel.Location = new System.Drawing.Point(32, 89);
+        hardwareTypeLabel.Name = ResourceStrings.GetString(-838933086);
+        hardwareTypeLabel.Size = new System.Drawing.Size(88, 13);
+        hardwareTypeLabel.TabIndex = 32;
+        hardwareTypeLabel.Text = ResourceStrings.GetString(-838960899);
         selectChannelButton.Image = (Image)resources.GetObject(ResourceStrings.GetString(-838933097));
         selectChannelButton.Location = new System.Drawing.Point(35, 114);
         selectChannelButton.Name = ResourceStrings.GetString(-838933380);
@@ -1395,17 +1395,17 @@ public sealed class OptionsForm : Form
         outputTabPage.Text = ResourceStrings.GetString(-838981707);
         outputTabPage.UseVisualStyleBackColor = true;
         deviceTabPage.Controls.Add(sortItemsCheckBox);
-        deviceTabPage.Controls.Add(selectedIndexLabel);
+        deviceTabPage.Controls.Add(activeChannelLabel);
         deviceTabPage.Controls.Add(timeoutUnitLabel);
         deviceTabPage.Controls.Add(timeoutNumeric);
         deviceTabPage.Controls.Add(highlightSelectionCheckBox);
-        deviceTabPage.Controls.Add(inputDirectoryLabel);
+        deviceTabPage.Controls.Add(applicationVersionLabel);
         deviceTabPage.Controls.Add(calibrateProgressBar);
         deviceTabPage.Controls.Add(calibrateButton);
         deviceTabPage.Controls.Add(calibrationLabel);
         deviceTabPage.Controls.Add(deviceLabel);
-        deviceTabPage.Controls.Add(logFileLabel);
-        deviceTabPage.Controls.Add(tempDirectoryLabel);
+        deviceTabPage.Controls.Add(hardwareVersionLabel);
+        deviceTabPage.Controls.Add(hardwareTypeLabel);
         deviceTabPage.Controls.Add(selectChannelButton);
         deviceTabPage.Location = new System.Drawing.Point(4, 22);
         deviceTabPage.Name = ResourceStrings.GetString(-838932845);
@@ -1414,13 +1414,13 @@ public sealed class OptionsForm : Form
         deviceTabPage.TabIndex = 3;
         deviceTabPage.Text = ResourceStrings.GetString(-838932858);
         deviceTabPage.UseVisualStyleBackColor = true;
-        selectedIndexLabel.AutoSize = true;
-        selectedIndexLabel.BackColor = System.Drawing.Color.Transparent;
-        selectedIndexLabel.Location = new System.Drawing.Point(32, 38);
-        selectedIndexLabel.Name = ResourceStrings.GetString(-838934176);
-        selectedIndexLabel.Size = new System.Drawing.Size(118, 13);
-        selectedIndexLabel.TabIndex = 42;
-        selectedIndexLabel.Text = ResourceStrings.GetString(-838931163);
+        activeChannelLabel.AutoSize = true;
+        activeChannelLabel.BackColor = System.Drawing.Color.Transparent;
+        activeChannelLabel.Location = new System.Drawing.Point(32, 38);
+        activeChannelLabel.Name = ResourceStrings.GetString(-838934176);
+        activeChannelLabel.Size = new System.Drawing.Size(118, 13);
+        activeChannelLabel.TabIndex = 42;
+        activeChannelLabel.Text = ResourceStrings.GetString(-838931163);
         timeoutUnitLabel.AutoSize = true;
         timeoutUnitLabel.Location = new System.Drawing.Point(281, 185);
         timeoutUnitLabel.Name = ResourceStrings.GetString(-838934185);
@@ -1456,13 +1456,13 @@ public sealed class OptionsForm : Form
         highlightSelectionCheckBox.TabIndex = 39;
         highlightSelectionCheckBox.Text = ResourceStrings.GetString(-838934263);
         highlightSelectionCheckBox.UseVisualStyleBackColor = true;
-        inputDirectoryLabel.AutoSize = true;
-        inputDirectoryLabel.BackColor = System.Drawing.Color.Transparent;
-        inputDirectoryLabel.Location = new System.Drawing.Point(32, 55);
-        inputDirectoryLabel.Name = ResourceStrings.GetString(-838934043);
-        inputDirectoryLabel.Size = new System.Drawing.Size(39, 13);
-        inputDirectoryLabel.TabIndex = 38;
-        inputDirectoryLabel.Text = ResourceStrings.GetString(-838961032);
+        applicationVersionLabel.AutoSize = true;
+        applicationVersionLabel.BackColor = System.Drawing.Color.Transparent;
+        applicationVersionLabel.Location = new System.Drawing.Point(32, 55);
+        applicationVersionLabel.Name = ResourceStrings.GetString(-838934043);
+        applicationVersionLabel.Size = new System.Drawing.Size(39, 13);
+        applicationVersionLabel.TabIndex = 38;
+        applicationVersionLabel.Text = ResourceStrings.GetString(-838961032);
         calibrateProgressBar.Location = new System.Drawing.Point(35, 238);
         calibrateProgressBar.Name = ResourceStrings.GetString(-838934069);
         calibrateProgressBar.Size = new System.Drawing.Size(148, 10);
