@@ -45,11 +45,11 @@ public sealed class OptionsForm : Form
 
     private CheckBox checkUpdatesCheckBox;
 
-    private TextBox cultureTextBox;
+    private TextBox logFileTextBox;
 
-    private CheckBox isBusyCheckBox;
+    private CheckBox logFileCheckBox;
 
-    private Button browseCultureButton;
+    private Button browseLogFileButton;
 
     private CheckBox autoConnectCheckBox;
 
@@ -216,9 +216,9 @@ public sealed class OptionsForm : Form
             imagePictureBox.Load(AppConfig.LastError.Trim());
         }
         rememberLoginCheckBox.Checked = AppConfig.RememberLogin;
-        isBusyCheckBox.Checked = AppConfig.IsBusy;
+        logFileCheckBox.Checked = AppConfig.IsBusy;
         isDirtyCheckBox.Checked = AppConfig.IsDirty;
-        cultureTextBox.Text = AppConfig.Culture;
+        logFileTextBox.Text = AppConfig.Culture;
         isExpandedCheckBox.Checked = AppConfig.IsExpanded;
         isPinnedCheckBox.Checked = AppConfig.IsPinned;
         isHiddenCheckBox.Checked = AppConfig.IsHidden;
@@ -322,10 +322,10 @@ public sealed class OptionsForm : Form
     {
         Cursor = Cursors.WaitCursor;
         Enabled = false;
-        cultureTextBox.Text = cultureTextBox.Text.Trim();
-        if (isBusyCheckBox.Checked)
+        logFileTextBox.Text = logFileTextBox.Text.Trim();
+        if (logFileCheckBox.Checked)
         {
-            string pathPart = System.IO.Path.GetFileName(cultureTextBox.Text);
+            string pathPart = System.IO.Path.GetFileName(logFileTextBox.Text);
             if (pathPart.Length < 3)
             {
                 MessageBox.Show(this, ResourceStrings.GetString(-838931058), ResourceStrings.GetString(-838931383), MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
@@ -333,7 +333,7 @@ public sealed class OptionsForm : Form
                 Enabled = true;
                 return;
             }
-            pathPart = System.IO.Path.GetDirectoryName(cultureTextBox.Text);
+            pathPart = System.IO.Path.GetDirectoryName(logFileTextBox.Text);
             if (pathPart.Length < 3 || !System.IO.Directory.Exists(pathPart))
             {
                 MessageBox.Show(this, ResourceStrings.GetString(-838931400), ResourceStrings.GetString(-838931449), MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
@@ -437,15 +437,15 @@ public sealed class OptionsForm : Form
         }
 
         AppConfig.RememberLogin = rememberLoginCheckBox.Checked;
-        AppConfig.IsBusy = isBusyCheckBox.Checked;
+        AppConfig.IsBusy = logFileCheckBox.Checked;
         if (AppConfig.IsBusy)
         {
-            if (cultureTextBox.Text.Trim() != AppConfig.Culture.Trim())
+            if (logFileTextBox.Text.Trim() != AppConfig.Culture.Trim())
             {
                 AppConfig.Language = AppConfig.UnitCode;
             }
             AppConfig.IsDirty = isDirtyCheckBox.Checked;
-            AppConfig.Culture = cultureTextBox.Text;
+            AppConfig.Culture = logFileTextBox.Text;
             AppConfig.IsExpanded = isExpandedCheckBox.Checked;
             AppConfig.IsPinned = isPinnedCheckBox.Checked;
             AppConfig.IsHidden = isHiddenCheckBox.Checked;
@@ -492,15 +492,15 @@ public sealed class OptionsForm : Form
         DialogResult = DialogResult.OK;
     }
 
-    private void browseCultureButton_Click(object sender, EventArgs e)
+    private void browseLogFileButton_Click(object sender, EventArgs e)
     {
         SaveFileDialog saveDialog = new SaveFileDialog();
         saveDialog.InitialDirectory = AppConfig.GetInitialDirectory(Environment.GetFolderPath(Environment.SpecialFolder.Personal));
         saveDialog.Filter = ResourceStrings.GetString(-838930646);
         saveDialog.Title = ResourceStrings.GetString(-838930465);
-        if (cultureTextBox.Text.Length > 0)
+        if (logFileTextBox.Text.Length > 0)
         {
-            saveDialog.FileName = cultureTextBox.Text;
+            saveDialog.FileName = logFileTextBox.Text;
         }
         DialogResult result = saveDialog.ShowDialog(this);
         if (result == DialogResult.Cancel)
@@ -508,14 +508,14 @@ public sealed class OptionsForm : Form
             return;
         }
         AppConfig.BasePath = System.IO.Path.GetDirectoryName(saveDialog.FileName);
-        cultureTextBox.Text = saveDialog.FileName;
+        logFileTextBox.Text = saveDialog.FileName;
     }
 
-    private void isBusyCheckBox_CheckedChanged(object sender, EventArgs e)
+    private void logFileCheckBox_CheckedChanged(object sender, EventArgs e)
     {
-        cultureTextBox.Enabled = isBusyCheckBox.Checked;
-        browseCultureButton.Enabled = isBusyCheckBox.Checked;
-        outputPanel.Enabled = isBusyCheckBox.Checked;
+        logFileTextBox.Enabled = logFileCheckBox.Checked;
+        browseLogFileButton.Enabled = logFileCheckBox.Checked;
+        outputPanel.Enabled = logFileCheckBox.Checked;
     }
 
     private void selectChannelButton_Click(object sender, EventArgs e)
@@ -800,9 +800,9 @@ public sealed class OptionsForm : Form
         isClosingCheckBox = new CheckBox();
         isVisibleCheckBox = new CheckBox();
         isConnectedCheckBox = new CheckBox();
-        browseCultureButton = new Button();
-        cultureTextBox = new TextBox();
-        isBusyCheckBox = new CheckBox();
+        browseLogFileButton = new Button();
+        logFileTextBox = new TextBox();
+        logFileCheckBox = new CheckBox();
         cancelButton = new Button();
         okButton = new Button();
         hardwareVersionLabel = new Label();
@@ -1136,32 +1136,32 @@ public sealed class OptionsForm : Form
         isConnectedCheckBox.TabIndex = 36;
         isConnectedCheckBox.Text = ResourceStrings.GetString(-838927660);
         isConnectedCheckBox.UseVisualStyleBackColor = true;
-        browseCultureButton.Enabled = false;
-        browseCultureButton.Image = ResourceStrings2.BitmapResource26();
-        browseCultureButton.Location = new System.Drawing.Point(224, 6);
-        browseCultureButton.Name = ResourceStrings.GetString(-838933210);
-        browseCultureButton.Size = new System.Drawing.Size(103, 24);
-        browseCultureButton.TabIndex = 29;
-        browseCultureButton.Text = ResourceStrings.GetString(-838933239);
-        browseCultureButton.TextImageRelation = TextImageRelation.TextBeforeImage;
-        browseCultureButton.UseVisualStyleBackColor = true;
-        browseCultureButton.Click += new EventHandler(browseCultureButton_Click);
-        cultureTextBox.BackColor = System.Drawing.Color.White;
-        cultureTextBox.Enabled = false;
-        cultureTextBox.Location = new System.Drawing.Point(18, 34);
-        cultureTextBox.Multiline = true;
-        cultureTextBox.Name = ResourceStrings.GetString(-838932996);
-        cultureTextBox.ReadOnly = true;
-        cultureTextBox.Size = new System.Drawing.Size(309, 45);
-        cultureTextBox.TabIndex = 29;
-        isBusyCheckBox.AutoSize = true;
-        isBusyCheckBox.Location = new System.Drawing.Point(18, 11);
-        isBusyCheckBox.Name = ResourceStrings.GetString(-838933017);
-        isBusyCheckBox.Size = new System.Drawing.Size(100, 17);
-        isBusyCheckBox.TabIndex = 29;
-        isBusyCheckBox.Text = ResourceStrings.GetString(-838933034);
-        isBusyCheckBox.UseVisualStyleBackColor = true;
-        isBusyCheckBox.CheckedChanged += new EventHandler(isBusyCheckBox_CheckedChanged);
+        browseLogFileButton.Enabled = false;
+        browseLogFileButton.Image = ResourceStrings2.BitmapResource26();
+        browseLogFileButton.Location = new System.Drawing.Point(224, 6);
+        browseLogFileButton.Name = ResourceStrings.GetString(-838933210);
+        browseLogFileButton.Size = new System.Drawing.Size(103, 24);
+        browseLogFileButton.TabIndex = 29;
+        browseLogFileButton.Text = ResourceStrings.GetString(-838933239);
+        browseLogFileButton.TextImageRelation = TextImageRelation.TextBeforeImage;
+        browseLogFileButton.UseVisualStyleBackColor = true;
+        browseLogFileButton.Click += new EventHandler(browseLogFileButton_Click);
+        logFileTextBox.BackColor = System.Drawing.Color.White;
+        logFileTextBox.Enabled = false;
+        logFileTextBox.Location = new System.Drawing.Point(18, 34);
+        logFileTextBox.Multiline = true;
+        logFileTextBox.Name = ResourceStrings.GetString(-838932996);
+        logFileTextBox.ReadOnly = true;
+        logFileTextBox.Size = new System.Drawing.Size(309, 45);
+        logFileTextBox.TabIndex = 29;
+        logFileCheckBox.AutoSize = true;
+        logFileCheckBox.Location = new System.Drawing.Point(18, 11);
+        logFileCheckBox.Name = ResourceStrings.GetString(-838933017);
+        logFileCheckBox.Size = new System.Drawing.Size(100, 17);
+        logFileCheckBox.TabIndex = 29;
+        logFileCheckBox.Text = ResourceStrings.GetString(-838933034);
+        logFileCheckBox.UseVisualStyleBackColor = true;
+        logFileCheckBox.CheckedChanged += new EventHandler(logFileCheckBox_CheckedChanged);
         cancelButton.Anchor = (AnchorStyles)(AnchorStyles.Bottom | AnchorStyles.Right);
         cancelButton.DialogResult = DialogResult.Cancel;
         cancelButton.Image = ResourceStrings2.BitmapResource17();
@@ -1385,9 +1385,9 @@ public sealed class OptionsForm : Form
         updatesLabel.TabIndex = 33;
         updatesLabel.Text = ResourceStrings.GetString(-838932807);
         outputTabPage.Controls.Add(outputPanel);
-        outputTabPage.Controls.Add(browseCultureButton);
-        outputTabPage.Controls.Add(isBusyCheckBox);
-        outputTabPage.Controls.Add(cultureTextBox);
+        outputTabPage.Controls.Add(browseLogFileButton);
+        outputTabPage.Controls.Add(logFileCheckBox);
+        outputTabPage.Controls.Add(logFileTextBox);
         outputTabPage.Location = new System.Drawing.Point(4, 22);
         outputTabPage.Name = ResourceStrings.GetString(-838932820);
         outputTabPage.Size = new System.Drawing.Size(341, 373);

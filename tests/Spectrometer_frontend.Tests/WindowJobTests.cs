@@ -149,12 +149,12 @@ public class WindowJobTests
 			{
 				program.Answer = dialog =>
 				{
-					if (dialog is OptionsForm && !Field<CheckBox>(dialog, "isBusyCheckBox").Checked)
+					if (dialog is OptionsForm && !Field<CheckBox>(dialog, "logFileCheckBox").Checked)
 					{
 						Field<CheckBox>(dialog, "useDarkThemeCheckBox").Checked = false;
 						Field<CheckBox>(dialog, "showRulerCheckBox").Checked = !ruler;
-						Field<CheckBox>(dialog, "isBusyCheckBox").Checked = true;
-						Field<TextBox>(dialog, "cultureTextBox").Text = log;
+						Field<CheckBox>(dialog, "logFileCheckBox").Checked = true;
+						Field<TextBox>(dialog, "logFileTextBox").Text = log;
 						Field<CheckBox>(dialog, "isDirtyCheckBox").Checked = true;
 						Field<CheckBox>(dialog, "isPinnedCheckBox").Checked = true;
 						Field<RadioButton>(dialog, "customServerRadioButton").Checked = true;
@@ -212,7 +212,7 @@ public class WindowJobTests
 			using (OptionsForm dialog = new OptionsForm(null, 0m, 0, 0, 0, false))
 			{
 				Raise(dialog, "OnLoad");
-				Field<CheckBox>(dialog, "isBusyCheckBox").Checked = true;
+				Field<CheckBox>(dialog, "logFileCheckBox").Checked = true;
 				Field<RadioButton>(dialog, "customServerRadioButton").Checked = true;
 				ComboBox choice = Field<ComboBox>(dialog, "serverComboBox");
 				Assert.True(choice.Enabled);
