@@ -115,7 +115,7 @@ public sealed class OptionsForm : Form
 
     private Label startupLabel;
 
-    private CheckBox forceUpdateCheckBox;
+    private CheckBox headerImageCheckBox;
 
     private Label imageLabel;
 
@@ -209,7 +209,7 @@ public sealed class OptionsForm : Form
         checkUpdatesCheckBox.Checked = AppConfig.CheckUpdates;
         showTooltipsCheckBox.Checked = AppConfig.ShowTooltips;
         autoRefreshCheckBox.Checked = AppConfig.AutoRefresh;
-        forceUpdateCheckBox.Checked = AppConfig.ForceUpdate;
+        headerImageCheckBox.Checked = AppConfig.ForceUpdate;
         browseImageButton.Enabled = AppConfig.ForceUpdate;
         if (AppConfig.LastError.Trim().Length > 0 && System.IO.File.Exists(AppConfig.LastError.Trim()))
         {
@@ -430,7 +430,7 @@ public sealed class OptionsForm : Form
         AppConfig.CheckUpdates = checkUpdatesCheckBox.Checked;
         AppConfig.ShowTooltips = showTooltipsCheckBox.Checked;
         AppConfig.AutoRefresh = autoRefreshCheckBox.Checked;
-        AppConfig.ForceUpdate = forceUpdateCheckBox.Checked;
+        AppConfig.ForceUpdate = headerImageCheckBox.Checked;
         if (imagePath.Length > 0 && System.IO.File.Exists(imagePath))
         {
             AppConfig.LastError = imagePath;
@@ -694,9 +694,9 @@ public sealed class OptionsForm : Form
         }
     }
 
-    private void forceUpdateCheckBox_CheckedChanged(object sender, EventArgs e)
+    private void headerImageCheckBox_CheckedChanged(object sender, EventArgs e)
     {
-        browseImageButton.Enabled = forceUpdateCheckBox.Checked;
+        browseImageButton.Enabled = headerImageCheckBox.Checked;
     }
 
     private void customServerRadioButton_CheckedChanged(object sender, EventArgs e)
@@ -823,7 +823,7 @@ public sealed class OptionsForm : Form
         soundLabel = new Label();
         startupLabel = new Label();
         appearanceTabPage = new TabPage();
-        forceUpdateCheckBox = new CheckBox();
+        headerImageCheckBox = new CheckBox();
         rememberLoginCheckBox = new CheckBox();
         imageLabel = new Label();
         updatesLabel = new Label();
@@ -1338,7 +1338,7 @@ public sealed class OptionsForm : Form
         startupLabel.TabIndex = 32;
         startupLabel.Text = ResourceStrings.GetString(-838932605);
         appearanceTabPage.Controls.Add(imagePictureBox);
-        appearanceTabPage.Controls.Add(forceUpdateCheckBox);
+        appearanceTabPage.Controls.Add(headerImageCheckBox);
         appearanceTabPage.Controls.Add(browseImageButton);
         appearanceTabPage.Controls.Add(rememberLoginCheckBox);
         appearanceTabPage.Controls.Add(imageLabel);
@@ -1353,15 +1353,15 @@ public sealed class OptionsForm : Form
         appearanceTabPage.TabIndex = 1;
         appearanceTabPage.Text = ResourceStrings.GetString(-838932883);
         appearanceTabPage.UseVisualStyleBackColor = true;
-        forceUpdateCheckBox.AutoSize = true;
-        forceUpdateCheckBox.BackColor = System.Drawing.Color.Transparent;
-        forceUpdateCheckBox.Location = new System.Drawing.Point(33, 140);
-        forceUpdateCheckBox.Name = ResourceStrings.GetString(-838932898);
-        forceUpdateCheckBox.Size = new System.Drawing.Size(93, 17);
-        forceUpdateCheckBox.TabIndex = 38;
-        forceUpdateCheckBox.Text = ResourceStrings.GetString(-838932924);
-        forceUpdateCheckBox.UseVisualStyleBackColor = false;
-        forceUpdateCheckBox.CheckedChanged += new EventHandler(forceUpdateCheckBox_CheckedChanged);
+        headerImageCheckBox.AutoSize = true;
+        headerImageCheckBox.BackColor = System.Drawing.Color.Transparent;
+        headerImageCheckBox.Location = new System.Drawing.Point(33, 140);
+        headerImageCheckBox.Name = ResourceStrings.GetString(-838932898);
+        headerImageCheckBox.Size = new System.Drawing.Size(93, 17);
+        headerImageCheckBox.TabIndex = 38;
+        headerImageCheckBox.Text = ResourceStrings.GetString(-838932924);
+        headerImageCheckBox.UseVisualStyleBackColor = false;
+        headerImageCheckBox.CheckedChanged += new EventHandler(headerImageCheckBox_CheckedChanged);
         rememberLoginCheckBox.AutoSize = true;
         rememberLoginCheckBox.BackColor = System.Drawing.Color.Transparent;
         rememberLoginCheckBox.Location = new System.Drawing.Point(33, 226);
