@@ -111,7 +111,7 @@ internal sealed class MarkupRenderer : IDisposable
     /// <summary>
     /// The list of active classes.
     /// </summary>
-    private List<string> _activeNodes = new List<string>();
+    private List<string> _activeClasses = new List<string>();
     #endregion
     #region Constructor & Destructor
 
@@ -155,7 +155,7 @@ internal sealed class MarkupRenderer : IDisposable
         // The image is cleared with the "B" back colour, which SetStyle("B", ...) can change after
         // construction.
         _dialogGraphic.Clear(stl.BackColor);
-        _activeNodes.Clear();
+        _activeClasses.Clear();
         CursorX = 0;
         CursorY = 0;
         ImageRowHeight = 0;
@@ -672,7 +672,7 @@ internal sealed class MarkupRenderer : IDisposable
     public void AddClass(string tag)
     {
         // Duplicates are allowed. They do not change the result of ClassesMatch.
-        _activeNodes.Add(tag.ToLower());
+        _activeClasses.Add(tag.ToLower());
     }
 
 
@@ -682,8 +682,8 @@ internal sealed class MarkupRenderer : IDisposable
     /// <param name="tag">class name</param>
     public void SetClass(string tag)
     {
-        _activeNodes.Clear();
-        _activeNodes.Add(tag.ToLower());
+        _activeClasses.Clear();
+        _activeClasses.Add(tag.ToLower());
     }
 
     /// <summary>
@@ -694,7 +694,7 @@ internal sealed class MarkupRenderer : IDisposable
     {
         // Names are added as given, without the lower-casing AddClass does. ClassesMatch
         // lower-cases the attribute values, so callers should pass lower-case names.
-        _activeNodes.AddRange(tags);
+        _activeClasses.AddRange(tags);
     }
 
     /// <summary>
@@ -703,7 +703,7 @@ internal sealed class MarkupRenderer : IDisposable
     /// <param name="tags">class names</param>
     public void AddClasses(List<string> tags)
     {
-        _activeNodes.AddRange(tags);
+        _activeClasses.AddRange(tags);
     }
 
     /// <summary>
@@ -711,7 +711,7 @@ internal sealed class MarkupRenderer : IDisposable
     /// </summary>
     public void ClearClasses()
     {
-        _activeNodes.Clear();
+        _activeClasses.Clear();
     }
     #endregion
 
@@ -779,7 +779,7 @@ internal sealed class MarkupRenderer : IDisposable
                 }
 
                 // find the active item inside the list of nodes
-                bool included = _activeNodes.Contains(val);
+                bool included = _activeClasses.Contains(val);
 
                 if (not && included)
                 {
@@ -821,7 +821,7 @@ internal sealed class MarkupRenderer : IDisposable
         {
             return;
         }
-        _text = DoingTrim(xmlNode.InnerXml);
+        _text = StripTags(xmlNode.InnerXml);
 
         ApplyStyle(xmlNode, ref stl, defaultTag);
 
@@ -1252,7 +1252,6 @@ internal sealed class MarkupRenderer : IDisposable
         {
             return;
         }
-        DoingTrim(xmlNode.InnerXml);
 
         ApplyStyle(xmlNode, ref stl1, defaultTag);
 
@@ -1334,13 +1333,13 @@ internal sealed class MarkupRenderer : IDisposable
     }
 
     #endregion
-    #region DoingTrim
+    #region StripTags
     /// <summary>
     /// Remove tags from the text in the node and convert the characters specific to Html.
     /// </summary>
     /// <param name="str">string</param>
     /// <returns>string</returns>
-    private string DoingTrim(string str)
+    private string StripTags(string str)
     {
         // Newlines and every tag become spaces first. "&nbsp;" is turned into a line break before
         // HtmlDecode runs, so it never becomes a non-breaking space. For example "a<b>c</b>" gives
