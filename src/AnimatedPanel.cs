@@ -29,7 +29,7 @@ public sealed partial class AnimatedPanel : UserControl
     private AutoSizeMode savedAutoSizeMode;
     private bool savedAutoValidateEnabled;
     private Color savedBackColor;
-    private BorderStyle savedBorderStyle;
+    private BorderStyle labelBorderStyle;
     private bool savedCausesValidation;
     private ContextMenuStrip savedContextMenuStrip;
     private Cursor savedCursor;
@@ -156,7 +156,7 @@ public sealed partial class AnimatedPanel : UserControl
     /// <summary>Frames the tip text with a border.</summary>
     public void SetShowBorder(bool show)
     {
-        savedBorderStyle = show ? BorderStyle.FixedSingle : BorderStyle.None;
+        labelBorderStyle = show ? BorderStyle.FixedSingle : BorderStyle.None;
         needsRebuild = true;
     }
 
@@ -349,7 +349,7 @@ public sealed partial class AnimatedPanel : UserControl
                     {
                         graphics.FillRectangle(brush, label);
                     }
-                    if (savedBorderStyle != BorderStyle.None)
+                    if (labelBorderStyle != BorderStyle.None)
                     {
                         graphics.DrawRectangle(Pens.Black, label.X, label.Y, label.Width - 1, label.Height - 1);
                     }
