@@ -90,22 +90,15 @@ public sealed class RoundedToggleButton : RadioButton
 	/// </summary>
 	protected override void OnPaint(PaintEventArgs e)
 	{
-		Rectangle clientRectangle;
 		Graphics graphic = e.Graphics;
-		using Pen pen = new Pen(base.FlatAppearance.BorderColor, (float)base.FlatAppearance.BorderSize);
+		using Pen pen = new Pen(base.FlatAppearance.BorderColor, base.FlatAppearance.BorderSize);
 		using Pen pen1 = new Pen(Control.DefaultBackColor, 5f);
 		using SolidBrush solidBrush = new SolidBrush(FillColor);
-		int num = 1;
-		int num1 = 1;
-		clientRectangle = base.ClientRectangle;
-		int width = checked(clientRectangle.Width - 2);
-		clientRectangle = base.ClientRectangle;
 		// The rectangle is inset 1 px. A 100x30 client gives (1,1,98,28).
-		Rectangle rectangle = new Rectangle(num, num1, width, checked(clientRectangle.Height - 2));
+		Rectangle rectangle = new Rectangle(1, 1, checked(ClientRectangle.Width - 2), checked(ClientRectangle.Height - 2));
 		using GraphicsPath graphicsPath = new GraphicsPath();
-		clientRectangle = base.ClientRectangle;
 		// Nothing is drawn for an empty client area.
-		if (clientRectangle.Width == 0 || clientRectangle.Height == 0)
+		if (ClientRectangle.Width == 0 || ClientRectangle.Height == 0)
 		{
 			return;
 		}
