@@ -292,7 +292,7 @@ public sealed class ToggleSwitch : UserControl
     /// On click event
     /// </summary>
     /// <param name="e"></param>
-    protected async override void OnClick(EventArgs e)
+    protected override void OnClick(EventArgs e)
     {
         // Only a left-button press toggles the state. Other buttons still raise Click without
         // toggling.
