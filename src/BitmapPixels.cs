@@ -126,7 +126,7 @@ internal sealed class BitmapPixels
         // (2*25+3)*4 = 212.
         int byteIndex = checked((y*this.GetWidth() + x)*pixelFormatSize);
         // Rejects an index whose last byte would fall past the end of the array.
-        if (byteIndex > checked(unchecked(this.Pixels().Length) - pixelFormatSize))
+        if (byteIndex > checked(this.Pixels().Length - pixelFormatSize))
         {
             throw new IndexOutOfRangeException();
         }
