@@ -66,7 +66,7 @@ public sealed class DetailsPanel : Form
 	/// <summary>
 	/// Whether a low exposure is to be warned of: the intensity correction rests on the exposure.
 	/// </summary>
-	public bool CheckExposure()
+	public bool WarnsOfLowExposure()
 	{
 		return this.correctionKind == AppConfig.ChoiceKind.IntensityFunction;
 	}

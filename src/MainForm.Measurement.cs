@@ -1081,7 +1081,7 @@ public sealed partial class MainForm : Form
 					// Readings below 0.1 raise a warning. Ignore clears isInitialized, so the
 					// warning stays off until that flag is set again. Abort suppresses the details
 					// update for the rest of this run, and Retry, the default, changes nothing.
-					if (IsFormOpen(ResourceStrings.GetString(-838964109)) && isInitialized && OptionsControl.CheckExposure() && AppConfig.ParseNumber(baseSeries.Tag) < 0.1)
+					if (IsFormOpen(ResourceStrings.GetString(-838964109)) && isInitialized && OptionsControl.WarnsOfLowExposure() && AppConfig.ParseNumber(baseSeries.Tag) < 0.1)
 					{
 						Refresh();
 						DialogResult choice = MessageBox.Show(this, "It might be something wrong with the communication channel to the spectrometer." + Environment.NewLine + "When using USB port, verify that it is plugged in on the back of the box." + Environment.NewLine + "If using a serial port, change the COM number to another available port." + Environment.NewLine + "When using AVASPEC Ethernet product revision 11 and later," + Environment.NewLine + "we recommend using static IP instead of DHCP." + Environment.NewLine + "" + Environment.NewLine + "", "Communication Error: Exposure time", MessageBoxButtons.AbortRetryIgnore, MessageBoxIcon.Exclamation, MessageBoxDefaultButton.Button2);
