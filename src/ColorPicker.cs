@@ -344,11 +344,11 @@ internal sealed class ColorPicker : IDisposable  {
                     break;
             }
         }
-        RgbColor j2;
-        j2.Red = r;
-        j2.Green = g;
-        j2.Blue = b;
-        return j2;
+        RgbColor rgb;
+        rgb.Red = r;
+        rgb.Green = g;
+        rgb.Blue = b;
+        return rgb;
     }
 
 
