@@ -152,7 +152,7 @@ public sealed partial class SpectrumChart : UserControl
     private MouseEventHandler curveListMouseHandler;
     #endregion
 
-    #region Original data
+    #region CIE 1931 data
     /// <summary>
     /// Whole values 380 through 699, one per step of 1.
     /// </summary>
