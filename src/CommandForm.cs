@@ -122,7 +122,7 @@ using System.Threading;
                         if (!AppConfig.Preferences.Connect(AppConfig.Entries[AppConfig.ConnectedEntry].Key, AppConfig.BaudRate))
                         {
                             MessageBox.Show(this, ResourceStrings.Get(-838933724), ResourceStrings.Get(-838979145), MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
-                            ((MainForm)base.Owner).TriggerReadClick();
+                            ((MainForm)base.Owner).TriggerDisconnectClick();
                             Cursor = Cursors.Default;
                             Enabled = true;
                             return;

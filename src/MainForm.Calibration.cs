@@ -99,7 +99,7 @@ public sealed partial class MainForm : Form
 
 		if (PendingAutoStart)
 		{
-			ApplyConnectionSettings(this, new EventArgs());
+			SendChangedSettings(this, new EventArgs());
 			autoTimer.Start();
 			// Design mode uses the data-received callback. Otherwise the poll timer reads the
 			// port.
@@ -116,7 +116,7 @@ public sealed partial class MainForm : Form
 			autoTimer.Stop();
 	}
 
-	private void UpdateChartState(object obj, EventArgs eventargs)
+	private void OnAbsoluteDisplayChanged(object obj, EventArgs eventargs)
 	{
 		baseFontLabel.Enabled = absoluteCheckBox.Checked;
 		countCombo.Enabled = absoluteCheckBox.Checked;
@@ -273,7 +273,7 @@ public sealed partial class MainForm : Form
 		consoleForm.TopMost = value;
 	}
 
-	private void RunMeasurement(object obj, EventArgs eventargs)
+	private void Calibrate(object obj, EventArgs eventargs)
 	{
 		decimal selectedValue;
 		bool retry;
@@ -615,7 +615,7 @@ public sealed partial class MainForm : Form
 		return false;
 	}
 
-	private void OpenExportWindow(object obj, EventArgs eventargs)
+	private void ShowCurveListWindow(object obj, EventArgs eventargs)
 	{
 		if (!IsFormOpen(ResourceStrings.Get(-838961320)))
 		{
@@ -744,7 +744,7 @@ public sealed partial class MainForm : Form
 		cellValues[dataGridViewCellValueEventArg.RowIndex, dataGridViewCellValueEventArg.ColumnIndex] = dataGridViewCellValueEventArg.Value;
 	}
 
-	private void OnFileModeToggled(object obj, EventArgs eventargs)
+	private void ToggleReferenceMode(object obj, EventArgs eventargs)
 	{
 		if (ExportToolButton.Checked)
 		{
@@ -759,7 +759,7 @@ public sealed partial class MainForm : Form
 				AppConfig.BasePath = Path.GetDirectoryName(openFileDialog.FileName);
 				ViewPanel.ClearSeries();
 				TerminalPanel.ClearSeries();
-				if (!LoadDataFile(openFileDialog.FileName))
+				if (!LoadOutlines(openFileDialog.FileName))
 				{
 					ExportToolButton.Checked = false;
 					return;
@@ -869,7 +869,7 @@ public sealed partial class MainForm : Form
 		}
 	}
 
-	private void ImportSettings(object obj, EventArgs eventargs)
+	private void SetDiagramRange(object obj, EventArgs eventargs)
 	{
 		ParameterDialog dialog = new ParameterDialog((int)AppConfig.CurrentView);
 		if (dialog.ShowDialog(this) == DialogResult.Cancel)
@@ -890,7 +890,7 @@ public sealed partial class MainForm : Form
 		AppConfig.XyCustomRange = true;
 	}
 
-	private void ResetImportFlags(object obj, EventArgs eventargs)
+	private void ResetDiagramRange(object obj, EventArgs eventargs)
 	{
 		if (AppConfig.CurrentView == AppConfig.ViewMode.Chart)
 		{
@@ -901,7 +901,7 @@ public sealed partial class MainForm : Form
 		ViewPanel.SetCustomRange(AppConfig.XyCustomRange = false);
 	}
 
-	private void OnPersistChanged(object obj, EventArgs eventargs)
+	private void ToggleDiagramAnimation(object obj, EventArgs eventargs)
 	{
 		ChartPanel panel = TerminalPanel;
 		CieChartControl chart = ViewPanel;

@@ -13,7 +13,7 @@ public sealed partial class MainForm : Form
 		return AppConfig.ParseSuffixedValue(this.baseSeries.Tag);
 	}
 
-	private void OnProgressTick2(object sender, EventArgs e)
+	private void OnPauseTick(object sender, EventArgs e)
 	{
 		AppConfig.RetryAttempts = AppConfig.RetryAttempts + 1;
 		// Every ten ticks count as one unit. With PauseSeconds 30 and 125 ticks, elapsed is 12 and
@@ -163,7 +163,7 @@ public sealed partial class MainForm : Form
 		}
 	}
 
-	private void SyncSeriesSelection(object sender, EventArgs e)
+	private void ToggleCursorReading(object sender, EventArgs e)
 	{
 		if (this.ToolPanel.IsCursorActive())
 		{
@@ -469,7 +469,7 @@ public sealed partial class MainForm : Form
 		}
 	}
 
-	private void SaveGraphFile(object sender, EventArgs e)
+	private void SaveChartImage(object sender, EventArgs e)
 	{
 		SaveFileDialog saveFileDialog = new SaveFileDialog();
 		saveFileDialog.InitialDirectory = AppConfig.GetInitialDirectory(Environment.GetFolderPath(Environment.SpecialFolder.Personal));
@@ -489,7 +489,7 @@ public sealed partial class MainForm : Form
 		}
 	}
 
-	private void CopyGraphImage(object sender, EventArgs e)
+	private void CopyChartImage(object sender, EventArgs e)
 	{
 		Clipboard.SetImage(this.ToolPanel.GetChartImage());
 	}
@@ -500,34 +500,34 @@ public sealed partial class MainForm : Form
 		AppConfig.ShowGrid = this.gridMenuItem.Checked;
 	}
 
-	private void SetOverlayOn(object sender, EventArgs e)
+	private void ZoomChart(object sender, EventArgs e)
 	{
 		this.ToolPanel.SetZoomed(true);
 		this.backdropPending = true;
 	}
 
-	private void SetOverlayOff(object sender, EventArgs e)
+	private void UnzoomChart(object sender, EventArgs e)
 	{
 		this.ToolPanel.SetZoomed(false);
 		this.backdropPending = true;
 	}
 
-	private void SyncFirstSeriesVisible(object sender, EventArgs e)
+	private void SyncCursorsItem(object sender, EventArgs e)
 	{
 		this.OpenMenuItem.Checked = this.firstSeriesMenuItem.Checked;
 	}
 
-	private void SyncSecondSeriesVisible(object sender, EventArgs e)
+	private void SyncFwhmItem(object sender, EventArgs e)
 	{
 		this.SaveMenuItem.Checked = this.marginsMenuItem.Checked;
 	}
 
-	private void SyncThirdSeriesVisible(object sender, EventArgs e)
+	private void SyncCursorReadingItem(object sender, EventArgs e)
 	{
 		this.CloseMenuItem.Checked = this.headerFooterMenuItem.Checked;
 	}
 
-	private void UpdateSaveMenuState(object sender, CancelEventArgs e)
+	private void UpdateDiagramMenuState(object sender, CancelEventArgs e)
 	{
 		if (this.ExportToolButton.Checked)
 		{
@@ -538,15 +538,15 @@ public sealed partial class MainForm : Form
 		this.dataSaveItem.Enabled = true;
 		if (AppConfig.CurrentView == AppConfig.ViewMode.Spectrum)
 		{
-			// Import is offered only when a file path is stored for the current view. OpenDataFile
-			// sets it on a successful load and ClearLoadedData empties it.
+			// Import is offered only when a file path is stored for the current view. OpenOutlineFile
+			// sets it on a successful load and ClearOutlines empties it.
 			this.dataImportItem.Enabled = (AppConfig.UvDataFile.Length > 0);
 			return;
 		}
 		this.dataImportItem.Enabled = (AppConfig.XyDataFile.Length > 0);
 	}
 
-	private void SaveCurveFile(object sender, EventArgs e)
+	private void SaveDiagramImage(object sender, EventArgs e)
 	{
 		SaveFileDialog saveFileDialog = new SaveFileDialog();
 		saveFileDialog.InitialDirectory = AppConfig.GetInitialDirectory(Environment.GetFolderPath(Environment.SpecialFolder.Personal));
@@ -573,7 +573,7 @@ public sealed partial class MainForm : Form
 		}
 	}
 
-	private void CopyActiveImage(object sender, EventArgs e)
+	private void CopyDiagramImage(object sender, EventArgs e)
 	{
 		if (AppConfig.CurrentView == AppConfig.ViewMode.Spectrum)
 		{
@@ -583,21 +583,21 @@ public sealed partial class MainForm : Form
 		Clipboard.SetImage(this.ViewPanel.GetChartImage());
 	}
 
-	private void ToggleRawOutput(object sender, EventArgs e)
+	private void TogglePlanckianLocus(object sender, EventArgs e)
 	{
 		this.ViewPanel.SetShowPlanckian(this.rawMenuItem.Checked);
 		this.TerminalPanel.SetShowPlanckian(this.rawMenuItem.Checked);
 		AppConfig.ShowRuler = this.rawMenuItem.Checked;
 	}
 
-	private void ToggleSmoothOutput(object sender, EventArgs e)
+	private void TogglePointLabels(object sender, EventArgs e)
 	{
 		this.ViewPanel.SetLabelPoints(this.fastModeItem.Checked);
 		this.TerminalPanel.SetLabelPoints(this.fastModeItem.Checked);
 		AppConfig.EnableSounds = this.fastModeItem.Checked;
 	}
 
-	private void OpenDataFile(object sender, EventArgs e)
+	private void OpenOutlineFile(object sender, EventArgs e)
 	{
 		OpenFileDialog openFileDialog = new OpenFileDialog();
 		openFileDialog.InitialDirectory = AppConfig.GetInitialDirectory(Environment.GetFolderPath(Environment.SpecialFolder.Personal));
@@ -607,7 +607,7 @@ public sealed partial class MainForm : Form
 		{
 			AppConfig.BasePath = Path.GetDirectoryName(openFileDialog.FileName);
 			// The path is stored only after a load without errors.
-			if (this.LoadDataFile(openFileDialog.FileName))
+			if (this.LoadOutlines(openFileDialog.FileName))
 			{
 				if (AppConfig.CurrentView == AppConfig.ViewMode.Spectrum)
 				{
@@ -619,7 +619,7 @@ public sealed partial class MainForm : Form
 		}
 	}
 
-	private bool LoadDataFile(string path)
+	private bool LoadOutlines(string path)
 	{
 		int lineNumber = 1;
 		try
@@ -751,7 +751,7 @@ public sealed partial class MainForm : Form
 		return false;
 	}
 
-	private void ClearLoadedData(object sender, EventArgs e)
+	private void ClearOutlines(object sender, EventArgs e)
 	{
 		if (AppConfig.CurrentView == AppConfig.ViewMode.Spectrum)
 		{
@@ -854,7 +854,7 @@ public sealed partial class MainForm : Form
 					for (int i = 0; i < series.SampleCount; i++)
 					{
 						// X uses the same step rule as the exports. The separator between x and y
-						// is the same string LoadDataFile requires in each line.
+						// is the same string LoadOutlines requires in each line.
 						streamWriter.WriteLine((this.ToolPanel.GetStartWavelength() + Math.Round((double)((float)this.stepTrackBar.Value * (float)i / 10f), 1)).ToString() + ResourceStrings.bpn(-838977374) + AppConfig.NormalizeDecimal(series.Samples[i].ToString()));
 					}
 					streamWriter.WriteLine(ResourceStrings.bpn(-838979268));

@@ -40,7 +40,7 @@ public sealed partial class MainForm : Form
 
         // Cleared here and set again only when a connection completes.
         PendingStatusText = string.Empty;
-        LoadPages();
+        FindDevicePorts();
 
         // This stays true when there are no entries, which leads to the not-found message below.
         bool deviceNotFound = true;
@@ -81,7 +81,7 @@ public sealed partial class MainForm : Form
             // appears, but the port is still closed below.
             if (!AppConfig.ProbePorts)
             {
-                ReadPageRecord(index);
+                ProbePort(index);
                 if (AppConfig.Entries[index].Comment == string.Empty)
                 {
                     MessageBox.Show(this, ResourceStrings.GetString(-838964513) + AppConfig.Entries[index].Key, ResourceStrings.GetString(-838964581), MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
@@ -193,7 +193,7 @@ public sealed partial class MainForm : Form
             }
 
             AppConfig.CodeEntryMode = true;
-            if (!LoadFile(AppConfig.ConnectedCode))
+            if (!ConnectByCode(AppConfig.ConnectedCode))
                 return false;
         }
         else
@@ -324,7 +324,7 @@ public sealed partial class MainForm : Form
         {
             PendingAutoStart = false;
             AutoStartCheckBox.Checked = true;
-            OnModeCheckedChanged(sender, e);
+            OnAutoStartChanged(sender, e);
         }
 
         ConfigMenuItem.Enabled = true;
@@ -348,7 +348,7 @@ public sealed partial class MainForm : Form
         return true;
     }
 
-    public void TriggerReadClick()
+    public void TriggerDisconnectClick()
     {
         disconnectButton.PerformClick();
     }

@@ -305,7 +305,7 @@ public sealed partial class MainForm : Form
         this.ChannelStatusLabel.Size = new System.Drawing.Size(28, 19);
         this.ChannelStatusLabel.Text = ResourceStrings.Get(-838977382);
         this.ChannelStatusLabel.TextAlign = ContentAlignment.MiddleLeft;
-        this.ChannelStatusLabel.Click += new System.EventHandler(this.RunFirstPass);
+        this.ChannelStatusLabel.Click += new System.EventHandler(this.ConfirmChannel);
         // 
         // WarningLabel
         // 
@@ -313,7 +313,7 @@ public sealed partial class MainForm : Form
         this.WarningLabel.Name = ResourceStrings.Get(-838945584);
         this.WarningLabel.Size = new System.Drawing.Size(60, 19);
         this.WarningLabel.Text = ResourceStrings.Get(-838945613);
-        this.WarningLabel.Click += new System.EventHandler(this.RunSecondPass);
+        this.WarningLabel.Click += new System.EventHandler(this.ChooseChannel);
         // 
         // StatusMessageLabel
         // 
@@ -396,7 +396,7 @@ public sealed partial class MainForm : Form
         this.themeContextMenu.Items.AddRange(new ToolStripItem[] { this.themeNoneItem, this.themeCustomItem, this.themeDefaultItem, this.alignRightItem, this.separatorTwenty, this.fontLargeItem, this.separatorTwentyOne, this.themeRedItem, this.sideShowItem, this.themeGrayItem, this.themeSepiaItem, this.themeContrastItem, this.themeWarmItem, this.fontSmallItem, this.themeDarkItem, this.themeBlueItem, this.themeCoolItem, this.themeGreenItem, this.themeLightItem });
         this.themeContextMenu.Name = ResourceStrings.Get(-838945644);
         this.themeContextMenu.Size = new System.Drawing.Size(233, 390);
-        this.themeContextMenu.Opening += new System.ComponentModel.CancelEventHandler(this.UpdateMenuState);
+        this.themeContextMenu.Opening += new System.ComponentModel.CancelEventHandler(this.UpdateGridMenuState);
         // 
         // themeNoneItem
         // 
@@ -451,7 +451,7 @@ public sealed partial class MainForm : Form
         this.fontLargeItem.Name = ResourceStrings.Get(-838945235);
         this.fontLargeItem.Size = new System.Drawing.Size(232, 22);
         this.fontLargeItem.Text = ResourceStrings.Get(-838945269);
-        this.fontLargeItem.CheckStateChanged += new System.EventHandler(this.ApplyAutoUpdateSetting);
+        this.fontLargeItem.CheckStateChanged += new System.EventHandler(this.ToggleRowWrapping);
         // 
         // separatorTwentyOne
         // 
@@ -579,14 +579,14 @@ public sealed partial class MainForm : Form
         this.exportMenuItem.Name = ResourceStrings.Get(-838946713);
         this.exportMenuItem.Size = new System.Drawing.Size(241, 22);
         this.exportMenuItem.Text = ResourceStrings.Get(-838946751);
-        this.exportMenuItem.Click += new System.EventHandler(this.SaveGraphFile);
+        this.exportMenuItem.Click += new System.EventHandler(this.SaveChartImage);
         // 
         // duplicateMenuItem
         // 
         this.duplicateMenuItem.Name = ResourceStrings.Get(-838946781);
         this.duplicateMenuItem.Size = new System.Drawing.Size(241, 22);
         this.duplicateMenuItem.Text = ResourceStrings.Get(-838946812);
-        this.duplicateMenuItem.Click += new System.EventHandler(this.CopyGraphImage);
+        this.duplicateMenuItem.Click += new System.EventHandler(this.CopyChartImage);
         // 
         // separatorTwentyTwo
         // 
@@ -624,7 +624,7 @@ public sealed partial class MainForm : Form
         this.helpMenuItem.Name = ResourceStrings.Get(-838945807);
         this.helpMenuItem.Size = new System.Drawing.Size(241, 22);
         this.helpMenuItem.Text = ResourceStrings.Get(-838945828);
-        this.helpMenuItem.Click += new System.EventHandler(this.SetOverlayOn);
+        this.helpMenuItem.Click += new System.EventHandler(this.ZoomChart);
         // 
         // aboutMenuItem
         // 
@@ -632,7 +632,7 @@ public sealed partial class MainForm : Form
         this.aboutMenuItem.Name = ResourceStrings.Get(-838945852);
         this.aboutMenuItem.Size = new System.Drawing.Size(241, 22);
         this.aboutMenuItem.Text = ResourceStrings.Get(-838945876);
-        this.aboutMenuItem.Click += new System.EventHandler(this.SetOverlayOff);
+        this.aboutMenuItem.Click += new System.EventHandler(this.UnzoomChart);
         // 
         // separatorSixteen
         // 
@@ -665,7 +665,7 @@ public sealed partial class MainForm : Form
         this.firstSeriesMenuItem.Name = ResourceStrings.Get(-838946299);
         this.firstSeriesMenuItem.Size = new System.Drawing.Size(187, 22);
         this.firstSeriesMenuItem.Text = ResourceStrings.Get(-838946077);
-        this.firstSeriesMenuItem.CheckedChanged += new System.EventHandler(this.SyncFirstSeriesVisible);
+        this.firstSeriesMenuItem.CheckedChanged += new System.EventHandler(this.SyncCursorsItem);
         // 
         // marginsMenuItem
         // 
@@ -673,7 +673,7 @@ public sealed partial class MainForm : Form
         this.marginsMenuItem.Name = ResourceStrings.Get(-838946104);
         this.marginsMenuItem.Size = new System.Drawing.Size(187, 22);
         this.marginsMenuItem.Text = ResourceStrings.Get(-838946122);
-        this.marginsMenuItem.CheckedChanged += new System.EventHandler(this.SyncSecondSeriesVisible);
+        this.marginsMenuItem.CheckedChanged += new System.EventHandler(this.SyncFwhmItem);
         // 
         // headerFooterMenuItem
         // 
@@ -681,7 +681,7 @@ public sealed partial class MainForm : Form
         this.headerFooterMenuItem.Name = ResourceStrings.Get(-838946159);
         this.headerFooterMenuItem.Size = new System.Drawing.Size(187, 22);
         this.headerFooterMenuItem.Text = ResourceStrings.Get(-838976454);
-        this.headerFooterMenuItem.CheckedChanged += new System.EventHandler(this.SyncThirdSeriesVisible);
+        this.headerFooterMenuItem.CheckedChanged += new System.EventHandler(this.SyncCursorReadingItem);
         // 
         // separatorTwentySeven
         // 
@@ -694,21 +694,21 @@ public sealed partial class MainForm : Form
         this.autoScaleMenuItem.Name = ResourceStrings.Get(-838947481);
         this.autoScaleMenuItem.Size = new System.Drawing.Size(241, 22);
         this.autoScaleMenuItem.Text = ResourceStrings.Get(-838947516);
-        this.autoScaleMenuItem.Click += new System.EventHandler(this.ApplyLabelSetting);
+        this.autoScaleMenuItem.Click += new System.EventHandler(this.ToggleSpectrumReading);
         // 
         // headerContextMenu
         // 
         this.headerContextMenu.Items.AddRange(new ToolStripItem[] { this.fontStrikeItem, this.separatorTwentyThree, this.headerSortItem, this.editMenuItem, this.separatorEleven, this.fastModeItem, this.rawMenuItem, this.separatorTwelve, this.compactItem, this.separatorTen, this.fitPageMenuItem, this.actualSizeMenuItem, this.separatorSix, this.dataSaveItem, this.dataImportItem, this.separatorThirty, this.fontBoldItem, this.clearMenuItem });
         this.headerContextMenu.Name = ResourceStrings.Get(-838947547);
         this.headerContextMenu.Size = new System.Drawing.Size(212, 304);
-        this.headerContextMenu.Opening += new System.ComponentModel.CancelEventHandler(this.UpdateSaveMenuState);
+        this.headerContextMenu.Opening += new System.ComponentModel.CancelEventHandler(this.UpdateDiagramMenuState);
         // 
         // fontStrikeItem
         // 
         this.fontStrikeItem.Name = ResourceStrings.Get(-838947573);
         this.fontStrikeItem.Size = new System.Drawing.Size(211, 22);
         this.fontStrikeItem.Text = ResourceStrings.Get(-838947349);
-        this.fontStrikeItem.Click += new System.EventHandler(this.ClickActiveModeButton);
+        this.fontStrikeItem.Click += new System.EventHandler(this.SwitchDiagram);
         // 
         // separatorTwentyThree
         // 
@@ -720,14 +720,14 @@ public sealed partial class MainForm : Form
         this.headerSortItem.Name = ResourceStrings.Get(-838947391);
         this.headerSortItem.Size = new System.Drawing.Size(211, 22);
         this.headerSortItem.Text = ResourceStrings.Get(-838946751);
-        this.headerSortItem.Click += new System.EventHandler(this.SaveCurveFile);
+        this.headerSortItem.Click += new System.EventHandler(this.SaveDiagramImage);
         // 
         // editMenuItem
         // 
         this.editMenuItem.Name = ResourceStrings.Get(-838947423);
         this.editMenuItem.Size = new System.Drawing.Size(211, 22);
         this.editMenuItem.Text = ResourceStrings.Get(-838947719);
-        this.editMenuItem.Click += new System.EventHandler(this.CopyActiveImage);
+        this.editMenuItem.Click += new System.EventHandler(this.CopyDiagramImage);
         // 
         // separatorEleven
         // 
@@ -740,7 +740,7 @@ public sealed partial class MainForm : Form
         this.fastModeItem.Name = ResourceStrings.Get(-838947776);
         this.fastModeItem.Size = new System.Drawing.Size(211, 22);
         this.fastModeItem.Text = ResourceStrings.Get(-838947813);
-        this.fastModeItem.CheckedChanged += new System.EventHandler(this.ToggleSmoothOutput);
+        this.fastModeItem.CheckedChanged += new System.EventHandler(this.TogglePointLabels);
         // 
         // rawMenuItem
         // 
@@ -748,7 +748,7 @@ public sealed partial class MainForm : Form
         this.rawMenuItem.Name = ResourceStrings.Get(-838947840);
         this.rawMenuItem.Size = new System.Drawing.Size(211, 22);
         this.rawMenuItem.Text = ResourceStrings.Get(-838947610);
-        this.rawMenuItem.CheckedChanged += new System.EventHandler(this.ToggleRawOutput);
+        this.rawMenuItem.CheckedChanged += new System.EventHandler(this.TogglePlanckianLocus);
         // 
         // separatorTwelve
         // 
@@ -761,7 +761,7 @@ public sealed partial class MainForm : Form
         this.compactItem.Name = ResourceStrings.Get(-838947658);
         this.compactItem.Size = new System.Drawing.Size(211, 22);
         this.compactItem.Text = ResourceStrings.Get(-838947689);
-        this.compactItem.CheckedChanged += new System.EventHandler(this.OnPersistChanged);
+        this.compactItem.CheckedChanged += new System.EventHandler(this.ToggleDiagramAnimation);
         // 
         // separatorTen
         // 
@@ -773,14 +773,14 @@ public sealed partial class MainForm : Form
         this.fitPageMenuItem.Name = ResourceStrings.Get(-838946951);
         this.fitPageMenuItem.Size = new System.Drawing.Size(211, 22);
         this.fitPageMenuItem.Text = ResourceStrings.Get(-838946970);
-        this.fitPageMenuItem.Click += new System.EventHandler(this.ImportSettings);
+        this.fitPageMenuItem.Click += new System.EventHandler(this.SetDiagramRange);
         // 
         // actualSizeMenuItem
         // 
         this.actualSizeMenuItem.Name = ResourceStrings.Get(-838946986);
         this.actualSizeMenuItem.Size = new System.Drawing.Size(211, 22);
         this.actualSizeMenuItem.Text = ResourceStrings.Get(-838947017);
-        this.actualSizeMenuItem.Click += new System.EventHandler(this.ResetImportFlags);
+        this.actualSizeMenuItem.Click += new System.EventHandler(this.ResetDiagramRange);
         // 
         // separatorSix
         // 
@@ -792,14 +792,14 @@ public sealed partial class MainForm : Form
         this.dataSaveItem.Name = ResourceStrings.Get(-838947045);
         this.dataSaveItem.Size = new System.Drawing.Size(211, 22);
         this.dataSaveItem.Text = ResourceStrings.Get(-838947066);
-        this.dataSaveItem.Click += new System.EventHandler(this.OpenDataFile);
+        this.dataSaveItem.Click += new System.EventHandler(this.OpenOutlineFile);
         // 
         // dataImportItem
         // 
         this.dataImportItem.Name = ResourceStrings.Get(-838946845);
         this.dataImportItem.Size = new System.Drawing.Size(211, 22);
         this.dataImportItem.Text = ResourceStrings.Get(-838946868);
-        this.dataImportItem.Click += new System.EventHandler(this.ClearLoadedData);
+        this.dataImportItem.Click += new System.EventHandler(this.ClearOutlines);
         // 
         // separatorThirty
         // 
@@ -940,7 +940,7 @@ public sealed partial class MainForm : Form
         this.ModeComboBox.Name = ResourceStrings.Get(-838962710);
         this.ModeComboBox.Size = new System.Drawing.Size(37, 21);
         this.ModeComboBox.TabIndex = 30;
-        this.ModeComboBox.SelectedIndexChanged += new System.EventHandler(this.ConfigureValueSlider);
+        this.ModeComboBox.SelectedIndexChanged += new System.EventHandler(this.ConfigureSpeedRange);
         // 
         // addButton
         // 
@@ -994,7 +994,7 @@ public sealed partial class MainForm : Form
         this.absoluteCheckBox.TabIndex = 24;
         this.absoluteCheckBox.Text = ResourceStrings.Get(-838948387);
         this.absoluteCheckBox.UseVisualStyleBackColor = false;
-        this.absoluteCheckBox.CheckedChanged += new System.EventHandler(this.UpdateChartState);
+        this.absoluteCheckBox.CheckedChanged += new System.EventHandler(this.OnAbsoluteDisplayChanged);
         // 
         // stepInput
         // 
@@ -1008,9 +1008,9 @@ public sealed partial class MainForm : Form
         this.stepInput.Size = new System.Drawing.Size(59, 20);
         this.stepInput.TabIndex = 22;
         this.stepInput.Value = new decimal(new int[] { 10, 0, 0, 0 });
-        this.stepInput.ValueChanged += new System.EventHandler(this.SyncSpeedFromTrackBar);
-        this.stepInput.Leave += new System.EventHandler(this.OnTrackBarValueChanged);
-        this.stepInput.Scroll += new System.Windows.Forms.ScrollEventHandler(this.OnTrackBarScrolled);
+        this.stepInput.ValueChanged += new System.EventHandler(this.SyncStepFromInput);
+        this.stepInput.Leave += new System.EventHandler(this.ApplyStepInput);
+        this.stepInput.Scroll += new System.Windows.Forms.ScrollEventHandler(this.SyncStepOnScroll);
         // 
         // averagesInput
         // 
@@ -1056,7 +1056,7 @@ public sealed partial class MainForm : Form
         this.AutoStartCheckBox.TabIndex = 23;
         this.AutoStartCheckBox.Text = ResourceStrings.Get(-838948824);
         this.AutoStartCheckBox.UseVisualStyleBackColor = false;
-        this.AutoStartCheckBox.CheckedChanged += new System.EventHandler(this.OnModeCheckedChanged);
+        this.AutoStartCheckBox.CheckedChanged += new System.EventHandler(this.OnAutoStartChanged);
         // 
         // calibrateButton
         // 
@@ -1069,7 +1069,7 @@ public sealed partial class MainForm : Form
         this.calibrateButton.Text = ResourceStrings.Get(-838961464);
         this.calibrateButton.TextImageRelation = TextImageRelation.TextBeforeImage;
         this.calibrateButton.UseVisualStyleBackColor = true;
-        this.calibrateButton.Click += new System.EventHandler(this.RunMeasurement);
+        this.calibrateButton.Click += new System.EventHandler(this.Calibrate);
         // 
         // layoutPanel
         // 
@@ -1149,8 +1149,8 @@ public sealed partial class MainForm : Form
         this.sidebarToggleButton.TabIndex = 39;
         this.sidebarToggleButton.UseVisualStyleBackColor = true;
         this.sidebarToggleButton.Visible = false;
-        this.sidebarToggleButton.Click += new System.EventHandler(this.ToggleSidePanel);
-        this.sidebarToggleButton.MouseLeave += new System.EventHandler(this.HideSidePanelIfIdle);
+        this.sidebarToggleButton.Click += new System.EventHandler(this.ToggleDiagramPanel);
+        this.sidebarToggleButton.MouseLeave += new System.EventHandler(this.HideDiagramToggleIfIdle);
         // 
         // ViewPanel
         // 
@@ -1444,7 +1444,7 @@ public sealed partial class MainForm : Form
         this.moveButton.Size = new System.Drawing.Size(82, 35);
         this.moveButton.TabIndex = 52;
         this.moveButton.UseVisualStyleBackColor = true;
-        this.moveButton.Click += new System.EventHandler(this.HideTrackGroup);
+        this.moveButton.Click += new System.EventHandler(this.HideSeriesBrowser);
         // 
         // advancedLabel
         // 
@@ -1487,7 +1487,7 @@ public sealed partial class MainForm : Form
         this.trayShowItem.Name = ResourceStrings.Get(-838949679);
         this.trayShowItem.Size = new System.Drawing.Size(256, 22);
         this.trayShowItem.Text = ResourceStrings.Get(-838949718);
-        this.trayShowItem.Click += new System.EventHandler(this.ShowIndexedScan);
+        this.trayShowItem.Click += new System.EventHandler(this.AddShownScan);
         // 
         // trayHideItem
         // 
@@ -1506,7 +1506,7 @@ public sealed partial class MainForm : Form
         this.trayExitItem.Name = ResourceStrings.Get(-838949065);
         this.trayExitItem.Size = new System.Drawing.Size(256, 22);
         this.trayExitItem.Text = ResourceStrings.Get(-838949104);
-        this.trayExitItem.Click += new System.EventHandler(this.ComputeMeanScan);
+        this.trayExitItem.Click += new System.EventHandler(this.ComputeDeviationScan);
         // 
         // trayOpenItem
         // 
@@ -1582,7 +1582,7 @@ public sealed partial class MainForm : Form
         this.disconnectButton.Size = new System.Drawing.Size(90, 33);
         this.disconnectButton.Text = ResourceStrings.Get(-838949351);
         this.disconnectButton.Visible = false;
-        this.disconnectButton.Click += new System.EventHandler(this.ResetSession);
+        this.disconnectButton.Click += new System.EventHandler(this.Disconnect);
         // 
         // ModeDropDown
         // 
@@ -1603,7 +1603,7 @@ public sealed partial class MainForm : Form
         this.BootMenuItem.Name = ResourceStrings.Get(-838949198);
         this.BootMenuItem.Size = new System.Drawing.Size(161, 30);
         this.BootMenuItem.Text = ResourceStrings.Get(-838949212);
-        this.BootMenuItem.Click += new System.EventHandler(this.ShowTableModeIcon);
+        this.BootMenuItem.Click += new System.EventHandler(this.SelectCodeMode);
         // 
         // UpdateMenuItem
         // 
@@ -1612,7 +1612,7 @@ public sealed partial class MainForm : Form
         this.UpdateMenuItem.Name = ResourceStrings.Get(-838950549);
         this.UpdateMenuItem.Size = new System.Drawing.Size(161, 30);
         this.UpdateMenuItem.Text = ResourceStrings.Get(-838950564);
-        this.UpdateMenuItem.Click += new System.EventHandler(this.ShowChartModeIcon);
+        this.UpdateMenuItem.Click += new System.EventHandler(this.SelectPortMode);
         // 
         // separatorFive
         // 
@@ -1689,7 +1689,7 @@ public sealed partial class MainForm : Form
         this.fillColorItem.Name = ResourceStrings.Get(-838950034);
         this.fillColorItem.Size = new System.Drawing.Size(275, 22);
         this.fillColorItem.Text = ResourceStrings.Get(-838950060);
-        this.fillColorItem.Click += new System.EventHandler(this.SaveGraphFile);
+        this.fillColorItem.Click += new System.EventHandler(this.SaveChartImage);
         // 
         // borderColorItem
         // 
@@ -1715,7 +1715,7 @@ public sealed partial class MainForm : Form
         this.alignLeftItem.Name = ResourceStrings.Get(-838950279);
         this.alignLeftItem.Size = new System.Drawing.Size(275, 22);
         this.alignLeftItem.Text = ResourceStrings.Get(-838950298);
-        this.alignLeftItem.Click += new System.EventHandler(this.SaveCurveFile);
+        this.alignLeftItem.Click += new System.EventHandler(this.SaveDiagramImage);
         // 
         // openItem
         // 
@@ -1782,7 +1782,7 @@ public sealed partial class MainForm : Form
         this.addMenuItem.Name = ResourceStrings.Get(-838951674);
         this.addMenuItem.Size = new System.Drawing.Size(241, 22);
         this.addMenuItem.Text = ResourceStrings.Get(-838951441);
-        this.addMenuItem.Click += new System.EventHandler(this.OpenExportWindow);
+        this.addMenuItem.Click += new System.EventHandler(this.ShowCurveListWindow);
         // 
         // sideHideItem
         // 
@@ -1791,7 +1791,7 @@ public sealed partial class MainForm : Form
         this.sideHideItem.Name = ResourceStrings.Get(-838951467);
         this.sideHideItem.Size = new System.Drawing.Size(241, 22);
         this.sideHideItem.Text = ResourceStrings.Get(-838951492);
-        this.sideHideItem.Click += new System.EventHandler(this.OnRefreshRequested);
+        this.sideHideItem.Click += new System.EventHandler(this.AddSeriesFromFile);
         // 
         // separatorEighteen
         // 
@@ -1887,7 +1887,7 @@ public sealed partial class MainForm : Form
         this.OpenMenuItem.Name = ResourceStrings.Get(-838950949);
         this.OpenMenuItem.Size = new System.Drawing.Size(187, 22);
         this.OpenMenuItem.Text = ResourceStrings.Get(-838946077);
-        this.OpenMenuItem.CheckedChanged += new System.EventHandler(this.UpdateDifferenceView);
+        this.OpenMenuItem.CheckedChanged += new System.EventHandler(this.ToggleCursors);
         // 
         // SaveMenuItem
         // 
@@ -1898,7 +1898,7 @@ public sealed partial class MainForm : Form
         this.SaveMenuItem.Name = ResourceStrings.Get(-838950991);
         this.SaveMenuItem.Size = new System.Drawing.Size(187, 22);
         this.SaveMenuItem.Text = ResourceStrings.Get(-838946122);
-        this.SaveMenuItem.CheckedChanged += new System.EventHandler(this.OnCursorModeChanged);
+        this.SaveMenuItem.CheckedChanged += new System.EventHandler(this.ToggleFwhm);
         // 
         // CloseMenuItem
         // 
@@ -1909,7 +1909,7 @@ public sealed partial class MainForm : Form
         this.CloseMenuItem.Name = ResourceStrings.Get(-838951033);
         this.CloseMenuItem.Size = new System.Drawing.Size(187, 22);
         this.CloseMenuItem.Text = ResourceStrings.Get(-838976454);
-        this.CloseMenuItem.CheckedChanged += new System.EventHandler(this.SyncSeriesSelection);
+        this.CloseMenuItem.CheckedChanged += new System.EventHandler(this.ToggleCursorReading);
         // 
         // separatorThree
         // 
@@ -1994,7 +1994,7 @@ public sealed partial class MainForm : Form
         this.ExportToolButton.Name = ResourceStrings.Get(-838952849);
         this.ExportToolButton.Size = new System.Drawing.Size(36, 33);
         this.ExportToolButton.Text = ResourceStrings.Get(-838952866);
-        this.ExportToolButton.Click += new System.EventHandler(this.OnFileModeToggled);
+        this.ExportToolButton.Click += new System.EventHandler(this.ToggleReferenceMode);
         // 
         // separatorFifteen
         // 
@@ -2193,7 +2193,7 @@ public sealed partial class MainForm : Form
         this.cancelButton.TextImageRelation = TextImageRelation.TextBeforeImage;
         this.cancelButton.UseVisualStyleBackColor = true;
         this.cancelButton.Visible = false;
-        this.cancelButton.Click += new System.EventHandler(this.OnAcquisitionStarted);
+        this.cancelButton.Click += new System.EventHandler(this.StopMeasurement);
         // 
         // dataSource
         // 
@@ -2253,12 +2253,12 @@ public sealed partial class MainForm : Form
         this.Name = ResourceStrings.Get(-838953819);
         this.StartPosition = FormStartPosition.CenterParent;
         this.Text = ResourceStrings.Get(-838953833);
-        this.Activated += new System.EventHandler(this.ResumeScan);
-        this.Deactivate += new System.EventHandler(this.PauseScan);
+        this.Activated += new System.EventHandler(this.OnWindowActivated);
+        this.Deactivate += new System.EventHandler(this.OnWindowDeactivated);
         this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.ConfirmClosing);
         this.FormClosed += new System.Windows.Forms.FormClosedEventHandler(this.ExitOnClosed);
         this.Load += new System.EventHandler(this.InitializeForm);
-        this.Shown += new System.EventHandler(this.OpenSettingsDialog);
+        this.Shown += new System.EventHandler(this.ShowStartTips);
         this.ResizeEnd += new System.EventHandler(this.RefreshDisplay);
         this.DragDrop += new System.Windows.Forms.DragEventHandler(this.ReceiveFileDrop);
         this.DragEnter += new System.Windows.Forms.DragEventHandler(this.AllowFileDrop);

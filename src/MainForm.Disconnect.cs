@@ -8,7 +8,7 @@ using System.Xml.Serialization;
 
 sealed partial class MainForm : Form
 	{
-        private void ResetSession(object sender, EventArgs e)
+        private void Disconnect(object sender, EventArgs e)
         {
             // A reset is refused while this form is open. It returns before the cursor and Enabled
             // state change, so the window stays usable.

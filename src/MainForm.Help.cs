@@ -206,7 +206,7 @@ public sealed partial class MainForm : Form
     /// </summary>
     /// <param name="sender">Standard parameter passed to event handler.</param>
     /// <param name="e">Standard parameter passed to event handler.</param>
-    private void RunFirstPass(object sender, EventArgs e)
+    private void ConfirmChannel(object sender, EventArgs e)
     {
         // A pass only runs while openButton is hidden.
         if (!openButton.Visible)
@@ -235,7 +235,7 @@ public sealed partial class MainForm : Form
     /// </summary>
     /// <param name="sender">Standard parameter passed to event handler.</param>
     /// <param name="e">Standard parameter passed to event handler.</param>
-    private void RunSecondPass(object sender, EventArgs e)
+    private void ChooseChannel(object sender, EventArgs e)
     {
         if (!openButton.Visible)
         {
@@ -481,24 +481,24 @@ public sealed partial class MainForm : Form
         // Any exception is swallowed here and reported to the caller as an empty string.
         try
         {
-            var lookup = new LookupHolder();
-            lookup.Filter = ResolveDataPath(folder_path);
+            var lookup = new FolderFiles();
+            lookup.Folder = ResolveDataPath(folder_path);
             // An empty result from ResolveDataPath is the only case that warns the user. Other
             // failures return empty without a message.
-            if (lookup.Filter.Length == 0)
+            if (lookup.Folder.Length == 0)
             {
                 MessageBox.Show(this, ResourceStrings.bpn(-838944090), ResourceStrings.bpn(-838975969),
                                 MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                 return string.Empty;
             }
-            if (Directory.Exists(Path.GetFullPath(lookup.Filter)))
+            if (Directory.Exists(Path.GetFullPath(lookup.Folder)))
             {
                 // An empty file_name means the caller wants the folder itself.
-                if (file_name.Length == 0) return lookup.Filter;
+                if (file_name.Length == 0) return lookup.Folder;
                 // Only the first result of the resolver is used. The resolver delegate is cached
                 // in lookup.Resolver on first use. If no file matches, the method ends up
                 // returning an empty string.
-                foreach (var s in file_name.Split('|').SelectMany(lookup.Resolver ?? (lookup.Resolver = lookup.bol)))
+                foreach (var s in file_name.Split('|').SelectMany(lookup.Resolver ?? (lookup.Resolver = lookup.FilesMatching)))
                     return Path.GetFullPath(s);
             }
         }

@@ -393,7 +393,7 @@ public sealed partial class MainForm : Form
 						{
 							// Retry starts a new run from inside this one; when it returns, this
 							// run stops.
-							RunMeasurement(sender, e);
+							Calibrate(sender, e);
 						}
 						isPaused = true;
 						status = "File Issue";
@@ -1442,7 +1442,7 @@ public sealed partial class MainForm : Form
 					AppConfig.RetryAttempts = 0;
 					waitTimer = new Timer();
 					waitTimer.Interval = 100;
-					waitTimer.Tick += new EventHandler(OnProgressTick2);
+					waitTimer.Tick += new EventHandler(OnPauseTick);
 					waitTimer.Start();
 					// The timer ticks every 100 ms, giving ten bar steps per second, e.g. 5 s
 					// gives 50.

@@ -801,7 +801,7 @@ public sealed partial class MainForm : Form
 	/// right cursor minus the left and stays visible while any cursor, marker or zoom tool is
 	/// active.
 	/// </summary>
-	private void UpdateDifferenceView(Object sender, EventArgs e)
+	private void ToggleCursors(Object sender, EventArgs e)
 	{
 		bool flag = ToolPanel.IsCursorShown();
 		if (flag)

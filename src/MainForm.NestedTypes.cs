@@ -104,7 +104,7 @@ public sealed partial class MainForm : Form
 	/// Each small setter class holds one value and copies it onto one control of the form passed
 	/// in. The form is not stored in the object.
 	/// </summary>
-	private sealed class CheckboxBinder
+	private sealed class AbsoluteDisplaySetter
 	{
 		public bool IsChecked;
 
@@ -114,37 +114,37 @@ public sealed partial class MainForm : Form
 		}
 	}
 
-	private sealed class IntValueSetter
+	private sealed class SpeedSetter
 	{
-		public int Position;
+		public int Speed;
 
-		internal void ApplyPosition(MainForm form)
+		internal void ApplyToInput(MainForm form)
 		{
-			form.SpeedInput.Value = this.Position;
+			form.SpeedInput.Value = this.Speed;
 		}
 
 		/// <summary>
 		/// The trackbar and the threshold follow the input, as a typed entry does.
 		/// </summary>
-		internal void UpdatePosition(MainForm form)
+		internal void ApplyToTrackBar(MainForm form)
 		{
-			form.SpeedTrackBar.Value = Math.Min(this.Position, form.SpeedTrackBar.Maximum);
+			form.SpeedTrackBar.Value = Math.Min(this.Speed, form.SpeedTrackBar.Maximum);
 			AppConfig.Threshold = ((form.ModeComboBox.SelectedIndex == 0) ? ((decimal)form.SpeedTrackBar.Value / 1000m) : ((decimal)form.SpeedTrackBar.Value));
 		}
 	}
 
 	/// <summary>
-	/// Stores a page index and its form so ReadPageRecord can be called later with no arguments.
+	/// Stores a page index and its form so ProbePort can be called later with no arguments.
 	/// </summary>
-	private sealed class IndexInvoker
+	private sealed class PortProbe
 	{
 		public int Index;
 
 		public MainForm Target;
 
-		internal void InvokeTarget()
+		internal void Run()
 		{
-			this.Target.ReadPageRecord(this.Index);
+			this.Target.ProbePort(this.Index);
 		}
 	}
 
@@ -172,7 +172,7 @@ public sealed partial class MainForm : Form
 		public static Action<MainForm> OnCloseAction;
 	}
 
-	private sealed class NumberSetter
+	private sealed class AveragesSetter
 	{
 		public int Amount;
 
@@ -182,28 +182,28 @@ public sealed partial class MainForm : Form
 		}
 	}
 
-	private sealed class LookupHolder
+	private sealed class FolderFiles
 	{
-		public string Filter;
+		public string Folder;
 
 		public Func<string, IEnumerable<string>> Resolver;
 
 		/// <summary>
 		/// The files in the resolved folder that match one pattern.
 		/// </summary>
-		internal IEnumerable<string> bol(string pattern)
+		internal IEnumerable<string> FilesMatching(string pattern)
 		{
-			return System.IO.Directory.GetFiles(this.Filter, pattern);
+			return System.IO.Directory.GetFiles(this.Folder, pattern);
 		}
 	}
 
-	private sealed class CheckedSetter
+	private sealed class SeriesSetter
 	{
-		public bool IsEnabled;
+		public bool IsChecked;
 
-		internal void ApplyEnabled(MainForm form)
+		internal void ApplyChecked(MainForm form)
 		{
-			form.seriesCheckBox.Checked = this.IsEnabled;
+			form.seriesCheckBox.Checked = this.IsChecked;
 		}
 	}
 
@@ -214,45 +214,45 @@ public sealed partial class MainForm : Form
 		public MainForm Owner;
 	}
 
-	private sealed class FlagSetter
-	{
-		public bool IsVisible;
-
-		internal void ApplyVisible(MainForm form)
-		{
-			form.AutoStartCheckBox.Checked = this.IsVisible;
-		}
-	}
-
-	private sealed class FlagFormCapture
-	{
-		public bool IsSelected;
-
-		public MainForm Owner;
-
-		internal void CaptureSelection(MainForm form)
-		{
-			this.IsSelected = form.manualExposureCheckBox.Checked;
-		}
-	}
-
-	private sealed class CheckSetter
+	private sealed class AutoStartSetter
 	{
 		public bool IsChecked;
 
-		internal void ApplyCheckState(MainForm form)
+		internal void ApplyChecked(MainForm form)
+		{
+			form.AutoStartCheckBox.Checked = this.IsChecked;
+		}
+	}
+
+	private sealed class ManualExposureReader
+	{
+		public bool IsChecked;
+
+		public MainForm Owner;
+
+		internal void ReadChecked(MainForm form)
+		{
+			this.IsChecked = form.manualExposureCheckBox.Checked;
+		}
+	}
+
+	private sealed class CursorReadingSetter
+	{
+		public bool IsChecked;
+
+		internal void ApplyChecked(MainForm form)
 		{
 			form.CloseMenuItem.Checked = this.IsChecked;
 		}
 	}
 
-	private sealed class FlagHolder
+	private sealed class ManualExposureSetter
 	{
-		public bool IsLocked;
+		public bool IsChecked;
 
-		internal void ApplyLock(MainForm form)
+		internal void ApplyChecked(MainForm form)
 		{
-			form.manualExposureCheckBox.Checked = this.IsLocked;
+			form.manualExposureCheckBox.Checked = this.IsChecked;
 		}
 	}
 

@@ -116,23 +116,23 @@ public sealed partial class MainForm : Form
 
             }
             else if (upper == ResourceStrings.Get(-838963457)) { response = string.Join(ResourceStrings.Get(-838977374), baseSeries.Samples.ToArray()); }
-            else if (upper == ResourceStrings.Get(-838963473)) { FlagHolder holder = new FlagHolder(); if (!AppConfig.TryParseBool(argument.Trim().ToUpper(), out holder.IsLocked)) { response = ResourceStrings.Get(-838963497); return false; } ControlExtensions.InvokeOnUi(this, new Action<MainForm>(holder.ApplyLock)); }
-            else if (upper == ResourceStrings.Get(-838963526)) { FlagFormCapture capture = new FlagFormCapture(); capture.Owner = this; capture.IsSelected = false; ControlExtensions.InvokeOnUi(this, new Action<MainForm>(capture.CaptureSelection)); response = capture.IsSelected.ToString(); }
+            else if (upper == ResourceStrings.Get(-838963473)) { ManualExposureSetter holder = new ManualExposureSetter(); if (!AppConfig.TryParseBool(argument.Trim().ToUpper(), out holder.IsChecked)) { response = ResourceStrings.Get(-838963497); return false; } ControlExtensions.InvokeOnUi(this, new Action<MainForm>(holder.ApplyChecked)); }
+            else if (upper == ResourceStrings.Get(-838963526)) { ManualExposureReader capture = new ManualExposureReader(); capture.Owner = this; capture.IsChecked = false; ControlExtensions.InvokeOnUi(this, new Action<MainForm>(capture.ReadChecked)); response = capture.IsChecked.ToString(); }
             else if (upper == ResourceStrings.Get(-838963550))
             {
-                IntValueSetter scanAdv = new IntValueSetter();
+                SpeedSetter setter = new SpeedSetter();
                 argument = argument.Trim().ToUpper();
-                scanAdv.Position = 0;
+                setter.Speed = 0;
 
                 // Range-check against the control's own limits before applying, so the value
                 // handed to the control is always within its Minimum and Maximum. An out-of-range
                 // value and a non-numeric value get different error replies.
-                if (int.TryParse(argument, out scanAdv.Position))
+                if (int.TryParse(argument, out setter.Speed))
                 {
-                    if ((SpeedInput.Minimum <= scanAdv.Position) && (SpeedInput.Maximum >= scanAdv.Position))
+                    if ((SpeedInput.Minimum <= setter.Speed) && (SpeedInput.Maximum >= setter.Speed))
                     {
-                        ControlExtensions.InvokeOnUi(this, new Action<MainForm>(scanAdv.ApplyPosition));
-                        ControlExtensions.InvokeOnUi(this, new Action<MainForm>(scanAdv.UpdatePosition));
+                        ControlExtensions.InvokeOnUi(this, new Action<MainForm>(setter.ApplyToInput));
+                        ControlExtensions.InvokeOnUi(this, new Action<MainForm>(setter.ApplyToTrackBar));
                     }
                     else
                     {
@@ -149,7 +149,7 @@ public sealed partial class MainForm : Form
             else if (upper == ResourceStrings.Get(-838964896)) { response = SpeedInput.Value.ToString(); }
             else if (upper == ResourceStrings.Get(-838964919))
             {
-                NumberSetter setter = new NumberSetter();
+                AveragesSetter setter = new AveragesSetter();
                 argument = argument.Trim().ToUpper();
                 setter.Amount = 0;
                 
@@ -172,11 +172,11 @@ public sealed partial class MainForm : Form
                 }
             }
             else if (upper == ResourceStrings.Get(-838964929)) { response = stepInput.Value.ToString(); }
-            else if (upper == ResourceStrings.Get(-838964953)) { CheckboxBinder binder = new CheckboxBinder(); if (!AppConfig.TryParseBool(argument.Trim().ToUpper(), out binder.IsChecked)) { response = ResourceStrings.Get(-838963497); return false; } ControlExtensions.InvokeOnUi(this, new Action<MainForm>(binder.ApplyChecked)); AppConfig.ReadOnly = binder.IsChecked; }
+            else if (upper == ResourceStrings.Get(-838964953)) { AbsoluteDisplaySetter binder = new AbsoluteDisplaySetter(); if (!AppConfig.TryParseBool(argument.Trim().ToUpper(), out binder.IsChecked)) { response = ResourceStrings.Get(-838963497); return false; } ControlExtensions.InvokeOnUi(this, new Action<MainForm>(binder.ApplyChecked)); AppConfig.ReadOnly = binder.IsChecked; }
             else if (upper == ResourceStrings.Get(-838964981)) { response = AppConfig.ReadOnly.ToString(); }
-            else if (upper == ResourceStrings.Get(-838964737)) { FlagSetter setter = new FlagSetter(); if (!AppConfig.TryParseBool(argument.Trim().ToUpper(), out setter.IsVisible)) { response = ResourceStrings.Get(-838963497); return false; } ControlExtensions.InvokeOnUi(this, new Action<MainForm>(setter.ApplyVisible)); }
+            else if (upper == ResourceStrings.Get(-838964737)) { AutoStartSetter setter = new AutoStartSetter(); if (!AppConfig.TryParseBool(argument.Trim().ToUpper(), out setter.IsChecked)) { response = ResourceStrings.Get(-838963497); return false; } ControlExtensions.InvokeOnUi(this, new Action<MainForm>(setter.ApplyChecked)); }
             else if (upper == ResourceStrings.Get(-838964762)) { bool isChecked = AutoStartCheckBox.Checked; response = isChecked.ToString(); }
-            else if (upper == ResourceStrings.Get(-838964787)) { CheckedSetter setter = new CheckedSetter(); if (!AppConfig.TryParseBool(argument.Trim().ToUpper(), out setter.IsEnabled)) { response = ResourceStrings.Get(-838963497); return false; } ControlExtensions.InvokeOnUi(this, new Action<MainForm>(setter.ApplyEnabled)); }
+            else if (upper == ResourceStrings.Get(-838964787)) { SeriesSetter setter = new SeriesSetter(); if (!AppConfig.TryParseBool(argument.Trim().ToUpper(), out setter.IsChecked)) { response = ResourceStrings.Get(-838963497); return false; } ControlExtensions.InvokeOnUi(this, new Action<MainForm>(setter.ApplyChecked)); }
             else if (upper == ResourceStrings.Get(-838964815)) { bool isChecked = seriesCheckBox.Checked; response = isChecked.ToString(); }
             else if (upper == ResourceStrings.Get(-838964827))
             {
@@ -267,9 +267,9 @@ public sealed partial class MainForm : Form
             }
             else if (upper == ResourceStrings.Get(-838965100))
             {
-                CheckSetter setter = new CheckSetter();
+                CursorReadingSetter setter = new CursorReadingSetter();
                 if (!AppConfig.TryParseBool(argument.Trim().ToUpper(), out setter.IsChecked)) { response = ResourceStrings.Get(-838963497); return false; }
-                ControlExtensions.InvokeOnUi(this, new Action<MainForm>(setter.ApplyCheckState));
+                ControlExtensions.InvokeOnUi(this, new Action<MainForm>(setter.ApplyChecked));
             }
             else if (upper == ResourceStrings.Get(-838965116)) { response = AppConfig.CalibrationDate; }
             else if (upper == ResourceStrings.Get(-838964373)) { response = AppConfig.ApplicationVersion; }
@@ -393,7 +393,7 @@ public sealed partial class MainForm : Form
 
     #region port detection
 
-    private void ReadPageRecord(int index)
+    private void ProbePort(int index)
     {
         string deviceType = string.Empty;
         string version = string.Empty;
@@ -439,7 +439,7 @@ public sealed partial class MainForm : Form
         }
     }
 
-    private void LoadPages()
+    private void FindDevicePorts()
     {
         if (AppConfig.IsDesignMode) AppConfig.Preferences.LoadFtdiDeviceList();
         // One entry per serial port is created, each with an empty Comment. When ProbePorts is
@@ -462,12 +462,12 @@ public sealed partial class MainForm : Form
             {
                 if ((AppConfig.RequestedPort.Length == 0) || ((AppConfig.RequestedPort.Length > 0) && (AppConfig.RequestedPort == AppConfig.Entries[i].Key)))
                 {
-                    IndexInvoker invoker = new IndexInvoker();
+                    PortProbe invoker = new PortProbe();
 
                     invoker.Target = this;
                     invoker.Index = i;
 
-                    threads[i] = new Thread(invoker.InvokeTarget);
+                    threads[i] = new Thread(invoker.Run);
                     threads[i].Start();
                 }
             }
@@ -480,7 +480,7 @@ public sealed partial class MainForm : Form
             }
             for (int i = 0; i < AppConfig.Entries.Count(); i++)
             {
-                // An empty Comment means ReadPageRecord did not recognise a device on that port,
+                // An empty Comment means ProbePort did not recognise a device on that port,
                 // so the entry is dropped.
                 if (AppConfig.Entries[i].Comment == string.Empty)
                 {

@@ -218,7 +218,7 @@ using FTD2XX_NET;
             #endregion
         }
 
-        private void OpenSettingsDialog(object sender, EventArgs e)
+        private void ShowStartTips(object sender, EventArgs e)
         {
             toolStrip.Focus();
             openButton.Select();
@@ -237,7 +237,7 @@ using FTD2XX_NET;
             FindHelpFile();
         }
 
-        private void UpdateMenuState(object sender, CancelEventArgs e)
+        private void UpdateGridMenuState(object sender, CancelEventArgs e)
         {
             bool remove = false, add = false, mark = false;
 
@@ -293,7 +293,7 @@ using FTD2XX_NET;
         private void OnFirstFilterChanged(object sender, EventArgs e)
         {
             // rowIndexes must hold this key, or the lookup throws KeyNotFoundException. Row
-            // visibility and the stored flag change together, so UpdateMenuState shows the same
+            // visibility and the stored flag change together, so UpdateGridMenuState shows the same
             // state next time. The other filter handlers follow the same pattern.
             resultsGrid.Rows[rowIndexes[ResourceStrings.Get(-838963151)]].Visible = themeRedItem.Checked;
             AppConfig.Flags[ResourceStrings.Get(-838963151)] = themeRedItem.Checked;
@@ -533,7 +533,7 @@ using FTD2XX_NET;
             dialog.Dispose();
         }
 
-        private void ApplyAutoUpdateSetting(object sender, EventArgs e)
+        private void ToggleRowWrapping(object sender, EventArgs e)
         {
             AppConfig.IsLocked = fontLargeItem.Checked;
             ApplyRowWrapping();
@@ -675,7 +675,7 @@ using FTD2XX_NET;
             TerminalPanel.SetViewBounds(new RectangleF(minimumX, minimumY, maximumX - minimumX, maximumY - minimumY));
         }
 
-        private void ClickActiveModeButton(object sender, EventArgs e)
+        private void SwitchDiagram(object sender, EventArgs e)
         {
             if (AppConfig.CurrentView == AppConfig.ViewMode.Chromaticity)
             {
@@ -788,7 +788,7 @@ using FTD2XX_NET;
             dialog.Dispose();
         }
 
-        private void ConfigureValueSlider(object sender, EventArgs e)
+        private void ConfigureSpeedRange(object sender, EventArgs e)
         {
             // An empty FirmwareVersion leaves the slider and input unchanged.
             if (AppConfig.FirmwareVersion.Length == 0) return;
@@ -866,7 +866,7 @@ using FTD2XX_NET;
             }
         }
 
-        private void ApplyLabelSetting(object sender, EventArgs e)
+        private void ToggleSpectrumReading(object sender, EventArgs e)
         {
             AppConfig.AutoConnect = autoScaleMenuItem.Checked;
         }
@@ -903,7 +903,7 @@ using FTD2XX_NET;
             previewForm.SetValue(ResourceStrings.Get(-838963001), Math.Round(AppConfig.ParseSuffixedValue(baseSeries.DisplayLabel) - AppConfig.ParseSuffixedValue(footerColumn.DisplayLabel), 1).ToString() + ResourceStrings.Get(-838944560));
         }
 
-        private void OnRefreshRequested(object sender, EventArgs e)
+        private void AddSeriesFromFile(object sender, EventArgs e)
         {
             AddSeries(string.Empty);
         }

@@ -428,7 +428,7 @@ public sealed partial class MainForm : Form
     /// </summary>
     /// <param name="sender">Object</param>
     /// <param name="e">Event args</param>
-    private void OnAcquisitionStarted(object sender, EventArgs e)
+    private void StopMeasurement(object sender, EventArgs e)
     {
         isPaused = true;
         cancelButton.Enabled = false;
@@ -499,7 +499,7 @@ public sealed partial class MainForm : Form
             if (SidePanel.IsDisposed)
             {
                 SidePanel = new CommandForm(this);
-                SidePanel.FormClosed += DetachSearchForm;
+                SidePanel.FormClosed += OnTerminalWindowClosed;
             }
             SidePanel.StartPosition = FormStartPosition.Manual;
             //If no space on right side of the main form
@@ -805,7 +805,7 @@ public sealed partial class MainForm : Form
     /// </summary>
     /// <param name="sender">Object</param>
     /// <param name="e">Event args</param>
-    private void OnCursorModeChanged(object sender, EventArgs e)
+    private void ToggleFwhm(object sender, EventArgs e)
     {
         if (ToolPanel.IsCursorShown())
         {
@@ -863,7 +863,7 @@ public sealed partial class MainForm : Form
     /// </summary>
     /// <param name="sender">Object</param>
     /// <param name="e">Event args</param>
-    private void SyncSpeedFromTrackBar(object sender, EventArgs e)
+    private void SyncStepFromInput(object sender, EventArgs e)
     {
         if (stepInput.Focused)
         {
@@ -871,7 +871,7 @@ public sealed partial class MainForm : Form
             // the sync follows user edits.
             stepTrackBar.Value = (int)(stepInput.Value * 10m);
         }
-        // Setting the signal lets the next ApplyConnectionSettings call get past its WaitOne.
+        // Setting the signal lets the next SendChangedSettings call get past its WaitOne.
         completionSignal.Set();
     }
     /// <summary>
@@ -879,7 +879,7 @@ public sealed partial class MainForm : Form
     /// </summary>
     /// <param name="sender">Object</param>
     /// <param name="e">Event args</param>
-    private void OnTrackBarScrolled(object sender, ScrollEventArgs e)
+    private void SyncStepOnScroll(object sender, ScrollEventArgs e)
     {
         if (stepInput.Value >= stepInput.Minimum && stepInput.Value <= stepInput.Maximum && stepInput.Focused)
         {
@@ -891,7 +891,7 @@ public sealed partial class MainForm : Form
     /// </summary>
     /// <param name="sender">Object</param>
     /// <param name="e">Event args</param>
-    private void OnTrackBarValueChanged(object sender, EventArgs e)
+    private void ApplyStepInput(object sender, EventArgs e)
     {
         if (stepInput.Value >= stepInput.Minimum && stepInput.Value <= stepInput.Maximum)
         {
@@ -952,7 +952,7 @@ public sealed partial class MainForm : Form
     /// </summary>
     /// <param name="sender">Object</param>
     /// <param name="e">Event args</param>
-    private void ApplyConnectionSettings(object sender, EventArgs e)
+    private void SendChangedSettings(object sender, EventArgs e)
     {
         // The receive state is captured before anything switches it off, so it can be restored at
         // the end.
@@ -1105,7 +1105,7 @@ public sealed partial class MainForm : Form
     /// </summary>
     /// <param name="sender">Object</param>
     /// <param name="e">Event args</param>
-    private void OnModeCheckedChanged(object sender, EventArgs e)
+    private void OnAutoStartChanged(object sender, EventArgs e)
     {
         // Nothing is done when the check state matches the pending one.
         if (AutoStartCheckBox.Checked == PendingAutoStart)

@@ -187,12 +187,12 @@ public sealed partial class MainForm : Form
             return;
         }
     }
-    private void ShowTableModeIcon(object sender, EventArgs e)
+    private void SelectCodeMode(object sender, EventArgs e)
     {
         ModeDropDown.Image = BootMenuItem.Image;
         ModeDropDown.Tag = ResourceStrings.bpn(-838965906);
     }
-    private void ShowChartModeIcon(object sender, EventArgs e)
+    private void SelectPortMode(object sender, EventArgs e)
     {
         ModeDropDown.Image = UpdateMenuItem.Image;
         ModeDropDown.Tag = ResourceStrings.bpn(-838943406);
@@ -216,7 +216,7 @@ public sealed partial class MainForm : Form
         // 1000 / 100 × 75 = 750.
         countdownBar.Value = System.Convert.ToInt32(1000f / total * System.Convert.ToSingle(total - remaining.Ticks));
     }
-    private void HideTrackGroup(object sender, EventArgs e)
+    private void HideSeriesBrowser(object sender, EventArgs e)
     {
         advancedGroup.Visible = false;
     }
@@ -584,7 +584,7 @@ public sealed partial class MainForm : Form
         location.Y = checked(location.Y + cancelButton2.Height);
         contextMenu.Show(location);
     }
-    private void ShowIndexedScan(object sender, EventArgs e)
+    private void AddShownScan(object sender, EventArgs e)
     {
         AddMeasurement(pendingColumns[indexBar.Value], true, string.Empty);
     }
@@ -627,11 +627,11 @@ public sealed partial class MainForm : Form
         }
     }
     /// <summary>
-    /// Despite its name, this builds a per-sample standard deviation across all pendingColumns and
+    /// Builds a per-sample standard deviation across all pendingColumns and
     /// adds it as a new measurement. pendingColumns must hold at least one scan, and no scan may
     /// have more samples than pendingColumns[0], which sizes the mean and result arrays.
     /// </summary>
-    private void ComputeMeanScan(object sender, EventArgs e)
+    private void ComputeDeviationScan(object sender, EventArgs e)
     {
         int i, j;
         DataSeries result;

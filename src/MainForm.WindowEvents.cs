@@ -20,8 +20,8 @@ public sealed partial class MainForm : Form
         fastModeItem.Checked = AppConfig.EnableSounds;
         compactItem.Checked = AppConfig.UseAnimations;
         // An item left unchecked raises no CheckedChanged, and the diagrams start with both shown.
-        ToggleRawOutput(sender, e);
-        ToggleSmoothOutput(sender, e);
+        TogglePlanckianLocus(sender, e);
+        TogglePointLabels(sender, e);
         for (int row = 0; row < resultRowIds.Length; row++)
         {
             string key = ResourceStrings.Get(resultRowIds[row]);
@@ -38,12 +38,12 @@ public sealed partial class MainForm : Form
         {
             resultsGrid.Rows[row].Visible = AppConfig.Flags[ResourceStrings.Get(resultRowIds[row])];
         }
-        // The comparison row is shown in reference mode only, as OnFileModeToggled leaves it.
+        // The comparison row is shown in reference mode only, as ToggleReferenceMode leaves it.
         resultsGrid.Rows[rowIndexes[ResourceStrings.Get(-838963740)]].Visible = false;
         SidePanel = new CommandForm(this);
-        SidePanel.FormClosed += DetachSearchForm;
+        SidePanel.FormClosed += OnTerminalWindowClosed;
         pollTimer.Tick += OnResponseReceived;
-        autoTimer.Tick += ApplyConnectionSettings;
+        autoTimer.Tick += SendChangedSettings;
         PollTimer.Tick += OnWatchdogTick;
         clockTimer.Tick += UpdateCountdown;
         // A registered address goes to its own handler; every other request to ExecuteCommand.
@@ -57,7 +57,7 @@ public sealed partial class MainForm : Form
     /// <summary>
     /// The terminal window was closed: its button comes up again.
     /// </summary>
-    private void DetachSearchForm(object sender, FormClosedEventArgs e)
+    private void OnTerminalWindowClosed(object sender, FormClosedEventArgs e)
     {
         ViewToolButton.Checked = false;
     }
@@ -65,12 +65,12 @@ public sealed partial class MainForm : Form
     /// <summary>
     /// The idle watchdog asks only while the window is active.
     /// </summary>
-    private void ResumeScan(object sender, EventArgs e)
+    private void OnWindowActivated(object sender, EventArgs e)
     {
         closeSignal.Set();
     }
 
-    private void PauseScan(object sender, EventArgs e)
+    private void OnWindowDeactivated(object sender, EventArgs e)
     {
         closeSignal.Reset();
     }

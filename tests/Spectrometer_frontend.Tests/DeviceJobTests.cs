@@ -628,7 +628,7 @@ public class DeviceJobTests
 				{
 					System.Windows.Forms.Timer autoTimer = Field<System.Windows.Forms.Timer>(form, "autoTimer");
 					Field<CheckBox>(form, "manualExposureCheckBox").Checked = true;
-					return typeof(MainForm).GetMethod("ApplyConnectionSettings", Members).Invoke(form, new object[] { autoTimer, EventArgs.Empty });
+					return typeof(MainForm).GetMethod("SendChangedSettings", Members).Invoke(form, new object[] { autoTimer, EventArgs.Empty });
 				});
 				Assert.True(program.On(form => form.Enabled && Field<System.Windows.Forms.Timer>(form, "pollTimer").Enabled && Field<System.Windows.Forms.Timer>(form, "autoTimer").Enabled && !Field<ManualResetEvent>(form, "completionSignal").WaitOne(0)));
 			}

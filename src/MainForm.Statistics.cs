@@ -89,7 +89,7 @@ public sealed partial class MainForm : Form {
 		average.IsActive = true;
 		AddMeasurement(average, true, string.Empty);
 	}
-	void OpenFileClick(object sender, EventArgs e) {
+	void ConnectByCodeClick(object sender, EventArgs e) {
 		string code = string.Empty;
 		bool accepted = false;
 		// The form stays disabled while the dialog is open and the port is loading, so no second
@@ -107,7 +107,7 @@ public sealed partial class MainForm : Form {
 			// SuspendRefresh and ResumeRefresh are paired, so refresh resumes whether or not the
 			// connection succeeds.
 			this.SuspendRefresh();
-			if(this.LoadFile(code)) {
+			if(this.ConnectByCode(code)) {
 				AppConfig.ConnectedCode = code;
 				PortLabel.Text = code;
 				RebuildRecentMenu();
@@ -119,7 +119,7 @@ public sealed partial class MainForm : Form {
 		this.Enabled = true;
 		this.Cursor = Cursors.Default;
 	}
-	bool LoadFile(string port) {
+	bool ConnectByCode(string port) {
 		if(AppConfig.Entries[selectedIndex].Comment == ResourceStrings.Get(-838964620)) {
 			MessageBox.Show(this, ResourceStrings.Get(-838942870), ResourceStrings.Get(-838979145), MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
 			return false;
@@ -182,7 +182,7 @@ public sealed partial class MainForm : Form {
 		}
 		ToolStripItem openItem = new ToolStripMenuItem(ResourceStrings.Get(-838943182));
 		openItem.Name = ResourceStrings.Get(-838943204);
-		openItem.Click += OpenFileClick;
+		openItem.Click += ConnectByCodeClick;
 		// The open item is added after the recent entries, so it always sits at the bottom of the
 		// list.
 		ModeDropDown.DropDownItems.Add(openItem);
@@ -190,7 +190,7 @@ public sealed partial class MainForm : Form {
 	void RecentItemClick(object sender, EventArgs e) {
 		ToolStripMenuItem item = sender as ToolStripMenuItem;
 		this.SuspendRefresh();
-		if(this.LoadFile(item.Text)) {
+		if(this.ConnectByCode(item.Text)) {
 			AppConfig.ConnectedCode = item.Text;
 			PortLabel.Text = item.Text;
 			RebuildRecentMenu();
@@ -219,7 +219,7 @@ public sealed partial class MainForm : Form {
 			sidebarToggleButton.Visible = false;
 		}
 	}
-	void ToggleSidePanel(object sender, EventArgs e) {
+	void ToggleDiagramPanel(object sender, EventArgs e) {
 		// A column width of exactly 33 marks the expanded state. Any other width is treated as
 		// collapsed, so the expanded width and this test must change together.
 		if(layoutPanel.ColumnStyles[1].Width == 33) {
@@ -240,7 +240,7 @@ public sealed partial class MainForm : Form {
 			isPrinting = false;
 		}
 	}
-	void HideSidePanelIfIdle(object sender, EventArgs e) {
+	void HideDiagramToggleIfIdle(object sender, EventArgs e) {
 		// Hides the button only when isPrinting is clear, so the collapsed panel keeps its way
 		// back open.
 		if(!(isPrinting)) {
