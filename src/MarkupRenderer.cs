@@ -36,7 +36,7 @@ internal sealed class MarkupRenderer : IDisposable
         public Color BackColor;
         public Color BorderColor;
         /// <summary>
-        /// Styles made by GetStyle() or DefineStyle use -1 here for "not set". default(RenderStyle)
+        /// Styles made by CreateDefaultStyle() or DefineStyle use -1 here for "not set". default(RenderStyle)
         /// has 0.
         /// </summary>
         public int FixedWidth;
@@ -141,7 +141,7 @@ internal sealed class MarkupRenderer : IDisposable
 
         // "B" and "DIALOG" must exist before any rendering. Reset reads "B", and RenderText,
         // RenderImage, RenderBullet, AddStyleSetColor and GetRequiredHeight read "DIALOG". _font
-        // has to be assigned first because GetStyle() reads its name.
+        // has to be assigned first because CreateDefaultStyle() reads its name.
         SetStyle("B", "font-family: " + font.Name + "; color: " + ToHexColor(SystemColors.ControlText) + "; background-color: " + ToHexColor(color) + ";");
         SetStyle("DIALOG", "font-family: " + font.Name + "; color: " + ToHexColor(SystemColors.ControlText) + "; background-color: " + ToHexColor(color) + ";");
     }
@@ -187,9 +187,9 @@ internal sealed class MarkupRenderer : IDisposable
 
         if (!_styleSheets.ContainsKey(strTag))
         {
-            // A new tag starts from the GetStyle() defaults. An existing tag keeps every property
+            // A new tag starts from the CreateDefaultStyle() defaults. An existing tag keeps every property
             // the new rule string does not name.
-            _styleSheets.Add(strTag, GetStyle());
+            _styleSheets.Add(strTag, CreateDefaultStyle());
         }
 
         // RenderStyle is a struct, so this is a copy. The parsed copy has to be written back
@@ -253,7 +253,7 @@ internal sealed class MarkupRenderer : IDisposable
     /// </summary>
     /// <remarks>Make Style with the indicated default value.</remarks>
     /// <returns>Style</returns>
-    private RenderStyle GetStyle()
+    private RenderStyle CreateDefaultStyle()
     {
         RenderStyle stl;
         stl.FixedWidth = -1;
