@@ -59,8 +59,8 @@ public sealed class DetailsPanel : Form
 		this.ClientSize = new Size(520, 240);
 		this.FormBorderStyle = FormBorderStyle.SizableToolWindow;
 		this.StartPosition = FormStartPosition.CenterParent;
-		// MainForm creates a new window only while ShowHeaders is off.
-		this.FormClosed += (sender, e) => this.owner.ShowHeaders = false;
+		// MainForm creates a new window only while DetailsPanelShown is off.
+		this.FormClosed += (sender, e) => this.owner.DetailsPanelShown = false;
 	}
 
 	/// <summary>

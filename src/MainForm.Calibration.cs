@@ -9,9 +9,9 @@ public sealed partial class MainForm : Form
 {
 	private void StartAcquisition()
 	{
-		currentFile = string.Empty;
-		isSorted = false;
-		completionSignal.Reset();
+		receivedText = string.Empty;
+		triggeredReply = false;
+		settingsChanged.Reset();
 
 		PortConnection.ReadResult result;
 		result = default(PortConnection.ReadResult);
@@ -26,7 +26,7 @@ public sealed partial class MainForm : Form
 		if (PendingAutoStart)
 			autoTimer.Stop();
 
-		lastDelay = default(decimal);
+		sentSpeed = default(decimal);
 
 		if (AutoStartCheckBox.Checked)
 		    AppConfig.Preferences.SendCommand(ResourceStrings.Get(-838970419));
@@ -110,7 +110,7 @@ public sealed partial class MainForm : Form
 			}
 			else
 			    pollTimer.Enabled = true;
-			completionSignal.Set();
+			settingsChanged.Set();
 		}
 		else
 			autoTimer.Stop();
@@ -287,8 +287,8 @@ public sealed partial class MainForm : Form
 		isPaused = false;
 		if (AppConfig.HighlightSelection)
 		{
-			PollTimer.Enabled = false;
-			PollTimer.Stop();
+			idleTimer.Enabled = false;
+			idleTimer.Stop();
 		}
 		toolStrip.Enabled = false;
 		optionsGroup.Enabled = false;
@@ -565,8 +565,8 @@ public sealed partial class MainForm : Form
 		TerminalPanel.Enabled = true;
 		if (AppConfig.HighlightSelection)
 		{
-			PollTimer.Enabled = true;
-			PollTimer.Start();
+			idleTimer.Enabled = true;
+			idleTimer.Start();
 		}
 		Enabled = true;
 		Cursor = Cursors.Default;

@@ -31,7 +31,7 @@ public sealed partial class MainForm : Form
 		// tick.
 		if (elapsed >= AppConfig.PauseSeconds)
 		{
-			this.completionEvent.Set();
+			this.pauseElapsed.Set();
 		}
 	}
 
@@ -56,7 +56,7 @@ public sealed partial class MainForm : Form
 		this.SpeedInput.Enabled = this.manualExposureCheckBox.Checked;
 		this.ModeComboBox.Enabled = (AppConfig.DeviceModel.Contains(ResourceStrings.bpn(-838984495)) && this.manualExposureCheckBox.Checked);
 		AppConfig.CompactView = this.manualExposureCheckBox.Checked;
-		this.completionSignal.Set();
+		this.settingsChanged.Set();
 	}
 
 	private void SyncSpeedFromTrack(object sender, EventArgs e)
@@ -107,17 +107,17 @@ public sealed partial class MainForm : Form
 		// Re-entrancy guard. Setting SelectedIndex or SpeedInput.Value below can raise change
 		// events. If those events come back into this handler, the nested call returns at once
 		// instead of repeating the conversion.
-		if (this.isExporting)
+		if (this.syncingSpeed)
 		{
 			return;
 		}
-		this.isExporting = true;
+		this.syncingSpeed = true;
 		if (this.SpeedInput.Focused)
 		{
-			if (this.searchText.Length > 0 && this.ModeComboBox.SelectedIndex == 0)
+			if (this.typedSpeedText.Length > 0 && this.ModeComboBox.SelectedIndex == 0)
 			{
 				int enteredValue = 0;
-				int.TryParse(this.searchText, out enteredValue);
+				int.TryParse(this.typedSpeedText, out enteredValue);
 				// A whole number too large for mode 0 is taken as a mode-0 amount and moved to
 				// mode 1. Integer division drops the fraction, so 2500 becomes 2. Text that does
 				// not parse gives 0 and never switches the mode.
@@ -137,16 +137,16 @@ public sealed partial class MainForm : Form
 				this.autoTimer.Start();
 			}
 		}
-		this.isExporting = false;
-		this.completionSignal.Set();
+		this.syncingSpeed = false;
+		this.settingsChanged.Set();
 	}
 
 	private void ApplySpeedText(object sender, EventArgs e)
 	{
-		if (this.searchText.Length > 0 && this.ModeComboBox.SelectedIndex == 0)
+		if (this.typedSpeedText.Length > 0 && this.ModeComboBox.SelectedIndex == 0)
 		{
 			int enteredValue = 0;
-			int.TryParse(this.searchText, out enteredValue);
+			int.TryParse(this.typedSpeedText, out enteredValue);
 			if ((decimal)enteredValue > this.SpeedInput.Maximum)
 			{
 				this.ModeComboBox.SelectedIndex = 1;
@@ -154,7 +154,7 @@ public sealed partial class MainForm : Form
 				// Mode is now 1, so the threshold is the input value unscaled, with no division by
 				// 1000.
 				AppConfig.Threshold = this.SpeedInput.Value;
-				this.completionSignal.Set();
+				this.settingsChanged.Set();
 			}
 		}
 		if (this.SpeedInput.Value >= this.SpeedInput.Minimum && this.SpeedInput.Value <= this.SpeedInput.Maximum)

@@ -160,7 +160,7 @@ public sealed partial class MainForm : Form
         PendingStatusText = AppConfig.Entries[index].Key;
         AppConfig.UnitCode = portName;
         AppConfig.DeviceModel = model;
-        recentFiles.Clear();
+        recentCodes.Clear();
         AppConfig.ConnectedEntry = index;
         AppConfig.BaudRate = AppConfig.Entries[index].Index;
 
@@ -602,7 +602,7 @@ public sealed partial class MainForm : Form
         {
             if (AppConfig.IdleReminderUnit != AppConfig.UnitCode)
                 AppConfig.IdleReminderUnit = AppConfig.UnitCode;
-            PollTimer.Start();
+            idleTimer.Start();
         }
 
         if (AppConfig.IsRecentFirmware)

@@ -41,10 +41,10 @@ sealed partial class MainForm : Form
             }
             if (AppConfig.HighlightSelection)
             {
-                PollTimer.Stop();
+                idleTimer.Stop();
             }
             AppConfig.StopDevice(ref AppConfig.Preferences);
-            recentFiles.Clear();
+            recentCodes.Clear();
             AppConfig.Preferences.ClosePort();
             chartReady = false;
             AppConfig.AppDataPath = string.Empty;

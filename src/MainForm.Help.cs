@@ -175,9 +175,8 @@ public sealed partial class MainForm : Form
         // switches it back on under the same condition.
         if (AutoStartCheckBox.Checked)
             autoTimer.Enabled = false;
-        // pollTimer and PollTimer are separate members, since C# names are case-sensitive.
-        // PollTimer is always stopped here, whatever AutoStartCheckBox shows.
-        PollTimer.Stop();
+        // idleTimer is always stopped here, whatever AutoStartCheckBox shows.
+        idleTimer.Stop();
     }
 
     /// <summary>
@@ -195,11 +194,11 @@ public sealed partial class MainForm : Form
             else
                 pollTimer.Enabled = true;
         }
-        // PollTimer follows HighlightSelection, not whatever state it had before SuspendRefresh.
+        // idleTimer follows HighlightSelection, not whatever state it had before SuspendRefresh.
         if (AppConfig.HighlightSelection)
-            PollTimer.Start();
+            idleTimer.Start();
         else
-            PollTimer.Stop();
+            idleTimer.Stop();
     }
 
     /// <summary>
@@ -628,9 +627,9 @@ public sealed partial class MainForm : Form
 
     protected override void Dispose(bool disposing)
     {
-        completionSignal.Dispose();
-        loadedSignal.Dispose();
-        completionEvent.Dispose();
+        settingsChanged.Dispose();
+        frameTick.Dispose();
+        pauseElapsed.Dispose();
         // components is null when the designer added no components.
         if (disposing && components != null) components.Dispose();
         base.Dispose(disposing);

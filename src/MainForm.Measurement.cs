@@ -60,8 +60,8 @@ public sealed partial class MainForm : Form
 		isPaused = false;
 		if (AppConfig.HighlightSelection)
 		{
-			PollTimer.Enabled = false;
-			PollTimer.Stop();
+			idleTimer.Enabled = false;
+			idleTimer.Stop();
 		}
 		// The run goes ahead unless logging is active to a path longer than three characters and
 		// Language is set and differs from UnitCode. Only then is the question asked, and only a
@@ -102,8 +102,8 @@ public sealed partial class MainForm : Form
 			continuous = false;
 			pauseSeconds = 0;
 			chartReady = false;
-			cancelSignal.Reset();
-			if (!isSorted)
+			runFinished.Reset();
+			if (!triggeredReply)
 			{
 				advancedGroup.Visible = false;
 				if (seriesCheckBox.Checked)
@@ -130,7 +130,7 @@ public sealed partial class MainForm : Form
 								countdownBar.Value = 0;
 								progressPanel2.Visible = true;
 								countdownBar.Visible = true;
-								clockTimer.Start();
+								countdownTimer.Start();
 							}
 							else
 							{
@@ -227,7 +227,7 @@ public sealed partial class MainForm : Form
 					{
 						SidePanel.AppendOutput("nm 000000", false);
 					}
-					if (!isSorted)
+					if (!triggeredReply)
 					{
 						AppConfig.Preferences.SendCommand("nm 000000");
 					}
@@ -236,7 +236,7 @@ public sealed partial class MainForm : Form
 				}
 				else if (ModeComboBox.SelectedIndex == 0)
 				{
-					if (!isSorted)
+					if (!triggeredReply)
 					{
 						command = "nm " + SpeedTrackBar.Value.ToString("0.000").Replace(',', '.');
 						if (AppConfig.DebugMode)
@@ -253,7 +253,7 @@ public sealed partial class MainForm : Form
 				}
 				else
 				{
-					if (!isSorted)
+					if (!triggeredReply)
 					{
 						if (AppConfig.DeviceModel.Contains("nm/min"))
 						{
@@ -281,15 +281,15 @@ public sealed partial class MainForm : Form
 				elapsed = 0;
 				complete = false;
 				status = string.Empty;
-				// When isSorted is set, no scan command is sent, and the text already in
-				// currentFile is evaluated as the reply.
-				if (!isSorted)
+				// When triggeredReply is set, no scan command is sent, and the text already in
+				// receivedText is evaluated as the reply.
+				if (!triggeredReply)
 				{
 					received = string.Empty;
 				}
 				else
 				{
-					received = currentFile;
+					received = receivedText;
 				}
 				// Reads in 100 ms slices and sums the reported time against timeout. The loop ends
 				// on an end keyword, on timeout or on a matched read. In continuous mode without
@@ -383,7 +383,7 @@ public sealed partial class MainForm : Form
 					// read on E129 or E13F alone falls to the last branch.
 					if (received.Contains("OVERFLOW"))
 					{
-						currentPath = "OVERFLOW";
+						lastStatus = "OVERFLOW";
 						status = "OVERFLOW";
 						chartReady = true;
 					}
@@ -487,7 +487,7 @@ public sealed partial class MainForm : Form
 					}
 					exportProgressBar.Value = 20;
 				}
-				currentPath = status;
+				lastStatus = status;
 				if (isPaused)
 				{
 					break;
@@ -1078,16 +1078,16 @@ public sealed partial class MainForm : Form
 					baseSeries.Tag = response;
 					cellValues[rowIndexes["MATH AVERAGE"], 0] = "Exposure";
 					cellValues[rowIndexes["MATH AVERAGE"], 1] = baseSeries.Tag;
-					// Readings below 0.1 raise a warning. Ignore clears isInitialized, so the
+					// Readings below 0.1 raise a warning. Ignore clears warnOfLowExposure, so the
 					// warning stays off until that flag is set again. Abort suppresses the details
 					// update for the rest of this run, and Retry, the default, changes nothing.
-					if (IsFormOpen(ResourceStrings.GetString(-838964109)) && isInitialized && OptionsControl.WarnsOfLowExposure() && AppConfig.ParseNumber(baseSeries.Tag) < 0.1)
+					if (IsFormOpen(ResourceStrings.GetString(-838964109)) && warnOfLowExposure && OptionsControl.WarnsOfLowExposure() && AppConfig.ParseNumber(baseSeries.Tag) < 0.1)
 					{
 						Refresh();
 						DialogResult choice = MessageBox.Show(this, "It might be something wrong with the communication channel to the spectrometer." + Environment.NewLine + "When using USB port, verify that it is plugged in on the back of the box." + Environment.NewLine + "If using a serial port, change the COM number to another available port." + Environment.NewLine + "When using AVASPEC Ethernet product revision 11 and later," + Environment.NewLine + "we recommend using static IP instead of DHCP." + Environment.NewLine + "" + Environment.NewLine + "", "Communication Error: Exposure time", MessageBoxButtons.AbortRetryIgnore, MessageBoxIcon.Exclamation, MessageBoxDefaultButton.Button2);
 						if (choice == DialogResult.Ignore)
 						{
-							isInitialized = false;
+							warnOfLowExposure = false;
 						}
 						else if (choice == DialogResult.Abort)
 						{
@@ -1382,7 +1382,7 @@ public sealed partial class MainForm : Form
 				}
 				// Details are updated only when the sender's type name contains "Form" and Abort
 				// was not chosen. The grid cells read here must hold values.
-				if (ShowHeaders && (!skipDetails) && (sender.GetType().ToString().Contains("Form")))
+				if (DetailsPanelShown && (!skipDetails) && (sender.GetType().ToString().Contains("Form")))
 				{
 					DetailsPanel details = OptionsControl;
 					details.SetValues(new string[]
@@ -1427,11 +1427,11 @@ public sealed partial class MainForm : Form
 				{
 					AddMeasurementClick(sender, e);
 				}
-				// Continuous mode holds remaining at 1, so only a stop, the end time or isSorted
+				// Continuous mode holds remaining at 1, so only a stop, the end time or triggeredReply
 				// ends the loop.
 				remaining = (continuous) ? 1 : (remaining - 1);
-				// In isSorted mode only one pass is made.
-				if (remaining <= 0 || isSorted)
+				// In triggeredReply mode only one pass is made.
+				if (remaining <= 0 || triggeredReply)
 				{
 					break;
 				}
@@ -1451,12 +1451,12 @@ public sealed partial class MainForm : Form
 					progressLabel.Text = pauseSeconds.ToString() + " seconds";
 					progressLabel.Visible = true;
 					progressBar.Visible = true;
-					completionEvent.Reset();
+					pauseElapsed.Reset();
 					// Polls every 50 ms and pumps messages so cancel can set isPaused. The run
 					// button is hidden and disabled, so it cannot start a second run meanwhile.
 					while (true)
 					{
-						if (completionEvent.WaitOne(50) || isPaused)
+						if (pauseElapsed.WaitOne(50) || isPaused)
 						{
 							break;
 						}
@@ -1536,7 +1536,7 @@ public sealed partial class MainForm : Form
 		if (AutoStartCheckBox.Checked)
 		{
 			AppConfig.SendCommand(ref AppConfig.Preferences, "qlof", ref response, 1200);
-			currentFile = string.Empty;
+			receivedText = string.Empty;
 			if (AppConfig.IsDesignMode)
 			{
 				AppConfig.Preferences.SetDataReceivedEnabled(true);
@@ -1547,22 +1547,22 @@ public sealed partial class MainForm : Form
 			}
 			autoTimer.Start();
 		}
-		// Clears isSorted so the next run sends commands to the device again.
-		isSorted = false;
+		// Clears triggeredReply so the next run sends commands to the device again.
+		triggeredReply = false;
 		exportProgressBar.Visible = false;
 		progressPanel.Visible = false;
 		if (AppConfig.HighlightSelection)
 		{
-			PollTimer.Enabled = true;
-			PollTimer.Start();
+			idleTimer.Enabled = true;
+			idleTimer.Start();
 		}
 		progressPanel2.Visible = false;
-		clockTimer.Stop();
+		countdownTimer.Stop();
 		this.Cursor = Cursors.Default;
 		this.KeyPreview = true;
 		runButton.Focus();
 		backdropPending = true;
-		// cancelSignal is reset at the start and set only here, once the run has finished.
-		cancelSignal.Set();
+		// runFinished is reset at the start and set only here, once the run has finished.
+		runFinished.Set();
 	}
 }

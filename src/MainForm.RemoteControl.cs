@@ -32,7 +32,7 @@ public sealed partial class MainForm : Form
             else if (upper == ResourceStrings.Get(-838964048)) { response = AppConfig.Entries[AppConfig.ConnectedEntry].Key; }
             else if (upper == ResourceStrings.Get(-838964062)) { AppConfig.ConfigEntry entry = AppConfig.Entries[AppConfig.ConnectedEntry]; response = entry.Index.ToString(); }
             else if (upper == ResourceStrings.Get(-838964080)) { if (!AppConfig.SendCommand(ref AppConfig.Preferences, argument, ref response, 12000)) { response = ResourceStrings.Get(-838964083); return false; } }
-            else if (upper == ResourceStrings.Get(-838963839)) { ControlExtensions.InvokeOnUi(this, new Action<MainForm>((frmMain) => { frmMain.calibrateButton.PerformClick(); })); response = currentPath; }
+            else if (upper == ResourceStrings.Get(-838963839)) { ControlExtensions.InvokeOnUi(this, new Action<MainForm>((frmMain) => { frmMain.calibrateButton.PerformClick(); })); response = lastStatus; }
             else if (upper == ResourceStrings.Get(-838963345))
             {
                 bool signaled = false;
@@ -41,7 +41,7 @@ public sealed partial class MainForm : Form
                 double elapsedMs = 0.0;
                 // Reset first, so that only a signal raised after this command arrived ends the
                 // wait.
-                cancelSignal.Reset();
+                runFinished.Reset();
                 // TryParse writes 0 when it fails. A missing or non-numeric argument therefore
                 // gives a zero wait and an immediate timeout reply, not 1000 ms.
                 int.TryParse(argument, out timeoutMs);
@@ -49,13 +49,13 @@ public sealed partial class MainForm : Form
                 {
                     // Poll in 10 ms slices rather than one long wait, so the loop can also notice
                     // openButton becoming visible and give up early.
-                    if (cancelSignal.WaitOne(10)) { signaled = true; break; }
+                    if (runFinished.WaitOne(10)) { signaled = true; break; }
                     if (openButton.Visible) { response = ResourceStrings.Get(-838964004); return false; }
                     elapsedMs = (DateTime.Now - startTime).TotalMilliseconds;
                 }
                 if (signaled)
                 {
-                    response = currentPath;
+                    response = lastStatus;
                     return true;
                 }
                 else if (elapsedMs >= timeoutMs)
@@ -347,10 +347,10 @@ public sealed partial class MainForm : Form
         {
             // Stop the timer before pumping messages, so that DoEvents cannot deliver another tick
             // and re-enter this handler while the prompt is pending.
-            PollTimer.Stop();
+            idleTimer.Stop();
 
-            // Keep the UI responsive until closeSignal is set; a window closed meanwhile asks nothing.
-            while (!closeSignal.WaitOne(100) && !IsDisposed)
+            // Keep the UI responsive until windowActive is set; a window closed meanwhile asks nothing.
+            while (!windowActive.WaitOne(100) && !IsDisposed)
             {
                 Application.DoEvents();
             }
@@ -385,7 +385,7 @@ public sealed partial class MainForm : Form
                 else
                     pollTimer.Enabled = true;
             }
-            PollTimer.Start();
+            idleTimer.Start();
         }
     }
 

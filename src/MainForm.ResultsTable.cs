@@ -849,7 +849,7 @@ using FTD2XX_NET;
             {
                 TextBox box = sender as TextBox;
                 // Text is stored only for changes made while SpeedInput has focus.
-                searchText = box.Text;
+                typedSpeedText = box.Text;
             }
         }
 

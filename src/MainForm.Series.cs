@@ -552,18 +552,18 @@ public sealed partial class MainForm : Form
     /// <param name="e">Event args</param>
     private void ShowValueDialog(object sender, EventArgs e)
     {
-        using (OptionsForm Dialog = outputWriter = new OptionsForm(this, SpeedInput.Value, (int)SpeedInput.Minimum, (int)SpeedInput.Maximum, ModeComboBox.SelectedIndex, manualExposureCheckBox.Checked))
+        using (OptionsForm Dialog = optionsForm = new OptionsForm(this, SpeedInput.Value, (int)SpeedInput.Minimum, (int)SpeedInput.Maximum, ModeComboBox.SelectedIndex, manualExposureCheckBox.Checked))
         {
             // The main form stays disabled with refresh suspended until ReloadDisplay runs from
             // the dialog's FormClosed event.
             this.Enabled = false;
             KeyPreview = false;
             SuspendRefresh();
-            outputWriter.StartPosition = FormStartPosition.Manual;
-            outputWriter.Left = Location.X + this.Width / 2 - outputWriter.Width / 2;
-            outputWriter.Top = Location.Y + this.Height / 2 - outputWriter.Height / 2;
-            outputWriter.FormClosed += OnValueDialogClosed;
-            outputWriter.ShowDialog(this);
+            optionsForm.StartPosition = FormStartPosition.Manual;
+            optionsForm.Left = Location.X + this.Width / 2 - optionsForm.Width / 2;
+            optionsForm.Top = Location.Y + this.Height / 2 - optionsForm.Height / 2;
+            optionsForm.FormClosed += OnValueDialogClosed;
+            optionsForm.ShowDialog(this);
         }
     }
     /// <summary>
@@ -615,7 +615,7 @@ public sealed partial class MainForm : Form
         }
         // The dialog is disposed 200 ms later by the focus timer, which then returns focus to the
         // main form.
-        StartFocusTimer(outputWriter);
+        StartFocusTimer(optionsForm);
         ResumeRefresh();
         string SummaryKey = ResourceStrings.Get(-838988392);
         if (ToolPanel.IsSeriesVisible(0))
@@ -690,7 +690,7 @@ public sealed partial class MainForm : Form
     /// <param name="e">Event args</param>
     private void ShowOptionsDialog(object sender, EventArgs e)
     {
-        if (!ShowHeaders)
+        if (!DetailsPanelShown)
         {
             SuspendRefresh();
             using (ProcessDataDialog Dialog = new ProcessDataDialog(this))
@@ -701,7 +701,7 @@ public sealed partial class MainForm : Form
                     return;
                 }
                 OptionsControl.Show(this);
-                isInitialized = true;
+                warnOfLowExposure = true;
             }
         }
         else
@@ -872,7 +872,7 @@ public sealed partial class MainForm : Form
             stepTrackBar.Value = (int)(stepInput.Value * 10m);
         }
         // Setting the signal lets the next SendChangedSettings call get past its WaitOne.
-        completionSignal.Set();
+        settingsChanged.Set();
     }
     /// <summary>
     /// Copy step value to track bar on scroll
@@ -923,15 +923,15 @@ public sealed partial class MainForm : Form
                     SidePanel.AppendOutput(Received, true);
             }
             // Data arrives in pieces, so it is accumulated until the end marker shows up.
-            currentFile += Received;
-            int MarkerIndex = currentFile.LastIndexOf(ResourceStrings.Get(-838975174));
+            receivedText += Received;
+            int MarkerIndex = receivedText.LastIndexOf(ResourceStrings.Get(-838975174));
             if (MarkerIndex != -1)
             {
-                PollTimer.Stop();
+                idleTimer.Stop();
                 // Everything up to 15 characters past the start of the last marker is dropped.
                 // What follows is kept for the next run.
-                currentFile = currentFile.Substring(MarkerIndex + 15);
-                isSorted = true;
+                receivedText = receivedText.Substring(MarkerIndex + 15);
+                triggeredReply = true;
                 // The run is started on the UI thread, through Invoke when this handler runs on
                 // another thread.
                 if (runButton.InvokeRequired)
@@ -957,16 +957,16 @@ public sealed partial class MainForm : Form
         // The receive state is captured before anything switches it off, so it can be restored at
         // the end.
         bool WasReceiving = AppConfig.IsDesignMode ? AppConfig.Preferences.IsDataReceivedEnabled() : pollTimer.Enabled;
-        if (!hasSelection && hasSelection == AppConfig.CompactView)
+        if (!sentManualExposure && sentManualExposure == AppConfig.CompactView)
             return;
         // Goes on only when a value change has set the signal. It waits at most 1 ms and otherwise
         // drops this call.
-        if (!completionSignal.WaitOne(1))
+        if (!settingsChanged.WaitOne(1))
             return;
         autoTimer.Enabled = false;
         // Settings go to the device only when the threshold or the compact view changed. The new
         // values are recorded before sending.
-        if (lastDelay != AppConfig.Threshold || hasSelection != AppConfig.CompactView)
+        if (sentSpeed != AppConfig.Threshold || sentManualExposure != AppConfig.CompactView)
         {
             if (sender.GetType().ToString().Contains(ResourceStrings.Get(-838975188)))
             {
@@ -979,8 +979,8 @@ public sealed partial class MainForm : Form
                 AppConfig.Preferences.SetDataReceivedEnabled(false);
             else
                 pollTimer.Enabled = false;
-            lastDelay = AppConfig.Threshold;
-            hasSelection = AppConfig.CompactView;
+            sentSpeed = AppConfig.Threshold;
+            sentManualExposure = AppConfig.CompactView;
             if (AppConfig.CompactView)
             {
                 if (AppConfig.DeviceModel.Contains(ResourceStrings.Get(-838984495)))
@@ -1039,7 +1039,7 @@ public sealed partial class MainForm : Form
             pollTimer.Enabled = WasReceiving;
         autoTimer.Enabled = true;
         // Reset, so the next call needs another change before it sends again.
-        completionSignal.Reset();
+        settingsChanged.Reset();
     }
     /// <summary>
     /// Read data from serial port or FTDI device and start run when the end marker arrives
@@ -1080,17 +1080,17 @@ public sealed partial class MainForm : Form
             else
                 SidePanel.AppendOutput(Received, true);
         }
-        currentFile += Received;
-        int MarkerIndex = currentFile.LastIndexOf(ResourceStrings.Get(-838975174));
+        receivedText += Received;
+        int MarkerIndex = receivedText.LastIndexOf(ResourceStrings.Get(-838975174));
         if (MarkerIndex != -1)
         {
             if (this.InvokeRequired)
                 this.Invoke(new Action(StartupRoutine));
             else
                 StopPolling();
-            PollTimer.Stop();
-            currentFile = currentFile.Substring(MarkerIndex + 15);
-            isSorted = true;
+            idleTimer.Stop();
+            receivedText = receivedText.Substring(MarkerIndex + 15);
+            triggeredReply = true;
             if (runButton.InvokeRequired)
             {
                 EventCallback Callback = new EventCallback(OnRunClicked);

@@ -204,7 +204,7 @@ public sealed partial class MainForm : Form
         // their last values.
         if (now.Ticks > AppConfig.SeriesEndTicks)
         {
-            clockTimer.Stop();
+            countdownTimer.Stop();
             return;
         }
         TimeSpan remaining = new DateTime(AppConfig.SeriesEndTicks) - now;
@@ -446,19 +446,19 @@ public sealed partial class MainForm : Form
         tickTimer.Interval = System.Convert.ToInt32(1000d / System.Convert.ToDouble(20));
         tickTimer.Tick += new EventHandler(SignalTick);
         tickTimer.Start();
-        loadedSignal.Reset();
+        frameTick.Reset();
         // A Windows Forms timer raises Tick only through the message loop, so the
         // Application.DoEvents call in the else branch is what lets SignalTick run and set
-        // loadedSignal. The same call lets click handlers such as RequestStop run, and their
+        // frameTick. The same call lets click handlers such as RequestStop run, and their
         // isPaused flag is checked at the end of each pass.
         do
         {
             TimeSpan frameOffset = pendingColumns[frame].Created - pendingColumns[0].Created;
             double fraction;
             TimeSpan elapsed = DateTime.Now - start;
-            if (loadedSignal.WaitOne(5))
+            if (frameTick.WaitOne(5))
             {
-                loadedSignal.Reset();
+                frameTick.Reset();
                 // Advances at most one frame per signalled pass, once the scaled elapsed time
                 // reaches the current frame's offset from the first scan.
                 if (elapsed.TotalMilliseconds * speed >= frameOffset.TotalMilliseconds)
@@ -541,13 +541,13 @@ public sealed partial class MainForm : Form
             ToolPanel.Invalidate();
         }
         // The handler is detached and the timer disposed so that no further ticks set
-        // loadedSignal. Controls are then restored, and the bar's Maximum returns to 100.
+        // frameTick. Controls are then restored, and the bar's Maximum returns to 100.
         tickTimer.Stop();
         tickTimer.Tick -= new EventHandler(SignalTick);
         tickTimer.Dispose();
         // The signal is reset so that a Set left over from the last tick cannot release the first
         // wait of the next playback at once.
-        loadedSignal.Reset();
+        frameTick.Reset();
         toolStrip.Enabled = true;
         runButton.Enabled = true;
         resultsGrid.Enabled = true;
@@ -570,7 +570,7 @@ public sealed partial class MainForm : Form
     /// </summary>
     private void SignalTick(object sender, EventArgs e) // frame timer tick
     {
-        loadedSignal.Set();
+        frameTick.Set();
     }
     private void RequestStop(object sender, EventArgs e) // break
     {

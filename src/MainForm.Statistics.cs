@@ -145,8 +145,8 @@ public sealed partial class MainForm : Form {
 		AppConfig.UnitCode = reply;
 		// An entry is added only when it is new, so reconnecting to the same port never
 		// duplicates it in the menu.
-		if(!recentFiles.Contains(port)) {
-			recentFiles.Add(port);
+		if(!recentCodes.Contains(port)) {
+			recentCodes.Add(port);
 			this.RebuildRecentMenu();
 		}
 		return true;
@@ -166,14 +166,14 @@ public sealed partial class MainForm : Form {
 	}
 	void RebuildRecentMenu() {
 		ClearRecentItems();
-		for(int index = 0; index < recentFiles.Count; index++) {
-			ToolStripMenuItem item = new ToolStripMenuItem(recentFiles[index]);
+		for(int index = 0; index < recentCodes.Count; index++) {
+			ToolStripMenuItem item = new ToolStripMenuItem(recentCodes[index]);
 			// The name prefix is what ClearRecentItems matches on. Any item added without it
 			// survives a rebuild.
-			item.Name = ResourceStrings.Get(-838943162) + recentFiles[index];
+			item.Name = ResourceStrings.Get(-838943162) + recentCodes[index];
 			item.Click += RecentItemClick;
 			// Only the entry of the port connected now gets the marker image.
-			if(recentFiles[index] == AppConfig.ConnectedCode) {
+			if(recentCodes[index] == AppConfig.ConnectedCode) {
 				item.ImageScaling = ToolStripItemImageScaling.None;
 				item.ImageAlign = ContentAlignment.MiddleCenter;
 				item.Image = (Image)ResourceStrings2.BitmapResource18();
@@ -200,12 +200,12 @@ public sealed partial class MainForm : Form {
 		this.ResumeRefresh();
 	}
 	void ReleaseWaiter(object sender, EventArgs e) {
-		// Setting the signal releases whatever thread waits on completionSignal. Both handlers do
+		// Setting the signal releases whatever thread waits on settingsChanged. Both handlers do
 		// exactly the same.
-		completionSignal.Set();
+		settingsChanged.Set();
 	}
 	void ReleaseWaiterSecondary(object sender, EventArgs e) {
-		completionSignal.Set();
+		settingsChanged.Set();
 	}
 	void TrackMouseEdge(object sender, MouseEventArgs e) {
 		// The button appears once the pointer is within its own width of the left edge.
@@ -215,7 +215,7 @@ public sealed partial class MainForm : Form {
 				return;
 			}
 		}
-		else if(sidebarToggleButton.Visible && !(isPrinting)) {
+		else if(sidebarToggleButton.Visible && !(diagramCollapsed)) {
 			sidebarToggleButton.Visible = false;
 		}
 	}
@@ -229,7 +229,7 @@ public sealed partial class MainForm : Form {
 			// 2 whenever the button is no wider than the panel.
 			layoutPanel.ColumnStyles[1].Width = Convert.ToInt32(Math.Ceiling(sidebarToggleButton.Width / (double)layoutPanel.Width)) + 1;
 			sidebarToggleButton.Image = iconList.Images[ResourceStrings.Get(-838943219)];
-			isPrinting = true;
+			diagramCollapsed = true;
 		}
 		else {
 			// On restore, only the panel matching the current view is shown, never both.
@@ -237,13 +237,13 @@ public sealed partial class MainForm : Form {
 			TerminalPanel.Visible = (AppConfig.CurrentView == AppConfig.ViewMode.Spectrum);
 			layoutPanel.ColumnStyles[1].Width = 33;
 			sidebarToggleButton.Image = iconList.Images[ResourceStrings.Get(-838942997)];
-			isPrinting = false;
+			diagramCollapsed = false;
 		}
 	}
 	void HideDiagramToggleIfIdle(object sender, EventArgs e) {
-		// Hides the button only when isPrinting is clear, so the collapsed panel keeps its way
+		// Hides the button only when diagramCollapsed is clear, so the collapsed panel keeps its way
 		// back open.
-		if(!(isPrinting)) {
+		if(!(diagramCollapsed)) {
 			sidebarToggleButton.Visible = false;
 		}
 	}

@@ -44,8 +44,8 @@ public sealed partial class MainForm : Form
         SidePanel.FormClosed += OnTerminalWindowClosed;
         pollTimer.Tick += OnResponseReceived;
         autoTimer.Tick += SendChangedSettings;
-        PollTimer.Tick += OnWatchdogTick;
-        clockTimer.Tick += UpdateCountdown;
+        idleTimer.Tick += OnWatchdogTick;
+        countdownTimer.Tick += UpdateCountdown;
         // A registered address goes to its own handler; every other request to ExecuteCommand.
         AppConfig.Host.AddFallbackHandler(ExecuteCommand);
         AppConfig.Host.Handlers[nameof(ClickStop)] = ClickStop;
@@ -67,12 +67,12 @@ public sealed partial class MainForm : Form
     /// </summary>
     private void OnWindowActivated(object sender, EventArgs e)
     {
-        closeSignal.Set();
+        windowActive.Set();
     }
 
     private void OnWindowDeactivated(object sender, EventArgs e)
     {
-        closeSignal.Reset();
+        windowActive.Reset();
     }
 
     /// <summary>

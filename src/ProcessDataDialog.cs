@@ -84,7 +84,7 @@ public sealed class ProcessDataDialog : System.Windows.Forms.Form
 		// correction kind is passed as its int value, so reordering ChoiceKind changes what is
 		// sent.
 		this.mainForm.OptionsControl = new DetailsPanel(this.mainForm, (int)this.smoothingPointsUpDown.Value, this.taskCheckBox1.Checked, this.taskCheckBox2.Checked, false, this.taskCheckBox3.Checked, this.taskCheckBox4.Checked, false, this.taskCheckBox5.Checked, false, false, (int)iCountDataCorrectionArgument);
-		this.mainForm.ShowHeaders = true;
+		this.mainForm.DetailsPanelShown = true;
 
 		// Setting DialogResult closes the modal dialog. The OK button has no DialogResult of its
 		// own, so each failed check above leaves the dialog open.

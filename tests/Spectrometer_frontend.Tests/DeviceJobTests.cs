@@ -413,8 +413,8 @@ public class DeviceJobTests
 			program.On(form =>
 			{
 				Field<CheckBox>(form, "seriesCheckBox").Checked = true;
-				typeof(MainForm).GetField("currentFile", Members).SetValue(form, "ERROR\r\n");
-				typeof(MainForm).GetField("isSorted", Members).SetValue(form, true);
+				typeof(MainForm).GetField("receivedText", Members).SetValue(form, "ERROR\r\n");
+				typeof(MainForm).GetField("triggeredReply", Members).SetValue(form, true);
 				Field<Button>(form, "runButton").PerformClick();
 				return Field<CheckBox>(form, "seriesCheckBox").Checked = false;
 			});
@@ -630,7 +630,7 @@ public class DeviceJobTests
 					Field<CheckBox>(form, "manualExposureCheckBox").Checked = true;
 					return typeof(MainForm).GetMethod("SendChangedSettings", Members).Invoke(form, new object[] { autoTimer, EventArgs.Empty });
 				});
-				Assert.True(program.On(form => form.Enabled && Field<System.Windows.Forms.Timer>(form, "pollTimer").Enabled && Field<System.Windows.Forms.Timer>(form, "autoTimer").Enabled && !Field<ManualResetEvent>(form, "completionSignal").WaitOne(0)));
+				Assert.True(program.On(form => form.Enabled && Field<System.Windows.Forms.Timer>(form, "pollTimer").Enabled && Field<System.Windows.Forms.Timer>(form, "autoTimer").Enabled && !Field<ManualResetEvent>(form, "settingsChanged").WaitOne(0)));
 			}
 		}
 		finally

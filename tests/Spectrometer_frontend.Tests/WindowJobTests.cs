@@ -168,7 +168,7 @@ public class WindowJobTests
 				};
 				Click(program, "SaveToolButton");
 				Assert.Equal(!ruler, program.On(form => Field<ToolStripMenuItem>(form, "rawMenuItem").Checked));
-				Assert.False(program.On(form => Field<System.Windows.Forms.Timer>(form, "PollTimer").Enabled));
+				Assert.False(program.On(form => Field<System.Windows.Forms.Timer>(form, "idleTimer").Enabled));
 				Click(program, "runButton");
 				string[] lines = File.ReadAllLines(log);
 				Assert.Equal(2, lines.Length);
