@@ -58,17 +58,17 @@ internal static partial class AppConfig
 
 	public static bool ShowHidden = false;
 
-	public static bool ReadOnly = false;
+	public static bool AbsoluteDisplay = false;
 
 	public static int ZoomLevel = 1;
 
 	public static int MaxItems = 100;
 
-	public static decimal Threshold = new decimal(300);
+	public static decimal IntegrationTime = new decimal(300);
 
 	public static int RetryCount = 4;
 
-	public static bool CompactView = false;
+	public static bool FixedIntegrationTime = false;
 
 	public static bool WrapText = false;
 

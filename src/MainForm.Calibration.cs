@@ -70,7 +70,7 @@ public sealed partial class MainForm : Form
 			return;
 		}
 
-		if (AppConfig.CompactView)
+		if (AppConfig.FixedIntegrationTime)
 			AppConfig.Preferences.SendCommand(ResourceStrings.Get(-838975208) + SpeedInput.Value.ToString(ResourceStrings.Get(-838984519)));
 		else
 			AppConfig.Preferences.SendCommand(ResourceStrings.Get(-838975229));
@@ -123,39 +123,39 @@ public sealed partial class MainForm : Form
 		orientationCombo.Enabled = absoluteCheckBox.Checked;
 		addButton.Enabled = absoluteCheckBox.Checked;
 
-		// ReadOnly works as a latch, so the axis title and scale are reset only when the checkbox
+		// AbsoluteDisplay works as a latch, so the axis title and scale are reset only when the checkbox
 		// actually changes state.
-		if (absoluteCheckBox.Checked && !AppConfig.ReadOnly)
+		if (absoluteCheckBox.Checked && !AppConfig.AbsoluteDisplay)
 		{
-			AppConfig.ReadOnly = true;
+			AppConfig.AbsoluteDisplay = true;
 			ToolPanel.SetYAxisTitle(AppConfig.GetFieldCaption(ResourceStrings.Get(-838983124), AppConfig.HardwareType) + ResourceStrings.Get(-838978627) + AppConfig.GetValueUnit(AppConfig.HardwareType) + ResourceStrings.Get(-838963776));
 		}
-		else if (!absoluteCheckBox.Checked && AppConfig.ReadOnly)
+		else if (!absoluteCheckBox.Checked && AppConfig.AbsoluteDisplay)
 		{
-			AppConfig.ReadOnly = false;
+			AppConfig.AbsoluteDisplay = false;
 			ToolPanel.SetScale(1);
 			ToolPanel.SetYAxisTitle(ResourceStrings.Get(-838963779));
 		}
 
-		if (AppConfig.ReadOnly)
+		if (AppConfig.AbsoluteDisplay)
 			ToolPanel.SetScale(double.Parse(countCombo.Items[countCombo.SelectedIndex].ToString()) * AppConfig.ParseScaled(ResourceStrings.Get(-838975077) + orientationCombo.Items[orientationCombo.SelectedIndex]));
 
 		if (ToolPanel.GetSeriesCount() > 0 &&
 			ToolPanel.IsSeriesVisible(0))
 		{
-			// Raw samples are plotted when ReadOnly and IsVisible agree. A hidden series under
-			// ReadOnly plots as zeros. A visible series without ReadOnly is divided by its peak,
+			// Raw samples are plotted when AbsoluteDisplay and IsVisible agree. A hidden series under
+			// AbsoluteDisplay plots as zeros. A visible series without AbsoluteDisplay is divided by its peak,
 			// and a peak of zero or below gives all zeros.
-			if (AppConfig.ReadOnly == baseSeries.IsVisible)
+			if (AppConfig.AbsoluteDisplay == baseSeries.IsVisible)
 				ToolPanel.UpdateSeries(baseSeries.Samples, baseSeries.SampleCount, baseSeries.Maximum, baseSeries.Average, 0, AppConfig.GetFieldUnit(ResourceStrings.Get(-838963162), AppConfig.HardwareType));
-			else if (AppConfig.ReadOnly && !baseSeries.IsVisible)
+			else if (AppConfig.AbsoluteDisplay && !baseSeries.IsVisible)
 			{
 				double[] zeros = new double[baseSeries.SampleCount];
 				for (int i = 0; i < baseSeries.SampleCount; i++)
 					zeros[i] = 0;
 				ToolPanel.UpdateSeries(zeros, baseSeries.SampleCount, baseSeries.Maximum, baseSeries.Average, 0, string.Empty);
 			}
-			else if (!AppConfig.ReadOnly && baseSeries.IsVisible)
+			else if (!AppConfig.AbsoluteDisplay && baseSeries.IsVisible)
 			{
 				double peak = -9.9e+100;
 				for (int i = 0; i < baseSeries.SampleCount; i++)
@@ -180,15 +180,15 @@ public sealed partial class MainForm : Form
 			for (int index = 0; index < columnSpecs.Count(); index++)
 			{
 				double[] values = new double[columnSpecs[index].SampleCount];
-				if (AppConfig.ReadOnly == columnSpecs[index].IsVisible)
+				if (AppConfig.AbsoluteDisplay == columnSpecs[index].IsVisible)
 				{
 					Array.Copy(columnSpecs[index].Samples, values, columnSpecs[index].SampleCount);
 					AppConfig.GetFieldUnit(ResourceStrings.Get(-838963162), columnSpecs[index].Name);
 				}
-				else if (AppConfig.ReadOnly && !columnSpecs[index].IsVisible)
+				else if (AppConfig.AbsoluteDisplay && !columnSpecs[index].IsVisible)
 					for (int i = 0; i < columnSpecs[index].SampleCount; i++)
 						values[i] = 0;
-				else if (!AppConfig.ReadOnly && columnSpecs[index].IsVisible && columnSpecs[index].Total != 0)
+				else if (!AppConfig.AbsoluteDisplay && columnSpecs[index].IsVisible && columnSpecs[index].Total != 0)
 					for (int i = 0; i < columnSpecs[index].SampleCount; i++)
 						values[i] = columnSpecs[index].Samples[i] / columnSpecs[index].Total;
 
@@ -198,7 +198,7 @@ public sealed partial class MainForm : Form
 
 		// With normalizing on and only the base series present, a series is added through the add
 		// button.
-		if (AppConfig.ReadOnly && ToolPanel.GetSeriesCount() == 1)
+		if (AppConfig.AbsoluteDisplay && ToolPanel.GetSeriesCount() == 1)
 			addButton.PerformClick();
 
 		if (ToolPanel.IsCursorShown())
@@ -503,7 +503,7 @@ public sealed partial class MainForm : Form
 
 			decimal currentValue;
 			// A dialog result of zero turns the limit off. Any other value turns it on, and that
-			// state becomes CompactView below.
+			// state becomes FixedIntegrationTime below.
 			if (selectedValue == decimal.Zero)
 				manualExposureCheckBox.Checked = false;
 			else
@@ -536,10 +536,10 @@ public sealed partial class MainForm : Form
 						SpeedTrackBar.Value = (int)selectedValue;
 						SpeedInput.Value = (decimal)SpeedTrackBar.Value;
 					}
-					AppConfig.Threshold = selectedValue;
+					AppConfig.IntegrationTime = selectedValue;
 				}
 			}
-			AppConfig.CompactView = manualExposureCheckBox.Checked;
+			AppConfig.FixedIntegrationTime = manualExposureCheckBox.Checked;
 			if (AutoStartCheckBox.Checked)
 			{
 				autoTimer.Enabled = true;

@@ -55,7 +55,7 @@ public sealed partial class MainForm : Form
 		this.SpeedTrackBar.Enabled = this.manualExposureCheckBox.Checked;
 		this.SpeedInput.Enabled = this.manualExposureCheckBox.Checked;
 		this.ModeComboBox.Enabled = (AppConfig.DeviceModel.Contains(ResourceStrings.bpn(-838984495)) && this.manualExposureCheckBox.Checked);
-		AppConfig.CompactView = this.manualExposureCheckBox.Checked;
+		AppConfig.FixedIntegrationTime = this.manualExposureCheckBox.Checked;
 		this.settingsChanged.Set();
 	}
 
@@ -64,7 +64,7 @@ public sealed partial class MainForm : Form
 		this.SpeedInput.Value = (decimal)this.SpeedTrackBar.Value;
 		// Mode 0 stores the trackbar value in thousandths, so 250 gives 0.25. Any other mode
 		// stores it unchanged.
-		AppConfig.Threshold = ((this.ModeComboBox.SelectedIndex == 0) ? ((decimal)this.SpeedTrackBar.Value / 1000m) : ((decimal)this.SpeedTrackBar.Value));
+		AppConfig.IntegrationTime = ((this.ModeComboBox.SelectedIndex == 0) ? ((decimal)this.SpeedTrackBar.Value / 1000m) : ((decimal)this.SpeedTrackBar.Value));
 	}
 
 	private void PauseAutoAdvance(object sender, MouseEventArgs e)
@@ -93,7 +93,7 @@ public sealed partial class MainForm : Form
 			// range may be wider.
 			this.SpeedTrackBar.Value = Math.Min((int)this.SpeedInput.Value, this.SpeedTrackBar.Maximum);
 		}
-		AppConfig.Threshold = ((this.ModeComboBox.SelectedIndex == 0) ? ((decimal)this.SpeedTrackBar.Value / 1000m) : ((decimal)this.SpeedTrackBar.Value));
+		AppConfig.IntegrationTime = ((this.ModeComboBox.SelectedIndex == 0) ? ((decimal)this.SpeedTrackBar.Value / 1000m) : ((decimal)this.SpeedTrackBar.Value));
 		if (this.AutoStartCheckBox.Checked)
 		{
 			// Stop followed by Start restarts the timer's interval from zero.
@@ -130,7 +130,7 @@ public sealed partial class MainForm : Form
 				}
 			}
 			this.SpeedTrackBar.Value = Math.Min((int)this.SpeedInput.Value, this.SpeedTrackBar.Maximum);
-			AppConfig.Threshold = ((this.ModeComboBox.SelectedIndex == 0) ? ((decimal)this.SpeedTrackBar.Value / 1000m) : ((decimal)this.SpeedTrackBar.Value));
+			AppConfig.IntegrationTime = ((this.ModeComboBox.SelectedIndex == 0) ? ((decimal)this.SpeedTrackBar.Value / 1000m) : ((decimal)this.SpeedTrackBar.Value));
 			if (this.AutoStartCheckBox.Checked)
 			{
 				this.autoTimer.Stop();
@@ -153,7 +153,7 @@ public sealed partial class MainForm : Form
 				this.SpeedInput.Value = (decimal)(enteredValue / 1000);
 				// Mode is now 1, so the threshold is the input value unscaled, with no division by
 				// 1000.
-				AppConfig.Threshold = this.SpeedInput.Value;
+				AppConfig.IntegrationTime = this.SpeedInput.Value;
 				this.settingsChanged.Set();
 			}
 		}

@@ -470,8 +470,8 @@ public sealed partial class MainForm : Form
         // Fast models allow 10 to 50000, and the others allow 2 to 15000.
         SpeedInput.Minimum = SpeedTrackBar.Minimum = isFastModel ? 10 : 2;
         ModeComboBox.SelectedIndex = isFastModel ? 0 : 1;
-        // The mode choice can be changed only on fast models with CompactView set.
-        ModeComboBox.Enabled = isFastModel & AppConfig.CompactView;
+        // The mode choice can be changed only on fast models with FixedIntegrationTime set.
+        ModeComboBox.Enabled = isFastModel & AppConfig.FixedIntegrationTime;
         SpeedTrackBar.Maximum = Convert.ToInt32(SpeedInput.Maximum);
         SpeedTrackBar.Minimum = Convert.ToInt32(SpeedInput.Minimum);
         // For example, 50000 / 32 gives a tick every 1562, and 15000 / 32 gives one every 468.
@@ -479,15 +479,15 @@ public sealed partial class MainForm : Form
 
         if (isFastModel)
         {
-            // For fast models a Threshold of 50 or less that is not a multiple of 10 is scaled by
+            // For fast models an IntegrationTime of 50 or less that is not a multiple of 10 is scaled by
             // 1000 (2.5 becomes 2500) and then clamped. Values such as 10, 20 or 50 fall through
             // to the last branch and are used as they are.
-            if (AppConfig.Threshold <= 50 && AppConfig.Threshold % 10 != 0)
+            if (AppConfig.IntegrationTime <= 50 && AppConfig.IntegrationTime % 10 != 0)
             {
                 ModeComboBox.SelectedIndex = 0;
-                SpeedTrackBar.Value = Math.Max(Math.Min(Convert.ToInt32(AppConfig.Threshold * 1000), SpeedTrackBar.Maximum), SpeedTrackBar.Minimum);
+                SpeedTrackBar.Value = Math.Max(Math.Min(Convert.ToInt32(AppConfig.IntegrationTime * 1000), SpeedTrackBar.Maximum), SpeedTrackBar.Minimum);
             }
-            else if (AppConfig.Threshold <= 0)
+            else if (AppConfig.IntegrationTime <= 0)
             {
                 ModeComboBox.SelectedIndex = 1;
                 SpeedTrackBar.Value = 20;
@@ -495,12 +495,12 @@ public sealed partial class MainForm : Form
             else
             {
                 ModeComboBox.SelectedIndex = 1;
-                SpeedTrackBar.Value = Math.Max(Math.Min((int)AppConfig.Threshold, SpeedTrackBar.Maximum), SpeedTrackBar.Minimum);
+                SpeedTrackBar.Value = Math.Max(Math.Min((int)AppConfig.IntegrationTime, SpeedTrackBar.Maximum), SpeedTrackBar.Minimum);
             }
         }
         else
         {
-            SpeedTrackBar.Value = Math.Max(Math.Min(Convert.ToInt32(AppConfig.Threshold), SpeedTrackBar.Maximum), SpeedTrackBar.Minimum);
+            SpeedTrackBar.Value = Math.Max(Math.Min(Convert.ToInt32(AppConfig.IntegrationTime), SpeedTrackBar.Maximum), SpeedTrackBar.Minimum);
         }
 
         SpeedInput.Value = SpeedTrackBar.Value;

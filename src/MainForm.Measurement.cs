@@ -609,10 +609,10 @@ public sealed partial class MainForm : Form
 					baseSeries.SampleCount = count;
 					ToolPanel.Threshold = 20d;
 					normalized = new double[baseSeries.SampleCount];
-					// ReadOnly plots raw values; otherwise each sample is divided by the peak,
+					// AbsoluteDisplay plots raw values; otherwise each sample is divided by the peak,
 					// e.g. 2, 5, 10 become 0.2, 0.5, 1.0. With a zero peak the array stays all
 					// zeros.
-					if (AppConfig.ReadOnly)
+					if (AppConfig.AbsoluteDisplay)
 					{
 						Array.Copy(baseSeries.Samples, normalized, baseSeries.SampleCount);
 					}
@@ -638,7 +638,7 @@ public sealed partial class MainForm : Form
 					}
 					// Raw values are not scaled to 1, so the scale is chosen from the data when no
 					// comparison columns exist.
-					if (AppConfig.ReadOnly && columnSpecs.Count == 0)
+					if (AppConfig.AbsoluteDisplay && columnSpecs.Count == 0)
 					{
 						SelectBestScale();
 					}

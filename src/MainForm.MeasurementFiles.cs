@@ -219,7 +219,7 @@ public sealed partial class MainForm : Form
 		if (flag)
 		{
 			// Reached only when the file gave no visibility entry. Yes sets IsVisible, which
-			// together with AppConfig.ReadOnly decides how the curve is built below.
+			// together with AppConfig.AbsoluteDisplay decides how the curve is built below.
 			bool flag2 = MessageBox.Show(this, ResourceStrings.Get(-838972571) + Environment.NewLine + ResourceStrings.Get(-838972423) + Environment.NewLine + Environment.NewLine + ResourceStrings.Get(-838972516), ResourceStrings.Get(-838972861), MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes;
 			if (flag2)
 			{
@@ -258,18 +258,18 @@ public sealed partial class MainForm : Form
 		if (flag6)
 		{
 			Double[] values = new Double[series.SampleCount];
-			// Four cases. ReadOnly equal to IsVisible copies raw readings. ReadOnly without
-			// IsVisible gives zeros. IsVisible without ReadOnly divides by the peak: 125 over a
+			// Four cases. AbsoluteDisplay equal to IsVisible copies raw readings. AbsoluteDisplay without
+			// IsVisible gives zeros. IsVisible without AbsoluteDisplay divides by the peak: 125 over a
 			// Total of 250 gives 0.5. With Total at 0 the array stays all zeros, since a new
 			// double array starts zeroed.
-			bool flag7 = AppConfig.ReadOnly == series.IsVisible;
+			bool flag7 = AppConfig.AbsoluteDisplay == series.IsVisible;
 			if (flag7)
 			{
 				Array.Copy(series.Samples, values, series.SampleCount);
 			}
 			else
 			{
-				bool flag8 = AppConfig.ReadOnly && !series.IsVisible;
+				bool flag8 = AppConfig.AbsoluteDisplay && !series.IsVisible;
 				if (flag8)
 				{
 					for (int i = 0; i < series.SampleCount; i++)
@@ -279,7 +279,7 @@ public sealed partial class MainForm : Form
 				}
 				else
 				{
-					bool flag9 = !AppConfig.ReadOnly && series.IsVisible && series.Total != 0.0;
+					bool flag9 = !AppConfig.AbsoluteDisplay && series.IsVisible && series.Total != 0.0;
 					if (flag9)
 					{
 						for (int j = 0; j < series.SampleCount; j++)
@@ -304,9 +304,9 @@ public sealed partial class MainForm : Form
 				}
 			}
 		}
-		// In ReadOnly mode, with no results yet, the add button picks the scale for the
+		// In AbsoluteDisplay mode, with no results yet, the add button picks the scale for the
 		// measurement, so baseSeries holds it before the click.
-		bool flag12 = AppConfig.ReadOnly && columnSpecs.Count == 0;
+		bool flag12 = AppConfig.AbsoluteDisplay && columnSpecs.Count == 0;
 		if (flag12)
 		{
 			baseSeries = series;
@@ -1167,14 +1167,14 @@ public sealed partial class MainForm : Form
 		}
 		// Same four cases as in ApplyMeasurement; keep both in step.
 		Double[] array = new Double[series.SampleCount];
-		bool flag10 = AppConfig.ReadOnly == series.IsVisible;
+		bool flag10 = AppConfig.AbsoluteDisplay == series.IsVisible;
 		if (flag10)
 		{
 			Array.Copy(series.Samples, array, series.SampleCount);
 		}
 		else
 		{
-			bool flag11 = AppConfig.ReadOnly && !series.IsVisible;
+			bool flag11 = AppConfig.AbsoluteDisplay && !series.IsVisible;
 			if (flag11)
 			{
 				for (int k = 0; k < series.SampleCount; k++)
@@ -1184,7 +1184,7 @@ public sealed partial class MainForm : Form
 			}
 			else
 			{
-				bool flag12 = !AppConfig.ReadOnly && series.IsVisible && series.Total != 0.0;
+				bool flag12 = !AppConfig.AbsoluteDisplay && series.IsVisible && series.Total != 0.0;
 				if (flag12)
 				{
 					for (int k = 0; k < series.SampleCount; k++)

@@ -129,7 +129,7 @@ public sealed partial class MainForm : Form
 		internal void ApplyToTrackBar(MainForm form)
 		{
 			form.SpeedTrackBar.Value = Math.Min(this.Speed, form.SpeedTrackBar.Maximum);
-			AppConfig.Threshold = ((form.ModeComboBox.SelectedIndex == 0) ? ((decimal)form.SpeedTrackBar.Value / 1000m) : ((decimal)form.SpeedTrackBar.Value));
+			AppConfig.IntegrationTime = ((form.ModeComboBox.SelectedIndex == 0) ? ((decimal)form.SpeedTrackBar.Value / 1000m) : ((decimal)form.SpeedTrackBar.Value));
 		}
 	}
 

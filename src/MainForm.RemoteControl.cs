@@ -172,8 +172,8 @@ public sealed partial class MainForm : Form
                 }
             }
             else if (upper == ResourceStrings.Get(-838964929)) { response = stepInput.Value.ToString(); }
-            else if (upper == ResourceStrings.Get(-838964953)) { AbsoluteDisplaySetter binder = new AbsoluteDisplaySetter(); if (!AppConfig.TryParseBool(argument.Trim().ToUpper(), out binder.IsChecked)) { response = ResourceStrings.Get(-838963497); return false; } ControlExtensions.InvokeOnUi(this, new Action<MainForm>(binder.ApplyChecked)); AppConfig.ReadOnly = binder.IsChecked; }
-            else if (upper == ResourceStrings.Get(-838964981)) { response = AppConfig.ReadOnly.ToString(); }
+            else if (upper == ResourceStrings.Get(-838964953)) { AbsoluteDisplaySetter binder = new AbsoluteDisplaySetter(); if (!AppConfig.TryParseBool(argument.Trim().ToUpper(), out binder.IsChecked)) { response = ResourceStrings.Get(-838963497); return false; } ControlExtensions.InvokeOnUi(this, new Action<MainForm>(binder.ApplyChecked)); AppConfig.AbsoluteDisplay = binder.IsChecked; }
+            else if (upper == ResourceStrings.Get(-838964981)) { response = AppConfig.AbsoluteDisplay.ToString(); }
             else if (upper == ResourceStrings.Get(-838964737)) { AutoStartSetter setter = new AutoStartSetter(); if (!AppConfig.TryParseBool(argument.Trim().ToUpper(), out setter.IsChecked)) { response = ResourceStrings.Get(-838963497); return false; } ControlExtensions.InvokeOnUi(this, new Action<MainForm>(setter.ApplyChecked)); }
             else if (upper == ResourceStrings.Get(-838964762)) { bool isChecked = AutoStartCheckBox.Checked; response = isChecked.ToString(); }
             else if (upper == ResourceStrings.Get(-838964787)) { SeriesSetter setter = new SeriesSetter(); if (!AppConfig.TryParseBool(argument.Trim().ToUpper(), out setter.IsChecked)) { response = ResourceStrings.Get(-838963497); return false; } ControlExtensions.InvokeOnUi(this, new Action<MainForm>(setter.ApplyChecked)); }

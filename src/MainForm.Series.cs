@@ -957,7 +957,7 @@ public sealed partial class MainForm : Form
         // The receive state is captured before anything switches it off, so it can be restored at
         // the end.
         bool WasReceiving = AppConfig.IsDesignMode ? AppConfig.Preferences.IsDataReceivedEnabled() : pollTimer.Enabled;
-        if (!sentManualExposure && sentManualExposure == AppConfig.CompactView)
+        if (!sentManualExposure && sentManualExposure == AppConfig.FixedIntegrationTime)
             return;
         // Goes on only when a value change has set the signal. It waits at most 1 ms and otherwise
         // drops this call.
@@ -966,7 +966,7 @@ public sealed partial class MainForm : Form
         autoTimer.Enabled = false;
         // Settings go to the device only when the threshold or the compact view changed. The new
         // values are recorded before sending.
-        if (sentSpeed != AppConfig.Threshold || sentManualExposure != AppConfig.CompactView)
+        if (sentSpeed != AppConfig.IntegrationTime || sentManualExposure != AppConfig.FixedIntegrationTime)
         {
             if (sender.GetType().ToString().Contains(ResourceStrings.Get(-838975188)))
             {
@@ -979,9 +979,9 @@ public sealed partial class MainForm : Form
                 AppConfig.Preferences.SetDataReceivedEnabled(false);
             else
                 pollTimer.Enabled = false;
-            sentSpeed = AppConfig.Threshold;
-            sentManualExposure = AppConfig.CompactView;
-            if (AppConfig.CompactView)
+            sentSpeed = AppConfig.IntegrationTime;
+            sentManualExposure = AppConfig.FixedIntegrationTime;
+            if (AppConfig.FixedIntegrationTime)
             {
                 if (AppConfig.DeviceModel.Contains(ResourceStrings.Get(-838984495)))
                     AppConfig.Preferences.SendCommand(ResourceStrings.Get(-838975208) + (SpeedInput.Value * 1000m).ToString(ResourceStrings.Get(-838984497)));

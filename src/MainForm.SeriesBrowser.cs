@@ -229,18 +229,18 @@ public sealed partial class MainForm : Form
         {
             ToolPanel.Threshold = 20d;
             values = new double[scan.SampleCount];
-            // Equal ReadOnly and IsVisible draw the raw samples, and ReadOnly with a hidden scan
+            // Equal AbsoluteDisplay and IsVisible draw the raw samples, and AbsoluteDisplay with a hidden scan
             // draws zeros. Otherwise the samples are divided by Total, so 2 with a Total of 4
             // becomes 0.5, and a Total of 0 leaves the array at zeros.
-            if (AppConfig.ReadOnly == scan.IsVisible)
+            if (AppConfig.AbsoluteDisplay == scan.IsVisible)
             {
                 Array.Copy(scan.Samples, values, scan.SampleCount);
             }
-            else if (AppConfig.ReadOnly && !scan.IsVisible)
+            else if (AppConfig.AbsoluteDisplay && !scan.IsVisible)
             {
                 values = Enumerable.ToArray(Enumerable.Repeat(0d, scan.SampleCount));
             }
-            else if (!AppConfig.ReadOnly && scan.IsVisible)
+            else if (!AppConfig.AbsoluteDisplay && scan.IsVisible)
             {
                 if (scan.Total != 0)
                 {
@@ -262,8 +262,8 @@ public sealed partial class MainForm : Form
             {
                 ToolPanel.ShowSeries(0);
             }
-            // In ReadOnly mode with no columns, this runs addButton's click handler.
-            if (AppConfig.ReadOnly && columnSpecs.Count == 0)
+            // In AbsoluteDisplay mode with no columns, this runs addButton's click handler.
+            if (AppConfig.AbsoluteDisplay && columnSpecs.Count == 0)
             {
                 addButton.PerformClick();
             }
@@ -487,9 +487,9 @@ public sealed partial class MainForm : Form
                         peak = interpolated[i];
                     }
                 }
-                // When not ReadOnly, the curve is scaled by its own peak so that its largest value
+                // When not AbsoluteDisplay, the curve is scaled by its own peak so that its largest value
                 // becomes 1. For example, with a peak of 8, a value of 2 becomes 0.25.
-                if (!AppConfig.ReadOnly)
+                if (!AppConfig.AbsoluteDisplay)
                 {
                     for (j = 0; j < pendingColumns[frame].SampleCount; j = checked(j + 1))
                     {
@@ -516,7 +516,7 @@ public sealed partial class MainForm : Form
         }
         while (!isPaused);
         // After the last frame, the final scan is drawn exactly rather than interpolated. When not
-        // ReadOnly it is divided by its Total, as DisplayScan does, and Total = 0 leaves it
+        // AbsoluteDisplay it is divided by its Total, as DisplayScan does, and Total = 0 leaves it
         // unscaled.
         if (frame >= pendingColumns.Count)
         {
@@ -526,7 +526,7 @@ public sealed partial class MainForm : Form
             {
                 last[k] = pendingColumns[frame].Samples[k];
             }
-            if (!AppConfig.ReadOnly && pendingColumns[frame].Total != 0)
+            if (!AppConfig.AbsoluteDisplay && pendingColumns[frame].Total != 0)
             {
                 for (m = 0; m < pendingColumns[frame].SampleCount; m = checked(m + 1))
                 {

@@ -186,7 +186,7 @@ public class FileJobTests : IDisposable
 		finally
 		{
 			// The absolute display's flag outlives the window: the next test starts without it.
-			AppConfig.ReadOnly = false;
+			AppConfig.AbsoluteDisplay = false;
 		}
 	}
 
