@@ -228,7 +228,7 @@ public sealed partial class MainForm : Form
 		if (absoluteCheckBox.Checked && chartReady)
 		{
 			ToolPanel.SetScale(double.Parse(countCombo.Items[countCombo.SelectedIndex].ToString()) * AppConfig.ParseScaled(ResourceStrings.Get(-838975077) + orientationCombo.Items[orientationCombo.SelectedIndex]));
-			if (ToolPanel.GetSecondCursor() > 0 && ToolPanel.GetFirstCursor() > 0 && SaveMenuItem.Checked)
+			if (ToolPanel.GetSecondCursor() > 0 && ToolPanel.GetFirstCursor() > 0 && fwhmItem.Checked)
 			{
 				// Decimal places = the larger rounded |log10| of the two cursors + 2. For cursors
 				// 0.005 and 0.02 this gives 2 + 2 = 4. Both cursors must be positive for Log10,

@@ -167,14 +167,14 @@ public sealed partial class MainForm : Form
 	{
 		if (this.ToolPanel.IsCursorActive())
 		{
-			this.OpenMenuItem.Checked = false;
+			this.cursorsItem.Checked = false;
 		}
 		if (this.ToolPanel.IsMarkerActive())
 		{
-			this.SaveMenuItem.Checked = false;
+			this.fwhmItem.Checked = false;
 		}
-		AppConfig.EnableShortcuts = this.CloseMenuItem.Checked;
-		if (this.CloseMenuItem.Checked)
+		AppConfig.EnableShortcuts = this.cursorReadingItem.Checked;
+		if (this.cursorReadingItem.Checked)
 		{
 			this.differenceLabel.Text = ResourceStrings.bpn(-838970461);
 		}
@@ -234,7 +234,7 @@ public sealed partial class MainForm : Form
 				}
 			}
 		}
-		this.ToolPanel.SetCursorShown(this.CloseMenuItem.Checked);
+		this.ToolPanel.SetCursorShown(this.cursorReadingItem.Checked);
 		// The difference label stays visible while any of the three overlay flags is set.
 		if (this.ToolPanel.IsCursorActive() || this.ToolPanel.IsMarkerActive() || this.ToolPanel.IsCursorShown())
 		{
@@ -278,12 +278,12 @@ public sealed partial class MainForm : Form
 			this.deleteMenuItem.Enabled = (this.runButton.Enabled && this.chartReady);
 			this.aboutMenuItem.Enabled = this.ToolPanel.IsZoomed();
 			this.helpMenuItem.Enabled = !this.ToolPanel.IsZoomed();
-			this.firstSeriesMenuItem.Enabled = this.OpenMenuItem.Enabled;
-			this.firstSeriesMenuItem.Checked = this.OpenMenuItem.Checked;
-			this.marginsMenuItem.Enabled = this.SaveMenuItem.Enabled;
-			this.marginsMenuItem.Checked = this.SaveMenuItem.Checked;
-			this.headerFooterMenuItem.Enabled = this.CloseMenuItem.Enabled;
-			this.headerFooterMenuItem.Checked = this.CloseMenuItem.Checked;
+			this.firstSeriesMenuItem.Enabled = this.cursorsItem.Enabled;
+			this.firstSeriesMenuItem.Checked = this.cursorsItem.Checked;
+			this.marginsMenuItem.Enabled = this.fwhmItem.Enabled;
+			this.marginsMenuItem.Checked = this.fwhmItem.Checked;
+			this.headerFooterMenuItem.Enabled = this.cursorReadingItem.Enabled;
+			this.headerFooterMenuItem.Checked = this.cursorReadingItem.Checked;
 			this.gridMenuItem.Checked = this.ToolPanel.GetShowGrid();
 			// This later assignment replaces the earlier one. Delete depends only on whether any
 			// extra curves exist.
@@ -514,17 +514,17 @@ public sealed partial class MainForm : Form
 
 	private void SyncCursorsItem(object sender, EventArgs e)
 	{
-		this.OpenMenuItem.Checked = this.firstSeriesMenuItem.Checked;
+		this.cursorsItem.Checked = this.firstSeriesMenuItem.Checked;
 	}
 
 	private void SyncFwhmItem(object sender, EventArgs e)
 	{
-		this.SaveMenuItem.Checked = this.marginsMenuItem.Checked;
+		this.fwhmItem.Checked = this.marginsMenuItem.Checked;
 	}
 
 	private void SyncCursorReadingItem(object sender, EventArgs e)
 	{
-		this.CloseMenuItem.Checked = this.headerFooterMenuItem.Checked;
+		this.cursorReadingItem.Checked = this.headerFooterMenuItem.Checked;
 	}
 
 	private void UpdateDiagramMenuState(object sender, CancelEventArgs e)

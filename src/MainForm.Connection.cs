@@ -265,9 +265,9 @@ public sealed partial class MainForm : Form
         runButton.Enabled = true;
         calibrateButton.Enabled = true;
         seriesCheckBox.Enabled = true;
-        OpenMenuItem.Enabled = false;
-        SaveMenuItem.Enabled = false;
-        CloseMenuItem.Enabled = false;
+        cursorsItem.Enabled = false;
+        fwhmItem.Enabled = false;
+        cursorReadingItem.Enabled = false;
         SaveToolButton.Enabled = true;
         ViewToolButton.Enabled = true;
         ExportToolButton.Enabled = true;

@@ -169,7 +169,7 @@ public sealed partial class MainForm : Form
         this.separatorTwentyFive = new System.Windows.Forms.ToolStripSeparator();
         this.alignLeftItem = new System.Windows.Forms.ToolStripMenuItem();
         this.openItem = new System.Windows.Forms.ToolStripButton();
-        this.clearToolButton = new System.Windows.Forms.ToolStripButton();
+        this.printButton = new System.Windows.Forms.ToolStripButton();
         this.separatorFour = new System.Windows.Forms.ToolStripSeparator();
         this.sortDropDown = new System.Windows.Forms.ToolStripDropDownButton();
         this.ResetMenuItem = new System.Windows.Forms.ToolStripMenuItem();
@@ -188,9 +188,9 @@ public sealed partial class MainForm : Form
         this.iconSmallItem = new System.Windows.Forms.ToolStripMenuItem();
         this.separatorTwo = new System.Windows.Forms.ToolStripSeparator();
         this.tableDropDown = new System.Windows.Forms.ToolStripDropDownButton();
-        this.OpenMenuItem = new System.Windows.Forms.ToolStripMenuItem();
-        this.SaveMenuItem = new System.Windows.Forms.ToolStripMenuItem();
-        this.CloseMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+        this.cursorsItem = new System.Windows.Forms.ToolStripMenuItem();
+        this.fwhmItem = new System.Windows.Forms.ToolStripMenuItem();
+        this.cursorReadingItem = new System.Windows.Forms.ToolStripMenuItem();
         this.separatorThree = new System.Windows.Forms.ToolStripSeparator();
         this.MenuDropDown = new System.Windows.Forms.ToolStripDropDownButton();
         this.listModeItem = new System.Windows.Forms.ToolStripMenuItem();
@@ -1551,7 +1551,7 @@ public sealed partial class MainForm : Form
         this.toolStrip.BackgroundImageLayout = ImageLayout.Stretch;
         this.toolStrip.GripStyle = ToolStripGripStyle.Hidden;
         this.toolStrip.ImageScalingSize = new System.Drawing.Size(32, 32);
-        this.toolStrip.Items.AddRange(new ToolStripItem[] { this.openButton, this.disconnectButton, this.ModeDropDown, this.separatorFive, this.SaveToolButton, this.separatorOne, this.exportDropDown, this.openItem, this.clearToolButton, this.separatorFour, this.sortDropDown, this.separatorTwo, this.tableDropDown, this.separatorThree, this.MenuDropDown, this.separatorNine, this.ViewToolButton, this.separatorSeven, this.RefreshToolButton, this.separatorEight, this.ExportToolButton, this.separatorFifteen, this.filterDropDown });
+        this.toolStrip.Items.AddRange(new ToolStripItem[] { this.openButton, this.disconnectButton, this.ModeDropDown, this.separatorFive, this.SaveToolButton, this.separatorOne, this.exportDropDown, this.openItem, this.printButton, this.separatorFour, this.sortDropDown, this.separatorTwo, this.tableDropDown, this.separatorThree, this.MenuDropDown, this.separatorNine, this.ViewToolButton, this.separatorSeven, this.RefreshToolButton, this.separatorEight, this.ExportToolButton, this.separatorFifteen, this.filterDropDown });
         this.toolStrip.Location = new System.Drawing.Point(0, 63);
         this.toolStrip.Name = ResourceStrings.Get(-838949270);
         this.toolStrip.Padding = new System.Windows.Forms.Padding(5, 0, 1, 0);
@@ -1727,16 +1727,16 @@ public sealed partial class MainForm : Form
         this.openItem.Text = ResourceStrings.Get(-838950374);
         this.openItem.Click += new System.EventHandler(this.OpenMeasurementClick);
         // 
-        // clearToolButton
+        // printButton
         // 
-        this.clearToolButton.DisplayStyle = ToolStripItemDisplayStyle.Image;
-        this.clearToolButton.Enabled = false;
-        this.clearToolButton.Image = ((Image)(resources.GetObject(ResourceStrings.Get(-838950377))));
-        this.clearToolButton.ImageTransparentColor = Color.Magenta;
-        this.clearToolButton.Name = ResourceStrings.Get(-838950150);
-        this.clearToolButton.Size = new System.Drawing.Size(36, 33);
-        this.clearToolButton.Text = ResourceStrings.Get(-838950165);
-        this.clearToolButton.Click += new System.EventHandler(this.PrintChart);
+        this.printButton.DisplayStyle = ToolStripItemDisplayStyle.Image;
+        this.printButton.Enabled = false;
+        this.printButton.Image = ((Image)(resources.GetObject(ResourceStrings.Get(-838950377))));
+        this.printButton.ImageTransparentColor = Color.Magenta;
+        this.printButton.Name = ResourceStrings.Get(-838950150);
+        this.printButton.Size = new System.Drawing.Size(36, 33);
+        this.printButton.Text = ResourceStrings.Get(-838950165);
+        this.printButton.Click += new System.EventHandler(this.PrintChart);
         // 
         // separatorFour
         // 
@@ -1870,7 +1870,7 @@ public sealed partial class MainForm : Form
         // tableDropDown
         // 
         this.tableDropDown.DisplayStyle = ToolStripItemDisplayStyle.Text;
-        this.tableDropDown.DropDownItems.AddRange(new ToolStripItem[] { this.OpenMenuItem, this.SaveMenuItem, this.CloseMenuItem });
+        this.tableDropDown.DropDownItems.AddRange(new ToolStripItem[] { this.cursorsItem, this.fwhmItem, this.cursorReadingItem });
         this.tableDropDown.Font = new System.Drawing.Font(ResourceStrings.Get(-838950611), 9F);
         this.tableDropDown.Image = ((Image)(resources.GetObject(ResourceStrings.Get(-838951141))));
         this.tableDropDown.ImageTransparentColor = Color.Magenta;
@@ -1878,38 +1878,38 @@ public sealed partial class MainForm : Form
         this.tableDropDown.Size = new System.Drawing.Size(60, 33);
         this.tableDropDown.Text = ResourceStrings.Get(-838946293);
         // 
-        // OpenMenuItem
+        // cursorsItem
         // 
-        this.OpenMenuItem.CheckOnClick = true;
-        this.OpenMenuItem.Enabled = false;
-        this.OpenMenuItem.Image = ((Image)(resources.GetObject(ResourceStrings.Get(-838950925))));
-        this.OpenMenuItem.ImageTransparentColor = Color.Magenta;
-        this.OpenMenuItem.Name = ResourceStrings.Get(-838950949);
-        this.OpenMenuItem.Size = new System.Drawing.Size(187, 22);
-        this.OpenMenuItem.Text = ResourceStrings.Get(-838946077);
-        this.OpenMenuItem.CheckedChanged += new System.EventHandler(this.ToggleCursors);
+        this.cursorsItem.CheckOnClick = true;
+        this.cursorsItem.Enabled = false;
+        this.cursorsItem.Image = ((Image)(resources.GetObject(ResourceStrings.Get(-838950925))));
+        this.cursorsItem.ImageTransparentColor = Color.Magenta;
+        this.cursorsItem.Name = ResourceStrings.Get(-838950949);
+        this.cursorsItem.Size = new System.Drawing.Size(187, 22);
+        this.cursorsItem.Text = ResourceStrings.Get(-838946077);
+        this.cursorsItem.CheckedChanged += new System.EventHandler(this.ToggleCursors);
         // 
-        // SaveMenuItem
+        // fwhmItem
         // 
-        this.SaveMenuItem.CheckOnClick = true;
-        this.SaveMenuItem.Enabled = false;
-        this.SaveMenuItem.Image = ((Image)(resources.GetObject(ResourceStrings.Get(-838950967))));
-        this.SaveMenuItem.ImageTransparentColor = Color.Magenta;
-        this.SaveMenuItem.Name = ResourceStrings.Get(-838950991);
-        this.SaveMenuItem.Size = new System.Drawing.Size(187, 22);
-        this.SaveMenuItem.Text = ResourceStrings.Get(-838946122);
-        this.SaveMenuItem.CheckedChanged += new System.EventHandler(this.ToggleFwhm);
+        this.fwhmItem.CheckOnClick = true;
+        this.fwhmItem.Enabled = false;
+        this.fwhmItem.Image = ((Image)(resources.GetObject(ResourceStrings.Get(-838950967))));
+        this.fwhmItem.ImageTransparentColor = Color.Magenta;
+        this.fwhmItem.Name = ResourceStrings.Get(-838950991);
+        this.fwhmItem.Size = new System.Drawing.Size(187, 22);
+        this.fwhmItem.Text = ResourceStrings.Get(-838946122);
+        this.fwhmItem.CheckedChanged += new System.EventHandler(this.ToggleFwhm);
         // 
-        // CloseMenuItem
+        // cursorReadingItem
         // 
-        this.CloseMenuItem.CheckOnClick = true;
-        this.CloseMenuItem.Enabled = false;
-        this.CloseMenuItem.Image = ((Image)(resources.GetObject(ResourceStrings.Get(-838951001))));
-        this.CloseMenuItem.ImageTransparentColor = Color.Magenta;
-        this.CloseMenuItem.Name = ResourceStrings.Get(-838951033);
-        this.CloseMenuItem.Size = new System.Drawing.Size(187, 22);
-        this.CloseMenuItem.Text = ResourceStrings.Get(-838976454);
-        this.CloseMenuItem.CheckedChanged += new System.EventHandler(this.ToggleCursorReading);
+        this.cursorReadingItem.CheckOnClick = true;
+        this.cursorReadingItem.Enabled = false;
+        this.cursorReadingItem.Image = ((Image)(resources.GetObject(ResourceStrings.Get(-838951001))));
+        this.cursorReadingItem.ImageTransparentColor = Color.Magenta;
+        this.cursorReadingItem.Name = ResourceStrings.Get(-838951033);
+        this.cursorReadingItem.Size = new System.Drawing.Size(187, 22);
+        this.cursorReadingItem.Text = ResourceStrings.Get(-838976454);
+        this.cursorReadingItem.CheckedChanged += new System.EventHandler(this.ToggleCursorReading);
         // 
         // separatorThree
         // 

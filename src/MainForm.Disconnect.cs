@@ -106,17 +106,17 @@ sealed partial class MainForm : Form
             calibrateButton.Enabled = false;
             seriesCheckBox.Enabled = false;
             AutoStartCheckBox.Enabled = false;
-            if (OpenMenuItem.Checked)
+            if (cursorsItem.Checked)
             {
-                OpenMenuItem.Checked = false;
+                cursorsItem.Checked = false;
             }
-            if (SaveMenuItem.Checked)
+            if (fwhmItem.Checked)
             {
-                SaveMenuItem.Checked = false;
+                fwhmItem.Checked = false;
             }
-            if (CloseMenuItem.Checked)
+            if (cursorReadingItem.Checked)
             {
-                CloseMenuItem.Checked = false;
+                cursorReadingItem.Checked = false;
             }
             ViewPanel.RemoveAllPoints();
             ViewPanel.ResetZoom();
@@ -125,10 +125,10 @@ sealed partial class MainForm : Form
             differenceLabel.Text = ResourceStrings.bpn(-838966315);
             differenceLabel.Visible = false;
             exportDropDown.Enabled = false;
-            clearToolButton.Enabled = false;
-            OpenMenuItem.Enabled = false;
-            SaveMenuItem.Enabled = false;
-            CloseMenuItem.Enabled = false;
+            printButton.Enabled = false;
+            cursorsItem.Enabled = false;
+            fwhmItem.Enabled = false;
+            cursorReadingItem.Enabled = false;
             ResetMenuItem.Enabled = false;
             collapseItem.Enabled = false;
             compareMenuItem.Enabled = false;

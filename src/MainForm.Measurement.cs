@@ -1500,10 +1500,10 @@ public sealed partial class MainForm : Form
 				SelectScanIndex(0);
 			}
 			exportDropDown.Enabled = true;
-			clearToolButton.Enabled = true;
-			OpenMenuItem.Enabled = true;
-			SaveMenuItem.Enabled = true;
-			CloseMenuItem.Enabled = true;
+			printButton.Enabled = true;
+			cursorsItem.Enabled = true;
+			fwhmItem.Enabled = true;
+			cursorReadingItem.Enabled = true;
 			ResetMenuItem.Enabled = true;
 			if (columnSpecs.Count > 0)
 			{

@@ -322,10 +322,10 @@ public sealed partial class MainForm : Form
 		Invalidate();
 		// Stored as a copy, so later edits to series here do not reach baseSeries.
 		baseSeries = series;
-		clearToolButton.Enabled = true;
-		OpenMenuItem.Enabled = true;
-		SaveMenuItem.Enabled = true;
-		CloseMenuItem.Enabled = true;
+		printButton.Enabled = true;
+		cursorsItem.Enabled = true;
+		fwhmItem.Enabled = true;
+		cursorReadingItem.Enabled = true;
 		ToolPanel.Enabled = true;
 		MenuDropDown.Enabled = true;
 		bool flag14 = AppConfig.CurrentView == AppConfig.ViewMode.Uv;
@@ -797,7 +797,7 @@ public sealed partial class MainForm : Form
 	}
 
 	/// <summary>
-	/// IsCursorShown clears CloseMenuItem's check and IsMarkerActive SaveMenuItem's. The label shows the
+	/// IsCursorShown clears cursorReadingItem's check and IsMarkerActive fwhmItem's. The label shows the
 	/// right cursor minus the left and stays visible while any cursor, marker or zoom tool is
 	/// active.
 	/// </summary>
@@ -806,16 +806,16 @@ public sealed partial class MainForm : Form
 		bool flag = ToolPanel.IsCursorShown();
 		if (flag)
 		{
-			CloseMenuItem.Checked = false;
+			cursorReadingItem.Checked = false;
 		}
 		bool flag2 = ToolPanel.IsMarkerActive();
 		if (flag2)
 		{
-			SaveMenuItem.Checked = false;
+			fwhmItem.Checked = false;
 		}
-		ToolPanel.SetCursorsEnabled(OpenMenuItem.Checked);
-		AppConfig.EnableShortcuts = OpenMenuItem.Checked;
-		bool @checked = OpenMenuItem.Checked;
+		ToolPanel.SetCursorsEnabled(cursorsItem.Checked);
+		AppConfig.EnableShortcuts = cursorsItem.Checked;
+		bool @checked = cursorsItem.Checked;
 		if (@checked)
 		{
 			differenceLabel.Text = ResourceStrings.Get(-838973631) + (ToolPanel.GetRightCursor() - ToolPanel.GetLeftCursor()).ToString() + ResourceStrings.Get(-838969869);

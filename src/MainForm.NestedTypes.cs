@@ -242,7 +242,7 @@ public sealed partial class MainForm : Form
 
 		internal void ApplyChecked(MainForm form)
 		{
-			form.CloseMenuItem.Checked = this.IsChecked;
+			form.cursorReadingItem.Checked = this.IsChecked;
 		}
 	}
 

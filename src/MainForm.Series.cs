@@ -212,10 +212,10 @@ public sealed partial class MainForm : Form
             ToolPanel.AddSeries(LightFreqarr, 4100, 380d, 780d, false, Color.Red, "S-Pol\nW: 380-780");
         }
         AddMeasurement(TempEntry, false, string.Empty);
-        clearToolButton.Enabled = true;
-        OpenMenuItem.Enabled = true;
-        SaveMenuItem.Enabled = true;
-        CloseMenuItem.Enabled = true;
+        printButton.Enabled = true;
+        cursorsItem.Enabled = true;
+        fwhmItem.Enabled = true;
+        cursorReadingItem.Enabled = true;
         if (AppConfig.CurrentView == AppConfig.ViewMode.Expert)
             TerminalPanel.Enabled = true;
         else
@@ -809,15 +809,15 @@ public sealed partial class MainForm : Form
     {
         if (ToolPanel.IsCursorShown())
         {
-            CloseMenuItem.Checked = false;
+            cursorReadingItem.Checked = false;
         }
         if (ToolPanel.IsCursorActive())
         {
-            OpenMenuItem.Checked = false;
+            cursorsItem.Checked = false;
         }
-        ToolPanel.EnableFWHMAndPointerAxis(SaveMenuItem.Checked);
-        AppConfig.EnableShortcuts = SaveMenuItem.Checked;
-        if (OpenMenuItem.Checked)
+        ToolPanel.EnableFWHMAndPointerAxis(fwhmItem.Checked);
+        AppConfig.EnableShortcuts = fwhmItem.Checked;
+        if (cursorsItem.Checked)
         {
             differenceLabel.Text = "FWHM d: " + (ToolPanel.GetRightCursor() - ToolPanel.GetLeftCursor()).ToString();
         }

@@ -106,7 +106,7 @@ public sealed partial class MainForm : Form
     private ToolStripButton ViewToolButton;
     private GroupBox optionsGroup;
     private ToolStripSeparator separatorFour;
-    private ToolStripButton clearToolButton;
+    private ToolStripButton printButton;
     private ToolStripButton RefreshToolButton;
     private ToolStripStatusLabel ChannelStatusLabel;
     private NumericUpDown averagesInput;
@@ -156,9 +156,9 @@ public sealed partial class MainForm : Form
     private DataGridViewTextBoxColumn nameColumn;
     private DataGridViewTextBoxColumn valueColumn;
     private ToolStripDropDownButton tableDropDown;
-    private ToolStripMenuItem OpenMenuItem;
-    private ToolStripMenuItem SaveMenuItem;
-    private ToolStripMenuItem CloseMenuItem;
+    private ToolStripMenuItem cursorsItem;
+    private ToolStripMenuItem fwhmItem;
+    private ToolStripMenuItem cursorReadingItem;
     private ToolStripDropDownButton sortDropDown;
     private ToolStripMenuItem ResetMenuItem;
     private ToolStripMenuItem collapseItem;

@@ -333,7 +333,7 @@ public class ComparisonJobTests : IDisposable
 			SpectrumChart chart = program.On(form => Field<SpectrumChart>(form, "ToolPanel"));
 			Func<string> label = () => program.On(form => Field<Label>(form, "differenceLabel").Text);
 
-			Click(program, "OpenMenuItem");
+			Click(program, "cursorsItem");
 			Assert.True(program.On(form => chart.IsCursorActive() && Field<Label>(form, "differenceLabel").Visible));
 			Assert.Equal(ResourceStrings.Get(-838973631) + (chart.GetRightCursor() - chart.GetLeftCursor()) + ResourceStrings.Get(-838969869), label());
 			program.On(form =>
@@ -345,14 +345,14 @@ public class ComparisonJobTests : IDisposable
 			Assert.Equal(700, chart.GetRightCursor(), 0);
 			Assert.Equal("FWHM d: " + Math.Round(chart.GetRightCursor() - chart.GetLeftCursor(), 4), label());
 
-			Click(program, "SaveMenuItem");
+			Click(program, "fwhmItem");
 			Assert.True(chart.IsMarkerActive() && !chart.IsCursorActive());
 			Assert.Equal(curve.Max() / 2, At(curve, chart.GetFirstCursor()), 6);
 			Assert.Equal(curve.Max() / 2, At(curve, chart.GetSecondCursor()), 6);
 			Assert.InRange(chart.GetFirstCursor(), 380, 450);
 			Assert.Equal("P2P d: " + Math.Round(chart.GetSecondCursor() - chart.GetFirstCursor(), 3) + " nm", label());
 
-			Click(program, "CloseMenuItem");
+			Click(program, "cursorReadingItem");
 			Assert.True(chart.IsCursorShown() && !chart.IsMarkerActive());
 			program.On(form =>
 			{

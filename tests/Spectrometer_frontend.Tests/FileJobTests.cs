@@ -381,7 +381,7 @@ public class FileJobTests : IDisposable
 				((Button)typeof(PrintDialog).GetField("accept_button", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(print)).PerformClick();
 				return dialog.DialogResult;
 			};
-			DeviceJobTests.Click(program, "clearToolButton");
+			DeviceJobTests.Click(program, "printButton");
 			Assert.True(asked);
 
 			// With a set too wide for one page's table, the blocks that do not fit above the
