@@ -746,7 +746,7 @@ public sealed partial class MainForm : Form
 
 	private void ToggleReferenceMode(object obj, EventArgs eventargs)
 	{
-		if (ExportToolButton.Checked)
+		if (referenceButton.Checked)
 		{
 			OpenFileDialog openFileDialog = new OpenFileDialog();
 			openFileDialog.InitialDirectory = AppConfig.GetInitialDirectory(System.Environment.GetFolderPath(Environment.SpecialFolder.Personal));
@@ -761,19 +761,19 @@ public sealed partial class MainForm : Form
 				TerminalPanel.ClearSeries();
 				if (!LoadOutlines(openFileDialog.FileName))
 				{
-					ExportToolButton.Checked = false;
+					referenceButton.Checked = false;
 					return;
 				}
 				cellValues[rowIndexes[ResourceStrings.Get(-838963740)], 1] = ResourceStrings.Get(-838977382);
 			}
 			if (ViewPanel.GetPointCount() == 0 && AppConfig.CurrentView == AppConfig.ViewMode.Table)
 			{
-				ExportToolButton.Checked = false;
+				referenceButton.Checked = false;
 				return;
 			}
 			if (TerminalPanel.GetPointCount() == 0 && AppConfig.CurrentView == AppConfig.ViewMode.Chart)
 			{
-				ExportToolButton.Checked = false;
+				referenceButton.Checked = false;
 				return;
 			}
 
@@ -807,7 +807,7 @@ public sealed partial class MainForm : Form
 		if (AppConfig.CurrentView != AppConfig.ViewMode.Table)
 		{
 			// Views cannot be switched while reference mode is on.
-			if (ExportToolButton.Checked)
+			if (referenceButton.Checked)
 			{
 				MessageBox.Show(this, ResourceStrings.Get(-838975268) + System.Environment.NewLine + ResourceStrings.Get(-838975342), ResourceStrings.Get(-838974603), MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
 				return;
@@ -841,7 +841,7 @@ public sealed partial class MainForm : Form
 	{
 		if (AppConfig.CurrentView != AppConfig.ViewMode.Chart)
 		{
-			if (ExportToolButton.Checked)
+			if (referenceButton.Checked)
 			{
 				MessageBox.Show(this, ResourceStrings.Get(-838975268) + System.Environment.NewLine + ResourceStrings.Get(-838975342), ResourceStrings.Get(-838974603), MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
 				return;

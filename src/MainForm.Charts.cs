@@ -529,7 +529,7 @@ public sealed partial class MainForm : Form
 
 	private void UpdateDiagramMenuState(object sender, CancelEventArgs e)
 	{
-		if (this.ExportToolButton.Checked)
+		if (this.referenceButton.Checked)
 		{
 			this.dataImportItem.Enabled = false;
 			this.dataSaveItem.Enabled = false;
@@ -777,7 +777,7 @@ public sealed partial class MainForm : Form
 	{
 		if (e.Button == MouseButtons.Right)
 		{
-			this.fontStrikeItem.Enabled = !this.ExportToolButton.Checked;
+			this.fontStrikeItem.Enabled = !this.referenceButton.Checked;
 			this.headerSortItem.Enabled = (this.runButton.Enabled && this.chartReady);
 			this.editMenuItem.Enabled = (this.runButton.Enabled && this.chartReady);
 			if (AppConfig.CurrentView == AppConfig.ViewMode.Spectrum)

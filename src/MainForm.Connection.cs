@@ -270,7 +270,7 @@ public sealed partial class MainForm : Form
         cursorReadingItem.Enabled = false;
         SaveToolButton.Enabled = true;
         ViewToolButton.Enabled = true;
-        ExportToolButton.Enabled = true;
+        referenceButton.Enabled = true;
         RefreshToolButton.Enabled = true;
         ToolPanel.Enabled = true;
         MenuDropDown.Enabled = true;

@@ -200,7 +200,7 @@ public sealed partial class MainForm : Form
         this.separatorSeven = new System.Windows.Forms.ToolStripSeparator();
         this.RefreshToolButton = new System.Windows.Forms.ToolStripButton();
         this.separatorEight = new System.Windows.Forms.ToolStripSeparator();
-        this.ExportToolButton = new System.Windows.Forms.ToolStripButton();
+        this.referenceButton = new System.Windows.Forms.ToolStripButton();
         this.separatorFifteen = new System.Windows.Forms.ToolStripSeparator();
         this.filterDropDown = new System.Windows.Forms.ToolStripDropDownButton();
         this.selectAllItem = new System.Windows.Forms.ToolStripMenuItem();
@@ -1551,7 +1551,7 @@ public sealed partial class MainForm : Form
         this.toolStrip.BackgroundImageLayout = ImageLayout.Stretch;
         this.toolStrip.GripStyle = ToolStripGripStyle.Hidden;
         this.toolStrip.ImageScalingSize = new System.Drawing.Size(32, 32);
-        this.toolStrip.Items.AddRange(new ToolStripItem[] { this.openButton, this.disconnectButton, this.ModeDropDown, this.separatorFive, this.SaveToolButton, this.separatorOne, this.exportDropDown, this.openItem, this.printButton, this.separatorFour, this.sortDropDown, this.separatorTwo, this.tableDropDown, this.separatorThree, this.MenuDropDown, this.separatorNine, this.ViewToolButton, this.separatorSeven, this.RefreshToolButton, this.separatorEight, this.ExportToolButton, this.separatorFifteen, this.filterDropDown });
+        this.toolStrip.Items.AddRange(new ToolStripItem[] { this.openButton, this.disconnectButton, this.ModeDropDown, this.separatorFive, this.SaveToolButton, this.separatorOne, this.exportDropDown, this.openItem, this.printButton, this.separatorFour, this.sortDropDown, this.separatorTwo, this.tableDropDown, this.separatorThree, this.MenuDropDown, this.separatorNine, this.ViewToolButton, this.separatorSeven, this.RefreshToolButton, this.separatorEight, this.referenceButton, this.separatorFifteen, this.filterDropDown });
         this.toolStrip.Location = new System.Drawing.Point(0, 63);
         this.toolStrip.Name = ResourceStrings.Get(-838949270);
         this.toolStrip.Padding = new System.Windows.Forms.Padding(5, 0, 1, 0);
@@ -1984,17 +1984,17 @@ public sealed partial class MainForm : Form
         this.separatorEight.Name = ResourceStrings.Get(-838952552);
         this.separatorEight.Size = new System.Drawing.Size(6, 36);
         // 
-        // ExportToolButton
+        // referenceButton
         // 
-        this.ExportToolButton.CheckOnClick = true;
-        this.ExportToolButton.DisplayStyle = ToolStripItemDisplayStyle.Image;
-        this.ExportToolButton.Enabled = false;
-        this.ExportToolButton.Image = ((Image)(resources.GetObject(ResourceStrings.Get(-838952570))));
-        this.ExportToolButton.ImageTransparentColor = Color.Magenta;
-        this.ExportToolButton.Name = ResourceStrings.Get(-838952849);
-        this.ExportToolButton.Size = new System.Drawing.Size(36, 33);
-        this.ExportToolButton.Text = ResourceStrings.Get(-838952866);
-        this.ExportToolButton.Click += new System.EventHandler(this.ToggleReferenceMode);
+        this.referenceButton.CheckOnClick = true;
+        this.referenceButton.DisplayStyle = ToolStripItemDisplayStyle.Image;
+        this.referenceButton.Enabled = false;
+        this.referenceButton.Image = ((Image)(resources.GetObject(ResourceStrings.Get(-838952570))));
+        this.referenceButton.ImageTransparentColor = Color.Magenta;
+        this.referenceButton.Name = ResourceStrings.Get(-838952849);
+        this.referenceButton.Size = new System.Drawing.Size(36, 33);
+        this.referenceButton.Text = ResourceStrings.Get(-838952866);
+        this.referenceButton.Click += new System.EventHandler(this.ToggleReferenceMode);
         // 
         // separatorFifteen
         // 

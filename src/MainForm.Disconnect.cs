@@ -136,7 +136,7 @@ sealed partial class MainForm : Form
             SaveToolButton.Enabled = false;
             MenuDropDown.Enabled = false;
             ViewToolButton.Enabled = false;
-            ExportToolButton.Enabled = false;
+            referenceButton.Enabled = false;
             RefreshToolButton.Enabled = false;
             ToolPanel.Enabled = false;
             ViewPanel.Enabled = false;

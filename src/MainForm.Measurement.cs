@@ -1117,7 +1117,7 @@ public sealed partial class MainForm : Form
 					}
 				}
 				exportProgressBar.Value = 100;
-				if (ExportToolButton.Checked)
+				if (referenceButton.Checked)
 				{
 					peakLabel = string.Empty;
 					if (AppConfig.CurrentView == AppConfig.ViewMode.nm)

@@ -366,9 +366,9 @@ public sealed partial class MainForm : Form
         cellValues[rowIndexes[ResourceStrings.bpn(-838962989)], 1] = scan.Comment;
         cellValues[rowIndexes[ResourceStrings.bpn(-838963954)], 0] = ResourceStrings.bpn(-838970222);
         cellValues[rowIndexes[ResourceStrings.bpn(-838963954)], 1] = scan.Tag;
-        // The summary row is filled only while ExportToolButton is checked. An empty summary is
+        // The summary row is filled only while referenceButton is checked. An empty summary is
         // replaced with fixed text.
-        if (ExportToolButton.Checked)
+        if (referenceButton.Checked)
         {
             summary = string.Empty;
             if (AppConfig.CurrentView == AppConfig.ViewMode.Absolute)

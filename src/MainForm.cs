@@ -129,7 +129,7 @@ public sealed partial class MainForm : Form
     private ToolStripMenuItem clearMenuItem;
     private ToolStripSeparator separatorSeven;
     private ToolStripSeparator separatorEight;
-    private ToolStripButton ExportToolButton;
+    private ToolStripButton referenceButton;
     private ChartPanel TerminalPanel;
     private ToolStripDropDownButton MenuDropDown;
     private ToolStripSeparator separatorNine;

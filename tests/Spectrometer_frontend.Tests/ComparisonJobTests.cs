@@ -598,9 +598,9 @@ public class ComparisonJobTests : IDisposable
 					refused = IsFileDialog(dialog) ? refused : dialog.Text;
 					return IsFileDialog(dialog) ? Choose(dialog, zones) : DialogResult.OK;
 				};
-				Click(program, "ExportToolButton");
+				Click(program, "referenceButton");
 				CieChartControl xy = program.On(form => Field<CieChartControl>(form, "ViewPanel"));
-				Assert.True(program.On(form => Field<ToolStripButton>(form, "ExportToolButton").Checked));
+				Assert.True(program.On(form => Field<ToolStripButton>(form, "referenceButton").Checked));
 				Assert.True(Diagram<bool>(xy, "referenceMode"));
 				Assert.Equal(2, program.On(form => xy.SeriesCount()));
 				int[] shown = { -838988303, -838963178, -838963740, -838963162 };
@@ -615,7 +615,7 @@ public class ComparisonJobTests : IDisposable
 				Assert.Equal(ResourceStrings.Get(-838974603), refused);
 				Assert.Equal(AppConfig.ViewMode.Table, AppConfig.CurrentView);
 
-				Click(program, "ExportToolButton");
+				Click(program, "referenceButton");
 				Assert.False(Diagram<bool>(xy, "referenceMode"));
 				Assert.False(program.On(form => Field<DataGridView>(form, "resultsGrid").Rows[rows["BOXCAR_LE"]].Visible));
 				Assert.All(Enumerable.Range(0, 13), row => Assert.True(program.On(form => Field<DataGridView>(form, "resultsGrid").Rows[row].Visible)));
