@@ -66,24 +66,24 @@ using System.Threading;
                     this.historyDirection = 0;
                     if (this.inputTextBox.Text.ToUpper().Contains(ResourceStrings.Get(-838966172)))
                     {
-                        string[] array = { ResourceStrings.Get(-838934508), ResourceStrings.Get(-838934527), ResourceStrings.Get(-838934275), ResourceStrings.Get(-838934295), ResourceStrings.Get(-838934299), ResourceStrings.Get(-838934320), ResourceStrings.Get(-838934333), ResourceStrings.Get(-838934338) };
-                        bool flag = false;
+                        string[] rates = { ResourceStrings.Get(-838934508), ResourceStrings.Get(-838934527), ResourceStrings.Get(-838934275), ResourceStrings.Get(-838934295), ResourceStrings.Get(-838934299), ResourceStrings.Get(-838934320), ResourceStrings.Get(-838934333), ResourceStrings.Get(-838934338) };
+                        bool isKnownRate = false;
                         option = 0;
-                        while (option < Enumerable.Count<string>(array))
+                        while (option < Enumerable.Count<string>(rates))
                         {
-                            if (this.inputTextBox.Text.ToUpper().Trim() == ResourceStrings.Get(-838966172) + array[option])
+                            if (this.inputTextBox.Text.ToUpper().Trim() == ResourceStrings.Get(-838966172) + rates[option])
                             {
-                                flag = true;
+                                isKnownRate = true;
                                 break;
                             }
                             option = checked(option + 1);
                         }
-                        int num2;
+                        int newRate;
                         // This needs the input to match the prefix plus one of the listed suffixes
                         // and to have a number from character 7 on. That number must differ from
                         // AppConfig.BaudRate, and the user must confirm. int.TryParse accepts
                         // surrounding whitespace.
-                        if (flag && this.inputTextBox.Text.Length > 7 && int.TryParse(this.inputTextBox.Text.Substring(7), out num2) && num2 != AppConfig.BaudRate && MessageBox.Show(this, ResourceStrings.Get(-838934359), ResourceStrings.Get(-838933703), MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
+                        if (isKnownRate && this.inputTextBox.Text.Length > 7 && int.TryParse(this.inputTextBox.Text.Substring(7), out newRate) && newRate != AppConfig.BaudRate && MessageBox.Show(this, ResourceStrings.Get(-838934359), ResourceStrings.Get(-838933703), MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
                         {
                             reconnect = true;
                         }
