@@ -150,51 +150,51 @@ public sealed class ChannelListForm : Form
     private void DownsampleCurve(ref double[] target, ref double[] source, int length)
     {
         int j = 0;
-        double num = -0.0;
-        double num2 = -0.0;
-        double num3 = 99000000512.0;
-        int num4 = checked((int) Math.Ceiling(length/20f));
+        double blockMax = -0.0;
+        double highest = -0.0;
+        double lowest = 99000000512.0;
+        int blockSize = checked((int) Math.Ceiling(length/20f));
         int i;
         for (i = 0; i < length; i = checked(i + 1))
         {
-            if (source[i] > num)
+            if (source[i] > blockMax)
             {
-                num = source[i];
+                blockMax = source[i];
             }
-            if (i%num4 == 0 && i > 0)
+            if (i%blockSize == 0 && i > 0)
             {
-                target[j] = num;
-                if (target[j] > num2)
+                target[j] = blockMax;
+                if (target[j] > highest)
                 {
-                    num2 = target[j];
+                    highest = target[j];
                 }
-                if (target[j] < num3)
+                if (target[j] < lowest)
                 {
-                    num3 = target[j];
+                    lowest = target[j];
                 }
                 j = checked(j + 1);
-                num = -0.0;
+                blockMax = -0.0;
             }
         }
         // Stores the still-open last block in the next of the 20 slots.
         if (j < 20)
         {
-            target[j] = num;
-            if (target[j] > num2)
+            target[j] = blockMax;
+            if (target[j] > highest)
             {
-                num2 = target[j];
+                highest = target[j];
             }
-            if (target[j] < num3)
+            if (target[j] < lowest)
             {
-                num3 = target[j];
+                lowest = target[j];
             }
         }
         // If no block maximum is positive, all 20 values become 0.
-        if (num2 > 0.0)
+        if (highest > 0.0)
         {
             for (int k = 0; k < 20; k = checked(k + 1))
             {
-                target[k] = target[k]*19.0/num2;
+                target[k] = target[k]*19.0/highest;
             }
             return;
         }
@@ -242,14 +242,14 @@ public sealed class ChannelListForm : Form
         this.deleteButtons.RemoveAt(index);
         this.channels.RemoveAt(index);
         this.thumbnails.RemoveAt(index);
-        int num = 2;
+        int top = 2;
         int i;
         for (i = 0; i < this.channels.Count; i = checked(i + 1))
         {
-            this.pictureBoxes[i].Top = checked(num + 1);
-            this.toggles[i].Top = checked(num);
-            this.deleteButtons[i].Top = checked(num + 1);
-            num = checked(num + (this.deleteButtons[i].Height + 5));
+            this.pictureBoxes[i].Top = checked(top + 1);
+            this.toggles[i].Top = checked(top);
+            this.deleteButtons[i].Top = checked(top + 1);
+            top = checked(top + (this.deleteButtons[i].Height + 5));
             this.pictureBoxes[i].Tag = i;
             this.toggles[i].Tag = i;
             this.deleteButtons[i].Tag = i;
@@ -257,7 +257,7 @@ public sealed class ChannelListForm : Form
             value.Index = i;
             this.channels[i] = value;
         }
-        this.channelPanel.Height = num;
+        this.channelPanel.Height = top;
         if (this.channels.Count<ChannelListForm.ChannelInfo>() == 0)
         {
             base.Close();
