@@ -115,7 +115,6 @@ public sealed class RequestServer : IDisposable
 	try {
 	    client = ((Socket)result.AsyncState).EndAccept(result);
 	    client.NoDelay = false;
-	    client.NoDelay = false;
 	    while (!stopping && client.Connected) {
 		if (!Receive(client, out byte[] buffer, out int length)) {
 		    break;
@@ -163,14 +162,14 @@ public sealed class RequestServer : IDisposable
     }
 
     /// <summary>
-    /// One receive: the client socket (adc), its buffer (ada), the count received so far (adb),
+    /// One receive: the client socket, its buffer, the count received so far,
     /// and its own end event, failure flag and start time, apart from other clients' receives.
     /// </summary>
     private sealed class ReceiveState
     {
-	public byte[] ada = new byte[10240];
-	public int adb;
-	public Socket adc;
+	public byte[] buffer = new byte[10240];
+	public int received;
+	public Socket socket;
 	public ManualResetEvent receiveDone = new ManualResetEvent(false);
 	public bool receiveFailed;
 	public DateTime receiveStart;
@@ -179,8 +178,8 @@ public sealed class RequestServer : IDisposable
     private bool Receive(Socket socket, out byte[] buffer, out int length)
     {
 	ReceiveState state = new ReceiveState();
-	state.adc = socket;
-	state.adb = 0;
+	state.socket = socket;
+	state.received = 0;
 	if (!socket.Connected) {
 	    buffer = null;
 	    length = 0;
@@ -193,7 +192,7 @@ public sealed class RequestServer : IDisposable
 	buffer = null;
 	state.receiveStart = DateTime.Now;
 	try {
-	    socket.BeginReceive(state.ada, 0, 10240, SocketFlags.None, OnReceive, state);
+	    socket.BeginReceive(state.buffer, 0, 10240, SocketFlags.None, OnReceive, state);
 	}
 	catch {
 	    buffer = null;
@@ -205,9 +204,9 @@ public sealed class RequestServer : IDisposable
 	if (!state.receiveDone.WaitOne(30000)) {
 	    state.receiveFailed = true;
 	}
-	if (state.adb > 0) {
-	    buffer = state.ada;
-	    length = state.adb;
+	if (state.received > 0) {
+	    buffer = state.buffer;
+	    length = state.received;
 	}
 	else {
 	    buffer = null;
@@ -224,7 +223,7 @@ public sealed class RequestServer : IDisposable
 	bool flag = true;
 	int num = 0;
 	ReceiveState state = (ReceiveState)result.AsyncState;
-	Socket socket = state.adc;
+	Socket socket = state.socket;
 	if (socket.Connected) {
 	    bool failed = false;
 	    try {
@@ -235,10 +234,10 @@ public sealed class RequestServer : IDisposable
 	    }
 	    if (!failed) {
 		if (num > 0) {
-		    state.adb = checked(state.adb + num);
-		    if (state.adb >= 6) {
-			TryParseHeader(state.ada, state.adb, out var header);
-			if (state.adb >= header.Length) {
+		    state.received = checked(state.received + num);
+		    if (state.received >= 6) {
+			TryParseHeader(state.buffer, state.received, out var header);
+			if (state.received >= header.Length) {
 			    flag = false;
 			}
 		    }
@@ -248,26 +247,26 @@ public sealed class RequestServer : IDisposable
 		}
 		if (!flag || !((DateTime.Now - state.receiveStart).TotalMilliseconds >= 30000)) {
 		    if (flag) {
-			int remaining = state.ada.Length - state.adb;
+			int remaining = state.buffer.Length - state.received;
 			if (remaining > 0) {
 			    try {
-				socket.BeginReceive(state.ada, state.adb, remaining, SocketFlags.None, OnReceive, state);
+				socket.BeginReceive(state.buffer, state.received, remaining, SocketFlags.None, OnReceive, state);
 				return;
 			    }
 			    catch {
-				state.adb = 0; // the receive fails below
+				state.received = 0; // the receive fails below
 			    }
 			}
 		    }
-		    if (state.adb > 0) {
+		    if (state.received > 0) {
 			state.receiveDone.Set();
 			return;
 		    }
 		}
 	    }
 	}
-	state.ada = null;
-	state.adb = 0;
+	state.buffer = null;
+	state.received = 0;
 	state.receiveFailed = true;
 	state.receiveDone.Set();
     }
