@@ -21,7 +21,7 @@ public sealed class AboutDialog : Form
     {
         InitializeComponent();
 
-        if (!AppConfig.IsDesignMode)
+        if (!AppConfig.IsWindows)
         {
             BackColor = Color.FromArgb(240, 240, 240);
             AppConfig.ApplyControlStyles(Controls);

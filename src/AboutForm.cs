@@ -18,7 +18,7 @@ public sealed class AboutForm : Form
 	{
 		InitializeComponent();
 		// Runs after InitializeComponent, so the styling reaches controls that already exist.
-		if (!AppConfig.IsDesignMode)
+		if (!AppConfig.IsWindows)
 		{
 			BackColor = Color.FromArgb(240, 240, 240);
 			AppConfig.ApplyControlStyles(Controls);

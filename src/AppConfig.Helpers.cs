@@ -447,7 +447,7 @@ internal static partial class AppConfig
 		}
 		dialog.AcceptButton = (IButtonControl)dialog.Controls[1];
 		dialog.CancelButton = (IButtonControl)dialog.Controls[results.Length];
-		if (!IsDesignMode)
+		if (!IsWindows)
 		{
 			dialog.BackColor = Color.FromArgb(240, 240, 240);
 			ApplyControlStyles(dialog.Controls);

@@ -241,10 +241,11 @@ internal static partial class AppConfig
 	public static string CalibrationDate = string.Empty;
 
 	/// <summary>
+	/// Whether the program runs on Windows, as Launcher finds from the platform.
 	/// Both forms check this after InitializeComponent and skip their runtime styling when it is
 	/// true.
 	/// </summary>
-	public static bool IsDesignMode = false;
+	public static bool IsWindows = false;
 
 	public static bool IsDemo = false;
 }

@@ -27,7 +27,7 @@ public sealed class ChannelChoiceDialog : Form
 		InitializeComponent();
 
 		// ''This call is required by the Windows Form Designer.
-		if (AppConfig.IsDesignMode == false)
+		if (AppConfig.IsWindows == false)
 		{
 			BackColor = Color.FromArgb(240, 240, 240);
 			AppConfig.ApplyControlStyles(Controls);

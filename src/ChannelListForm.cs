@@ -49,7 +49,7 @@ public sealed class ChannelListForm : Form
         this.InitializeComponent();
         // Moves focus to the scroll panel so the wheel scrolls the list.
         this.MouseWheel += new MouseEventHandler(this.ChannelListForm_MouseWheel);
-        if (!AppConfig.IsDesignMode)
+        if (!AppConfig.IsWindows)
         {
             this.BackColor = Color.FromArgb(240, 240, 240);
             AppConfig.ApplyControlStyles(this.Controls);

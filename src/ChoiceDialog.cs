@@ -24,7 +24,7 @@ public sealed class ChoiceDialog : Form
 	public ChoiceDialog(string firstOption, string secondOption)
 	{
 		InitializeComponent();
-		if (!AppConfig.IsDesignMode)
+		if (!AppConfig.IsWindows)
 		{
 			BackColor = Color.FromArgb(240, 240, 240);
 			AppConfig.ApplyControlStyles(Controls);

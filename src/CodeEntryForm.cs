@@ -9,7 +9,7 @@ public sealed class CodeEntryForm : Form
 	{
 		InitializeComponent();
 		initialCode = code;
-		if (!AppConfig.IsDesignMode)
+		if (!AppConfig.IsWindows)
 		{
 			BackColor = Color.FromArgb(240, 240, 240);
 			AppConfig.ApplyControlStyles(Controls);

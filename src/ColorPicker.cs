@@ -159,7 +159,7 @@ internal sealed class ColorPicker : IDisposable  {
             listButton.Text = @"Список";
             listButton.Click += new EventHandler(ListButton_Click);
             listButton.Visible = true;
-            if (!AppConfig.IsDesignMode)  {
+            if (!AppConfig.IsWindows)  {
                 // The height becomes 115 + 22 + 20 = 157, so the button row fits below the
                 // palette.
                 frm.Height = listButton.Top + listButton.Height + 20;

@@ -377,7 +377,7 @@ using System.Threading;
        public CommandForm(MainForm owner)
        {
            this.InitializeComponent();
-           if (!AppConfig.IsDesignMode)
+           if (!AppConfig.IsWindows)
            {
                this.BackColor = Color.FromArgb(240, 240, 240);
                AppConfig.ApplyControlStyles(Controls);

@@ -34,7 +34,7 @@ public sealed class ContentForm : Form
 	public ContentForm()
 	{
 		this.InitializeComponent();
-		if (!AppConfig.IsDesignMode)
+		if (!AppConfig.IsWindows)
 		{
 			AppConfig.ApplyControlStyles(Controls);
 		}

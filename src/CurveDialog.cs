@@ -30,7 +30,7 @@ public sealed class CurveDialog : Form
 		this.endNm = endNm;
 		this.stepNm = stepNm;
 		InitializeComponent();
-		if (!AppConfig.IsDesignMode)
+		if (!AppConfig.IsWindows)
 		{
 			BackColor = Color.FromArgb(240, 240, 240);
 			AppConfig.ApplyControlStyles(Controls);

@@ -14,7 +14,7 @@ public sealed class DataForm : Form
 	public DataForm()
 	{
 		InitializeComponent();
-		if (!AppConfig.IsDesignMode)
+		if (!AppConfig.IsWindows)
 		{
 			BackColor = Color.FromArgb(240, 240, 240);
 		}

@@ -15,7 +15,7 @@ public sealed class HelpDialog : Form
 	public HelpDialog()
 	{
 		InitializeComponent();
-		if (!AppConfig.IsDesignMode)
+		if (!AppConfig.IsWindows)
 		{
 			BackColor = Color.FromArgb(240, 240, 240);
 			AppConfig.ApplyControlStyles(Controls);

@@ -27,10 +27,10 @@ public sealed class ImageChoiceDialog : Form
         rb1.Checked = !pciBinningMode;
         rb2.Checked = pciBinningMode;
 
-        // Outside design mode the buttons are pinned Top|Left before Height is recomputed, so that
+        // Outside Windows the buttons are pinned Top|Left before Height is recomputed, so that
         // shrinking the window does not move them with the bottom edge and btnCancel.Top stays
         // fixed for the sum.
-        if (!AppConfig.IsDesignMode)
+        if (!AppConfig.IsWindows)
         {
             BackColor = Color.FromArgb(240, 240, 240);
             AppConfig.ApplyControlStyles(Controls);

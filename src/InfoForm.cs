@@ -80,7 +80,7 @@ using System.Windows.Forms;
         public InfoForm()
         {
             InitializeComponent();
-            if (!AppConfig.IsDesignMode)
+            if (!AppConfig.IsWindows)
             {
                 this.BackColor = Color.FromArgb(240, 240, 240);
                 AppConfig.ApplyControlStyles(Controls);

@@ -36,7 +36,7 @@ public sealed class IntegrationTimeDialog : Form
 	public IntegrationTimeDialog(int minimum, int maximum, decimal value, int unitIndex, bool enabled)
 	{
 		InitializeComponent();
-		if (!AppConfig.IsDesignMode)
+		if (!AppConfig.IsWindows)
 		{
 			BackColor = Color.FromArgb(240, 240, 240);
 			AppConfig.ApplyControlStyles(Controls);
@@ -70,7 +70,7 @@ public sealed class IntegrationTimeDialog : Form
 	{
 		try
 		{
-			if (AppConfig.IsDesignMode)
+			if (AppConfig.IsWindows)
 			{
 				OperatingSystem osInfo = Environment.OSVersion;
 				// The image is swapped only on OS versions 6.3 and later. Any exception keeps the

@@ -13,7 +13,7 @@
         public ListChoiceDialog(string caption, string labelText)
         {
             InitializeComponent();
-            if (!AppConfig.IsDesignMode)
+            if (!AppConfig.IsWindows)
             {
                 this.BackColor = System.Drawing.Color.FromArgb(240, 240, 240);
                 AppConfig.ApplyControlStyles(this.Controls);

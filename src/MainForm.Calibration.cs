@@ -18,7 +18,7 @@ public sealed partial class MainForm : Form
 
 		// Incoming-data handling is stopped before the commands are sent, so the replies reach
 		// ReadResponse and not the handler or poll timer.
-		if (AppConfig.IsDesignMode)
+		if (AppConfig.IsWindows)
 		    AppConfig.Preferences.SetDataReceivedEnabled(false);
 		else
 			pollTimer.Enabled = false;
@@ -45,7 +45,7 @@ public sealed partial class MainForm : Form
 			if (PendingAutoStart)
 			{
 				autoTimer.Start();
-				if (AppConfig.IsDesignMode)
+				if (AppConfig.IsWindows)
 					AppConfig.Preferences.SetDataReceivedEnabled(true);
 				else
 					pollTimer.Enabled = true;
@@ -62,7 +62,7 @@ public sealed partial class MainForm : Form
 			if (PendingAutoStart)
 			{
 				autoTimer.Start();
-				if (AppConfig.IsDesignMode)
+				if (AppConfig.IsWindows)
 					AppConfig.Preferences.SetDataReceivedEnabled(true);
 				else
 					pollTimer.Enabled = true;
@@ -101,9 +101,9 @@ public sealed partial class MainForm : Form
 		{
 			SendChangedSettings(this, new EventArgs());
 			autoTimer.Start();
-			// Design mode uses the data-received callback. Otherwise the poll timer reads the
+			// Windows uses the data-received callback. Otherwise the poll timer reads the
 			// port.
-			if (AppConfig.IsDesignMode)
+			if (AppConfig.IsWindows)
 			{
 				AppConfig.Preferences.receivedHandler = new PortConnection.DataReceivedCallback(OnSerialDataReceived);
 				AppConfig.Preferences.SetDataReceivedEnabled(true);
@@ -304,7 +304,7 @@ public sealed partial class MainForm : Form
 		Cursor = Cursors.WaitCursor;
 		// Incoming data is paused, either the event handler or the poll timer, so the replies
 		// below are read only through ReadResponse.
-		if (AppConfig.IsDesignMode)
+		if (AppConfig.IsWindows)
 		    AppConfig.Preferences.SetDataReceivedEnabled(false);
 		else
 			pollTimer.Enabled = false;
@@ -320,7 +320,7 @@ public sealed partial class MainForm : Form
 				if (AutoStartCheckBox.Checked)
 				{
 					autoTimer.Enabled = true;
-					if (AppConfig.IsDesignMode)
+					if (AppConfig.IsWindows)
 					    AppConfig.Preferences.SetDataReceivedEnabled(true);
 					else
 						pollTimer.Enabled = true;
@@ -543,7 +543,7 @@ public sealed partial class MainForm : Form
 			if (AutoStartCheckBox.Checked)
 			{
 				autoTimer.Enabled = true;
-			    if (AppConfig.IsDesignMode)
+			    if (AppConfig.IsWindows)
 			        AppConfig.Preferences.SetDataReceivedEnabled(true);
 				else
 					pollTimer.Enabled = true;

@@ -30,7 +30,7 @@ sealed partial class MainForm : Form
             if (AutoStartCheckBox.Checked || SidePanel.Visible)
             {
                 autoTimer.Enabled = false;
-                if (AppConfig.IsDesignMode)
+                if (AppConfig.IsWindows)
                 {
                     AppConfig.Preferences.SetDataReceivedEnabled(false);
                 }

@@ -19,9 +19,9 @@ public sealed partial class MainForm : Form
         // Call Windows to show the manual.
         try
         {
-            // The design-mode check comes first, so a design-mode demo build also uses the bundled
+            // The Windows check comes first, so a demo build on Windows also uses the bundled
             // manual.
-            if (AppConfig.IsDesignMode)
+            if (AppConfig.IsWindows)
             {
                 // Use the bundled user manual.
                 if (File.Exists(Path.GetFullPath(Path.Combine(Application.StartupPath, ResourceStrings.bpn(-838944561)))))
@@ -72,14 +72,14 @@ public sealed partial class MainForm : Form
             string s_root; // Main installation folder.
             var finder = new RegistryPathFinder();
             if (AppConfig.IsDemo)
-                s_root = AppConfig.IsDesignMode
+                s_root = AppConfig.IsWindows
                              ? Path.Combine(Directory.GetParent(Application.StartupPath).FullName,
                                             ResourceStrings.bpn(-838977551), ResourceStrings.bpn(-838978720))
                              : Path.GetFullPath(Path.Combine(Path.GetDirectoryName(Application.ExecutablePath),
                                                              ResourceStrings.bpn(-838977673), ResourceStrings.bpn(-838977754),
                                                              ResourceStrings.bpn(-838977779), ResourceStrings.bpn(-838943877)));
             else
-                s_root = AppConfig.IsDesignMode
+                s_root = AppConfig.IsWindows
                              ? Path.Combine(Directory.GetParent(Application.StartupPath).FullName,
                                             ResourceStrings.bpn(-838977779), ResourceStrings.bpn(-838978720))
                              : Path.Combine(ResourceStrings.bpn(-838977746), ResourceStrings.bpn(-838984167), ResourceStrings.bpn(-838944600),
@@ -165,9 +165,9 @@ public sealed partial class MainForm : Form
     /// </summary>
     private void SuspendRefresh()
     {
-        // In design mode the poll refresh is switched through SetDataReceivedEnabled instead of
+        // On Windows the poll refresh is switched through SetDataReceivedEnabled instead of
         // pollTimer, and ResumeRefresh must mirror this branch exactly.
-        if (AppConfig.IsDesignMode)
+        if (AppConfig.IsWindows)
             AppConfig.Preferences.SetDataReceivedEnabled(false);
         else
             pollTimer.Enabled = false;
@@ -189,7 +189,7 @@ public sealed partial class MainForm : Form
         if (AutoStartCheckBox.Checked)
         {
             autoTimer.Enabled = true;
-            if (AppConfig.IsDesignMode)
+            if (AppConfig.IsWindows)
                 AppConfig.Preferences.SetDataReceivedEnabled(true);
             else
                 pollTimer.Enabled = true;
@@ -447,14 +447,14 @@ public sealed partial class MainForm : Form
         // are ignored.
         var s_root = string.Empty; // This is the absolute path we are looking for.
         if (AppConfig.IsDemo)
-            s_root = AppConfig.IsDesignMode
+            s_root = AppConfig.IsWindows
                          ? Path.Combine(Directory.GetParent(Application.StartupPath).FullName, ResourceStrings.bpn(-838977589),
                                         ResourceStrings.bpn(-838978720), s_temp)
                          : Path.GetFullPath(Path.Combine(Path.GetDirectoryName(Application.ExecutablePath),
                                                          ResourceStrings.bpn(-838977673), ResourceStrings.bpn(-838977754), ResourceStrings.bpn(-838977563),
                                                          ResourceStrings.bpn(-838943877), s_temp));
         else
-            s_root = AppConfig.IsDesignMode
+            s_root = AppConfig.IsWindows
                          ? Path.Combine(Directory.GetParent(Application.StartupPath).FullName, ResourceStrings.bpn(-838977563),
                                         ResourceStrings.bpn(-838978720), s_temp)
                          : Path.Combine(ResourceStrings.bpn(-838977746), ResourceStrings.bpn(-838984167), ResourceStrings.bpn(-838944600),
@@ -537,8 +537,8 @@ public sealed partial class MainForm : Form
     /// <param name="e">Standard parameter passed to event handler.</param>
     private void OpenReportsFolder(object sender, EventArgs e)
     {
-        // In design mode two extra leading folders are put in front of the relative name.
-        var s_path = FindExistingPath(AppConfig.IsDesignMode
+        // On Windows two extra leading folders are put in front of the relative name.
+        var s_path = FindExistingPath(AppConfig.IsWindows
                                           ? Path.Combine(ResourceStrings.bpn(-838945325), ResourceStrings.bpn(-838945339), ResourceStrings.bpn(-838967841))
                                           : ResourceStrings.bpn(-838967841), string.Empty);
         if (s_path.Length > 0) OpenFolder(s_path);
@@ -551,7 +551,7 @@ public sealed partial class MainForm : Form
     /// <param name="e">Standard parameter passed to event handler.</param>
     private void OpenDataFolder(object sender, EventArgs e)
     {
-        var s_path = FindExistingPath(AppConfig.IsDesignMode
+        var s_path = FindExistingPath(AppConfig.IsWindows
                                           ? Path.Combine(ResourceStrings.bpn(-838945325), ResourceStrings.bpn(-838945339), ResourceStrings.bpn(-838945357))
                                           : ResourceStrings.bpn(-838945357), string.Empty);
         if (s_path.Length > 0) OpenFolder(s_path);
@@ -564,7 +564,7 @@ public sealed partial class MainForm : Form
     /// <param name="e">Standard parameter passed to event handler.</param>
     private void OpenConfigFolder(object sender, EventArgs e)
     {
-        var s_path = FindExistingPath(AppConfig.IsDesignMode
+        var s_path = FindExistingPath(AppConfig.IsWindows
                                           ? Path.Combine(ResourceStrings.bpn(-838945325), ResourceStrings.bpn(-838945339), ResourceStrings.bpn(-838945362))
                                           : ResourceStrings.bpn(-838945362), string.Empty);
         if (s_path.Length > 0) OpenFolder(s_path);
@@ -577,7 +577,7 @@ public sealed partial class MainForm : Form
     /// <param name="e">Standard parameter passed to event handler.</param>
     private void OpenCacheFolder(object sender, EventArgs e)
     {
-        var s_path = FindExistingPath(AppConfig.IsDesignMode
+        var s_path = FindExistingPath(AppConfig.IsWindows
                                           ? Path.Combine(ResourceStrings.bpn(-838945325), ResourceStrings.bpn(-838945339), ResourceStrings.bpn(-838945372))
                                           : ResourceStrings.bpn(-838945372), string.Empty);
         if (s_path.Length > 0) OpenFolder(s_path);
@@ -590,9 +590,9 @@ public sealed partial class MainForm : Form
     /// <param name="e">Standard parameter passed to event handler.</param>
     private void OpenRootFolder(object sender, EventArgs e)
     {
-        // Outside design mode the relative part is empty, and Path.Combine ignores it, so the data
+        // Outside Windows the relative part is empty, and Path.Combine ignores it, so the data
         // root itself is opened.
-        var s_path = FindExistingPath(AppConfig.IsDesignMode
+        var s_path = FindExistingPath(AppConfig.IsWindows
                                           ? Path.Combine(ResourceStrings.bpn(-838945397), ResourceStrings.bpn(-838945339))
                                           : string.Empty, string.Empty);
         if (s_path.Length > 0) OpenFolder(s_path);
@@ -605,7 +605,7 @@ public sealed partial class MainForm : Form
     /// <param name="e">Standard parameter passed to event handler.</param>
     private void OpenExportFolder(object sender, EventArgs e)
     {
-        var s_path = FindExistingPath(AppConfig.IsDesignMode
+        var s_path = FindExistingPath(AppConfig.IsWindows
                                           ? Path.Combine(ResourceStrings.bpn(-838945325), ResourceStrings.bpn(-838945339),
                                                          ResourceStrings.bpn(-838945403), ResourceStrings.bpn(-838945680))
                                           : Path.Combine(ResourceStrings.bpn(-838945403), ResourceStrings.bpn(-838945680)), string.Empty);
@@ -619,7 +619,7 @@ public sealed partial class MainForm : Form
     /// <param name="e">Standard parameter passed to event handler.</param>
     private void OpenBackupFolder(object sender, EventArgs e)
     {
-        var s_path = FindExistingPath(AppConfig.IsDesignMode
+        var s_path = FindExistingPath(AppConfig.IsWindows
                                           ? Path.Combine(ResourceStrings.bpn(-838945325), ResourceStrings.bpn(-838945339), ResourceStrings.bpn(-838945692))
                                           : ResourceStrings.bpn(-838945692), string.Empty);
         if (s_path.Length > 0) OpenFolder(s_path);

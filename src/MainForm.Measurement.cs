@@ -86,7 +86,7 @@ public sealed partial class MainForm : Form
 			this.KeyPreview = false;
 			// Either the data-received handler or pollTimer is paused for the run. They are
 			// switched back on at the end only with AutoStartCheckBox.
-			if (AppConfig.IsDesignMode)
+			if (AppConfig.IsWindows)
 			{
 				AppConfig.Preferences.SetDataReceivedEnabled(false);
 			}
@@ -1537,7 +1537,7 @@ public sealed partial class MainForm : Form
 		{
 			AppConfig.SendCommand(ref AppConfig.Preferences, "qlof", ref response, 1200);
 			receivedText = string.Empty;
-			if (AppConfig.IsDesignMode)
+			if (AppConfig.IsWindows)
 			{
 				AppConfig.Preferences.SetDataReceivedEnabled(true);
 			}

@@ -357,7 +357,7 @@ public sealed partial class MainForm : Form
             if (IsDisposed)
                 return;
 
-            if (AppConfig.IsDesignMode)
+            if (AppConfig.IsWindows)
                 AppConfig.Preferences.SetDataReceivedEnabled(false);
             else
                 pollTimer.Enabled = false;
@@ -380,7 +380,7 @@ public sealed partial class MainForm : Form
             if (AutoStartCheckBox.Checked)
             {
                 autoTimer.Enabled = true;
-                if (AppConfig.IsDesignMode)
+                if (AppConfig.IsWindows)
                     AppConfig.Preferences.SetDataReceivedEnabled(true);
                 else
                     pollTimer.Enabled = true;
@@ -402,7 +402,7 @@ public sealed partial class MainForm : Form
 
         int portIndex = 0;
 
-        if (AppConfig.IsDesignMode) { connection.deviceList = AppConfig.Preferences.deviceList; connection.deviceCount = AppConfig.Preferences.deviceCount; }
+        if (AppConfig.IsWindows) { connection.deviceList = AppConfig.Preferences.deviceList; connection.deviceCount = AppConfig.Preferences.deviceCount; }
 
         try
         {
@@ -441,7 +441,7 @@ public sealed partial class MainForm : Form
 
     private void FindDevicePorts()
     {
-        if (AppConfig.IsDesignMode) AppConfig.Preferences.LoadFtdiDeviceList();
+        if (AppConfig.IsWindows) AppConfig.Preferences.LoadFtdiDeviceList();
         // One entry per serial port is created, each with an empty Comment. When ProbePorts is
         // off, no probing happens and the entries stay unfiltered, except by RequestedPort.
         AppConfig.Entries = new List<AppConfig.ConfigEntry>();

@@ -441,7 +441,7 @@ public sealed partial class MainForm : Form
         // With auto start checked, neither the callback nor the timer is touched.
         if (!AutoStartCheckBox.Checked)
         {
-            if (AppConfig.IsDesignMode)
+            if (AppConfig.IsWindows)
             {
                 // The handler is attached only while receiving is off, so repeated calls do not
                 // register it twice.
@@ -464,7 +464,7 @@ public sealed partial class MainForm : Form
     {
         if (!AutoStartCheckBox.Checked)
         {
-            if (AppConfig.IsDesignMode)
+            if (AppConfig.IsWindows)
             {
                 // Receiving is switched off before the handler is cleared, so no callback arrives
                 // without one.
@@ -956,7 +956,7 @@ public sealed partial class MainForm : Form
     {
         // The receive state is captured before anything switches it off, so it can be restored at
         // the end.
-        bool WasReceiving = AppConfig.IsDesignMode ? AppConfig.Preferences.IsDataReceivedEnabled() : pollTimer.Enabled;
+        bool WasReceiving = AppConfig.IsWindows ? AppConfig.Preferences.IsDataReceivedEnabled() : pollTimer.Enabled;
         if (!sentManualExposure && sentManualExposure == AppConfig.FixedIntegrationTime)
             return;
         // Goes on only when a value change has set the signal. It waits at most 1 ms and otherwise
@@ -975,7 +975,7 @@ public sealed partial class MainForm : Form
                 KeyPreview = false;
             }
             KeyPreview = false;
-            if (AppConfig.IsDesignMode)
+            if (AppConfig.IsWindows)
                 AppConfig.Preferences.SetDataReceivedEnabled(false);
             else
                 pollTimer.Enabled = false;
@@ -1017,7 +1017,7 @@ public sealed partial class MainForm : Form
                 this.Cursor = Cursors.WaitCursor;
                 KeyPreview = false;
             }
-            if (AppConfig.IsDesignMode)
+            if (AppConfig.IsWindows)
                 AppConfig.Preferences.SetDataReceivedEnabled(false);
             else
                 pollTimer.Enabled = false;
@@ -1033,7 +1033,7 @@ public sealed partial class MainForm : Form
             this.Cursor = Cursors.Default;
             KeyPreview = true;
         }
-        if (AppConfig.IsDesignMode)
+        if (AppConfig.IsWindows)
             AppConfig.Preferences.SetDataReceivedEnabled(WasReceiving);
         else
             pollTimer.Enabled = WasReceiving;

@@ -285,7 +285,7 @@ public sealed partial class MainForm : Form
         InitializeComponent();
         // Colours, status fonts and theming are applied only at runtime, so the designer shows the
         // defaults.
-        if (!AppConfig.IsDesignMode)
+        if (!AppConfig.IsWindows)
         {
             BackColor = Color.FromArgb(240, 240, 240);
             ToolPanel.BackColor = Color.FromArgb(240, 240, 240);
@@ -539,7 +539,7 @@ public sealed partial class MainForm : Form
                                 // measures the fallback string instead, so the row and column
                                 // still get a size.
                                 cellSize = e.Graphics.MeasureString(resultsGrid.Rows[row].Cells[col].Value.ToString(), textFont);
-                                if (!AppConfig.IsDesignMode)
+                                if (!AppConfig.IsWindows)
                                 {
                                     // At runtime each measured row gets 0.3 mm of padding, which
                                     // leaves room for the grey rule drawn 0.3 mm above the next

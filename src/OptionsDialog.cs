@@ -26,7 +26,7 @@ public sealed class OptionsDialog : Form
 	public OptionsDialog()
 	{
 		InitializeComponent();
-		if (!AppConfig.IsDesignMode)
+		if (!AppConfig.IsWindows)
 		{
 			BackColor = Color.FromArgb(240, 240, 240);
 			AppConfig.ApplyControlStyles(Controls);

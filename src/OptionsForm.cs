@@ -182,7 +182,7 @@ public sealed class OptionsForm : Form
         integrationTimeMaximum = timeMaximum;
         integrationTimeUnit = timeUnit;
         fixedIntegrationTime = fixedTime;
-        if (!AppConfig.IsDesignMode)
+        if (!AppConfig.IsWindows)
         {
             BackColor = Color.FromArgb(240, 240, 240);
             optionsTabControl.BackColor = Color.FromArgb(240, 240, 240);

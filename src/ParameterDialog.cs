@@ -17,7 +17,7 @@ public sealed partial class ParameterDialog : Form  {
     public ParameterDialog(int mode)  {
         InitializeComponent();
 
-        if (!AppConfig.IsDesignMode)  {
+        if (!AppConfig.IsWindows)  {
             this.BackColor = System.Drawing.Color.FromArgb(240, 240, 240);
             AppConfig.ApplyControlStyles(Controls);
         }

@@ -10,7 +10,7 @@ public sealed class ProcessDataDialog : System.Windows.Forms.Form
 	{
 		this.InitializeComponent();
 
-		if (AppConfig.IsDesignMode == false)
+		if (AppConfig.IsWindows == false)
 		{
 			BackColor = System.Drawing.Color.FromArgb(240, 240, 240);
 			AppConfig.ApplyControlStyles((System.Windows.Forms.Control.ControlCollection)this.Controls);

@@ -27,17 +27,17 @@ static class Launcher
     {
         // Recieve operating system inforamtion about the computer
         OperatingSystem os = Environment.OSVersion;
-        // Design mode is chosen from the platform name and the version string. Any one of the
+        // Windows is recognised by the platform name and the version string. Any one of the
         // three matches turns it on.
         if (os.Platform.ToString().Contains(ResourceStrings.Get(-838978390)) || os.VersionString.Contains(ResourceStrings.Get(-838978400)) || os.VersionString.Contains(ResourceStrings.Get(-838978416)))
-            AppConfig.IsDesignMode = true;
+            AppConfig.IsWindows = true;
         else
-            AppConfig.IsDesignMode = false;
+            AppConfig.IsWindows = false;
 
         AppConfig.DriversMissing = false;
         // The same subfolder is checked under SystemX86, then under System, then next to the
         // executable. The first one missing turns hints on, and the later checks are skipped.
-        if (AppConfig.IsDesignMode)
+        if (AppConfig.IsWindows)
         {
             // Test if SystemX86 actually does have the required information
             if (!System.IO.Directory.Exists(System.IO.Path.GetFullPath(System.IO.Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.SystemX86), ResourceStrings.Get(-838985613)))))

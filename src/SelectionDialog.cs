@@ -81,7 +81,7 @@ public sealed class SelectionDialog : Form
 		{
 			// Theming is skipped in the designer. The list background is set back to white after
 			// ApplyControlStyles so the theme does not change it.
-			if (!AppConfig.IsDesignMode)
+			if (!AppConfig.IsWindows)
 			{
 				this.BackColor = Color.FromArgb(240, 240, 240);
 				AppConfig.ApplyControlStyles(this.Controls);

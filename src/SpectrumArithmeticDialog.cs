@@ -23,7 +23,7 @@ public sealed class SpectrumArithmeticDialog : Form {
     public int[] Result = new int[] { };
     public SpectrumArithmeticDialog(List<string> items) {
         InitializeComponent();
-        if (!AppConfig.IsDesignMode) {
+        if (!AppConfig.IsWindows) {
             BackColor = Color.FromArgb(240, 240, 240);
             AppConfig.ApplyControlStyles(Controls);
             firstPanel.BackColor = Color.White;

@@ -33,7 +33,7 @@ public sealed class TipsDialog : Form
     {
         InitializeComponent();
 
-        if (!AppConfig.IsDesignMode)
+        if (!AppConfig.IsWindows)
         {
             AppConfig.ApplyControlStyles(Controls);
         }
