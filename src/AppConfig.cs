@@ -62,6 +62,7 @@ internal static partial class AppConfig
 
 	public static int ZoomLevel = 1;
 
+	/// Seconds a scan at automatic integration time may take (a saved option).
 	public static int MaxItems = 100;
 
 	public static decimal IntegrationTime = new decimal(300);
@@ -80,8 +81,10 @@ internal static partial class AppConfig
 
 	public static float Opacity = 1.0f;
 
+	/// Whether the idle reminder runs (a saved option).
 	public static bool HighlightSelection = true;
 
+	/// Minutes without activity before the idle reminder asks (a saved option).
 	public static int TimeoutSeconds = 60;
 
 	public static bool SortItems = true;
@@ -102,6 +105,7 @@ internal static partial class AppConfig
 
 	public static string CalibrationWarnedUnit = string.Empty;
 
+	/// Whether results are written to the measurement log file (a saved option).
 	public static bool IsBusy = false;
 
 	public static bool IsDirty = false;
@@ -133,11 +137,13 @@ internal static partial class AppConfig
 	public static bool IsPaused = false;
 
 	/// <summary>
+	/// Separator choice of the measurement log file (a saved option).
 	/// Read from the string resources during type initialization; an exception there surfaces as
 	/// TypeInitializationException on first access to any AppConfig member.
 	/// </summary>
 	public static string ServerName = ResourceStrings.GetString(-838978957);
 
+	/// Path of the measurement log file (a saved option).
 	public static string Culture = string.Empty;
 
 	public static bool EnableLogging = true;
@@ -146,8 +152,10 @@ internal static partial class AppConfig
 
 	public static bool ShowLineNumbers = false;
 
+	/// Unit code of the last row written to the measurement log file (a saved option).
 	public static string Language = string.Empty;
 
+	/// Whether to ask after connecting whether to keep the device's channel (a saved option).
 	public static bool AllowResize = true;
 
 	public static bool UseDarkTheme = true;
@@ -158,8 +166,10 @@ internal static partial class AppConfig
 
 	public static bool AutoRefresh = true;
 
+	/// Whether a printout shows the header picture (a saved option).
 	public static bool ForceUpdate = false;
 
+	/// Path of the header picture of a printout (a saved option).
 	public static string LastError = string.Empty;
 
 	public static bool RememberLogin = false;
@@ -173,6 +183,7 @@ internal static partial class AppConfig
 	/// </summary>
 	public static Dictionary<string, bool> Flags = new Dictionary<string, bool>();
 
+	/// Folder of the file last chosen in a file dialog (a saved option).
 	public static string BasePath = string.Empty;
 
 	/// <summary>
