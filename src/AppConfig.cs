@@ -10,17 +10,18 @@ using System.Windows.Forms;
 internal static partial class AppConfig
 {
 	/// <summary>
+	/// A serial port: its name (Key), baud rate, the unit code it answered (Value) and the model.
 	/// Record type for the Entries list below; this file declares it but never fills one in.
 	/// </summary>
 	public struct ConfigEntry
 	{
 		public string Key;
 
-		public int Index;
+		public int BaudRate;
 
 		public string Value;
 
-		public string Comment;
+		public string DeviceModel;
 	}
 
 	public static RequestServer Host;

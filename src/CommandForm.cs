@@ -113,7 +113,7 @@ using System.Threading;
                         // The entry is read, changed and written back, so the stored entry keeps
                         // the new index.
                         AppConfig.ConfigEntry value = AppConfig.Entries[AppConfig.ConnectedEntry];
-                        value.Index = AppConfig.BaudRate;
+                        value.BaudRate = AppConfig.BaudRate;
                         AppConfig.Entries[AppConfig.ConnectedEntry] = value;
                         // Pause between Disconnect and Connect.
                         Thread.Sleep(200);

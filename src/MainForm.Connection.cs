@@ -76,13 +76,13 @@ public sealed partial class MainForm : Form
 
             deviceNotFound = false;
             bool recordFound = true;
-            // Without probing, the stored record is read first, and an empty Comment
+            // Without probing, the stored record is read first, and an empty DeviceModel
             // means no record exists. That case clears deviceNotFound, so no second message
             // appears, but the port is still closed below.
             if (!AppConfig.ProbePorts)
             {
                 ProbePort(index);
-                if (AppConfig.Entries[index].Comment == string.Empty)
+                if (AppConfig.Entries[index].DeviceModel == string.Empty)
                 {
                     MessageBox.Show(this, ResourceStrings.GetString(-838964513) + AppConfig.Entries[index].Key, ResourceStrings.GetString(-838964581), MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                     recordFound = false;
@@ -91,9 +91,9 @@ public sealed partial class MainForm : Form
 
             if (recordFound)
             {
-                model = AppConfig.Entries[index].Comment;
+                model = AppConfig.Entries[index].DeviceModel;
                 portName = AppConfig.Entries[index].Value;
-                if (AppConfig.Preferences.OpenPort(AppConfig.Entries[index].Key, AppConfig.Entries[index].Index))
+                if (AppConfig.Preferences.OpenPort(AppConfig.Entries[index].Key, AppConfig.Entries[index].BaudRate))
                 {
                     // Only a fully completed connection returns here. A false result falls through
                     // to close the port and reset the controls.
@@ -162,7 +162,7 @@ public sealed partial class MainForm : Form
         AppConfig.DeviceModel = model;
         recentCodes.Clear();
         AppConfig.ConnectedEntry = index;
-        AppConfig.BaudRate = AppConfig.Entries[index].Index;
+        AppConfig.BaudRate = AppConfig.Entries[index].BaudRate;
 
         int baudRate;
         if (AppConfig.Preferences.useFtdi)
@@ -208,7 +208,7 @@ public sealed partial class MainForm : Form
                 {
                     // The stored speed of the entry is compared with the target rate, and the
                     // offer to raise it is made only when the stored speed is lower.
-                    if (AppConfig.Entries[index].Index < baudRate)
+                    if (AppConfig.Entries[index].BaudRate < baudRate)
                     {
                         bool dontAskAgain = true;
                         string question = ResourceStrings.GetString(-838965799) + Environment.NewLine + ResourceStrings.GetString(-838965826) + baudRate + ResourceStrings.GetString(-838965876);

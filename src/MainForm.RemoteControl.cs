@@ -30,7 +30,7 @@ public sealed partial class MainForm : Form
             else if (openButton.Visible) { response = ResourceStrings.Get(-838964004); return false; }
             else if (upper == ResourceStrings.Get(-838964032)) { response = AppConfig.UnitCode; }
             else if (upper == ResourceStrings.Get(-838964048)) { response = AppConfig.Entries[AppConfig.ConnectedEntry].Key; }
-            else if (upper == ResourceStrings.Get(-838964062)) { AppConfig.ConfigEntry entry = AppConfig.Entries[AppConfig.ConnectedEntry]; response = entry.Index.ToString(); }
+            else if (upper == ResourceStrings.Get(-838964062)) { AppConfig.ConfigEntry entry = AppConfig.Entries[AppConfig.ConnectedEntry]; response = entry.BaudRate.ToString(); }
             else if (upper == ResourceStrings.Get(-838964080)) { if (!AppConfig.SendCommand(ref AppConfig.Preferences, argument, ref response, 12000)) { response = ResourceStrings.Get(-838964083); return false; } }
             else if (upper == ResourceStrings.Get(-838963839)) { ControlExtensions.InvokeOnUi(this, new Action<MainForm>((frmMain) => { frmMain.calibrateButton.PerformClick(); })); response = lastStatus; }
             else if (upper == ResourceStrings.Get(-838963345))
@@ -423,8 +423,8 @@ public sealed partial class MainForm : Form
                         // thread writes only its own index, and the list is not resized until all
                         // threads have been joined.
                         AppConfig.ConfigEntry entry = AppConfig.Entries[index];
-                        entry.Index = portIndex;
-                        entry.Comment = deviceType;
+                        entry.BaudRate = portIndex;
+                        entry.DeviceModel = deviceType;
                         entry.Value = version;
                         AppConfig.Entries[index] = entry;
                     }
@@ -442,7 +442,7 @@ public sealed partial class MainForm : Form
     private void FindDevicePorts()
     {
         if (AppConfig.IsWindows) AppConfig.Preferences.LoadFtdiDeviceList();
-        // One entry per serial port is created, each with an empty Comment. When ProbePorts is
+        // One entry per serial port is created, each with an empty DeviceModel. When ProbePorts is
         // off, no probing happens and the entries stay unfiltered, except by RequestedPort.
         AppConfig.Entries = new List<AppConfig.ConfigEntry>();
 
@@ -450,8 +450,8 @@ public sealed partial class MainForm : Form
         {
             AppConfig.ConfigEntry entry = new AppConfig.ConfigEntry();
             entry.Key = AppConfig.Preferences.ports[i].PortName;
-            entry.Comment = string.Empty;
-            entry.Index = 0;
+            entry.DeviceModel = string.Empty;
+            entry.BaudRate = 0;
             AppConfig.Entries.Add(entry);
         }
         if (AppConfig.ProbePorts)
@@ -480,9 +480,9 @@ public sealed partial class MainForm : Form
             }
             for (int i = 0; i < AppConfig.Entries.Count(); i++)
             {
-                // An empty Comment means ProbePort did not recognise a device on that port,
+                // An empty DeviceModel means ProbePort did not recognise a device on that port,
                 // so the entry is dropped.
-                if (AppConfig.Entries[i].Comment == string.Empty)
+                if (AppConfig.Entries[i].DeviceModel == string.Empty)
                 {
                     AppConfig.Entries.RemoveAt(i);
                     // Step back after RemoveAt, because the next element has shifted into slot i.

@@ -120,7 +120,7 @@ public sealed partial class MainForm : Form {
 		this.Cursor = Cursors.Default;
 	}
 	bool ConnectByCode(string port) {
-		if(AppConfig.Entries[selectedIndex].Comment == ResourceStrings.Get(-838964620)) {
+		if(AppConfig.Entries[selectedIndex].DeviceModel == ResourceStrings.Get(-838964620)) {
 			MessageBox.Show(this, ResourceStrings.Get(-838942870), ResourceStrings.Get(-838979145), MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
 			return false;
 		}

@@ -841,7 +841,7 @@ public class DeviceJobTests
 				return DialogResult.OK;
 			});
 			Assert.Subset(new HashSet<string>(offered), new HashSet<string> { RunningProgram.StandInPort, "/dev/ttyUSB8" });
-			Assert.Equal(new[] { RunningProgram.StandInPort }, AppConfig.Entries.Where(entry => entry.Comment.Length > 0).Select(entry => entry.Key));
+			Assert.Equal(new[] { RunningProgram.StandInPort }, AppConfig.Entries.Where(entry => entry.DeviceModel.Length > 0).Select(entry => entry.Key));
 			Assert.True(RunningProgram.Call(form, () => Field<ToolStripItem>(form, "disconnectButton").Visible));
 			Close(form);
 		}
