@@ -73,7 +73,7 @@ internal static partial class AppConfig
 	/// Opens the current entry's port at BaudRate and addresses the unit with this 4-character
 	/// code; 1 when that unit answers with its code.
 	/// </summary>
-	public static int Transfer(ref PortConnection port, string code)
+	public static int AddressUnit(ref PortConnection port, string code)
 	{
 		string reply = string.Empty;
 		if (!port.OpenPort(Entries[ConnectedEntry].Key, BaudRate))

@@ -406,7 +406,7 @@ public sealed partial class MainForm : Form
 
         try
         {
-            connection.SetExcludedPorts(AppConfig.Preferences.LoadExcludedPorts());
+            connection.SetExcludedPorts(AppConfig.Preferences.GetOpenPorts());
 
             if (connection.OpenPort(AppConfig.Entries[index].Key, ref portIndex, true))
             {

@@ -129,7 +129,7 @@ public sealed partial class MainForm : Form {
 		AppConfig.ClosePort(ref AppConfig.Preferences);
 		// A return value of 1 is the only success. On any other value the port is closed again so
 		// no half-opened port is left.
-		if(AppConfig.Transfer(ref AppConfig.Preferences, port) != 1) {
+		if(AppConfig.AddressUnit(ref AppConfig.Preferences, port) != 1) {
 			MessageBox.Show(this, ResourceStrings.Get(-838942918) + port + Environment.NewLine + ResourceStrings.Get(-838942721) + AppConfig.BaudRate + ResourceStrings.Get(-838942803), ResourceStrings.Get(-838942823), MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
 			AppConfig.ClosePort(ref AppConfig.Preferences);
 			return false;

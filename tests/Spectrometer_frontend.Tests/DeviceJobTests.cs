@@ -344,7 +344,7 @@ public class DeviceJobTests
 			Click(program, "runButton");
 			Click(program, "disconnectButton");
 			Assert.True(program.On(form => Field<ToolStripItem>(form, "openButton").Visible && !Field<Button>(form, "runButton").Enabled));
-			Assert.Empty(AppConfig.Preferences.LoadExcludedPorts());
+			Assert.Empty(AppConfig.Preferences.GetOpenPorts());
 			Assert.Equal(0, program.On(form => Field<SpectrumChart>(form, "ToolPanel").GetSeriesCount()));
 			Assert.Equal(string.Empty, Cell(program, "errorRow"));
 			Click(program, "openButton");
