@@ -1022,7 +1022,7 @@ public sealed partial class MainForm : Form
         this.averagesInput.Size = new System.Drawing.Size(56, 20);
         this.averagesInput.TabIndex = 21;
         this.averagesInput.Value = new decimal(new int[] { 4, 0, 0, 0 });
-        this.averagesInput.ValueChanged += new System.EventHandler(this.ReleaseWaiterSecondary);
+        this.averagesInput.ValueChanged += new System.EventHandler(this.OnAveragesChanged);
         // 
         // marginLabel
         // 
@@ -1628,7 +1628,7 @@ public sealed partial class MainForm : Form
         this.SaveToolButton.Name = ResourceStrings.Get(-838950650);
         this.SaveToolButton.Size = new System.Drawing.Size(85, 33);
         this.SaveToolButton.Text = ResourceStrings.Get(-838950412);
-        this.SaveToolButton.Click += new System.EventHandler(this.ShowValueDialog);
+        this.SaveToolButton.Click += new System.EventHandler(this.ShowOptionsForm);
         // 
         // separatorOne
         // 

@@ -546,11 +546,11 @@ public sealed partial class MainForm : Form
         }
     }
     /// <summary>
-    /// Show the value dialog centered over the main form
+    /// Show the options form centered over the main form
     /// </summary>
     /// <param name="sender">Object</param>
     /// <param name="e">Event args</param>
-    private void ShowValueDialog(object sender, EventArgs e)
+    private void ShowOptionsForm(object sender, EventArgs e)
     {
         using (OptionsForm Dialog = optionsForm = new OptionsForm(this, SpeedInput.Value, (int)SpeedInput.Minimum, (int)SpeedInput.Maximum, ModeComboBox.SelectedIndex, manualExposureCheckBox.Checked))
         {
@@ -562,16 +562,16 @@ public sealed partial class MainForm : Form
             optionsForm.StartPosition = FormStartPosition.Manual;
             optionsForm.Left = Location.X + this.Width / 2 - optionsForm.Width / 2;
             optionsForm.Top = Location.Y + this.Height / 2 - optionsForm.Height / 2;
-            optionsForm.FormClosed += OnValueDialogClosed;
+            optionsForm.FormClosed += OnOptionsFormClosed;
             optionsForm.ShowDialog(this);
         }
     }
     /// <summary>
-    /// Reload display after value dialog was closed
+    /// Reload display after the options form was closed
     /// </summary>
     /// <param name="sender">Object</param>
     /// <param name="e">Event args</param>
-    private void OnValueDialogClosed(object sender, FormClosedEventArgs e)
+    private void OnOptionsFormClosed(object sender, FormClosedEventArgs e)
     {
         ReloadDisplay();
     }

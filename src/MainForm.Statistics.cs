@@ -204,7 +204,7 @@ public sealed partial class MainForm : Form {
 		// exactly the same.
 		settingsChanged.Set();
 	}
-	void ReleaseWaiterSecondary(object sender, EventArgs e) {
+	void OnAveragesChanged(object sender, EventArgs e) {
 		settingsChanged.Set();
 	}
 	void TrackMouseEdge(object sender, MouseEventArgs e) {
