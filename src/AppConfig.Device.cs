@@ -61,7 +61,7 @@ internal static partial class AppConfig
 		{
 			return false;
 		}
-		if (result.ElapsedMs >= timeoutMs || result.Matched || result.Text.Trim().Length == 0)
+		if (result.ElapsedMs >= timeoutMs || result.LinkLost || result.Text.Trim().Length == 0)
 		{
 			return false;
 		}
@@ -125,7 +125,7 @@ internal static partial class AppConfig
 			MessageBox.Show(owner, ResourceStrings.Get(-838968020) + Environment.NewLine + ResourceStrings.Get(-838974999), ResourceStrings.Get(-838979145), MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
 			return false;
 		}
-		if (result.Matched || result.Text.Length == 0)
+		if (result.LinkLost || result.Text.Length == 0)
 		{
 			MessageBox.Show(owner, ResourceStrings.Get(-838975042) + Environment.NewLine + ResourceStrings.Get(-838974999), ResourceStrings.Get(-838979145), MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
 			return false;

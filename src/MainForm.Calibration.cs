@@ -53,7 +53,7 @@ public sealed partial class MainForm : Form
 			return;
 		}
 		// A matched reply or an empty reply is treated as a failure, just like a timeout.
-		if (result.Matched || result.Text.Length == 0)
+		if (result.LinkLost || result.Text.Length == 0)
 		{
 			MessageBox.Show(this, ResourceStrings.Get(-838975042) + Environment.NewLine + ResourceStrings.Get(-838974999), ResourceStrings.Get(-838979145), MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
 			KeyPreview = true;
@@ -84,7 +84,7 @@ public sealed partial class MainForm : Form
 			Cursor = Cursors.Default;
 			return;
 		}
-		if (result.Matched || result.Text.Length == 0)
+		if (result.LinkLost || result.Text.Length == 0)
 		{
 			MessageBox.Show(this, ResourceStrings.Get(-838975042) + Environment.NewLine + ResourceStrings.Get(-838974999), ResourceStrings.Get(-838979145), MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
 			KeyPreview = true;
@@ -370,7 +370,7 @@ public sealed partial class MainForm : Form
 				{
 					AppConfig.Preferences.SendCommand(ResourceStrings.Get(-838975394));
 					response = AppConfig.Preferences.ReadResponse(14000, 0, ResourceStrings.Get(-838979039), false);
-					if (response.Matched || response.ElapsedMs > 14000)
+					if (response.LinkLost || response.ElapsedMs > 14000)
 					{
 						MessageBox.Show(this, ResourceStrings.Get(-838975416), ResourceStrings.Get(-838979145), MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
 						isPaused = true;

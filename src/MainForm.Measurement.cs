@@ -179,7 +179,7 @@ public sealed partial class MainForm : Form
 						MessageBox.Show(this, "Measuring time exceeded.\r\nPlease verify the device and retry.", "Device Error", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
 						isPaused = true;
 					}
-					else if (result.Matched || result.Text.Length == 0)
+					else if (result.LinkLost || result.Text.Length == 0)
 					{
 						MessageBox.Show(this, "Data Reading Error.\r\nPlease, disconnect and reconnect the spectrometer.", "Device Error", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
 						isPaused = true;
@@ -326,7 +326,7 @@ public sealed partial class MainForm : Form
 						}
 						finished = true;
 					}
-					else if (result.Matched)
+					else if (result.LinkLost)
 					{
 						if (!continuous || AppConfig.StopOnError)
 						{
@@ -548,7 +548,7 @@ public sealed partial class MainForm : Form
 						isPaused = true;
 						break;
 					}
-					else if (result.Matched || result.Text.Length == 0)
+					else if (result.LinkLost || result.Text.Length == 0)
 					{
 						MessageBox.Show(this, "Data Reading Error.\r\nPlease, disconnect and reconnect the spectrometer.", "Device Error", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
 						isPaused = true;

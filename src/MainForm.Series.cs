@@ -1000,7 +1000,7 @@ public sealed partial class MainForm : Form
                 MessageBox.Show(this, ResourceStrings.Get(-838968020) + Environment.NewLine + ResourceStrings.Get(-838974999), ResourceStrings.Get(-838979145), MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                 KeyPreview = true;
             }
-            else if (Result.Matched || Result.Text.Length == 0)
+            else if (Result.LinkLost || Result.Text.Length == 0)
             {
                 MessageBox.Show(this, ResourceStrings.Get(-838975042) + Environment.NewLine + ResourceStrings.Get(-838974999), ResourceStrings.Get(-838979145), MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                 KeyPreview = true;

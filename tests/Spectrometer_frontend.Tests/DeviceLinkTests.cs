@@ -69,7 +69,7 @@ public class DeviceLinkTests : IDisposable
 		connection.SendCommand("spectral resolution");
 		PortConnection.ReadResult result = connection.ReadResponse(14000, 0, "\r", false);
 		string[] lines = result.Text.Split(new char[] { '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries);
-		Assert.True(result.ElapsedMs < 14000 && !result.Matched);
+		Assert.True(result.ElapsedMs < 14000 && !result.LinkLost);
 		Assert.Equal(401, lines.Length);
 		Assert.StartsWith("380.0 ", lines.First());
 		Assert.StartsWith("780.0 ", lines.Last());
