@@ -840,7 +840,7 @@ public sealed partial class MainForm : Form
 					streamWriter.WriteLine(ResourceStrings.bpn(-838971488) + series.MinY.ToString());
 					streamWriter.WriteLine(ResourceStrings.bpn(-838971490) + series.MaxY.ToString());
 					streamWriter.WriteLine(ResourceStrings.bpn(-838971500) + series.Code);
-					streamWriter.WriteLine(ResourceStrings.bpn(-838971519) + series.FilePath);
+					streamWriter.WriteLine(ResourceStrings.bpn(-838971519) + series.IntegrationTime);
 					streamWriter.WriteLine(ResourceStrings.bpn(-838971780) + series.Version);
 					streamWriter.WriteLine(ResourceStrings.bpn(-838971805) + series.Author);
 					streamWriter.WriteLine(ResourceStrings.bpn(-838971816) + series.Notes);

@@ -834,7 +834,7 @@ public sealed partial class MainForm : Form
 					break;
 				}
 				// Integration time
-				baseSeries.FilePath = "Time: " + AppConfig.GetDefaultValue("Integration Time (usec)", AppConfig.HardwareType);
+				baseSeries.IntegrationTime = "Time: " + AppConfig.GetDefaultValue("Integration Time (usec)", AppConfig.HardwareType);
 				if (IsFormOpen(ResourceStrings.GetString(-838964109)))
 				{
 					showItem = OptionsControl.ShowIntegrationTime;
@@ -860,9 +860,9 @@ public sealed partial class MainForm : Form
 					{
 						SidePanel.AppendOutput(response, true);
 					}
-					baseSeries.FilePath = response.Replace("it value", "it   Val:");
+					baseSeries.IntegrationTime = response.Replace("it value", "it   Val:");
 					cellValues[rowIndexes["Integration Time (usec)"], 0] = AppConfig.GetFieldCaption("Integration Time (usec)", AppConfig.HardwareType);
-					cellValues[rowIndexes["Integration Time (usec)"], 1] = baseSeries.FilePath;
+					cellValues[rowIndexes["Integration Time (usec)"], 1] = baseSeries.IntegrationTime;
 				}
 				// Averaging time
 				exportProgressBar.Value = 72;
@@ -1249,7 +1249,7 @@ public sealed partial class MainForm : Form
 					if (AppConfig.IsModified)
 					{
 						header = header + separator + "'" + AppConfig.GetFieldCaption("Integration Time (usec)", AppConfig.HardwareType) + " " + AppConfig.GetFieldUnit("Integration Time (usec)", AppConfig.HardwareType) + "'[µs]";
-						response = response + separator + AppConfig.ParseNumber(baseSeries.FilePath).ToString().Replace(',', '.');
+						response = response + separator + AppConfig.ParseNumber(baseSeries.IntegrationTime).ToString().Replace(',', '.');
 					}
 					else if (AppConfig.EnableLogging)
 					{

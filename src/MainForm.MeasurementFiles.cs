@@ -63,7 +63,7 @@ public sealed partial class MainForm : Form
 						ResourceStrings.Get(-838979564),
 						AppConfig.GetFieldCaption(ResourceStrings.Get(-838983124), AppConfig.HardwareType),
 						ResourceStrings.Get(-838972963),
-						AppConfig.FormatValue(series.FilePath),
+						AppConfig.FormatValue(series.IntegrationTime),
 						ResourceStrings.Get(-838970689),
 						AppConfig.GetFieldUnit(ResourceStrings.Get(-838983124), AppConfig.HardwareType),
 						ResourceStrings.Get(-838979564)
@@ -158,7 +158,7 @@ public sealed partial class MainForm : Form
 		series.LineColor = Color.Black;
 		series.IsVisible = false;
 		series.Code = string.Empty;
-		series.FilePath = string.Empty;
+		series.IntegrationTime = string.Empty;
 		series.Version = string.Empty;
 		series.Author = string.Empty;
 		series.Notes = string.Empty;
@@ -613,19 +613,19 @@ public sealed partial class MainForm : Form
 																}
 																else
 																{
-																	// Two keys fill FilePath, so either spelling is
+																	// Two keys fill IntegrationTime, so either spelling is
 																	// read. Version and Tag work the same way.
 																	bool flag34 = key == ResourceStrings.Get(-838974338);
 																	if (flag34)
 																	{
-																		series.FilePath = value;
+																		series.IntegrationTime = value;
 																	}
 																	else
 																	{
 																		bool flag35 = key == ResourceStrings.Get(-838974356);
 																		if (flag35)
 																		{
-																			series.FilePath = value;
+																			series.IntegrationTime = value;
 																		}
 																		else
 																		{
@@ -743,11 +743,11 @@ public sealed partial class MainForm : Form
 					};
 					for (int i = 0; i < suffixes.Length; i++)
 					{
-						String filePath = series.FilePath.Trim();
+						String integrationTime = series.IntegrationTime.Trim();
 						// The suffix compare is case-insensitive and the first match wins.
 						// names[i] pairs with suffixes[i], so both arrays must keep the same
 						// length and order.
-						bool flag47 = filePath.Length >= suffixes[i].Length && filePath.Substring(filePath.Length - suffixes[i].Length).ToUpper() == suffixes[i].ToUpper();
+						bool flag47 = integrationTime.Length >= suffixes[i].Length && integrationTime.Substring(integrationTime.Length - suffixes[i].Length).ToUpper() == suffixes[i].ToUpper();
 						if (flag47)
 						{
 							series.Name = names[i] + ResourceStrings.Get(-838974284);
@@ -1256,7 +1256,7 @@ public sealed partial class MainForm : Form
 		}
 		cellValues[rowIndexes[ResourceStrings.Get(-838963952)], column] = series.OffsetX.ToString(ResourceStrings.Get(-838968730)) + ResourceStrings.Get(-838968361) + series.OffsetY.ToString(ResourceStrings.Get(-838968730)) + ResourceStrings.Get(-838968361) + series.Scale.ToString(ResourceStrings.Get(-838968730));
 		cellValues[rowIndexes[ResourceStrings.Get(-838988392)], column] = SelectSummaryLine(series.Code, AppConfig.IsLocked);
-		cellValues[rowIndexes[ResourceStrings.Get(-838983124)], column] = series.FilePath;
+		cellValues[rowIndexes[ResourceStrings.Get(-838983124)], column] = series.IntegrationTime;
 		cellValues[rowIndexes[ResourceStrings.Get(-838963162)], column] = series.Version;
 		cellValues[rowIndexes[ResourceStrings.Get(-838988303)], column] = series.Author;
 		cellValues[rowIndexes[ResourceStrings.Get(-838963178)], column] = series.Notes;

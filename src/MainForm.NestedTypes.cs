@@ -67,7 +67,7 @@ public sealed partial class MainForm : Form
 
 		public string Code;
 
-		public string FilePath;
+		public string IntegrationTime;
 
 		public string Version;
 

@@ -87,7 +87,7 @@ public sealed partial class MainForm : Form
             else if (upper == ResourceStrings.Get(-838963441) || upper == ResourceStrings.Get(-838963201)) { response = baseSeries.MinY.ToString(); }
             else if (upper == ResourceStrings.Get(-838963221) || upper == ResourceStrings.Get(-838963237)) { response = baseSeries.MaxY.ToString(); }
             else if (upper == ResourceStrings.Get(-838963241) || upper == ResourceStrings.Get(-838963257)) { response = baseSeries.Version; }
-            else if (upper == ResourceStrings.Get(-838983144)) { response = baseSeries.FilePath; }
+            else if (upper == ResourceStrings.Get(-838983144)) { response = baseSeries.IntegrationTime; }
             else if (upper == ResourceStrings.Get(-838963276)) { response = averagesInput.Value.ToString(); }
             else if (upper == ResourceStrings.Get(-838963302)) { response = baseSeries.Author; }
             else if (upper == ResourceStrings.Get(-838963307)) { response = baseSeries.Notes; }

@@ -57,7 +57,7 @@ using FTD2XX_NET;
             TargetCura.Tag = ResourceStrings.Get(-838977382);
             TargetCura.Version = ResourceStrings.Get(-838977382);
             TargetCura.TargetName = ResourceStrings.Get(-838977382);
-            TargetCura.FilePath = ResourceStrings.Get(-838977382);
+            TargetCura.IntegrationTime = ResourceStrings.Get(-838977382);
             TargetCura.Comment = ResourceStrings.Get(-838977382);
             TargetCura.Maximum = baseSeries.Maximum;
             TargetCura.Average = baseSeries.Average;
@@ -891,7 +891,7 @@ using FTD2XX_NET;
             // These values are set after the loop, so for these keys the report shows baseSeries
             // minus footerColumn instead of the copied table value.
             previewForm.SetValue(ResourceStrings.Get(-838963151), (baseSeries.MinX - footerColumn.MinX).ToString(ResourceStrings.Get(-838976070)) + ResourceStrings.Get(-838968361) + (baseSeries.MaxX - footerColumn.MaxX).ToString(ResourceStrings.Get(-838976070)));
-            previewForm.SetValue(ResourceStrings.Get(-838983124), (AppConfig.ParseSuffixedValue(baseSeries.FilePath) - AppConfig.ParseSuffixedValue(footerColumn.FilePath)).ToString(ResourceStrings.Get(-838943561)) + ResourceStrings.Get(-838976149) + AppConfig.GetFieldUnit(ResourceStrings.Get(-838983124), AppConfig.HardwareType));
+            previewForm.SetValue(ResourceStrings.Get(-838983124), (AppConfig.ParseSuffixedValue(baseSeries.IntegrationTime) - AppConfig.ParseSuffixedValue(footerColumn.IntegrationTime)).ToString(ResourceStrings.Get(-838943561)) + ResourceStrings.Get(-838976149) + AppConfig.GetFieldUnit(ResourceStrings.Get(-838983124), AppConfig.HardwareType));
             previewForm.SetValue(ResourceStrings.Get(-838963162), (AppConfig.ParseSuffixedValue(baseSeries.Version) - AppConfig.ParseSuffixedValue(footerColumn.Version)).ToString(ResourceStrings.Get(-838943561)) + ResourceStrings.Get(-838976149) + AppConfig.GetFieldUnit(ResourceStrings.Get(-838963162), AppConfig.HardwareType));
             // This subtraction is checked, so a difference outside the int range throws
             // OverflowException instead of wrapping.

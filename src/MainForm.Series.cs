@@ -61,7 +61,7 @@ public sealed partial class MainForm : Form
         baseSeries.OffsetY = 0f;
         baseSeries.Scale = 0f;
         baseSeries.Code = (string)cellValues[rowIndexes[ResourceStrings.Get(-838988392)], 1];
-        baseSeries.FilePath = (string)cellValues[rowIndexes[ResourceStrings.Get(-838983124)], 1];
+        baseSeries.IntegrationTime = (string)cellValues[rowIndexes[ResourceStrings.Get(-838983124)], 1];
         baseSeries.Version = (string)cellValues[rowIndexes[ResourceStrings.Get(-838963162)], 1];
         baseSeries.Author = (string)cellValues[rowIndexes[ResourceStrings.Get(-838988303)], 1];
         baseSeries.Notes = (string)cellValues[rowIndexes[ResourceStrings.Get(-838963178)], 1];

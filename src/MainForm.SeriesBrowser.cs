@@ -108,8 +108,8 @@ public sealed partial class MainForm : Form
         result.TargetName = value.ToString();
         value = Math.Round(choice[1] == 0 ? AppConfig.ParseSuffixedValue(first.SourceName) + AppConfig.ParseSuffixedValue(second.SourceName) : AppConfig.ParseSuffixedValue(first.SourceName) - AppConfig.ParseSuffixedValue(second.SourceName), 2);
         result.SourceName = value.ToString();
-        value = Math.Round(choice[1] == 0 ? AppConfig.ParseSuffixedValue(first.FilePath) + AppConfig.ParseSuffixedValue(second.FilePath) : AppConfig.ParseSuffixedValue(first.FilePath) - AppConfig.ParseSuffixedValue(second.FilePath), 2);
-        result.FilePath = value.ToString();
+        value = Math.Round(choice[1] == 0 ? AppConfig.ParseSuffixedValue(first.IntegrationTime) + AppConfig.ParseSuffixedValue(second.IntegrationTime) : AppConfig.ParseSuffixedValue(first.IntegrationTime) - AppConfig.ParseSuffixedValue(second.IntegrationTime), 2);
+        result.IntegrationTime = value.ToString();
         value = Math.Round(choice[1] == 0 ? AppConfig.ParseSuffixedValue(first.Comment) + AppConfig.ParseSuffixedValue(second.Comment) : AppConfig.ParseSuffixedValue(first.Comment) - AppConfig.ParseSuffixedValue(second.Comment), 2);
         result.Comment = value.ToString();
         // The result is sized by first.SampleCount, so second must have at least that many
@@ -344,7 +344,7 @@ public sealed partial class MainForm : Form
             }
         }
         cellValues[rowIndexes[ResourceStrings.bpn(-838983124)], 0] = AppConfig.GetFieldCaption(ResourceStrings.bpn(-838983124), AppConfig.HardwareType);
-        cellValues[rowIndexes[ResourceStrings.bpn(-838983124)], 1] = scan.FilePath;
+        cellValues[rowIndexes[ResourceStrings.bpn(-838983124)], 1] = scan.IntegrationTime;
         cellValues[rowIndexes[ResourceStrings.bpn(-838963162)], 0] = AppConfig.GetFieldCaption(ResourceStrings.bpn(-838963162), AppConfig.HardwareType);
         cellValues[rowIndexes[ResourceStrings.bpn(-838963162)], 1] = scan.Version;
         cellValues[rowIndexes[ResourceStrings.bpn(-838988303)], 0] = ResourceStrings.bpn(-838988303);
@@ -643,7 +643,7 @@ public sealed partial class MainForm : Form
         double[] mean = new double[pendingColumns[0].SampleCount];
         result.IsVisible = true;
         float minXMean, maxXMean, minYMean, maxYMean;
-        double filePathMean, versionMean, authorMean, notesMean, targetMean, sourceVar;
+        double integrationTimeMean, versionMean, authorMean, notesMean, targetMean, sourceVar;
         int n;
         for (n = 0; n < result.SampleCount; n = checked(n + 1))
         {
@@ -659,8 +659,8 @@ public sealed partial class MainForm : Form
         result.MinY = zeroY = zeroX;
         result.Title = ResourceStrings.bpn(-838943512);
         int s, t, u;
-        double filePathVar, versionVar, authorVar, notesVar, targetVar;
-        filePathVar = filePathMean = 0;
+        double integrationTimeVar, versionVar, authorVar, notesVar, targetVar;
+        integrationTimeVar = integrationTimeMean = 0;
         versionVar = versionMean = 0;
         result.Author = string.Empty;
         authorVar = authorMean = 0;
@@ -693,7 +693,7 @@ public sealed partial class MainForm : Form
             maxXMean += pendingColumns[i].MaxX;
             minYMean += pendingColumns[i].MinY;
             maxYMean += pendingColumns[i].MaxY;
-            filePathMean += AppConfig.ParseSuffixedValue(pendingColumns[i].FilePath);
+            integrationTimeMean += AppConfig.ParseSuffixedValue(pendingColumns[i].IntegrationTime);
             versionMean += AppConfig.ParseSuffixedValue(pendingColumns[i].Version);
             authorMean += AppConfig.ParseSuffixedValue(pendingColumns[i].Author);
             notesMean += AppConfig.ParseSuffixedValue(pendingColumns[i].Notes);
@@ -708,7 +708,7 @@ public sealed partial class MainForm : Form
         maxXMean /= System.Convert.ToSingle(pendingColumns.Count);
         minYMean /= System.Convert.ToSingle(pendingColumns.Count);
         maxYMean /= System.Convert.ToSingle(pendingColumns.Count);
-        filePathMean /= System.Convert.ToSingle(pendingColumns.Count);
+        integrationTimeMean /= System.Convert.ToSingle(pendingColumns.Count);
         versionMean /= System.Convert.ToSingle(pendingColumns.Count);
         authorMean /= System.Convert.ToSingle(pendingColumns.Count);
         notesMean /= System.Convert.ToSingle(pendingColumns.Count);
@@ -727,7 +727,7 @@ public sealed partial class MainForm : Form
             result.MaxX += System.Convert.ToSingle(System.Math.Pow(pendingColumns[j].MaxX, 2d) - System.Math.Pow(maxXMean, 2d));
             result.MinY += System.Convert.ToSingle(System.Math.Pow(pendingColumns[j].MinY, 2d) - System.Math.Pow(minYMean, 2d));
             result.MaxY += System.Convert.ToSingle(System.Math.Pow(pendingColumns[j].MaxY, 2d) - System.Math.Pow(maxYMean, 2d));
-            filePathVar += System.Convert.ToSingle(System.Math.Pow(AppConfig.ParseSuffixedValue(pendingColumns[j].FilePath), 2d) - System.Math.Pow(filePathMean, 2d));
+            integrationTimeVar += System.Convert.ToSingle(System.Math.Pow(AppConfig.ParseSuffixedValue(pendingColumns[j].IntegrationTime), 2d) - System.Math.Pow(integrationTimeMean, 2d));
             versionVar += System.Convert.ToSingle(System.Math.Pow(AppConfig.ParseSuffixedValue(pendingColumns[j].Version), 2d) - System.Math.Pow(versionMean, 2d));
             authorVar += System.Convert.ToSingle(System.Math.Pow(AppConfig.ParseSuffixedValue(pendingColumns[j].Author), 2d) - System.Math.Pow(authorMean, 2d));
             notesVar += System.Convert.ToSingle(System.Math.Pow(AppConfig.ParseSuffixedValue(pendingColumns[j].Notes), 2d) - System.Math.Pow(notesMean, 2d));
@@ -746,8 +746,8 @@ public sealed partial class MainForm : Form
         result.MaxX = System.Convert.ToSingle(System.Math.Sqrt(result.MaxX / System.Convert.ToSingle(pendingColumns.Count)));
         result.MinY = System.Convert.ToSingle(System.Math.Sqrt(result.MinY / System.Convert.ToSingle(pendingColumns.Count)));
         result.MaxY = System.Convert.ToSingle(System.Math.Sqrt(result.MaxY / System.Convert.ToSingle(pendingColumns.Count)));
-        filePathVar = System.Convert.ToSingle(System.Math.Sqrt(filePathVar / System.Convert.ToSingle(pendingColumns.Count)));
-        result.FilePath = filePathVar.ToString(ResourceStrings.bpn(-838943532)) + AppConfig.GetFieldUnit(ResourceStrings.bpn(-838983124), AppConfig.HardwareType);
+        integrationTimeVar = System.Convert.ToSingle(System.Math.Sqrt(integrationTimeVar / System.Convert.ToSingle(pendingColumns.Count)));
+        result.IntegrationTime = integrationTimeVar.ToString(ResourceStrings.bpn(-838943532)) + AppConfig.GetFieldUnit(ResourceStrings.bpn(-838983124), AppConfig.HardwareType);
         versionVar = System.Convert.ToSingle(System.Math.Sqrt(versionVar / System.Convert.ToSingle(pendingColumns.Count)));
         result.Version = versionVar.ToString(ResourceStrings.bpn(-838943532)) + AppConfig.GetFieldUnit(ResourceStrings.bpn(-838963162), AppConfig.HardwareType);
         authorVar = System.Convert.ToSingle(System.Math.Sqrt(authorVar / System.Convert.ToSingle(pendingColumns.Count)));

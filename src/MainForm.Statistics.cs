@@ -21,7 +21,7 @@ public sealed partial class MainForm : Form {
 		average.MinX = average.MaxX = 0;
 		average.MinY = average.MaxY = 0;
 		average.Title = ResourceStrings.Get(-838943614);
-		double filePathSum = 0;
+		double integrationTimeSum = 0;
 		double versionSum = 0;
 		average.Author = string.Empty;
 		double authorSum = 0;
@@ -54,7 +54,7 @@ public sealed partial class MainForm : Form {
 			average.MaxY += pendingColumns[column].MaxY;
 			// These text fields are parsed to numbers, summed here, averaged below, and formatted
 			// back into text.
-			filePathSum += AppConfig.ParseSuffixedValue(pendingColumns[column].FilePath);
+			integrationTimeSum += AppConfig.ParseSuffixedValue(pendingColumns[column].IntegrationTime);
 			versionSum += AppConfig.ParseSuffixedValue(pendingColumns[column].Version);
 			authorSum += AppConfig.ParseSuffixedValue(pendingColumns[column].Author);
 			notesSum += AppConfig.ParseSuffixedValue(pendingColumns[column].Notes);
@@ -70,13 +70,13 @@ public sealed partial class MainForm : Form {
 		average.MaxX = average.MaxX / Convert.ToSingle(pendingColumns.Count);
 		average.MinY = average.MinY / Convert.ToSingle(pendingColumns.Count);
 		average.MaxY = average.MaxY / Convert.ToSingle(pendingColumns.Count);
-		filePathSum = filePathSum / (Convert.ToSingle(pendingColumns.Count));
+		integrationTimeSum = integrationTimeSum / (Convert.ToSingle(pendingColumns.Count));
 		versionSum = versionSum / (Convert.ToSingle(pendingColumns.Count));
 		authorSum = authorSum / (Convert.ToSingle(pendingColumns.Count));
 		notesSum = notesSum / (Convert.ToSingle(pendingColumns.Count));
 		targetSum = targetSum / (Convert.ToSingle(pendingColumns.Count));
 		sourceSum = sourceSum / (Convert.ToSingle(pendingColumns.Count));
-		average.FilePath = filePathSum.ToString(ResourceStrings.Get(-838943532)) + AppConfig.GetFieldUnit(ResourceStrings.Get(-838983124), AppConfig.HardwareType);
+		average.IntegrationTime = integrationTimeSum.ToString(ResourceStrings.Get(-838943532)) + AppConfig.GetFieldUnit(ResourceStrings.Get(-838983124), AppConfig.HardwareType);
 		average.Version = versionSum.ToString(ResourceStrings.Get(-838943532)) + AppConfig.GetFieldUnit(ResourceStrings.Get(-838963162), AppConfig.HardwareType);
 		average.Author = authorSum.ToString(ResourceStrings.Get(-838943558)) + ResourceStrings.Get(-838976196);
 		average.Notes = notesSum.ToString(ResourceStrings.Get(-838943561));
@@ -280,7 +280,7 @@ public sealed partial class MainForm : Form {
 		mean.Tag = ResourceStrings.Get(-838977382);
 		mean.Version = ResourceStrings.Get(-838977382);
 		mean.TargetName = ResourceStrings.Get(-838977382);
-		mean.FilePath = ResourceStrings.Get(-838977382);
+		mean.IntegrationTime = ResourceStrings.Get(-838977382);
 		mean.Comment = ResourceStrings.Get(-838977382);
 		mean.Maximum = baseSeries.Maximum;
 		mean.Average = baseSeries.Average;
@@ -373,7 +373,7 @@ public sealed partial class MainForm : Form {
 		minimum.Tag = ResourceStrings.Get(-838977382);
 		minimum.Version = ResourceStrings.Get(-838977382);
 		minimum.TargetName = ResourceStrings.Get(-838977382);
-		minimum.FilePath = ResourceStrings.Get(-838977382);
+		minimum.IntegrationTime = ResourceStrings.Get(-838977382);
 		minimum.Comment = ResourceStrings.Get(-838977382);
 		minimum.Maximum = baseSeries.Maximum;
 		minimum.Average = baseSeries.Average;
@@ -460,7 +460,7 @@ public sealed partial class MainForm : Form {
 		maximum.Tag = ResourceStrings.Get(-838977382);
 		maximum.Version = ResourceStrings.Get(-838977382);
 		maximum.TargetName = ResourceStrings.Get(-838977382);
-		maximum.FilePath = ResourceStrings.Get(-838977382);
+		maximum.IntegrationTime = ResourceStrings.Get(-838977382);
 		maximum.Comment = ResourceStrings.Get(-838977382);
 		maximum.Maximum = baseSeries.Maximum;
 		maximum.Average = baseSeries.Average;
@@ -546,7 +546,7 @@ public sealed partial class MainForm : Form {
 		variance.Tag = ResourceStrings.Get(-838977382);
 		variance.Version = ResourceStrings.Get(-838977382);
 		variance.TargetName = ResourceStrings.Get(-838977382);
-		variance.FilePath = ResourceStrings.Get(-838977382);
+		variance.IntegrationTime = ResourceStrings.Get(-838977382);
 		variance.Comment = ResourceStrings.Get(-838977382);
 		variance.Maximum = baseSeries.Maximum;
 		variance.Average = baseSeries.Average;

@@ -465,7 +465,7 @@ public class DeviceJobTests
 			// interpolation and wavelength as numbers.
 			object scan = Spectra(program, "pendingColumns")[0];
 			string[] keys = { "Integration Time (usec)", "Time Math Avg (usec)", "Interpolation Status", "Wavelength Status" };
-			string[] fields = { "FilePath", "Version", "Author", "Notes" };
+			string[] fields = { "IntegrationTime", "Version", "Author", "Notes" };
 			Assert.All(Enumerable.Range(0, 4), i => Assert.Equal(AppConfig.ParseSuffixedValue(Field<string>(scan, fields[i])), AppConfig.ParseSuffixedValue(Cell(program, keys[i], 2 + 4)), 1));
 			// The identical scans' variance, E[x²] - mean², is rounding noise, below zero at some
 			// samples (NaN).

@@ -92,7 +92,7 @@ public class FileJobTests : IDisposable
 			{
 				Assert.Equal(DeviceJobTests.Field<float>(measured, name), DeviceJobTests.Field<float>(opened, name));
 			}
-			foreach (string name in new[] { "Name", "Description", "Category", "Title", "FilePath", "Version", "Author", "Notes", "SourceName", "TargetName", "Comment", "Tag", "DisplayLabel", "Code" })
+			foreach (string name in new[] { "Name", "Description", "Category", "Title", "IntegrationTime", "Version", "Author", "Notes", "SourceName", "TargetName", "Comment", "Tag", "DisplayLabel", "Code" })
 			{
 				Assert.Equal(DeviceJobTests.Field<string>(measured, name).Trim(), DeviceJobTests.Field<string>(opened, name));
 			}
@@ -106,7 +106,7 @@ public class FileJobTests : IDisposable
 			Assert.Equal(new PointF(DeviceJobTests.Field<float>(measured, "MinX"), DeviceJobTests.Field<float>(measured, "MaxX")), Marker(program, "ViewPanel"));
 			Assert.Equal(new PointF(DeviceJobTests.Field<float>(measured, "MinY"), DeviceJobTests.Field<float>(measured, "MaxY")), Marker(program, "TerminalPanel"));
 			Assert.Equal(position, DeviceJobTests.Cell(program, "POSITION"));
-			Assert.Equal(DeviceJobTests.Field<string>(measured, "FilePath"), DeviceJobTests.Cell(program, "Integration Time (usec)"));
+			Assert.Equal(DeviceJobTests.Field<string>(measured, "IntegrationTime"), DeviceJobTests.Cell(program, "Integration Time (usec)"));
 			// A file of another kind, and a missing one, dropped on the window, are refused by
 			// LoadFile's own checks.
 			string other = Path.Combine(folder, "measurement.txt");
