@@ -65,7 +65,7 @@ public sealed partial class MainForm : Form
     public DetailsPanel OptionsControl;
     private ChannelListForm chartWindow;
     private PreviewForm detailsForm;
-    private DemoForm exportWriter;
+    private DemoForm demoForm;
     private InfoForm previewForm;
     private ContentForm consoleForm;
     public bool DetailsPanelShown;
